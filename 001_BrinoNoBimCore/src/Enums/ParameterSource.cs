@@ -1,0 +1,23 @@
+namespace BrinoNo.BimCore.Enums
+{
+    /// <summary>
+    /// Where a parameter value comes from; the Host members mirror the plain ones.
+    /// </summary>
+    public enum ParameterSource
+    {
+        NotDefined = 0,
+        Calculated = 1,
+        Instance = 2,
+        InstanceShared = 3,
+        Type = 4,
+        TypeShared = 5,
+        Family = 6,
+        FamilyShared = 7,
+        HostInstance = 8,
+        HostInstanceShared = 9,
+        HostType = 10,
+        HostTypeShared = 11,
+        HostFamily = 12,
+        HostFamilyShared = 13,
+    }
+}

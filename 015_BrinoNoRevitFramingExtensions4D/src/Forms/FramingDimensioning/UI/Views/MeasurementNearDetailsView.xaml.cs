@@ -1,0 +1,17 @@
+#region Namespaces
+using System.Windows.Controls;
+#endregion
+
+namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Views
+{
+  public partial class MeasurementNearDetailsView : UserControl
+  {
+    /// <summary>
+    /// Only loads the XAML; no DataContext is set here.
+    /// </summary>
+    public MeasurementNearDetailsView()
+    {
+      InitializeComponent();
+    }
+  }
+}

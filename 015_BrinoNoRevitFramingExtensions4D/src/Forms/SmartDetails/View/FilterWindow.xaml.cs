@@ -1,0 +1,27 @@
+namespace BrinoNo.Revit.FramingExtensions4D.Forms.SmartDetails.View
+{
+    /// <summary>
+    /// Interaction logic for FilterWindow.xaml
+    /// </summary>
+    public partial class FilterWindow : System.Windows.Window
+    {
+        public FilterWindow()
+        {
+            this.InitializeComponent();
+        }
+
+        private void OkClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            // Setting DialogResult works only when the window was opened with ShowDialog, which
+            // then returns true.
+            DialogResult = new bool?(true);
+            Close();
+        }
+
+        private void CancelClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            // DialogResult stays unset here, so ShowDialog returns false.
+            Close();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using BrinoNo.Revit.SmartDimensions.Core;
+using Ac.AppApi.Controllers.Interfaces;
+
+namespace BrinoNo.Revit.SmartDimensions.Commands
+{
+    /// <summary>
+    /// Manual transaction mode: the called code opens its own transactions.
+    /// </summary>
+    [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+    public class CommandPreselectedWallsDimensioningConfiguration : IExternalCommand, ISmartRevitAppWithResult
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return Start(commandData.Application);
+        }
+
+
+        public Result Start(UIApplication UiApp)
+        {
+
+            // All work is done by Core through the action name; this class only passes it on.
+            Core.Core ct = new Core.Core();
+            ct.uiApp = UiApp;
+            ct.action = "PreselectedWallsDimensioningConfiguration";
+            ct.actionParam = "";
+            ct.Start();
+            return ct.Result;
+        }
+
+    }
+}
