@@ -1,0 +1,53 @@
+// Stand-in for the maker's Ac.ProgressBar.Progress: the progress window's state, shown as status lines on the console.
+using System;
+
+namespace Ac.ProgressBar
+{
+    public static class Progress
+    {
+        public static bool IsShown { get; private set; }
+
+        public static bool IsCancelButtonShown { get; private set; }
+
+        public static bool WasTerminatedByUser { get; set; }
+
+        public static string Status { get; private set; }
+
+        public static void Show(bool isCancelable)
+        {
+            Show(string.Empty, isCancelable);
+        }
+
+        public static void Show(string status, bool isCancelable)
+        {
+            IsShown = true;
+            WasTerminatedByUser = false;
+            IsCancelButtonShown = isCancelable;
+            SetStatus(status);
+        }
+
+        public static void SetStatus(string status)
+        {
+            Status = status;
+            if (!string.IsNullOrEmpty(status))
+                Console.WriteLine("Progress: " + status);
+        }
+
+        public static void ShowCancelButton()
+        {
+            IsCancelButtonShown = true;
+        }
+
+        public static void HideCancelButton()
+        {
+            IsCancelButtonShown = false;
+        }
+
+        public static void Hide(bool force = false)
+        {
+            IsShown = false;
+            IsCancelButtonShown = false;
+            Status = null;
+        }
+    }
+}

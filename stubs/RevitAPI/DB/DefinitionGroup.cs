@@ -1,0 +1,10 @@
+// Stand-in for Revit's Autodesk.Revit.DB.DefinitionGroup: a named group of a shared parameter file.
+namespace Autodesk.Revit.DB
+{
+    public class DefinitionGroup
+    {
+        internal DefinitionGroup(string name) { Name = name; }
+
+        public string Name { get; }
+    }
+}

@@ -1,0 +1,191 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Document: an in-memory model of elements by id; changes need an open transaction.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Document : IDisposable
+    {
+        private readonly Dictionary<int, Element> _elements = new Dictionary<int, Element>();
+        private readonly Dictionary<string, Element> _byUniqueId = new Dictionary<string, Element>(StringComparer.Ordinal);
+        private readonly List<Action> _undoLog = new List<Action>();
+        private readonly Guid _episode = Guid.NewGuid();
+        private int _nextId = 1;
+        private Settings _settings;
+        private FamilyManager _familyManager;
+
+        internal Document(string title = "Project1", string pathName = "", bool isFamilyDocument = false)
+        {
+            Title = title ?? string.Empty;
+            PathName = pathName ?? string.Empty;
+            IsFamilyDocument = isFamilyDocument;
+        }
+
+        public string Title { get; internal set; }
+
+        public string PathName { get; internal set; }
+
+        public bool IsFamilyDocument { get; internal set; }
+
+        public bool IsReadOnly { get; internal set; }
+
+        public bool IsModified { get; internal set; }
+
+        public bool IsValidObject { get; internal set; } = true;
+
+        public bool IsModifiable => ActiveTransaction != null;
+
+        public View ActiveView { get; internal set; }
+
+        public Settings Settings => _settings ?? (_settings = new Settings(this));
+
+        public Element GetElement(ElementId id)
+        {
+            if (id == null) return null;
+            _elements.TryGetValue(id.IntegerValue, out Element element);
+            return element;
+        }
+
+        public Element GetElement(string uniqueId)
+        {
+            if (uniqueId == null) return null;
+            _byUniqueId.TryGetValue(uniqueId, out Element element);
+            return element;
+        }
+
+        public ICollection<ElementId> Delete(ElementId elementId)
+        {
+            CheckModifiable();
+            if (GetElement(elementId) == null)
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementId));
+            var deleted = new List<ElementId>();
+            DeleteWithDependents(elementId, deleted);
+            return deleted;
+        }
+
+        public ICollection<ElementId> Delete(ICollection<ElementId> elementIds)
+        {
+            CheckModifiable();
+            var deleted = new List<ElementId>();
+            foreach (ElementId id in elementIds.ToList())
+                if (GetElement(id) != null) DeleteWithDependents(id, deleted);
+            return deleted;
+        }
+
+        public void Regenerate() { CheckModifiable(); }
+
+        public FamilyManager FamilyManager => IsFamilyDocument ? _familyManager ?? (_familyManager = new FamilyManager(this)) : null;
+
+        public Document EditFamily(Family loadedFamily)
+        {
+            if (loadedFamily == null) throw new ArgumentNullException(nameof(loadedFamily));
+            if (IsFamilyDocument && loadedFamily.Document != this)
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The family does not belong to this document.", nameof(loadedFamily));
+            if (ActiveTransaction != null)
+                throw new Autodesk.Revit.Exceptions.InvalidOperationException("EditFamily cannot be called while a transaction is open.");
+            if (!loadedFamily.IsEditable)
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The family is not editable.", nameof(loadedFamily));
+            Document familyDocument = loadedFamily.FamilyDocument
+                ?? (loadedFamily.FamilyDocument = new Document(loadedFamily.Name, string.Empty, true));
+            familyDocument.IsValidObject = true;
+            return familyDocument;
+        }
+
+        public bool Close() => Close(true);
+
+        public bool Close(bool saveModified)
+        {
+            IsValidObject = false;
+            return true;
+        }
+
+        public void Dispose() { }
+
+        internal IEnumerable<Element> AllElements => _elements.Values;
+
+        internal bool ContainsElement(Element element) =>
+            element.Id != null && _elements.TryGetValue(element.Id.IntegerValue, out Element stored) && ReferenceEquals(stored, element);
+
+        internal Transaction ActiveTransaction { get; set; }
+
+        internal int OpenGroups { get; set; }
+
+        internal int UndoMark => _undoLog.Count;
+
+        internal void CheckModifiable()
+        {
+            if (ActiveTransaction == null) throw new Autodesk.Revit.Exceptions.ModificationOutsideTransactionException();
+            if (IsReadOnly) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is read-only.");
+        }
+
+        internal void RecordUndo(Action undo)
+        {
+            IsModified = true;
+            if (ActiveTransaction != null || OpenGroups > 0) _undoLog.Add(undo);
+        }
+
+        internal void UndoTo(int mark)
+        {
+            for (int i = _undoLog.Count - 1; i >= mark; i--) _undoLog[i]();
+            if (mark < _undoLog.Count) _undoLog.RemoveRange(mark, _undoLog.Count - mark);
+        }
+
+        internal void ForgetUndo()
+        {
+            if (ActiveTransaction == null && OpenGroups == 0) _undoLog.Clear();
+        }
+
+        internal T AddElement<T>(T element) where T : Element
+        {
+            CheckModifiable();
+            Register(element, null);
+            RecordUndo(() => Unregister(element));
+            return element;
+        }
+
+        internal T LoadElement<T>(T element, int? id = null) where T : Element
+        {
+            Register(element, id);
+            return element;
+        }
+
+        private void Register(Element element, int? id)
+        {
+            if (element == null) throw new ArgumentNullException(nameof(element));
+            int value = id ?? _nextId;
+            if (_elements.ContainsKey(value)) throw new Autodesk.Revit.Exceptions.ArgumentException("The id is already in use.", nameof(id));
+            _nextId = Math.Max(_nextId, value + 1);
+            element.Id = new ElementId(value);
+            if (string.IsNullOrEmpty(element.UniqueId)) element.UniqueId = _episode.ToString() + "-" + value.ToString("x8");
+            element.Document = this;
+            _elements[value] = element;
+            _byUniqueId[element.UniqueId] = element;
+        }
+
+        private void Unregister(Element element)
+        {
+            _elements.Remove(element.Id.IntegerValue);
+            _byUniqueId.Remove(element.UniqueId);
+        }
+
+        private void Reinstate(Element element)
+        {
+            _elements[element.Id.IntegerValue] = element;
+            _byUniqueId[element.UniqueId] = element;
+        }
+
+        private void DeleteWithDependents(ElementId id, List<ElementId> deleted)
+        {
+            Element element = GetElement(id);
+            if (element == null || deleted.Contains(id)) return;
+            Unregister(element);
+            deleted.Add(id);
+            RecordUndo(() => Reinstate(element));
+            List<Element> dependents = _elements.Values
+                .Where(e => e.GetTypeId() == id || e.OwnerViewId == id || e.DependsOn(id))
+                .ToList();
+            foreach (Element dependent in dependents) DeleteWithDependents(dependent.Id, deleted);
+        }
+    }
+}

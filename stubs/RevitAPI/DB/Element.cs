@@ -1,0 +1,125 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Element: an element of a Document with its id, category, type and parameters.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Element : IDisposable
+    {
+        private readonly List<Parameter> _parameters = new List<Parameter>();
+        private string _name = string.Empty;
+        private ElementId _categoryId = ElementId.InvalidElementId;
+        private ElementId _typeId = ElementId.InvalidElementId;
+        private bool _pinned;
+
+        internal Element() { }
+
+        public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
+
+        public string UniqueId { get; internal set; } = string.Empty;
+
+        public Document Document { get; internal set; }
+
+        public bool IsValidObject => Document != null && Document.ContainsElement(this);
+
+        public virtual string Name
+        {
+            get => _name;
+            set
+            {
+                Document?.CheckModifiable();
+                string old = _name;
+                _name = value ?? string.Empty;
+                Document?.RecordUndo(() => _name = old);
+            }
+        }
+
+        public Category Category => _categoryId == ElementId.InvalidElementId || Document == null
+            ? null
+            : Document.Settings.Categories.FindById(_categoryId);
+
+        public ElementId OwnerViewId { get; internal set; } = ElementId.InvalidElementId;
+
+        public bool ViewSpecific => OwnerViewId != ElementId.InvalidElementId;
+
+        public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
+
+        public bool Pinned
+        {
+            get => _pinned;
+            set
+            {
+                Document?.CheckModifiable();
+                bool old = _pinned;
+                _pinned = value;
+                Document?.RecordUndo(() => _pinned = old);
+            }
+        }
+
+        public ParameterSet Parameters => new ParameterSet(_parameters);
+
+        public Parameter get_Parameter(BuiltInParameter parameterId)
+        {
+            if (parameterId == BuiltInParameter.INVALID) return null;
+            return _parameters.FirstOrDefault(p => p.Definition is InternalDefinition d && d.BuiltInParameter == parameterId);
+        }
+
+        public Parameter get_Parameter(Guid guid) => _parameters.FirstOrDefault(p => p.IsShared && p.GUID == guid);
+
+        public Parameter get_Parameter(Definition definition)
+        {
+            if (definition == null) return null;
+            return _parameters.FirstOrDefault(p => ReferenceEquals(p.Definition, definition))
+                ?? (definition is InternalDefinition d && d.BuiltInParameter != BuiltInParameter.INVALID ? get_Parameter(d.BuiltInParameter) : null)
+                ?? (definition is ExternalDefinition e ? get_Parameter(e.GUID) : null);
+        }
+
+        public Parameter LookupParameter(string name) => _parameters.FirstOrDefault(p => p.Definition.Name == name);
+
+        public IList<Parameter> GetParameters(string name) => _parameters.Where(p => p.Definition.Name == name).ToList();
+
+        public IList<Parameter> GetOrderedParameters() => _parameters.ToList();
+
+        public ElementId GetTypeId() => _typeId;
+
+        public ElementId ChangeTypeId(ElementId typeId)
+        {
+            Document?.CheckModifiable();
+            ElementId old = _typeId;
+            _typeId = typeId ?? ElementId.InvalidElementId;
+            Document?.RecordUndo(() => _typeId = old);
+            return Id;
+        }
+
+        public void Dispose() { }
+
+        internal void SetNameInternal(string name) { _name = name ?? string.Empty; }
+
+        internal void SetCategoryInternal(ElementId categoryId) { _categoryId = categoryId ?? ElementId.InvalidElementId; }
+
+        internal void SetCategoryInternal(BuiltInCategory category) { _categoryId = new ElementId(category); }
+
+        internal void SetTypeIdInternal(ElementId typeId) { _typeId = typeId ?? ElementId.InvalidElementId; }
+
+        internal Parameter AddParameter(Definition definition, StorageType storageType, object value = null, bool isReadOnly = false, ElementId id = null)
+        {
+            var parameter = new Parameter(this, definition, storageType, isReadOnly, id);
+            parameter.InitValue(value);
+            _parameters.Add(parameter);
+            return parameter;
+        }
+
+        internal Parameter AddParameter(BuiltInParameter builtInParameter, string name, StorageType storageType, object value = null,
+            bool isReadOnly = false, ForgeTypeId dataType = null, ForgeTypeId groupTypeId = null)
+        {
+            Parameter existing = get_Parameter(builtInParameter);
+            if (existing != null) _parameters.Remove(existing);
+            return AddParameter(new InternalDefinition(name, builtInParameter, dataType, groupTypeId), storageType, value, isReadOnly);
+        }
+
+        internal bool RemoveParameter(Parameter parameter) => _parameters.Remove(parameter);
+
+        internal virtual bool DependsOn(ElementId id) => false;
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ElementLogicalFilter: the base of filters that join other filters.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public abstract class ElementLogicalFilter : ElementFilter
+    {
+        protected readonly List<ElementFilter> Filters;
+
+        internal ElementLogicalFilter(IEnumerable<ElementFilter> filters) : base(false)
+        {
+            Filters = filters?.Where(f => f != null).ToList() ?? new List<ElementFilter>();
+            if (Filters.Count == 0) throw new Autodesk.Revit.Exceptions.ArgumentException("The filter list is empty.", nameof(filters));
+        }
+
+        public IList<ElementFilter> GetFilters() => Filters.ToList();
+
+        public void AddFilter(ElementFilter filter)
+        {
+            if (filter != null) Filters.Add(filter);
+        }
+
+        public void SetFilters(IList<ElementFilter> filters)
+        {
+            Filters.Clear();
+            Filters.AddRange(filters.Where(f => f != null));
+        }
+    }
+}

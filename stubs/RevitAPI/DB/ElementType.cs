@@ -1,0 +1,36 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ElementType: a type that instances refer to through their type id.
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class ElementType : Element
+    {
+        internal ElementType() { }
+
+        public virtual string FamilyName { get; internal set; } = string.Empty;
+
+        public bool CanBeCopied => true;
+
+        public bool CanBeDeleted => true;
+
+        public bool CanBeRenamed => true;
+
+        public virtual ElementType Duplicate(string name)
+        {
+            if (Document == null) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The type is not in a document.");
+            if (string.IsNullOrEmpty(name)) throw new Autodesk.Revit.Exceptions.ArgumentException("The name is empty.", nameof(name));
+            bool taken = Document.AllElements.OfType<ElementType>()
+                .Any(t => t.GetType() == GetType() && t.FamilyName == FamilyName && t.Name == name);
+            if (taken) throw new Autodesk.Revit.Exceptions.ArgumentException("The name is already in use for this element type.", nameof(name));
+            ElementType copy = CreateCopy();
+            copy.SetNameInternal(name);
+            copy.FamilyName = FamilyName;
+            copy.SetCategoryInternal(Category?.Id);
+            foreach (Parameter p in Parameters)
+                copy.AddParameter(p.Definition, p.StorageType, p.RawValue, p.IsReadOnly, p.Id);
+            return Document.AddElement(copy);
+        }
+
+        internal virtual ElementType CreateCopy() => (ElementType)System.Activator.CreateInstance(GetType(), true);
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Family: a loaded family with its types and its own family document.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Family : Element
+    {
+        internal Family() { }
+
+        public Category FamilyCategory => Category;
+
+        public bool IsEditable { get; internal set; } = true;
+
+        public bool IsInPlace { get; internal set; }
+
+        internal Document FamilyDocument { get; set; }
+
+        public ISet<ElementId> GetFamilySymbolIds() =>
+            new HashSet<ElementId>(Document?.AllElements.OfType<FamilySymbol>().Where(s => s.FamilyId == Id).Select(s => s.Id)
+                ?? Enumerable.Empty<ElementId>());
+    }
+}

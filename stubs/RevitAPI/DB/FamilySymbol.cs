@@ -1,0 +1,34 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FamilySymbol: a type of a loaded family.
+namespace Autodesk.Revit.DB
+{
+    public class FamilySymbol : ElementType
+    {
+        private bool _isActive;
+
+        internal FamilySymbol() { }
+
+        internal ElementId FamilyId { get; set; } = ElementId.InvalidElementId;
+
+        public Family Family => Document?.GetElement(FamilyId) as Family;
+
+        public override string FamilyName
+        {
+            get => Family?.Name ?? base.FamilyName;
+            internal set => base.FamilyName = value;
+        }
+
+        public bool IsActive => _isActive;
+
+        public void Activate()
+        {
+            Document?.CheckModifiable();
+            if (_isActive) return;
+            _isActive = true;
+            Document?.RecordUndo(() => _isActive = false);
+        }
+
+        internal override ElementType CreateCopy() => new FamilySymbol { FamilyId = FamilyId, _isActive = _isActive };
+
+        internal override bool DependsOn(ElementId id) => FamilyId == id;
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Revit's Autodesk.Revit.DB.LogicalAndFilter: passes elements that pass all of its filters.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class LogicalAndFilter : ElementLogicalFilter
+    {
+        public LogicalAndFilter(IList<ElementFilter> filters) : base(filters) { }
+
+        public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2) : base(new[] { filter1, filter2 }) { }
+
+        internal override bool Passes(Element element) => Filters.All(f => f.PassesFilter(element));
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Revit's Autodesk.Revit.Exceptions.InvalidOperationException: an operation not allowed in the current state.
+namespace Autodesk.Revit.Exceptions
+{
+    public class InvalidOperationException : ApplicationException
+    {
+        public InvalidOperationException() { }
+        public InvalidOperationException(string message) : base(message) { }
+        public InvalidOperationException(string message, System.Exception innerException) : base(message, innerException) { }
+    }
+}
