@@ -64,7 +64,7 @@ namespace BrinoNo.ElementExtentions
         #endregion
         #region constructors
 
-        public ParameterInfo(Parameter parameter, bool instance)
+        public ParameterInfo(Parameter parameter, bool instance = true)
         {
             p = parameter;
             Name = parameter.Definition.Name;

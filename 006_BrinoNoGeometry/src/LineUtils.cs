@@ -4,6 +4,11 @@ namespace BrinoNo.Geometry
 {
     public static class LineUtils
     {
+        public static Line NewLineBound(XYZ start, XYZ end)
+        {
+            return Line.CreateBound(start, end);
+        }
+
         public static bool AreLinesEqual(Line x, Line y)
         {
             if (ReferenceEquals(x, y))

@@ -12,7 +12,7 @@ namespace BrinoNo.Revit.ExcelReader
 	{
 		public static bool HasBorder(this EReaderRange eCell)
 		{
-			return eCell?.GetAppliedBorderStyle(eStyleClass.BorderBottom) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderTop) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderLeft) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderRight) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderDiagonal) != ExcelBorderStyle.None;
+			return eCell?.GetAppliedBorderStyle(eStyleClass.Bottom) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Top) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Left) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Right) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Diagonal) != ExcelBorderStyle.None;
 		}
 
 		public static bool HasFillColor(this EReaderRange eCell)
@@ -32,24 +32,32 @@ namespace BrinoNo.Revit.ExcelReader
 			{
 				switch (borderPosition)
 				{
-					case eStyleClass.BorderBottom:
+					case eStyleClass.Bottom:
 						returnStyle = eCell.Style?.Border?.Bottom.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.BorderTop:
+					case eStyleClass.Top:
 						returnStyle = eCell.Style?.Border?.Top.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.BorderLeft:
+					case eStyleClass.Left:
 						returnStyle = eCell.Style?.Border?.Left.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.BorderRight:
+					case eStyleClass.Right:
 						returnStyle = eCell.Style?.Border?.Right.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.BorderDiagonal:
+					case eStyleClass.Diagonal:
 						returnStyle = eCell.Style?.Border?.Diagonal.Style ?? ExcelBorderStyle.None;
+						break;
+
+					case eStyleClass.DiagonalUp:
+						returnStyle = eCell.Style?.Border?.DiagonalUp == true ? eCell.Style.Border.Diagonal.Style : ExcelBorderStyle.None;
+						break;
+
+					case eStyleClass.DiagonalDown:
+						returnStyle = eCell.Style?.Border?.DiagonalDown == true ? eCell.Style.Border.Diagonal.Style : ExcelBorderStyle.None;
 						break;
 				}
 				if (returnStyle == ExcelBorderStyle.None)
@@ -63,23 +71,25 @@ namespace BrinoNo.Revit.ExcelReader
 							{
 								switch (borderPosition)
 								{
-									case eStyleClass.BorderBottom:
+									case eStyleClass.Bottom:
 										returnStyle = rule.Style?.Border?.Bottom?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.BorderTop:
+									case eStyleClass.Top:
 										returnStyle = rule.Style?.Border?.Top?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.BorderLeft:
+									case eStyleClass.Left:
 										returnStyle = rule.Style?.Border?.Left?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.BorderRight:
+									case eStyleClass.Right:
 										returnStyle = rule.Style?.Border?.Right?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.BorderDiagonal:
+									case eStyleClass.Diagonal:
+									case eStyleClass.DiagonalUp:
+									case eStyleClass.DiagonalDown:
 										// Conditional formatting rules are never consulted for the
 										// diagonal, so only the cell's own style can report one.
 										returnStyle = ExcelBorderStyle.None;
@@ -121,9 +131,8 @@ namespace BrinoNo.Revit.ExcelReader
 							Color? backColor = rule.Style?.Fill?.BackgroundColor?.Color;
 							if (backColor != null)
 							{
-								// ColorTranslator.ToHtml can return a colour name rather than hex
-								// for named colours, so the result is not always an RGB string.
-								color = ColorTranslator.ToHtml((Color)backColor).Replace("#", "");
+								// Written as ARGB hex, the form the cell style's Rgb has.
+								color = ((Color)backColor).ToArgb().ToString("X8");
 							}
 						}
 					}
@@ -152,15 +161,11 @@ namespace BrinoNo.Revit.ExcelReader
 				{
 					foreach (var rule in rnfs.Worksheet.ConditionalFormatting)
 					{
-						var addresses = GetAddreses(rule.Address);
-						if (addresses != null && addresses.Count > 0)
+						// Only the cell's top-left corner (_fromRow, _fromCol) is matched, so
+						// a multi-cell range picks up rules covering its first cell only.
+						if (IsCellInAddress(rule.Address, eCell._fromRow, eCell._fromCol))
 						{
-							// Only the cell's top-left corner (_fromRow, _fromCol) is matched, so
-							// a multi-cell range picks up rules covering its first cell only.
-							if (addresses.Any(x => x.Item1 == eCell._fromRow && x.Item2 == eCell._fromCol))
-							{
-								conitionals.Add(rule);
-							}
+							conitionals.Add(rule);
 						}
 					}
 				}
@@ -174,6 +179,23 @@ namespace BrinoNo.Revit.ExcelReader
 				conitionals = conitionals.OrderBy(x => x.Priority).ToList();
 			}
 			return conitionals;
+		}
+
+		/// <summary>
+		/// Tests the bounds of each space-separated range, so whole-column or whole-row rules are not
+		/// expanded cell by cell as GetAddreses does.
+		/// </summary>
+		private static bool IsCellInAddress(EReaderAddress address, int row, int col)
+		{
+			foreach (var item in address.AddressSpaceSeparated.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				if (EReaderCellBase.GetRowColFromAddress(item.Trim(), out int rowFrom, out int colFrom, out int rowTo, out int colTo) &&
+					row >= rowFrom && row <= rowTo && col >= colFrom && col <= colTo)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		public static List<(int, int)> GetAddreses(EReaderAddress address)

@@ -1,7 +1,8 @@
 namespace BrinoNo.BimCore.Enums
 {
     /// <summary>
-    /// Where a parameter value comes from; the Host members mirror the plain ones.
+    /// Where a parameter value comes from; the Host members mirror the plain ones. Calculated values
+    /// belong to the element, TypeCalculated ones to its type.
     /// </summary>
     public enum ParameterSource
     {
@@ -19,5 +20,6 @@ namespace BrinoNo.BimCore.Enums
         HostTypeShared = 11,
         HostFamily = 12,
         HostFamilyShared = 13,
+        TypeCalculated = 14,
     }
 }

@@ -36,6 +36,12 @@ namespace Ac.Mui
             return defaultValue;
         }
 
+        public static string GetString(string key, params object[] args)
+        {
+            string format = GetString(key);
+            return args == null || args.Length == 0 ? format : string.Format(format, args);
+        }
+
         public static void SetControlsText(System.Windows.Forms.Control control)
         {
             if (control == null)

@@ -7,6 +7,8 @@ namespace Autodesk.Revit.DB
 
         public bool IsBound { get; internal set; }
 
+        public Reference Reference { get; internal set; }
+
         public double Length => IsBound ? GetLengthInternal() : double.PositiveInfinity;
 
         public double ApproximateLength => Length;
@@ -20,6 +22,8 @@ namespace Autodesk.Revit.DB
         public double Distance(XYZ point) => Project(point).Distance;
 
         public abstract Curve Clone();
+
+        public void MakeUnbound() { IsBound = false; }
 
         internal abstract double GetLengthInternal();
     }

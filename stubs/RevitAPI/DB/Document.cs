@@ -28,6 +28,8 @@ namespace Autodesk.Revit.DB
 
         public bool IsFamilyDocument { get; internal set; }
 
+        public Autodesk.Revit.ApplicationServices.Application Application { get; internal set; }
+
         public bool IsReadOnly { get; internal set; }
 
         public bool IsModified { get; internal set; }
@@ -36,9 +38,41 @@ namespace Autodesk.Revit.DB
 
         public bool IsModifiable => ActiveTransaction != null;
 
+        public DisplayUnit DisplayUnitSystem { get; internal set; } = DisplayUnit.METRIC;
+
         public View ActiveView { get; internal set; }
 
         public Settings Settings => _settings ?? (_settings = new Settings(this));
+
+        private Autodesk.Revit.Creation.Document _create;
+
+        public Autodesk.Revit.Creation.Document Create => _create ?? (_create = new Autodesk.Revit.Creation.Document(this));
+
+        public Units GetUnits() => new Units(DisplayUnitSystem == DisplayUnit.IMPERIAL ? UnitSystem.Imperial : UnitSystem.Metric);
+
+        public bool LoadFamily(string filename) => LoadFamily(filename, out Family _);
+
+        /// <summary>
+        /// Reads the family file (see FamilyXml) into the document. False, and no family, when the
+        /// file is missing or a family of that name is already loaded, as Revit does for an
+        /// unchanged family.
+        /// </summary>
+        public bool LoadFamily(string filename, out Family family)
+        {
+            CheckModifiable();
+            family = null;
+            if (IsFamilyDocument)
+                throw new Autodesk.Revit.Exceptions.InvalidOperationException("A family cannot be loaded into a family document by this stand-in.");
+            if (string.IsNullOrEmpty(filename) || !System.IO.File.Exists(filename))
+                return false;
+            string name = (string)System.Xml.Linq.XDocument.Load(filename).Root?.Attribute("name") ?? System.IO.Path.GetFileNameWithoutExtension(filename);
+            if (AllElements.OfType<Family>().Any(f => f.Name == name))
+                return false;
+            family = FamilyXml.Load(this, filename);
+            return true;
+        }
+
+        internal string ActiveTransactionName => ActiveTransaction?.GetName();
 
         public Element GetElement(ElementId id)
         {

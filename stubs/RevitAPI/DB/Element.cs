@@ -45,6 +45,18 @@ namespace Autodesk.Revit.DB
 
         public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
 
+        private Location _location;
+
+        public Location Location
+        {
+            get => _location;
+            internal set
+            {
+                _location = value;
+                if (value != null) value.Owner = this;
+            }
+        }
+
         public bool Pinned
         {
             get => _pinned;
@@ -62,7 +74,47 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameterId)
         {
             if (parameterId == BuiltInParameter.INVALID) return null;
-            return _parameters.FirstOrDefault(p => p.Definition is InternalDefinition d && d.BuiltInParameter == parameterId);
+            return _parameters.FirstOrDefault(p => p.Definition is InternalDefinition d && d.BuiltInParameter == parameterId)
+                ?? IdentityParameter(parameterId);
+        }
+
+        /// <summary>
+        /// The read-only parameters Revit keeps on every element from its own data: the type and
+        /// family of an instance, the family and type names of a type.
+        /// </summary>
+        private Parameter IdentityParameter(BuiltInParameter parameterId)
+        {
+            ElementType type = this as ElementType;
+            object value;
+            StorageType storage = StorageType.String;
+            switch (parameterId)
+            {
+                case BuiltInParameter.ELEM_TYPE_PARAM:
+                    if (type != null || _typeId == ElementId.InvalidElementId) return null;
+                    value = _typeId;
+                    storage = StorageType.ElementId;
+                    break;
+                case BuiltInParameter.ELEM_FAMILY_PARAM:
+                    Element familyType = type ?? Document?.GetElement(_typeId);
+                    if (!(familyType is FamilySymbol symbol) || symbol.Family == null) return null;
+                    value = symbol.Family.Id;
+                    storage = StorageType.ElementId;
+                    break;
+                case BuiltInParameter.SYMBOL_FAMILY_NAME_PARAM:
+                    if (type == null) return null;
+                    value = type.FamilyName;
+                    break;
+                case BuiltInParameter.SYMBOL_NAME_PARAM:
+                case BuiltInParameter.ALL_MODEL_TYPE_NAME:
+                    if (type == null) return null;
+                    value = type.Name;
+                    break;
+                default:
+                    return null;
+            }
+            var parameter = new Parameter(this, new InternalDefinition(parameterId.ToString(), parameterId, null, null), storage, true);
+            parameter.InitValue(value);
+            return parameter;
         }
 
         public Parameter get_Parameter(Guid guid) => _parameters.FirstOrDefault(p => p.IsShared && p.GUID == guid);
@@ -81,6 +133,23 @@ namespace Autodesk.Revit.DB
 
         public IList<Parameter> GetOrderedParameters() => _parameters.ToList();
 
+        public GeometryElement get_Geometry(Options options)
+        {
+            IList<GeometryObject> objects = BuildGeometry(options ?? new Options());
+            return objects.Count == 0 ? null : new GeometryElement(objects);
+        }
+
+        public BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            List<XYZ> points = BuildGeometry(new Options()).SelectMany(GeometryPoints).ToList();
+            if (points.Count == 0) return null;
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)),
+                Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z))
+            };
+        }
+
         public ElementId GetTypeId() => _typeId;
 
         public ElementId ChangeTypeId(ElementId typeId)
@@ -93,6 +162,12 @@ namespace Autodesk.Revit.DB
         }
 
         public void Dispose() { }
+
+        public static ChangeType GetChangeTypeAny() => new ChangeType("Any");
+
+        public static ChangeType GetChangeTypeElementAddition() => new ChangeType("ElementAddition");
+
+        public static ChangeType GetChangeTypeGeometry() => new ChangeType("Geometry");
 
         internal void SetNameInternal(string name) { _name = name ?? string.Empty; }
 
@@ -121,5 +196,35 @@ namespace Autodesk.Revit.DB
         internal bool RemoveParameter(Parameter parameter) => _parameters.Remove(parameter);
 
         internal virtual bool DependsOn(ElementId id) => false;
+
+        internal List<GeometryObject> GeometryObjects { get; } = new List<GeometryObject>();
+
+        internal virtual IList<GeometryObject> BuildGeometry(Options options) => GeometryObjects;
+
+        internal int GeometryIndexOf(GeometryObject geometry)
+        {
+            var pieces = new List<GeometryObject>();
+            foreach (GeometryObject o in BuildGeometry(new Options()))
+            {
+                pieces.Add(o);
+                if (o is Solid solid)
+                {
+                    pieces.AddRange(solid.Faces.Cast<GeometryObject>());
+                    pieces.AddRange(solid.Edges.Cast<GeometryObject>());
+                }
+            }
+            return pieces.IndexOf(geometry);
+        }
+
+        private static IEnumerable<XYZ> GeometryPoints(GeometryObject geometry)
+        {
+            if (geometry is Solid solid)
+                return solid.Faces.Cast<PlanarFace>().SelectMany(f => f.Vertices);
+            if (geometry is Curve curve && curve.IsBound)
+                return new[] { curve.GetEndPoint(0), curve.GetEndPoint(1) };
+            if (geometry is Point point)
+                return new[] { point.Coord };
+            return Enumerable.Empty<XYZ>();
+        }
     }
 }

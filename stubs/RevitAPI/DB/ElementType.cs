@@ -15,6 +15,14 @@ namespace Autodesk.Revit.DB
 
         public bool CanBeRenamed => true;
 
+        internal System.Drawing.Bitmap PreviewImage { get; set; }
+
+        public System.Drawing.Bitmap GetPreviewImage(System.Drawing.Size size)
+        {
+            if (PreviewImage == null) return null;
+            return new System.Drawing.Bitmap(PreviewImage, size);
+        }
+
         public virtual ElementType Duplicate(string name)
         {
             if (Document == null) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The type is not in a document.");

@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
 
         internal Document FamilyDocument { get; set; }
 
+        internal List<FamilyXmlParameter> InstanceParameters { get; } = new List<FamilyXmlParameter>();
+
         public ISet<ElementId> GetFamilySymbolIds() =>
             new HashSet<ElementId>(Document?.AllElements.OfType<FamilySymbol>().Where(s => s.FamilyId == Id).Select(s => s.Id)
                 ?? Enumerable.Empty<ElementId>());

@@ -34,8 +34,101 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        private SketchPlane _sketchPlane;
+
+        public SketchPlane SketchPlane
+        {
+            get => _sketchPlane;
+            set
+            {
+                Document?.CheckModifiable();
+                SketchPlane old = _sketchPlane;
+                _sketchPlane = value;
+                Document?.RecordUndo(() => _sketchPlane = old);
+            }
+        }
+
+        public BoundingBoxXYZ CropBox { get; set; } = new BoundingBoxXYZ { Min = new XYZ(-100, -100, -100), Max = new XYZ(100, 100, 100) };
+
+        public bool CropBoxActive { get; set; }
+
+        private readonly System.Collections.Generic.HashSet<ElementId> _hidden = new System.Collections.Generic.HashSet<ElementId>();
+
+        /// <summary>
+        /// View names are unique in a project, as in Revit: a taken name is refused.
+        /// </summary>
+        public override string Name
+        {
+            get => base.Name;
+            set
+            {
+                if (string.IsNullOrWhiteSpace(value))
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("The view name is empty.", nameof(value));
+                if (Document != null && System.Linq.Enumerable.Any(Document.AllElements, e => e is View v && v != this && v.Name == value))
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("The name \"" + value + "\" is already in use.", nameof(value));
+                base.Name = value;
+            }
+        }
+
+        public bool CanViewBeDuplicated(ViewDuplicateOption option) => !IsTemplate && option != ViewDuplicateOption.AsDependent;
+
+        /// <summary>
+        /// A new view with the same settings named "&lt;name&gt; Copy N"; WithDetailing also copies
+        /// the elements drawn in this view (detail lines, text, tags, legend components).
+        /// </summary>
+        public ElementId Duplicate(ViewDuplicateOption duplicateOption)
+        {
+            Document.CheckModifiable();
+            if (!CanViewBeDuplicated(duplicateOption))
+                throw new Autodesk.Revit.Exceptions.InvalidOperationException("The view cannot be duplicated with this option.");
+            var copy = (View)ElementTransformUtils.Copy(this, Document, null, null);
+            int n = 1;
+            while (System.Linq.Enumerable.Any(Document.AllElements, e => e is View v && v.Name == Name + " Copy " + n)) n++;
+            copy.SetNameInternal(Name + " Copy " + n);
+            if (duplicateOption == ViewDuplicateOption.WithDetailing)
+                foreach (Element owned in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Document.AllElements, e => e.OwnerViewId == Id)))
+                    ElementTransformUtils.Copy(owned, Document, null, copy.Id);
+            return copy.Id;
+        }
+
+        public void HideElements(System.Collections.Generic.ICollection<ElementId> elementIds)
+        {
+            Document.CheckModifiable();
+            foreach (ElementId id in elementIds)
+            {
+                if (!_hidden.Add(id)) continue;
+                ElementId hidden = id;
+                Document.RecordUndo(() => _hidden.Remove(hidden));
+            }
+        }
+
+        public void UnhideElements(System.Collections.Generic.ICollection<ElementId> elementIds)
+        {
+            Document.CheckModifiable();
+            foreach (ElementId id in elementIds)
+            {
+                if (!_hidden.Remove(id)) continue;
+                ElementId shown = id;
+                Document.RecordUndo(() => _hidden.Add(shown));
+            }
+        }
+
+        public bool IsElementHidden(ElementId elementId) => _hidden.Contains(elementId);
+
+        internal void CopyViewFrom(View source)
+        {
+            ViewType = source.ViewType;
+            IsTemplate = false;
+            Origin = source.Origin;
+            ViewDirection = source.ViewDirection;
+            UpDirection = source.UpDirection;
+            RightDirection = source.RightDirection;
+            _scale = source._scale;
+        }
+
         internal virtual bool ShowsElement(Element element) =>
             !(element is ElementType) && !(element is View)
-            && (element.OwnerViewId == ElementId.InvalidElementId || element.OwnerViewId == Id);
+            && (element.OwnerViewId == ElementId.InvalidElementId || element.OwnerViewId == Id)
+            && !_hidden.Contains(element.Id);
     }
 }

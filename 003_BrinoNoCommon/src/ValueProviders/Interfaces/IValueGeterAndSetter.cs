@@ -1,4 +1,3 @@
-using BrinoNo.ElementUtils.Classes;
 using BrinoNo.Utilities;
 using Autodesk.Revit.DB;
 namespace BrinoNo.Common.ValueProviders.Interfaces

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using BrinoNo.Common.Extensions;
+using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Base;
 using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Events;
 using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Services;
@@ -22,6 +22,7 @@ using BrinoNo.Utilities;
 using Prism.Events;
 using System.IO;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 
 namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 {

@@ -1,3 +1,4 @@
+using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.CommonControls.Services;
 using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Services;
 using BrinoNo.Repository.Common;

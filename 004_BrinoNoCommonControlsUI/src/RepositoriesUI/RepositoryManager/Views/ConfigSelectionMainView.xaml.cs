@@ -1,6 +1,3 @@
-using BrinoNo.CommonControls.Config;
-using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModel;
-
 using System.Windows;
 using System.Windows.Controls;
 

@@ -11,8 +11,55 @@ using System.Data;
 
 namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
 {
-    public class AutoSortGrids
+    public class SortGrids
     {
+        /// <summary>
+        /// Renumbers the grids of the document by the saved settings, after the settings dialog
+        /// when asked for. Without an open transaction one named transactionName is used.
+        /// </summary>
+        public static void Sort(Document doc, bool showSettings, string transactionName)
+        {
+            SortGridsXmlObject xmlSettings = LoadSettings();
+            if (showSettings)
+            {
+                using (var form = new FormSortGrids(xmlSettings))
+                {
+                    if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return;
+                }
+                GetProductAndSubProduct(out string product, out string subProduct);
+                ApplicationData.SerializeXml(xmlSettings, FormSortGrids.XmlFileName, product, subProduct);
+            }
+
+            if (doc.IsModifiable)
+            {
+                AutomaticSort(doc, xmlSettings.GetSelectedSettings());
+                return;
+            }
+            using (Transaction transaction = new Transaction(doc, string.IsNullOrEmpty(transactionName) ? "Sort Grids" : transactionName))
+            {
+                transaction.Start();
+                AutomaticSort(doc, xmlSettings.GetSelectedSettings());
+                transaction.Commit();
+            }
+        }
+
+        public static SortGridsXmlObject LoadSettings()
+        {
+            return DeserializeSettings();
+        }
+
+        private static void GetProductAndSubProduct(out string product, out string subProduct)
+        {
+            product = ConfigAppDomain.GetValue("ApplicationData_ProductDOC2", Resources.ApplicationData_ProductDOC2);
+            subProduct = ConfigAppDomain.GetValue("ApplicationData_SubProductDOC2", Resources.ApplicationData_SubProductDOC2);
+            if (string.IsNullOrEmpty(subProduct))
+            {
+                product = ConfigAppDomain.GetValue("AutoSortGrids_ApplicationData_ProductDOC2", product);
+                subProduct = ConfigAppDomain.GetValue("AutoSortGrids_ApplicationData_SubProductDOC2", subProduct);
+            }
+        }
+
         public static void AutomaticSort(Document doc, List<string> settingsList)
         {
             System.Collections.Generic.Dictionary<string, string> defaultStartMarks =
@@ -22,6 +69,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
             defaultStartMarks["H"] = "A";
             defaultStartMarks["V"] = "1";
             DataTable dtGridData = BuildDataTable(doc);
+            if (dtGridData == null)
+                return;
 
             FormProgressThread.ProgressStatus(Localization.GetString("messageSortingGrids"));
 
@@ -54,12 +103,11 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                     int prefixIndex = -1;
                     string postFix = "";
                     GetMarkAlgorithm(startMarkValue, ref prefixIndex, ref postFix);
-                    // A start mark with two kind changes cannot be split into prefix and counter.
-                    // This returns from the whole method, so the remaining groups are not renamed
-                    // and the progress form is not finished.
+                    // A start mark with two kind changes cannot be split into prefix and counter,
+                    // so this group is left as it is.
                     if (prefixIndex == -2)
                     {
-                        return;
+                        continue;
                     }
 
                     // 1.2 Parce symbols and find prefix and middle part
@@ -182,9 +230,10 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                 }
 
                 // The repeated-letter scheme is used only if the group fits before the alphabet
-                // runs out. The row count must be at most 27 minus the start letter's number.
+                // runs out. The row count must be at most the alphabet's letter count plus one
+                // minus the start letter's number.
                 // Otherwise false is returned and normal prefix numbering is used.
-                if ((dtGridData.Rows.Count > 27 - startMark) == false)
+                if ((dtGridData.Rows.Count > alphabetInfo.NumberOfLetters + 1 - startMark) == false)
                 {
                     for (int i = 0; i < dtGridData.Rows.Count; i++)
                     {
@@ -438,6 +487,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                             string messagePseudoMarks = Localization.GetString("messagePseudoMarks");
                             string messageBoxTitle = Localization.GetString("messageBoxCaptionMessage");
 
+                            BrinoNo.Revit.Extentions.Utilities.MessageBoxUtilities.ShowMessage1(message + " " + messageAdditional + " " + messagePseudoMarks, System.Windows.Forms.MessageBoxIcon.Warning);
                             isUnableToRenameMessageShown = true;
                         }
                     }

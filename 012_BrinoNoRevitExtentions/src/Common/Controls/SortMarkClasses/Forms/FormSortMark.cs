@@ -559,7 +559,7 @@ public partial class FormSortMark
 					// For a built-in parameter the internal name must parse as a BuiltInParameter
 					// member, or Enum.Parse throws. When it parses to INVALID, the parameter's own
 					// BiP is used instead.
-					if (param.Type == SMParameter.ParameterType.BuildInParameter)
+					if (param.Type == SMParameter.ParameterType.Built)
 						bip = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), param.InternalName);
 
 					if (bip == BuiltInParameter.INVALID)
@@ -663,7 +663,7 @@ public partial class FormSortMark
 		IValueProvider<Element, Parameter> parameterProvider = new EmptyParameterProvider();
 		if (bip != BuiltInParameter.INVALID)
 		{
-			if (smParam.Source == Config.SMParameter.ParameterSource.Type)
+			if (smParam.Source == Config.SMParameter.ParameterSource.TypeParameter)
 			{
 				parameterProvider = new ParameterByTypeBuiltInProvider(bip);
 			}
@@ -682,24 +682,24 @@ public partial class FormSortMark
 		}
 		else
 		{
-			// By-name lookup: TypeShared marks a shared type parameter and InstanceShared marks a
-			// shared instance parameter. For the host sources the shared flag is tested against
-			// TypeShared.
-			if (smParam.Source == Config.SMParameter.ParameterSource.Type || smParam.Source == Config.SMParameter.ParameterSource.TypeShared)
+			// By-name lookup: SharedTypeParameter marks a shared type parameter and SharedParameter
+			// marks a shared instance parameter. For the host sources the shared flag is tested
+			// against SharedTypeParameter.
+			if (smParam.Source == Config.SMParameter.ParameterSource.TypeParameter || smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter)
 			{
-				parameterProvider = new ParameterByTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.TypeShared);
+				parameterProvider = new ParameterByTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter);
 			}
 			else if (smParam.Source == Config.SMParameter.ParameterSource.HostType)
 			{
-				parameterProvider = new ParameterByHostTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.TypeShared);
+				parameterProvider = new ParameterByHostTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter);
 			}
 			else if (smParam.Source == Config.SMParameter.ParameterSource.Host)
 			{
-				parameterProvider = new ParameterByHostParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.TypeShared);
+				parameterProvider = new ParameterByHostParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter);
 			}
 			else
 			{
-				parameterProvider = new ParameterByParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.InstanceShared);
+				parameterProvider = new ParameterByParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedParameter);
 			}
 		}
 

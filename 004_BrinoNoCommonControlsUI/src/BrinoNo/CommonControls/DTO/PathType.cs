@@ -1,0 +1,11 @@
+namespace BrinoNo.CommonControls.DTO
+{
+    /// <summary>
+    /// Where a configurations folder lives.
+    /// </summary>
+    public enum PathType
+    {
+        Local,
+        Network
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.ElementExtentions
+{
+    /// <summary>
+    /// A document seen from the main (host) document: the document itself and the transform that
+    /// places its coordinates in the main document (identity for the main document).
+    /// </summary>
+    public class DocumentInfo
+    {
+        public DocumentInfo(Document doc) : this(doc, Transform.Identity, false) { }
+
+        public DocumentInfo(Document doc, Transform transformToMainDocument, bool isLinked)
+        {
+            Doc = doc;
+            TransformToMainDocument = transformToMainDocument ?? Transform.Identity;
+            IsLinked = isLinked;
+        }
+
+        public Document Doc { get; }
+        public Transform TransformToMainDocument { get; }
+        public bool IsLinked { get; }
+
+        public XYZ OfPointInMainDocument(XYZ point) => TransformToMainDocument.OfPoint(point);
+
+        public XYZ OfVectorInMainDocument(XYZ vector) => TransformToMainDocument.OfVector(vector);
+
+        public XYZ OfPointInInstance(XYZ pointInMainDocument) => OfVectorInInstance(pointInMainDocument - TransformToMainDocument.Origin);
+
+        public XYZ OfVectorInInstance(XYZ vectorInMainDocument)
+        {
+            Transform t = TransformToMainDocument;
+            return new XYZ(vectorInMainDocument.DotProduct(t.BasisX), vectorInMainDocument.DotProduct(t.BasisY), vectorInMainDocument.DotProduct(t.BasisZ));
+        }
+
+        /// <summary>
+        /// The documents linked into the given one; the stand-in model has no link instances, so
+        /// only loaded links would appear here.
+        /// </summary>
+        public static List<DocumentInfo> GetLinkedDocumentsInformation(Document document) => new List<DocumentInfo>();
+    }
+}

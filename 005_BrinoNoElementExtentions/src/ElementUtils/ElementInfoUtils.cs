@@ -1,0 +1,40 @@
+using System;
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.ElementUtils
+{
+    public static class ElementInfoUtils
+    {
+        /// <summary>
+        /// The element's type as an element, or null. When a class is given, a type of another
+        /// class counts as none.
+        /// </summary>
+        public static Element GetObjectTypeAsElement(Element element, Type typeClass)
+        {
+            if (element?.Document == null) return null;
+            ElementId typeId = element.GetTypeId();
+            if (typeId == null || typeId == ElementId.InvalidElementId) return null;
+            Element type = element.Document.GetElement(typeId);
+            if (type != null && typeClass != null && !typeClass.IsInstanceOfType(type)) return null;
+            return type;
+        }
+
+        public static ElementType GetObjectTypeAsElementType(Element element) =>
+            GetObjectTypeAsElement(element, typeof(ElementType)) as ElementType;
+
+        /// <summary>
+        /// The element's unique id prefixed by the document it lives in (its path, or its title when
+        /// it was never saved), so that elements of different documents never share an id.
+        /// </summary>
+        public static string GetFullId(Element element)
+        {
+            if (element == null) return string.Empty;
+            Document document = element.Document;
+            string documentKey = document == null ? string.Empty
+                : (string.IsNullOrEmpty(document.PathName) ? document.Title : document.PathName);
+            return documentKey + "_" + element.UniqueId;
+        }
+
+        public static string GetElementUniqueSpecificId(Element element) => GetFullId(element);
+    }
+}

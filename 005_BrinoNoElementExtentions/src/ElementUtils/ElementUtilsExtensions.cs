@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.ElementUtils
+{
+    /// <summary>
+    /// The ParameterUtilsAc, ElementInfoUtils and DocumentUtils helpers as extension methods.
+    /// </summary>
+    public static class ElementUtilsExtensions
+    {
+        public static Parameter GetParameter(this Element element, BuiltInParameter builtInParameter) =>
+            ParameterUtilsAc.GetParameter(element, builtInParameter);
+
+        public static Parameter GetParameter(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameter(element, parameterName);
+
+        public static ParameterSet ParametersSet(this Element element) => ParameterUtilsAc.ParametersSet(element);
+
+        public static object GetParameterValue(this Element element, BuiltInParameter builtInParameter) =>
+            ParameterUtilsAc.GetParameterValue(element, builtInParameter);
+
+        public static object GetParameterValue(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameterValue(element, parameterName);
+
+        public static int GetParameterValueAsInteger(this Element element, BuiltInParameter builtInParameter, int defaultValue)
+        {
+            Parameter parameter = ParameterUtilsAc.GetParameter(element, builtInParameter);
+            if (parameter == null || !parameter.HasValue || parameter.StorageType != StorageType.Integer) return defaultValue;
+            return parameter.AsInteger();
+        }
+
+        public static Element GetParameterValueAsElement(this Element element, BuiltInParameter builtInParameter) =>
+            ParameterUtilsAc.GetParameterValueAsElement(element, builtInParameter);
+
+        public static double? GetParameterValueAsDoubleNullable(this Element element, string parameterName)
+        {
+            Parameter parameter = ParameterUtilsAc.GetParameter(element, parameterName);
+            if (parameter == null || !parameter.HasValue) return null;
+            if (parameter.StorageType == StorageType.Double) return parameter.AsDouble();
+            if (parameter.StorageType == StorageType.Integer) return parameter.AsInteger();
+            return null;
+        }
+
+        public static double GetParameterValueAsDoubleNotNullable(this Element element, BuiltInParameter builtInParameter) =>
+            ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(ParameterUtilsAc.GetParameter(element, builtInParameter));
+
+        public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, object value) =>
+            ParameterUtilsAc.SetParameterValue(element, builtInParameter, value);
+
+        public static bool SetParameterValue(this Element element, string parameterName, object value) =>
+            ParameterUtilsAc.SetParameterValue(element, parameterName, value);
+
+        /// <summary>
+        /// Converts the value to the given type first (e.g. a grid cell's text to double), then writes it.
+        /// </summary>
+        public static bool SetParameterValue(this Element element, string parameterName, object value, Type valueType)
+        {
+            object converted = value;
+            try {
+                if (value != null && valueType != null && value != DBNull.Value && !valueType.IsInstanceOfType(value))
+                    converted = Convert.ChangeType(value, Nullable.GetUnderlyingType(valueType) ?? valueType, CultureInfo.CurrentCulture);
+            }
+            catch { return false; }
+            return ParameterUtilsAc.SetParameterValue(element, parameterName, converted == DBNull.Value ? null : converted);
+        }
+
+        /// <summary>
+        /// Writes a value typed by the user: numbers are read in the user's culture, then in the invariant one.
+        /// </summary>
+        public static bool SetParameterValueString(this Element element, string parameterName, string value)
+        {
+            Parameter parameter = ParameterUtilsAc.GetParameter(element, parameterName);
+            if (parameter == null) return false;
+            switch (parameter.StorageType) {
+                case StorageType.Double:
+                    if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out double d)
+                        || double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                        return ParameterUtilsAc.SetParameterValue(parameter, d);
+                    return false;
+                case StorageType.Integer:
+                    if (int.TryParse(value, NumberStyles.Integer, CultureInfo.CurrentCulture, out int i))
+                        return ParameterUtilsAc.SetParameterValue(parameter, i);
+                    return ParameterUtilsAc.SetParameterValue(parameter, value);
+                default:
+                    return ParameterUtilsAc.SetParameterValue(parameter, value);
+            }
+        }
+
+        public static Element GetObjectTypeAsElement(this Element element, Type typeClass = null) =>
+            ElementInfoUtils.GetObjectTypeAsElement(element, typeClass);
+
+        public static ElementType GetObjectTypeAsElementType(this Element element) => ElementInfoUtils.GetObjectTypeAsElementType(element);
+
+        public static string GetFullId(this Element element) => ElementInfoUtils.GetFullId(element);
+
+        /// <summary>
+        /// "Family: Type" for a type or for an element through its type; the name alone when there is no family.
+        /// </summary>
+        public static string GetFamilyAndTypeName(this Element element)
+        {
+            if (element == null) return string.Empty;
+            ElementType type = element as ElementType ?? ElementInfoUtils.GetObjectTypeAsElementType(element);
+            string typeName = type?.Name ?? element.Name ?? string.Empty;
+            string familyName = type?.FamilyName ?? string.Empty;
+            return string.IsNullOrEmpty(familyName) ? typeName : familyName + ": " + typeName;
+        }
+
+        public static string GetViewName(this View view) => view?.Name ?? string.Empty;
+
+        public static void SetViewName(this View view, string name)
+        {
+            if (view != null && !string.IsNullOrEmpty(name) && view.Name != name) view.Name = name;
+        }
+
+        public static ICollection<ElementId> DeleteElement(this Document document, Element element) =>
+            DocumentUtils.DeleteElement(document, element);
+    }
+}

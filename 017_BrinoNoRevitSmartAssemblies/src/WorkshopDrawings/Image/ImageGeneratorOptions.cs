@@ -1,0 +1,9 @@
+using System;
+
+namespace BrinoNo.WorkshopDrawings.Image
+{
+    [Serializable]
+    public class ImageGeneratorOptions
+    {
+    }
+}

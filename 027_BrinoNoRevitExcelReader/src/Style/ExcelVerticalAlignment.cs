@@ -1,0 +1,11 @@
+namespace BrinoNo.Revit.ExcelReader.Style
+{
+    public enum ExcelVerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom,
+        Distributed,
+        Justify
+    }
+}

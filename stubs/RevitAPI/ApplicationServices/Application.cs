@@ -1,0 +1,33 @@
+// Stand-in for Revit's Autodesk.Revit.ApplicationServices.Application: the running session with its open documents.
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public class Application
+    {
+        private readonly List<Document> _documents = new List<Document>();
+
+        internal Application() { }
+
+        public double ShortCurveTolerance => Line.ShortCurveTolerance;
+
+        public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+
+        internal IList<Document> OpenDocuments => _documents;
+
+        internal Document ActiveDocument { get; private set; }
+
+        internal void Activate(Document document)
+        {
+            if (document == null)
+            {
+                ActiveDocument = null;
+                return;
+            }
+            if (!_documents.Contains(document)) _documents.Add(document);
+            document.Application = this;
+            ActiveDocument = document;
+        }
+    }
+}

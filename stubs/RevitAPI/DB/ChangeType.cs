@@ -1,0 +1,12 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ChangeType: which kind of element change triggers an updater.
+namespace Autodesk.Revit.DB
+{
+    public class ChangeType
+    {
+        internal ChangeType(string kind) { Kind = kind; }
+
+        internal string Kind { get; }
+
+        public static ChangeType ConcatenateChangeTypes(ChangeType first, ChangeType second) => new ChangeType(first.Kind + "|" + second.Kind);
+    }
+}

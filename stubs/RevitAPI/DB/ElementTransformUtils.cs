@@ -1,0 +1,74 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ElementTransformUtils: moves and copies elements by a vector.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public static class ElementTransformUtils
+    {
+        public static void MoveElement(Document document, ElementId elementToMove, XYZ translation)
+        {
+            document.CheckModifiable();
+            Element element = document.GetElement(elementToMove)
+                ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementToMove));
+            if (element is Dimension dimension)
+                dimension.Move(translation);
+            else if (element.Location is LocationPoint point)
+                point.Point = point.Point + translation;
+            else if (element.Location is LocationCurve curve && curve.Curve is Line line)
+                curve.Curve = Line.CreateBound(line.GetEndPoint(0) + translation, line.GetEndPoint(1) + translation);
+            else
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The element cannot be moved.", nameof(elementToMove));
+        }
+
+        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
+        {
+            foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);
+        }
+
+        public static ICollection<ElementId> CopyElement(Document document, ElementId elementId, XYZ translation) =>
+            CopyElements(document, new List<ElementId> { elementId }, translation);
+
+        public static ICollection<ElementId> CopyElements(Document document, ICollection<ElementId> elementIds, XYZ translation)
+        {
+            document.CheckModifiable();
+            var copies = new List<ElementId>();
+            foreach (ElementId id in elementIds)
+            {
+                Element source = document.GetElement(id)
+                    ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementIds));
+                copies.Add(Copy(source, document, translation, null).Id);
+            }
+            return copies;
+        }
+
+        /// <summary>
+        /// A new element of the same class, name, category, type, owner view and parameters,
+        /// placed by translation. ownerViewId moves a view-specific copy to another view.
+        /// </summary>
+        internal static Element Copy(Element source, Document target, XYZ translation, ElementId ownerViewId)
+        {
+            var copy = (Element)Activator.CreateInstance(source.GetType(), true);
+            copy.SetNameInternal(source.Name);
+            copy.SetCategoryInternal(source.Category?.Id);
+            copy.SetTypeIdInternal(source.GetTypeId());
+            copy.OwnerViewId = ownerViewId ?? source.OwnerViewId;
+            copy.LevelId = source.LevelId;
+            foreach (Parameter p in source.GetOrderedParameters())
+                copy.AddParameter(p.Definition, p.StorageType, p.RawValue, p.IsReadOnly, p.Id);
+            if (source.Location is LocationPoint point) copy.Location = new LocationPoint(point.Point, point.Rotation);
+            else if (source.Location is LocationCurve curve) copy.Location = new LocationCurve(curve.Curve.Clone());
+            if (copy is TextNote note) note.CopyTextFrom((TextNote)source);
+            if (copy is FamilyInstance instance && source is FamilyInstance original)
+            {
+                instance.HostId = original.HostId;
+                instance.FacingFlipped = original.FacingFlipped;
+                instance.HandFlipped = original.HandFlipped;
+            }
+            if (copy is View view && source is View sourceView) view.CopyViewFrom(sourceView);
+            target.AddElement(copy);
+            if (translation != null && !translation.IsZeroLength()) MoveElement(target, copy.Id, translation);
+            return copy;
+        }
+    }
+}

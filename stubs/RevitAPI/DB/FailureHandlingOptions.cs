@@ -1,0 +1,37 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FailureHandlingOptions: how a transaction treats the failures posted while it ends.
+namespace Autodesk.Revit.DB
+{
+    public class FailureHandlingOptions
+    {
+        internal FailureHandlingOptions() { }
+
+        internal IFailuresPreprocessor Preprocessor { get; private set; }
+
+        public bool ClearAfterRollback { get; private set; }
+
+        public bool DelayedMiniWarnings { get; private set; }
+
+        public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor)
+        {
+            Preprocessor = preprocessor;
+            return this;
+        }
+
+        public IFailuresPreprocessor GetFailuresPreprocessor() => Preprocessor;
+
+        public FailureHandlingOptions SetClearAfterRollback(bool clear)
+        {
+            ClearAfterRollback = clear;
+            return this;
+        }
+
+        public FailureHandlingOptions SetDelayedMiniWarnings(bool delayed)
+        {
+            DelayedMiniWarnings = delayed;
+            return this;
+        }
+
+        internal FailureHandlingOptions Clone() =>
+            new FailureHandlingOptions { Preprocessor = Preprocessor, ClearAfterRollback = ClearAfterRollback, DelayedMiniWarnings = DelayedMiniWarnings };
+    }
+}

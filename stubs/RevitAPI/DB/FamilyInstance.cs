@@ -1,0 +1,100 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FamilyInstance: a placed family type (a door or window in its host wall, a column...), with its named reference planes.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class FamilyInstance : Instance
+    {
+        internal FamilyInstance() { }
+
+        public FamilySymbol Symbol => Document?.GetElement(GetTypeId()) as FamilySymbol;
+
+        public Element Host => Document?.GetElement(HostId);
+
+        internal ElementId HostId { get; set; } = ElementId.InvalidElementId;
+
+        public bool FacingFlipped { get; internal set; }
+
+        public bool HandFlipped { get; internal set; }
+
+        /// <summary>
+        /// A hosted instance faces its host wall's exterior side; others face +Y turned by the
+        /// location's rotation.
+        /// </summary>
+        public XYZ FacingOrientation
+        {
+            get
+            {
+                XYZ facing = Host is Wall wall ? wall.Orientation
+                    : new XYZ(-System.Math.Sin(Rotation), System.Math.Cos(Rotation), 0);
+                return FacingFlipped ? facing.Negate() : facing;
+            }
+        }
+
+        public XYZ HandOrientation
+        {
+            get
+            {
+                XYZ hand = FacingOrientation.CrossProduct(XYZ.BasisZ).Normalize();
+                return HandFlipped ? hand.Negate() : hand;
+            }
+        }
+
+        public Transform GetTransform()
+        {
+            XYZ facing = FacingOrientation;
+            XYZ hand = HandOrientation;
+            var transform = Transform.CreateTranslation((Location as LocationPoint)?.Point ?? XYZ.Zero);
+            transform.BasisX = hand;
+            transform.BasisY = facing;
+            transform.BasisZ = hand.CrossProduct(facing);
+            return transform;
+        }
+
+        /// <summary>
+        /// Width from the type's "Width" parameter, depth from the host wall, height from the
+        /// type's "Height" parameter.
+        /// </summary>
+        internal double Width => Symbol?.LookupParameter("Width")?.AsDouble() ?? 3d;
+
+        internal double Depth => (Host as Wall)?.Width ?? Symbol?.LookupParameter("Depth")?.AsDouble() ?? 1d;
+
+        internal double Height => Symbol?.LookupParameter("Height")?.AsDouble() ?? 7d;
+
+        private double Rotation => (Location as LocationPoint)?.Rotation ?? 0d;
+
+        public IList<Reference> GetReferences(FamilyInstanceReferenceType referenceType)
+        {
+            XYZ point = (Location as LocationPoint)?.Point ?? XYZ.Zero;
+            XYZ hand = HandOrientation;
+            XYZ facing = FacingOrientation;
+            var references = new List<Reference>();
+            switch (referenceType)
+            {
+                case FamilyInstanceReferenceType.Left: references.Add(new Reference(this, point - hand * (Width / 2), hand)); break;
+                case FamilyInstanceReferenceType.CenterLeftRight: references.Add(new Reference(this, point, hand)); break;
+                case FamilyInstanceReferenceType.Right: references.Add(new Reference(this, point + hand * (Width / 2), hand)); break;
+                case FamilyInstanceReferenceType.Front: references.Add(new Reference(this, point + facing * (Depth / 2), facing)); break;
+                case FamilyInstanceReferenceType.CenterFrontBack: references.Add(new Reference(this, point, facing)); break;
+                case FamilyInstanceReferenceType.Back: references.Add(new Reference(this, point - facing * (Depth / 2), facing)); break;
+                case FamilyInstanceReferenceType.Bottom: references.Add(new Reference(this, point, XYZ.BasisZ)); break;
+                case FamilyInstanceReferenceType.Top: references.Add(new Reference(this, point + XYZ.BasisZ * Height, XYZ.BasisZ)); break;
+            }
+            return references;
+        }
+
+        internal override IList<GeometryObject> BuildGeometry(Options options)
+        {
+            if (!(Location is LocationPoint location)) return base.BuildGeometry(options);
+            XYZ hand = HandOrientation;
+            XYZ facing = FacingOrientation;
+            XYZ start = location.Point - hand * (Width / 2) - facing * (Depth / 2);
+            Solid solid = Solid.CreatePrism(start, hand, facing, Width, Depth, Height);
+            solid.SetReferences(this);
+            return new List<GeometryObject> { solid };
+        }
+
+        internal override bool DependsOn(ElementId id) => HostId == id;
+    }
+}

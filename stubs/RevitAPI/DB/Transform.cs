@@ -1,0 +1,41 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Transform: an affine map given by an origin and three basis vectors.
+namespace Autodesk.Revit.DB
+{
+    public class Transform
+    {
+        public Transform(Transform source)
+        {
+            Origin = source.Origin;
+            BasisX = source.BasisX;
+            BasisY = source.BasisY;
+            BasisZ = source.BasisZ;
+        }
+
+        private Transform(XYZ origin, XYZ basisX, XYZ basisY, XYZ basisZ)
+        {
+            Origin = origin;
+            BasisX = basisX;
+            BasisY = basisY;
+            BasisZ = basisZ;
+        }
+
+        public static Transform Identity => new Transform(XYZ.Zero, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ);
+
+        public static Transform CreateTranslation(XYZ vector) => new Transform(vector, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ);
+
+        public XYZ Origin { get; set; }
+
+        public XYZ BasisX { get; set; }
+
+        public XYZ BasisY { get; set; }
+
+        public XYZ BasisZ { get; set; }
+
+        public bool IsIdentity =>
+            Origin.IsAlmostEqualTo(XYZ.Zero) && BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
+
+        public XYZ OfPoint(XYZ point) => Origin + OfVector(point);
+
+        public XYZ OfVector(XYZ vec) => BasisX * vec.X + BasisY * vec.Y + BasisZ * vec.Z;
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Revit's Autodesk.Revit.UI.PushButtonData: a push button naming the assembly file and the IExternalCommand class it runs.
+namespace Autodesk.Revit.UI
+{
+    public class PushButtonData : ButtonData
+    {
+        public PushButtonData(string name, string text, string assemblyName, string className) : base(name, text)
+        {
+            AssemblyName = assemblyName;
+            ClassName = className;
+        }
+
+        public string AssemblyName { get; set; }
+
+        public string ClassName { get; set; }
+
+        public string AvailabilityClassName { get; set; }
+    }
+}
