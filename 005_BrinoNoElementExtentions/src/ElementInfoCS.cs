@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using BrinoNo.ElementUtils;
 
@@ -28,6 +29,20 @@ namespace BrinoNo.ElementExtentions
         public string FullId { get; private set; } = string.Empty;
 
         public void SetFullId() { FullId = ElementInfoUtils.GetFullId(Element); }
+
+        public void ReadNamesFromElement() => ReadNames();
+
+        /// <summary>
+        /// Adds the placed elements (not types) of the category in every given document.
+        /// </summary>
+        public static void GetCategoryElementInfoCS(List<Document> documents, Category category, ref List<ElementInfoCS> elements)
+        {
+            if (elements == null) elements = new List<ElementInfoCS>();
+            if (category == null || documents == null) return;
+            foreach (Document document in documents)
+                foreach (Element element in new FilteredElementCollector(document).OfCategoryId(category.Id).WhereElementIsNotElementType())
+                    elements.Add(new ElementInfoCS(element, true));
+        }
 
         public override string ToString() => Family_And_Type;
 

@@ -11,5 +11,29 @@ namespace BrinoNo.Geometry
         {
             return (e?.Location as LocationCurve)?.Curve;
         }
+
+        public static Line GetLocationCurveLine(this Element e)
+        {
+            return GetLocationCurveCurve(e) as Line;
+        }
+
+        public static XYZ GetLocationPointPoint(this Element e)
+        {
+            return (e?.Location as LocationPoint)?.Point;
+        }
+
+        /// <summary>
+        /// The middle of the location curve, or the location point.
+        /// </summary>
+        public static XYZ GelLocationMiddlePoint(this Element e)
+        {
+            Curve curve = GetLocationCurveCurve(e);
+            return curve != null ? (curve.GetEndPoint(0) + curve.GetEndPoint(1)) / 2 : GetLocationPointPoint(e);
+        }
+
+        public static XYZ GetVectorOfElementLocationLine(this Element e)
+        {
+            return GetLocationCurveCurve(e)?.GetVectorOfCurve();
+        }
     }
 }

@@ -12,6 +12,24 @@ namespace BrinoNo.Geometry
             return point - plane.Normal * distance;
         }
 
+        public static XYZ PointProjectionOnPlane(XYZ normal, XYZ origin, XYZ point)
+        {
+            return PointProjectionOnPlane(Plane.CreateByNormalAndOrigin(normal, origin), point);
+        }
+
+        /// <summary>
+        /// The foot of the point on the line (bound lines are clamped to their ends).
+        /// </summary>
+        public static XYZ GetPointProjected(Line line, XYZ point)
+        {
+            return line.Project(point).XYZPoint;
+        }
+
+        public static XYZ GetPointProjected(Curve curve, XYZ point)
+        {
+            return curve.Project(point).XYZPoint;
+        }
+
         public static List<XYZ> PointsProjectionOnPlane(Plane plane, List<XYZ> points)
         {
             return points.Select(p => PointProjectionOnPlane(plane, p)).ToList();

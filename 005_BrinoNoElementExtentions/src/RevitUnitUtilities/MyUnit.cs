@@ -7,7 +7,7 @@ namespace BrinoNo.Revit.UnitUtilities
     /// Conversions between Revit's internal units (feet, square and cubic feet) and millimetres,
     /// and the display unit of measurable parameters (metric display units).
     /// </summary>
-    public static class MyUnit
+    public static partial class MyUnit
     {
         private const double MillimetersPerFoot = 304.8;
 

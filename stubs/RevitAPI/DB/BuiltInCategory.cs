@@ -18,6 +18,7 @@ namespace Autodesk.Revit.DB
         OST_GenericAnnotation = -2000150,
         OST_GenericModel = -2000151,
         OST_Rooms = -2000160,
+        OST_Materials = -2000700,
         OST_CurtainWallMullions = -2000171,
         OST_Grids = -2000220,
         OST_Levels = -2000240,

@@ -109,6 +109,24 @@ namespace Autodesk.Revit.DB
 
         public void Regenerate() { CheckModifiable(); }
 
+        public Autodesk.Revit.DB.Architecture.Room GetRoomAtPoint(XYZ point) => GetRoomAtPoint(point, null);
+
+        /// <summary>The room of the phase (any phase when null) whose boundary and height hold the point.</summary>
+        public Autodesk.Revit.DB.Architecture.Room GetRoomAtPoint(XYZ point, Phase phase) =>
+            SpatialAt<Autodesk.Revit.DB.Architecture.Room>(point, phase);
+
+        public Autodesk.Revit.DB.Mechanical.Space GetSpaceAtPoint(XYZ point) => GetSpaceAtPoint(point, null);
+
+        public Autodesk.Revit.DB.Mechanical.Space GetSpaceAtPoint(XYZ point, Phase phase) =>
+            SpatialAt<Autodesk.Revit.DB.Mechanical.Space>(point, phase);
+
+        private T SpatialAt<T>(XYZ point, Phase phase) where T : SpatialElement =>
+            _elements.Values.OfType<T>()
+                .Where(s => phase == null || s.get_Parameter(BuiltInParameter.PHASE_CREATED) == null
+                    || s.get_Parameter(BuiltInParameter.PHASE_CREATED).AsElementId() == phase.Id)
+                .OrderBy(s => s.Id.IntegerValue)
+                .FirstOrDefault(s => s.ContainsPoint(point, false));
+
         public FamilyManager FamilyManager => IsFamilyDocument ? _familyManager ?? (_familyManager = new FamilyManager(this)) : null;
 
         public Document EditFamily(Family loadedFamily)

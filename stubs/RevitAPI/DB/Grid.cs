@@ -15,6 +15,13 @@ namespace Autodesk.Revit.DB
 
         public bool IsCurved => Curve is Arc;
 
+        internal override System.Collections.Generic.IList<GeometryObject> BuildGeometry(Options options)
+        {
+            Curve curve = Curve.Clone();
+            curve.Reference = new Reference(this, curve);
+            return new System.Collections.Generic.List<GeometryObject> { curve };
+        }
+
         public override string Name
         {
             get => base.Name;

@@ -31,5 +31,21 @@ namespace Autodesk.Revit.DB
         }
 
         internal void SetElevationInternal(double elevation) { _elevation = elevation; }
+
+        /// <summary>
+        /// The ends of the level's datum line in plan; its height is the elevation.
+        /// </summary>
+        internal XYZ ExtentStart { get; set; } = new XYZ(-100, 0, 0);
+
+        internal XYZ ExtentEnd { get; set; } = new XYZ(100, 0, 0);
+
+        public Reference GetPlaneReference() => new Reference(this, new XYZ(0, 0, _elevation), XYZ.BasisZ);
+
+        internal override System.Collections.Generic.IList<GeometryObject> BuildGeometry(Options options)
+        {
+            var line = Line.CreateBound(new XYZ(ExtentStart.X, ExtentStart.Y, _elevation), new XYZ(ExtentEnd.X, ExtentEnd.Y, _elevation));
+            line.Reference = GetPlaneReference();
+            return new System.Collections.Generic.List<GeometryObject> { line };
+        }
     }
 }

@@ -22,6 +22,15 @@ namespace Autodesk.Revit.DB
 
         internal int OpenSubTransactions { get; set; }
 
+        private FailureHandlingOptions _failureHandlingOptions = new FailureHandlingOptions();
+
+        public FailureHandlingOptions GetFailureHandlingOptions() => _failureHandlingOptions.Clone();
+
+        public void SetFailureHandlingOptions(FailureHandlingOptions options)
+        {
+            _failureHandlingOptions = (options ?? throw new ArgumentNullException(nameof(options))).Clone();
+        }
+
         public string GetName() => _name;
 
         public void SetName(string name) { _name = name; }

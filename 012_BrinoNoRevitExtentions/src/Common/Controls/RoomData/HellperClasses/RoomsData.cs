@@ -10,7 +10,6 @@ using BrinoNo.ElementUtils;
 using BrinoNo.Utilities.AppDomainUtils;
 using BrinoNo.Revit.UnitUtilities;
 using Ac.Mui;
-using BrinoNo.ExcelExport;
 
 namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
 {

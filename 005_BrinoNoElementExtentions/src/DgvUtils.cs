@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace BrinoNo.ElementExtentions
+{
+    /// <summary>
+    /// Helpers for the grids of element browsers.
+    /// </summary>
+    public class DgvUtils
+    {
+        /// <summary>
+        /// The column searched when the user types in the grid.
+        /// </summary>
+        public string KeyFieldName;
+
+        /// <summary>
+        /// The visible columns in the order the user sees them.
+        /// </summary>
+        public static List<DataGridViewColumn> GetVisibleColumns(DataGridView dataGridView)
+        {
+            return dataGridView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+        }
+
+        /// <summary>
+        /// Typing a letter moves to the next row whose key column starts with it.
+        /// </summary>
+        public void DataGridView_SetCurrentCell(object sender, KeyPressEventArgs e)
+        {
+            if (!(sender is DataGridView grid) || string.IsNullOrEmpty(KeyFieldName) || !grid.Columns.Contains(KeyFieldName))
+                return;
+            int start = grid.CurrentCell?.RowIndex ?? -1;
+            for (int i = 1; i <= grid.Rows.Count; i++)
+            {
+                DataGridViewRow row = grid.Rows[(start + i) % grid.Rows.Count];
+                string text = row.Cells[KeyFieldName].Value?.ToString();
+                if (row.Visible && !string.IsNullOrEmpty(text) && char.ToUpperInvariant(text[0]) == char.ToUpperInvariant(e.KeyChar))
+                {
+                    grid.CurrentCell = row.Cells[KeyFieldName];
+                    e.Handled = true;
+                    return;
+                }
+            }
+        }
+    }
+}

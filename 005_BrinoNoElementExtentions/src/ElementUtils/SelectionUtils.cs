@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace BrinoNo.ElementUtils
+{
+    /// <summary>
+    /// Reading and setting the user's selection, and prompting for picks; a cancelled pick gives
+    /// null.
+    /// </summary>
+    public static class SelectionUtils
+    {
+        public static List<Element> GetSelectionElements(UIDocument uiDoc)
+        {
+            return uiDoc.Selection.GetElementIds().Select(id => uiDoc.Document.GetElement(id)).Where(e => e != null).ToList();
+        }
+
+        public static void ClearSelection(UIDocument uiDoc)
+        {
+            uiDoc.Selection.SetElementIds(new List<ElementId>());
+        }
+
+        /// <summary>
+        /// Selects the elements; without replace they are added to the current selection.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, List<ElementId> elementIds, bool replace)
+        {
+            var ids = replace ? new List<ElementId>() : uiDoc.Selection.GetElementIds().ToList();
+            ids.AddRange(elementIds.Where(id => !ids.Contains(id)));
+            uiDoc.Selection.SetElementIds(ids);
+        }
+
+        public static XYZ PromptUserToPickPoint(UIDocument uiDoc, string prompt)
+        {
+            try
+            {
+                return uiDoc.Selection.PickPoint(prompt);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return null;
+            }
+        }
+
+        public static Element PromptUserToSelectInModel(UIApplication uiApp, ObjectType objectType, ISelectionFilter filter, string prompt)
+        {
+            try
+            {
+                Reference reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, filter, prompt);
+                return reference == null ? null : uiApp.ActiveUIDocument.Document.GetElement(reference.ElementId);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.Geometry
+{
+    public static class BoundingBoxUtils
+    {
+        public static BoundingBoxXYZ GetBoundingBox(Element element, View view)
+        {
+            return element?.get_BoundingBox(view);
+        }
+
+        /// <summary>
+        /// The box's outline in model coordinates; null for no box.
+        /// </summary>
+        public static Outline GetOutline(BoundingBoxXYZ boundingBox)
+        {
+            if (boundingBox == null)
+                return null;
+            Transform t = boundingBox.Transform ?? Transform.Identity;
+            return new Outline(t.OfPoint(boundingBox.Min), t.OfPoint(boundingBox.Max));
+        }
+    }
+}

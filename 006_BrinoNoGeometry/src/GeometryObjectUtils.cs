@@ -1,0 +1,28 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.Geometry
+{
+    public static class GeometryObjectUtils
+    {
+        public static GeometryElement GetGeometryElement(Element element, Options options, bool computeReferences, bool includeNonVisibleObjects, ViewDetailLevel detailLevel, View view)
+        {
+            Options geometryOptions = options ?? new Options();
+            geometryOptions.ComputeReferences = computeReferences;
+            geometryOptions.IncludeNonVisibleObjects = includeNonVisibleObjects;
+            if (view != null)
+                geometryOptions.View = view;
+            else
+                geometryOptions.DetailLevel = detailLevel;
+            return element.get_Geometry(geometryOptions);
+        }
+
+        /// <summary>
+        /// The first line of the geometry that carries a reference; null when there is none.
+        /// </summary>
+        public static Line GetFirstLineWithreference(GeometryElement geometryElement)
+        {
+            return geometryElement?.OfType<Line>().FirstOrDefault(l => l.Reference != null);
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace BrinoNo.Geometry
+{
+    public static class IntersectionUtils
+    {
+        /// <summary>
+        /// The points where the curve meets the faces of the element's solids (instance geometry
+        /// in model coordinates); each face hit is added to faces.
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethod(this Curve curve, Element element, ref List<Face> faces, UIApplication uiApp)
+        {
+            Options options = uiApp?.Application.Create.NewGeometryOptions() ?? new Options();
+            options.ComputeReferences = true;
+            return FindIntersections(curve, element, ref faces, options);
+        }
+
+        public static List<XYZ> FindIntersections(Curve curve, Element element, ref List<Face> faces, Options options)
+        {
+            if (faces == null)
+                faces = new List<Face>();
+            var points = new List<XYZ>();
+            if (curve == null || element == null)
+                return points;
+            foreach (Solid solid in GetSolids(element.get_Geometry(options)))
+            {
+                foreach (Face face in solid.Faces)
+                {
+                    if (face.Intersect(curve, out IntersectionResultArray results) == SetComparisonResult.Overlap && results != null)
+                    {
+                        foreach (IntersectionResult result in results)
+                            points.Add(result.XYZPoint);
+                        faces.Add(face);
+                    }
+                }
+            }
+            return points;
+        }
+
+        /// <summary>
+        /// Where the line, taken as unbounded, crosses the plane; null when it runs parallel.
+        /// </summary>
+        public static XYZ LinePlaneIntersectionRealNotProjection(Plane plane, Line line)
+        {
+            XYZ direction = line.Direction;
+            double along = direction.DotProduct(plane.Normal);
+            if (System.Math.Abs(along) < 1.0e-9)
+                return null;
+            XYZ origin = line.IsBound ? line.GetEndPoint(0) : line.Origin;
+            double t = (plane.Origin - origin).DotProduct(plane.Normal) / along;
+            return origin + direction * t;
+        }
+
+        internal static IEnumerable<Solid> GetSolids(GeometryElement geometryElement)
+        {
+            if (geometryElement == null)
+                yield break;
+            foreach (GeometryObject geometryObject in geometryElement)
+            {
+                if (geometryObject is Solid solid)
+                    yield return solid;
+                else if (geometryObject is GeometryInstance instance)
+                    foreach (Solid inner in GetSolids(instance.GetInstanceGeometry()))
+                        yield return inner;
+            }
+        }
+    }
+}

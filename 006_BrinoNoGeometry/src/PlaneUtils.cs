@@ -1,0 +1,22 @@
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.Geometry
+{
+    public static class PlaneUtils
+    {
+        public static Plane NewPlane(XYZ normal, XYZ origin)
+        {
+            return Plane.CreateByNormalAndOrigin(normal, origin);
+        }
+
+        public static Plane NewPlane(Autodesk.Revit.Creation.Application create, XYZ normal, XYZ origin)
+        {
+            return Plane.CreateByNormalAndOrigin(normal, origin);
+        }
+
+        public static SketchPlane NewSketchPlane(Document document, Plane plane)
+        {
+            return SketchPlane.Create(document, plane);
+        }
+    }
+}

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using BrinoNo.ElementExtentions;
+using BrinoNo.Utilities.AppDomainUtils;
+
+namespace BrinoNo.Revit.Extentions.Common.Controls
+{
+    /// <summary>
+    /// The base of element browsers: a BidBrowser over a table of elements (one row per element,
+    /// one column per parameter), with the columns the user selected kept in an application data
+    /// file. Tools derive from it and build their own table in InitNew.
+    /// </summary>
+    public class ElementBrowser : UserControl
+    {
+        public BidBrowser bidBrowser;
+        public Panel pnDynamicSection;
+        protected ToolStripMenuItem miCopy;
+        protected ToolStripMenuItem miCalculateValue;
+        protected ToolStripMenuItem miPaste;
+
+        protected UIApplication uiApp;
+        protected HashSet<ElementInfoCS> selectedElements = new HashSet<ElementInfoCS>();
+        protected List<Category> _selectedCategories = new List<Category>();
+        protected Dictionary<string, ParameterInfo> allParameters = new Dictionary<string, ParameterInfo>();
+        protected Dictionary<string, ParameterInfo> commonParameters = new Dictionary<string, ParameterInfo>();
+        protected HashSet<string> hiddenColumns = new HashSet<string>();
+        protected List<ElementInfoCS> _allElements = new List<ElementInfoCS>();
+        protected List<ParameterInfo> _selectedParametersInfoList;
+        protected List<string> groupingParameters = new List<string>();
+        protected List<string> selectedParameters = new List<string>();
+        protected DataTable _dataTable;
+        protected BidBrowserControler controler = new ElementInfoControler();
+        protected string parametersFileName;
+
+        public ElementBrowser()
+        {
+            bidBrowser = new BidBrowser { Dock = DockStyle.Fill };
+            pnDynamicSection = new Panel { Name = "pnDynamicSection", Dock = DockStyle.Top, Height = 0 };
+            miCopy = new ToolStripMenuItem("Copy") { Name = "miCopy" };
+            miCalculateValue = new ToolStripMenuItem("Calculate Value") { Name = "miCalculateValue" };
+            miPaste = new ToolStripMenuItem("Paste") { Name = "miPaste" };
+            bidBrowser.GridContextMenu.Items.AddRange(new ToolStripItem[] { miCopy, miCalculateValue, miPaste });
+            Controls.Add(bidBrowser);
+            Controls.Add(pnDynamicSection);
+            bidBrowser.TreeAfterSelect += (s, e) => bidBrowser_TreeAfterSelect(s, e);
+            bidBrowser.AfterConfigure += (s, e) => bidBrowser_AfterConfigure(s, e);
+            bidBrowser.GenericButtonClick += (s, e) => GenericButton_Click(s, e);
+            bidBrowser.GenericButton1Click += (s, e) => GenericButton1_Click(s, e);
+            bidBrowser.dataGridView.CellFormatting += (s, e) => DataGridView_CellFormatting(s, e);
+            bidBrowser.dataGridView.DataSourceChanged += (s, e) => DataGridView_DataSourceChanged(s, e);
+        }
+
+        /// <summary>
+        /// Reads the selected columns from the given file; with none saved the defaults of
+        /// DefaultColumnsInitialization are used. A file that cannot be read throws.
+        /// </summary>
+        public virtual void Init(string specifiedParametersFileName)
+        {
+            parametersFileName = specifiedParametersFileName;
+            object saved = ApplicationData.DeserializeXml(typeof(List<ParameterInfo>), parametersFileName);
+            _selectedParametersInfoList = saved as List<ParameterInfo>;
+            if (_selectedParametersInfoList == null || _selectedParametersInfoList.Count == 0)
+                _selectedParametersInfoList = DefaultColumnsInitialization(new List<ParameterInfo>()) ?? new List<ParameterInfo>();
+            selectedParameters = _selectedParametersInfoList.Select(p => p.Name).ToList();
+        }
+
+        public virtual List<ParameterInfo> DefaultColumnsInitialization(List<ParameterInfo> list)
+        {
+            return list;
+        }
+
+        public virtual bool InitNew(UIApplication uiApp, List<Document> allDocuments, List<ElementInfoCS> elements, HashSet<ElementInfoCS> selectedElements)
+        {
+            this.uiApp = uiApp;
+            this.selectedElements = selectedElements ?? new HashSet<ElementInfoCS>();
+            _allElements = elements ?? new List<ElementInfoCS>();
+            if (_allElements.Count == 0 && !InitFromEmptySelection(allDocuments, ref _allElements))
+                return false;
+            var table = new ElementsToDataTable(false);
+            _dataTable = table.BuildTableBySelectedParametersWithAllParametersExtraction(_allElements, _selectedParametersInfoList, hiddenColumns,
+                new HashSet<string>(), ref allParameters, ref commonParameters, allDocuments, true, true, ref groupingParameters);
+            AddSpecialColumns();
+            bidBrowser.Init(uiApp, _dataTable, selectedParameters, controler, false);
+            return true;
+        }
+
+        protected virtual bool InitFromEmptySelection(List<Document> allDocuments, ref List<ElementInfoCS> elements)
+        {
+            return false;
+        }
+
+        public List<ParameterInfo> LoadSelectedParameters()
+        {
+            var list = ApplicationData.DeserializeXml(typeof(List<ParameterInfo>), parametersFileName) as List<ParameterInfo>;
+            return list != null && list.Count > 0 ? list : _selectedParametersInfoList ?? new List<ParameterInfo>();
+        }
+
+        public void SaveSelectedParameters(List<ParameterInfo> list)
+        {
+            SaveSelectedParameters(list, parametersFileName);
+        }
+
+        public static void SaveSelectedParameters(List<ParameterInfo> list, string fileName)
+        {
+            if (list != null && !string.IsNullOrEmpty(fileName))
+                ApplicationData.SerializeXml(list, fileName);
+        }
+
+        /// <summary>
+        /// The elements of the rows the grid shows now.
+        /// </summary>
+        public List<ElementInfoCS> GetCurrentGridViewRows()
+        {
+            return bidBrowser.dataGridView.Rows.Cast<DataGridViewRow>()
+                .Where(r => r.Visible)
+                .Select(r => (r.DataBoundItem as DataRowView)?.Row)
+                .Where(r => r != null && r.Table.Columns.Contains(ElementsToDataTable.ElementColumnName))
+                .Select(r => r[ElementsToDataTable.ElementColumnName] as ElementInfoCS)
+                .Where(e => e != null)
+                .ToList();
+        }
+
+        /// <summary>
+        /// Makes sure every selected parameter has a column, even one no element has.
+        /// </summary>
+        public void AddSpecialColumns()
+        {
+            if (_dataTable == null)
+                return;
+            foreach (string name in selectedParameters)
+                if (!_dataTable.Columns.Contains(name))
+                    _dataTable.Columns.Add(name);
+        }
+
+        protected virtual void bidBrowser_TreeAfterSelect(object sender, EventArgs args)
+        {
+        }
+
+        protected virtual void bidBrowser_AfterConfigure(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void DataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+        }
+
+        protected virtual void DataGridView_DataSourceChanged(object sender, EventArgs e)
+        {
+        }
+
+        protected virtual void GenericButton_Click(object sender, EventArgs e)
+        {
+        }
+
+        protected virtual void GenericButton1_Click(object sender, EventArgs e)
+        {
+        }
+    }
+}

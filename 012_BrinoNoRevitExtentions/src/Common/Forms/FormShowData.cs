@@ -1,0 +1,61 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace BrinoNo.Revit.Extentions.Common.Forms
+{
+    /// <summary>
+    /// A dialog listing a data view in a grid: columns get the given widths and headers and are
+    /// hidden where visible says false (columns past the array stay visible). OK keeps the rows
+    /// the user selected or ticked.
+    /// </summary>
+    public class FormShowData : Form
+    {
+        public DataGridView dataGrid;
+        public Label _msg;
+        private readonly Button _buttonOK;
+        private readonly Button _buttonCancel;
+
+        public event EventHandler ShowDataAfterShown;
+        public event DataGridViewCellEventHandler ShowDataCellDoubleClick;
+
+        public FormShowData(DataView dataView, string caption, DataGridViewSelectionMode selectionMode, bool[] visible, int[] widths, string[] headers)
+        {
+            Text = caption;
+            Size = new Size(640, 480);
+            StartPosition = FormStartPosition.CenterParent;
+            dataGrid = new DataGridView
+            {
+                Name = "dataGrid", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+                SelectionMode = selectionMode, ReadOnly = true, AutoGenerateColumns = true,
+            };
+            dataGrid.BindingContext = new BindingContext();
+            _msg = new Label { Name = "_msg", Dock = DockStyle.Top, AutoSize = true };
+            _buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right };
+            _buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+            buttons.Controls.Add(_buttonCancel);
+            buttons.Controls.Add(_buttonOK);
+            Controls.Add(dataGrid);
+            Controls.Add(_msg);
+            Controls.Add(buttons);
+            AcceptButton = _buttonOK;
+            CancelButton = _buttonCancel;
+            dataGrid.DataSource = dataView;
+            for (int i = 0; i < dataGrid.Columns.Count; i++)
+            {
+                DataGridViewColumn column = dataGrid.Columns[i];
+                if (visible != null && i < visible.Length)
+                    column.Visible = visible[i];
+                if (widths != null && i < widths.Length)
+                    column.Width = widths[i];
+                if (headers != null && i < headers.Length)
+                    column.HeaderText = headers[i];
+            }
+            dataGrid.CellDoubleClick += (s, e) => ShowDataCellDoubleClick?.Invoke(s, e);
+            Shown += (s, e) => ShowDataAfterShown?.Invoke(this, e);
+            Ac.Mui.Localization.SetControlsText(this);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Revit's Autodesk.Revit.DB.ExtensibleStorage.Schema: a registered layout of data that elements can carry, looked up by its GUID.
+using System;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB.ExtensibleStorage
+{
+    public class Schema
+    {
+        private static readonly Dictionary<Guid, Schema> Registered = new Dictionary<Guid, Schema>();
+
+        internal Schema(Guid guid, string schemaName)
+        {
+            GUID = guid;
+            SchemaName = schemaName;
+        }
+
+        public Guid GUID { get; }
+
+        public string SchemaName { get; }
+
+        public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
+
+        public static IList<Schema> ListSchemas() => new List<Schema>(Registered.Values);
+
+        internal static Schema Register(Schema schema)
+        {
+            Registered[schema.GUID] = schema;
+            return schema;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Material: a named material element.
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class Material : Element
+    {
+        internal Material() { SetCategoryInternal(BuiltInCategory.OST_Materials); }
+
+        public static ElementId Create(Document document, string name)
+        {
+            if (string.IsNullOrEmpty(name) || document.AllElements.OfType<Material>().Any(m => m.Name == name))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The name is empty or already in use.", nameof(name));
+            var material = new Material();
+            material.SetNameInternal(name);
+            return document.AddElement(material).Id;
+        }
+    }
+}
