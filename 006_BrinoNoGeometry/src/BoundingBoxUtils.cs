@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 
 namespace BrinoNo.Geometry
 {
-    public static class BoundingBoxUtils
+    public static partial class BoundingBoxUtils
     {
         public static BoundingBoxXYZ GetBoundingBox(Element element, View view)
         {

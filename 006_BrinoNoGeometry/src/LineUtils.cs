@@ -10,7 +10,7 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// Null when the points lie closer than Revit's shortest curve.
         /// </summary>
-        public static Line NewLineBound(XYZ start, XYZ end)
+        public static Line NewLineBound(this XYZ start, XYZ end)
         {
             if (start.DistanceTo(end) < Line.ShortCurveTolerance)
                 return null;

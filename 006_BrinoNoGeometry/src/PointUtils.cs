@@ -8,5 +8,10 @@ namespace BrinoNo.Geometry
         {
             return new XYZ(point.X, point.Y, z);
         }
+
+        public static bool IsTwoPointsEqualByDoubleComparison(XYZ first, XYZ second, double tolerance)
+        {
+            return XYZUtils.IsTwoPointsEqualByDoubleComparison(first, second, tolerance);
+        }
     }
 }

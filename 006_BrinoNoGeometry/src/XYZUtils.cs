@@ -5,11 +5,6 @@ namespace BrinoNo.Geometry
 {
     public static class XYZUtils
     {
-        public static bool IsTwoPointsEqual(this XYZ first, XYZ second)
-        {
-            return first.IsAlmostEqualTo(second, 1.0e-6);
-        }
-
         /// <summary>
         /// True when each coordinate differs by less than the tolerance.
         /// </summary>

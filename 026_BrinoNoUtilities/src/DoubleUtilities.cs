@@ -6,7 +6,7 @@ namespace BrinoNo.Utilities
     {
         public const double Tolerance = 1.0e-9;
 
-        public static bool IsDoublesEqual(double x, double y)
+        public static bool IsDoublesEqual(this double x, double y)
         {
             return Math.Abs(x - y) < Tolerance;
         }
@@ -21,7 +21,7 @@ namespace BrinoNo.Utilities
             return x > y || IsDoublesEqual(x, y);
         }
 
-        public static bool IsMoreAndNotEqual(double x, double y)
+        public static bool IsMoreAndNotEqual(this double x, double y)
         {
             return x > y && !IsDoublesEqual(x, y);
         }

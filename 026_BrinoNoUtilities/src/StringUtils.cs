@@ -16,7 +16,15 @@ namespace BrinoNo.Utilities
             return new string(fileName.Select(c => invalid.Contains(c) ? '_' : c).ToArray());
         }
 
-        public static bool CompareByLeft(string value, string left)
+        /// <summary>
+        /// True when the text reads as a number in the invariant or the current culture.
+        /// </summary>
+        public static bool IsNumeric(this string value) =>
+            !string.IsNullOrWhiteSpace(value)
+            && (double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _)
+                || double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out _));
+
+        public static bool CompareByLeft(this string value, string left)
         {
             if (value == null || left == null)
                 return false;

@@ -8,7 +8,7 @@ namespace BrinoNo.ElementUtils
     /// <summary>
     /// Collector shortcuts. Lists are never null: an empty list stands for "nothing found".
     /// </summary>
-    public static class CollectorUtils
+    public static partial class CollectorUtils
     {
         public static Element GetElement(Document document, ElementId id)
         {

@@ -3,7 +3,7 @@ using Autodesk.Revit.UI;
 
 namespace BrinoNo.ElementUtils
 {
-    public static class DocumentRefreshUtils
+    public static partial class DocumentRefreshUtils
     {
         /// <summary>
         /// Regenerates the model when it is open for changes; outside a transaction there is

@@ -28,7 +28,7 @@ namespace BrinoNo.ElementUtils
             try { return familyManager.get_Parameter(parameterName); } catch { return null; }
         }
 
-        public static Parameter GetParameter_InstanceOrType(Element element, string parameterName)
+        public static Parameter GetParameter_InstanceOrType(this Element element, string parameterName)
         {
             Parameter parameter = GetParameter(element, parameterName);
             if (parameter == null) parameter = GetParameter(ElementInfoUtils.GetObjectTypeAsElement(element, null), parameterName);

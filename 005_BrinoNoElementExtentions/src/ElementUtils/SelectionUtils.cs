@@ -10,7 +10,7 @@ namespace BrinoNo.ElementUtils
     /// Reading and setting the user's selection, and prompting for picks; a cancelled pick gives
     /// null.
     /// </summary>
-    public static class SelectionUtils
+    public static partial class SelectionUtils
     {
         public static List<Element> GetSelectionElements(UIDocument uiDoc)
         {

@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementUtils
 {
-    public static class TransformationUtils
+    public static partial class TransformationUtils
     {
         /// <summary>
         /// Moves the element by the vector inside the open transaction, regenerating after when

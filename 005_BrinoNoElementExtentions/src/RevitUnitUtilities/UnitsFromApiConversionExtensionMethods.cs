@@ -23,6 +23,23 @@ namespace BrinoNo.Revit.UnitUtilities
         /// <summary>
         /// Rounded to the given number of decimals; a negative number keeps full precision.
         /// </summary>
+        public static double Document_Length_DUT_FromApi(this double value, Document doc, int decimals)
+        {
+            double length = Document_Length_DUT_FromApi(value, doc);
+            return decimals < 0 ? length : System.Math.Round(length, decimals);
+        }
+
+        /// <summary>
+        /// A length in the document's display units back to the API's feet.
+        /// </summary>
+        public static double Document_Length_DUT_ToApi(this double value, Document doc)
+        {
+            return IsMetric(doc) ? value / MetersPerFoot : value;
+        }
+
+        /// <summary>
+        /// Rounded to the given number of decimals; a negative number keeps full precision.
+        /// </summary>
         public static double Document_Area_DUT_FromApi(this double value, Document doc, int decimals)
         {
             double area = IsMetric(doc) ? value * MetersPerFoot * MetersPerFoot : value;

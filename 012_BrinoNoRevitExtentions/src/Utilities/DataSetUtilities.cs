@@ -1,3 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+
 namespace BrinoNo.Revit.Extentions.Utilities
 {
     public static class DataSetUtilities
@@ -12,6 +18,27 @@ namespace BrinoNo.Revit.Extentions.Utilities
                 return string.Empty;
             }
             return value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// A row filter term that matches the value of the column ("[Type] = 'A'", "[Type] IS NULL").
+        /// </summary>
+        public static string GetString4RowFilter(string column, object value)
+        {
+            if (value == null || value is DBNull)
+                return "[" + column + "] IS NULL";
+            if (value is int || value is double || value is long || value is decimal)
+                return "[" + column + "] = " + Convert.ToString(value, CultureInfo.InvariantCulture);
+            return "[" + column + "] = '" + SqlEncode(Convert.ToString(value, CultureInfo.InvariantCulture)) + "'";
+        }
+
+        /// <summary>
+        /// The listed columns the table lacks.
+        /// </summary>
+        public static List<string> GetMissingColumns(DataTable table, List<string> columns)
+        {
+            if (columns == null) return new List<string>();
+            return columns.Where(c => table == null || !table.Columns.Contains(c)).ToList();
         }
     }
 }

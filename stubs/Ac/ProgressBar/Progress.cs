@@ -33,6 +33,31 @@ namespace Ac.ProgressBar
                 Console.WriteLine("Progress: " + status);
         }
 
+        public static int Maximum { get; private set; }
+
+        public static int Value { get; private set; }
+
+        public static string Comment { get; private set; }
+
+        public static void ProgressInit(int maximum)
+        {
+            Maximum = maximum;
+            Value = 0;
+        }
+
+        public static void ProgressNext()
+        {
+            if (Value < Maximum) Value++;
+            Console.WriteLine("Progress: {0}/{1}", Value, Maximum);
+        }
+
+        public static void SetComment(string comment)
+        {
+            Comment = comment;
+            if (!string.IsNullOrEmpty(comment))
+                Console.WriteLine("Progress: " + comment);
+        }
+
         public static void ShowCancelButton()
         {
             IsCancelButtonShown = true;

@@ -22,6 +22,8 @@ namespace Autodesk.Revit.DB
 
         public XYZ Center { get; }
 
+        public override bool IsCyclic => true;
+
         public double Radius { get; }
 
         public XYZ XDirection { get; }

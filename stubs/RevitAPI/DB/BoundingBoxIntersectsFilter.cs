@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB
 
         public Outline Outline { get; }
 
-        public double Tolerance { get; }
+        public double Tolerance { get; set; }
 
         internal override bool Passes(Element element)
         {

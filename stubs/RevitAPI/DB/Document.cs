@@ -81,6 +81,8 @@ namespace Autodesk.Revit.DB
             return element;
         }
 
+        public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
+
         public Element GetElement(string uniqueId)
         {
             if (uniqueId == null) return null;

@@ -17,6 +17,17 @@ namespace Autodesk.Revit.DB
 
         public Reference Reference { get; internal set; }
 
+        public System.Collections.Generic.IList<XYZ> Tessellate() => _curve.Tessellate();
+
+        /// <summary>
+        /// A reference to the edge's start (0) or end (1) vertex.
+        /// </summary>
+        public Reference GetEndPointReference(int index)
+        {
+            if (Reference == null) return null;
+            return new Reference(Reference.ElementId, Point.Create(_curve.GetEndPoint(index)));
+        }
+
         public Curve AsCurve() => _curve.Clone();
 
         public Face GetFace(int index)

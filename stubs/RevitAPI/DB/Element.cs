@@ -139,6 +139,13 @@ namespace Autodesk.Revit.DB
             return objects.Count == 0 ? null : new GeometryElement(objects);
         }
 
+        public GeometryObject GetGeometryObjectFromReference(Reference reference)
+        {
+            if (reference == null || reference.ElementId != Id) return null;
+            if (reference.GeometryObject != null) return reference.GeometryObject;
+            return reference.PlaneNormal == null ? BuildGeometry(new Options()).FirstOrDefault() : null;
+        }
+
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
             List<XYZ> points = BuildGeometry(new Options()).SelectMany(GeometryPoints).ToList();

@@ -23,6 +23,8 @@ namespace Autodesk.Revit.DB
 
         public void Append(Face item) => _items.Add(item);
 
+        public FaceArrayIterator ForwardIterator() => new FaceArrayIterator(_items);
+
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }
 }

@@ -77,6 +77,8 @@ namespace Autodesk.Revit.DB
 
         public IList<Element> ToElements() => Collect().ToList();
 
+        public FilteredElementIterator GetElementIterator() => new FilteredElementIterator(Collect());
+
         public ICollection<ElementId> ToElementIds() => Collect().Select(e => e.Id).ToList();
 
         public Element FirstElement() => Collect().FirstOrDefault();

@@ -13,6 +13,12 @@ namespace Autodesk.Revit.DB
             GeometryObject = geometry;
         }
 
+        internal Reference(ElementId elementId, GeometryObject geometry)
+        {
+            ElementId = elementId;
+            GeometryObject = geometry;
+        }
+
         internal Reference(Element element, XYZ planeOrigin, XYZ planeNormal) : this(element)
         {
             PlaneOrigin = planeOrigin;
@@ -22,6 +28,11 @@ namespace Autodesk.Revit.DB
         public ElementId ElementId { get; }
 
         public ElementId LinkedElementId => ElementId.InvalidElementId;
+
+        /// <summary>
+        /// The point the user clicked when the reference came from a pick; null otherwise.
+        /// </summary>
+        public XYZ GlobalPoint { get; internal set; }
 
         public ElementReferenceType ElementReferenceType =>
             GeometryObject is Face || PlaneNormal != null ? ElementReferenceType.REFERENCE_TYPE_SURFACE

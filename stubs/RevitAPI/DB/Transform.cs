@@ -34,6 +34,33 @@ namespace Autodesk.Revit.DB
         public bool IsIdentity =>
             Origin.IsAlmostEqualTo(XYZ.Zero) && BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
 
+        public XYZ get_Basis(int dimension)
+        {
+            switch (dimension)
+            {
+                case 0: return BasisX;
+                case 1: return BasisY;
+                case 2: return BasisZ;
+                default: throw new Autodesk.Revit.Exceptions.ArgumentException("The dimension must be 0, 1 or 2.", nameof(dimension));
+            }
+        }
+
+        /// <summary>
+        /// The inverse map; the basis must be orthonormal, as for placements.
+        /// </summary>
+        public Transform Inverse
+        {
+            get
+            {
+                var x = new XYZ(BasisX.X, BasisY.X, BasisZ.X);
+                var y = new XYZ(BasisX.Y, BasisY.Y, BasisZ.Y);
+                var z = new XYZ(BasisX.Z, BasisY.Z, BasisZ.Z);
+                var inverse = new Transform(XYZ.Zero, x, y, z);
+                inverse.Origin = inverse.OfVector(Origin).Negate();
+                return inverse;
+            }
+        }
+
         public XYZ OfPoint(XYZ point) => Origin + OfVector(point);
 
         public XYZ OfVector(XYZ vec) => BasisX * vec.X + BasisY * vec.Y + BasisZ * vec.Z;

@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
-using BrinoNo.Geometry.Primitives.Interfaces;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using BrinoNo.GeometryAnalyzer.Models;

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace BrinoNo.Revit.Extentions.Common.Interfaces
+namespace BrinoNo.Revit.Extentions.Utilities
 {
     /// <summary>
     /// A form that opens the product help on F1.

@@ -130,7 +130,7 @@ namespace Autodesk.Revit.UI.Selection
                 Console.WriteLine("Pick ({0}): element {1} cannot be picked in the active view", statusPrompt, id);
                 return null;
             }
-            var reference = new Reference(element);
+            var reference = new Reference(element) { GlobalPoint = PointOn(element) };
             bool allowed = selectionFilter == null
                 || (selectionFilter.AllowElement(element)
                     && (objectType == ObjectType.Element || selectionFilter.AllowReference(reference, PointOn(element))));

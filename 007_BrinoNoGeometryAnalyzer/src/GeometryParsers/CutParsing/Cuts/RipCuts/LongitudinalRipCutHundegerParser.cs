@@ -113,12 +113,12 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 
 					CutPosition positionM = beamM.BP.FindPositionByNormal(planeAlongCutDepth.Normal);
 
-					if(positionM != CutPosition.None)
+					if(positionM != CutPosition.Unknown)
 					{
 						Plane leftPlane = null,
 							  rightPlane = null;
 
-						beamM.BP.FindLeftRightSidePlanesForCutPossition(planeAlongCutDepth, ref leftPlane, ref  rightPlane);
+						beamM.BP.FindLeftRightSidePlanesForCutPossition(planeAlongCutDepth, out leftPlane, out  rightPlane);
 
 						if(leftPlane != null && rightPlane != null)
 						{
@@ -210,7 +210,7 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 							v2 = null;
 
 						FaceInfo.GetVectorsOnConnectedFaces(leftFace, rightFace,
-															ref v1, ref v2,
+															out v1, out v2,
 															beamM.E.Document.Application.ShortCurveTolerance);
 
 						if(v1 != null && v2 != null)
@@ -264,12 +264,12 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 				{
 					CutPosition positionM = beamM.BP.FindPositionByNormal(planeAlongCutDepth.Normal);
 
-					if(positionM != CutPosition.None)
+					if(positionM != CutPosition.Unknown)
 					{
 						Plane leftPlane = null,
 							  rightPlane = null;
 
-						beamM.BP.FindLeftRightSidePlanesForCutPossition(planeAlongCutDepth, ref leftPlane, ref  rightPlane);
+						beamM.BP.FindLeftRightSidePlanesForCutPossition(planeAlongCutDepth, out leftPlane, out  rightPlane);
 						if(leftPlane != null && rightPlane != null)
 						{
 							Line cutCrossLineOnRightSidePlane = planeAlongCutDepth.Intersect(fi.P) as Line;
@@ -277,7 +277,7 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 							{
 								XYZ p1 = beamM.BP.Left.Intersect(cutCrossLineOnRightSidePlane, true);
 
-								XYZ p2 = beamM.BP.Left.Intersect(cutCrossLineOnRightSidePlane, true);
+								XYZ p2 = beamM.BP.Right.Intersect(cutCrossLineOnRightSidePlane, true);
 
 								if(p1 != null && p2 != null)
 								{

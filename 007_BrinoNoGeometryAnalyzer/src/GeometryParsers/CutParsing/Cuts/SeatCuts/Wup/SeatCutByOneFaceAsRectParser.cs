@@ -4,7 +4,6 @@ using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.Cuts;
-using BrinoNo.GeometryAnalyzer.GeometryParsers.Cuts.LongitudinalLogParsing;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RectangularRotatedHoleCuts;
 using BrinoNo.GeometryAnalyzer.Models;
 using BrinoNo.Geometry;
@@ -15,8 +14,6 @@ using Autodesk.Revit.UI;
 using BrinoNo.GeometryAnalyzer.Enums;
 using BrinoNo.GeometryAnalyzer.ValueObjects;
 using BrinoNo.Revit.UnitUtilities;
-using BrinoNo.Repository.Data.Services.Parameters.Interface;
-using BrinoNo.Common.ExceptionManagment;
 using System;
 using System.Collections.Generic;
 

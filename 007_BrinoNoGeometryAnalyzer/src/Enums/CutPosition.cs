@@ -1,0 +1,16 @@
+namespace BrinoNo.GeometryAnalyzer.Enums
+{
+    /// <summary>
+    /// Bounding plane of an element that a cut lies on; Unknown when no plane matches.
+    /// </summary>
+    public enum CutPosition
+    {
+        Unknown,
+        Left,
+        Right,
+        Bottom,
+        Top,
+        Back,
+        Front
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Revit's Autodesk.Revit.DB.Plumbing.Pipe: a pipe along its location curve.
+namespace Autodesk.Revit.DB.Plumbing
+{
+    public class Pipe : Element
+    {
+        internal Pipe() { SetCategoryInternal(BuiltInCategory.OST_PipeCurves); }
+    }
+}
