@@ -19,6 +19,8 @@ namespace BrinoNo.Tests
             string product = "T4BTests" + Guid.NewGuid().ToString("N");
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product, "Common");
             ConfigAppDomain.SetValue("ApplicationData_ProductDOC2", product);
+            ConfigAppDomain.SetValue("ApplicationData_SubProductDOC2", "Common");
+            ConfigAppDomain.SetValue("ApplicationData_SubProductDOC2_HACK", null);
             try
             {
                 ApplicationData.SerializeXml(new StoredSettings { Name = "walls", Count = 3 }, "settings.xml");

@@ -4,7 +4,7 @@ namespace BrinoNo.Geometry
 {
     public static partial class BoundingBoxUtils
     {
-        public static BoundingBoxXYZ GetBoundingBox(Element element, View view)
+        public static BoundingBoxXYZ GetBoundingBox(this Element element, View view)
         {
             return element?.get_BoundingBox(view);
         }

@@ -6,7 +6,6 @@ using System.Data;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Structure;
 using System.Xml.Serialization;
 using Autodesk.Revit.ApplicationServices;
 using BrinoNo.ElementExtentions;
@@ -16,15 +15,11 @@ using BrinoNo.Revit.DynamicLegend.Interfaces;
 using BrinoNo.Revit.Extentions.Common.Interfaces;
 using Ac.Mui;
 using BrinoNo.Revit.Extentions.Utilities;
-using BrinoNo.Revit.Extentions.Models.Elements;
-using Autodesk.Revit.DB.Plumbing;
-using BrinoNo.Revit.Extentions.Common.ElementPropertyProviders;
-using BrinoNo.Revit.Extentions.UnitConverters;
-using BrinoNo.Revit.Extentions.Common.UnitConvertor;
+using ElementFilter = BrinoNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;
 
 namespace BrinoNo.Revit.DynamicLegend
 {
-    partial class CreateLegendForm: Form, ILegendCaller, IBidBrowserForm, IF1Help
+    partial class CreateLegendForm: System.Windows.Forms.Form, ILegendCaller, IBidBrowserForm, IF1Help
     {
         /// <summary>
         /// Read by the caller after the dialog closes to decide the next step; the pick actions

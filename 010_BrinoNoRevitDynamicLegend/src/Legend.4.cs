@@ -11,10 +11,8 @@ using BrinoNo.Revit.DynamicLegend.Serialization;
 using BrinoNo.ElementUtils;
 using BrinoNo.Utilities;
 using BrinoNo.Revit.UnitUtilities;
-using IntersectionResult=BrinoNo.Geometry.IntersectionResult;
 using View=Autodesk.Revit.DB.View;
 using Ac;
-using static BrinoNo.Revit.DynamicLegend.MainCmd;
 using ElementId=Autodesk.Revit.DB.ElementId;
 using Ac.Mui;
 
@@ -292,7 +290,7 @@ namespace BrinoNo.Revit.DynamicLegend
 
             AnnotationSymbol redundantAS = null;
             List<Dimension> dimList = null;
-            var detailItem = GetDetailItems(view, out dimList);
+            var detailItem = GetDetailItems(view, ref dimList);
             var elementsToArray = new List<Element>();
             var legendCompomentsSource = DynamicLegend.GetLegendComponents(DynamicLegend.StartBlock);
             var detailItemsStart = GetDetailItems(DynamicLegend.StartBlock);
@@ -310,7 +308,7 @@ namespace BrinoNo.Revit.DynamicLegend
                     }
 
                     DbDocument.DeleteElement(detailItemSet);
-                    detailItem = GetDetailItems(view, out dimList);
+                    detailItem = GetDetailItems(view, ref dimList);
                 }
             }
 
@@ -425,7 +423,7 @@ namespace BrinoNo.Revit.DynamicLegend
             {
                 var element = elements[i];
                 var boundingBox = element.get_BoundingBox(view);
-                var position = (DynamicLegend.LegendComponentsLocations[i] as XYZSerializable).GetXYZ();
+                var position = (DynamicLegend.LegendComponentsLocations[i] as BrinoNo.Revit.Extentions.Serialization.XYZ).GetXYZ();
                 var boundingBoxMidPoint = boundingBox.GetBoundingBoxMidPoint();
                 // A tolerance of 0.001 feet skips moves too small to matter and avoids needless
                 // edits.
@@ -445,7 +443,7 @@ namespace BrinoNo.Revit.DynamicLegend
                 {
                     var element = detailItem[i];
                     var boundingBox = element.get_BoundingBox(view);
-                    var position = (DynamicLegend.DetailItemsLocations[i] as XYZSerializable).GetXYZ();
+                    var position = (DynamicLegend.DetailItemsLocations[i] as BrinoNo.Revit.Extentions.Serialization.XYZ).GetXYZ();
                     var boundingBoxMidPoint = boundingBox.GetBoundingBoxMidPoint();
                     if (position.DistanceTo(boundingBoxMidPoint) > 0.001)
                     {
@@ -471,7 +469,7 @@ namespace BrinoNo.Revit.DynamicLegend
             }
 
             SetSectionElementsInNewLegend(view, DynamicLegend.RowsBlock, ref page.DynamicLegend.RowsBlock, dataGridView,
-                rows, columns, totals, totalsPage, writeGrandTotal, ref rowNumber, out redundantAS);
+                rows, columns, totals, totalsPage, writeGrandTotal, ref rowNumber, ref redundantAS);
 
             List<Element> legendelementNew = DynamicLegend.GetLegendComponents(page.DynamicLegend.RowsBlock);
             List<Element> detailItemNew = GetDetailItems(page.DynamicLegend.RowsBlock);
@@ -507,7 +505,7 @@ namespace BrinoNo.Revit.DynamicLegend
                 else if (DynamicLegend.RasterData != null)
                 {
                     ProceedRaster(view, row, length, arrayDirection, page.DynamicLegend.RowsBlock,
-                        out countLegendComponent);
+                        ref countLegendComponent);
                 }
             }
 

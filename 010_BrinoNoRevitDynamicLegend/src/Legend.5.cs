@@ -11,6 +11,7 @@ using BrinoNo.Global;
 using BrinoNo.Revit.Extentions;
 using System.Windows.Forms;
 using Ac;
+using Mui = Ac.Mui;
 using View = Autodesk.Revit.DB.View;
 
 namespace BrinoNo.Revit.DynamicLegend

@@ -6,20 +6,11 @@ using System.Linq;
 using System.Windows.Forms;
 using BrinoNo.Geometry;
 using BrinoNo.Global;
-using BrinoNo.GlobalConstants;
 using BrinoNo.Revit.DynamicLegend.Serialization;
-using BrinoNo.Revit.DynamicLegend.Visual;
-using BrinoNo.Telerik;
-using BrinoNo.UI.Gui;
-using BrinoNo.UI.Gui.Visibility;
-using BrinoNo.UI.Mui;
-using BrinoNo.UI.ProgressBar;
 using BrinoNo.Utilities;
 using Autodesk.Revit.DB;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
-using BrinoNo.Revit.AppUtilities;
-using BrinoNo.Revit.GlobalConstants.StaticStorage;
 using BrinoNo.Revit.UnitUtilities;
 using ElementId = Autodesk.Revit.DB.ElementId;
 using View = Autodesk.Revit.DB.View;
@@ -28,7 +19,7 @@ namespace BrinoNo.Revit.DynamicLegend
 {
     public partial class Legend
     {
-        private readonly List<ElementInfoCS> _allElements = new List<ElementInfoCS>();
+        private List<ElementInfoCS> _allElements = new List<ElementInfoCS>();
         private DataTable _allElementsDataTable = null;
 
 
@@ -87,16 +78,11 @@ namespace BrinoNo.Revit.DynamicLegend
 
         private Transaction _transaction = null;
 
-        private readonly HashSet<ElementInfoCS> _selectedElements = new HashSet<ElementInfoCS>();
+        private HashSet<ElementInfoCS> _selectedElements = new HashSet<ElementInfoCS>();
         private List<Document> _allDocuments = null;
         private HashSet<Element> _legendBlockSelectedElements = null;
         private List<Element> _arrayedElements = null;
         private int _formatedFieldPrefixLength = GlobalConstantsDL.FormatedFieldPrefix.Length;
-
-        public Serialization.DynamicLegend DynamicLegend;
-        public Document DbDocument;
-        private View _view;
-        private bool _autoUpdate;
 
         private bool _proceedCrashed = false;
         private bool _proceedEmptyElements = false;
@@ -191,6 +177,47 @@ namespace BrinoNo.Revit.DynamicLegend
             catch (Exception)
             {
                 return false;}
+        }
+
+        /// <summary>
+        /// Strips a duplicated page view down to the template of a page: its first legend
+        /// component, its first legend detail item and its dimensions stay, everything else drawn
+        /// in the view is deleted. True when a legend component is left (or the legend places
+        /// raster images instead).
+        /// </summary>
+        private bool EmptyView(View view)
+        {
+            try
+            {
+                bool legendComponentKept = false;
+                bool detailItemKept = false;
+                var redundant = new ElementSet();
+                foreach (Element element in new FilteredElementCollector(DbDocument).OwnedByView(view.Id).ToElements())
+                {
+                    int categoryId = element.Category?.Id.IntegerValue ?? 0;
+                    if (categoryId == (int)BuiltInCategory.OST_LegendComponents && !legendComponentKept)
+                    {
+                        legendComponentKept = true;
+                        continue;
+                    }
+                    if (element is Dimension)
+                        continue;
+                    if (categoryId == (int)BuiltInCategory.OST_DetailComponents && !detailItemKept && element is FamilyInstance instance
+                        && StringUtils.CompareByLeft(instance.Symbol?.Family?.Name ?? string.Empty, _legendDetailItemName))
+                    {
+                        detailItemKept = true;
+                        continue;
+                    }
+                    redundant.Insert(element);
+                }
+                if (!redundant.IsEmpty)
+                    DocumentUtils.DeleteElement(DbDocument, redundant);
+                return legendComponentKept || DynamicLegend.RasterData != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
 

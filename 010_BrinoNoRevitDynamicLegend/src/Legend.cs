@@ -7,7 +7,6 @@ using Ac.Mui;
 using Ac.ProgressBar;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
-using BrinoNo.GlobalConstants;
 using BrinoNo.Revit.DynamicLegend.Serialization;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.Extentions.Common.Forms;

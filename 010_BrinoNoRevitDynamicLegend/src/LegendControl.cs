@@ -33,15 +33,16 @@ namespace BrinoNo.Revit.DynamicLegend
         public Button buttonPickColumns;
         public TextBox textBoxRowsPerPage;
         public Button buttonPickRows;
-        public Panel panelLegendBlock;
+        public System.Windows.Forms.Panel panelLegendBlock;
         public ComboBox comboBoxCategories;
+        public Button buttonSelectCategory;
         protected ComboBox comboBoxElementTypes;
         private Label labelCategory;
         private Label labelElementTypes;
         protected ComboBox comboBoxLegenComponentViews;
         private Label labelLegenComponentViews;
         private Label labelRowsPerPage;
-        public Panel panelCategoryData;
+        public System.Windows.Forms.Panel panelCategoryData;
         public CheckBox checkBoxAddRowNumber;
         private Label labelNumberOfRows;
         public Label labelNumberOfRowsValue;
@@ -535,6 +536,12 @@ namespace BrinoNo.Revit.DynamicLegend
             this.comboBoxCategories.Size = new System.Drawing.Size(241, 28);
             this.comboBoxCategories.TabIndex = 201;
             this.comboBoxCategories.SelectedIndexChanged += new System.EventHandler(this.comboBoxCategories_SelectedIndexChanged);
+            this.buttonSelectCategory = new System.Windows.Forms.Button();
+            this.buttonSelectCategory.Name = "LegendControl_buttonSelectCategory";
+            this.buttonSelectCategory.Text = "...";
+            this.buttonSelectCategory.Size = new System.Drawing.Size(30, 26);
+            this.buttonSelectCategory.Location = new System.Drawing.Point(this.comboBoxCategories.Right + 4, this.comboBoxCategories.Top);
+            this.buttonSelectCategory.Click += new System.EventHandler(this.buttonSelectCategory_Click);
             // 
             // labelCategory
             // 
@@ -643,6 +650,7 @@ namespace BrinoNo.Revit.DynamicLegend
             // 
             this.groupBoxLegendBlockData.Controls.Add(this.labelCategory);
             this.groupBoxLegendBlockData.Controls.Add(this.comboBoxCategories);
+            this.groupBoxLegendBlockData.Controls.Add(this.buttonSelectCategory);
             this.groupBoxLegendBlockData.Controls.Add(this.comboBoxLegenComponentViews);
             this.groupBoxLegendBlockData.Controls.Add(this.labelLegenComponentViews);
             this.groupBoxLegendBlockData.Controls.Add(this.comboBoxElementTypes);

@@ -60,7 +60,7 @@ namespace BrinoNo.BimTreeCore.Converters
                             {
                                 // Grouping parameters get their own colour even when the element
                                 // lacks the parameter.
-                                if (pi.DisplayGroup == BimCore.Enumerations.DisplayGroupType.group)
+                                if (pi.DisplayGroup == BimCore.Enumerations.DisplayGroupType.Grouping)
                                 {
                                     return _groupingParameter;
                                 }
@@ -92,25 +92,18 @@ namespace BrinoNo.BimTreeCore.Converters
                 {
                     // Instance and shared instance sources use the same shared-parameter colour.
                     case BimCore.Enums.ParameterSource.Instance:
-                    case BimCore.Enums.ParameterSource.SharedInstance:
+                    case BimCore.Enums.ParameterSource.InstanceShared:
                         return _sharedParameter;
                     case BimCore.Enums.ParameterSource.Type:
-                    case BimCore.Enums.ParameterSource.SharedType:
                         return _typeParameter;
                     case BimCore.Enums.ParameterSource.TypeShared:
-                    case BimCore.Enums.ParameterSource.TypeParameter:
                         return _typeSharedParameter;
 
-                    case BimCore.Enums.ParameterSource.Shared:
-                    case BimCore.Enums.ParameterSource.FamilySharedParameter:
+                    case BimCore.Enums.ParameterSource.FamilyShared:
                         return _familySharedParameter;
                     
                     case BimCore.Enums.ParameterSource.Family:
-                    case BimCore.Enums.ParameterSource.FamilyParameter:
                         return _familyParameter;
-                    // Shared_project falls through to the default branch.
-                    case BimCore.Enums.ParameterSource.Shared_project:
-
                     default:
                         // This built-in parameter id is shown in the read-only instance colour.
                         if ((int)pi.BiP == -1002100)

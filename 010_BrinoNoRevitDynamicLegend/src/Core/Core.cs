@@ -24,7 +24,7 @@ namespace BrinoNo.Revit.DynamicLegend.Core
 		/// Set to Failed early in StartProtected and overwritten by the dispatched action. The
 		/// calling command returns it to Revit.
 		/// </summary>
-		public Result Result;
+		public Result Result = Result.Cancelled;
 		public UIApplication uiApp;
 		public string message = string.Empty;
 		public ElementSet elements;

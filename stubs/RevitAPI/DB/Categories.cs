@@ -31,6 +31,8 @@ namespace Autodesk.Revit.DB
             var sub = new Category(_document, new ElementId(Math.Max(id, 0) + 1000000), name, parentCategory);
             parentCategory.SubCategories.Items.Add(sub);
             _document.RecordUndo(() => parentCategory.SubCategories.Items.Remove(sub));
+            _document.AddElement(new GraphicsStyle(sub, GraphicsStyleType.Projection));
+            _document.AddElement(new GraphicsStyle(sub, GraphicsStyleType.Cut));
             return sub;
         }
 

@@ -47,6 +47,52 @@ namespace Autodesk.Revit.DB
 
         public bool IsValid => true;
 
+        private Color _lineColor = new Color(0, 0, 0);
+        private readonly System.Collections.Generic.Dictionary<GraphicsStyleType, int> _lineWeights = new System.Collections.Generic.Dictionary<GraphicsStyleType, int>();
+        private readonly System.Collections.Generic.Dictionary<GraphicsStyleType, ElementId> _linePatterns = new System.Collections.Generic.Dictionary<GraphicsStyleType, ElementId>();
+
+        public Color LineColor
+        {
+            get => _lineColor;
+            set
+            {
+                _document?.CheckModifiable();
+                Color old = _lineColor;
+                _lineColor = value;
+                _document?.RecordUndo(() => _lineColor = old);
+            }
+        }
+
+        public int? GetLineWeight(GraphicsStyleType graphicsStyleType) =>
+            _lineWeights.TryGetValue(graphicsStyleType, out int weight) ? weight : (int?)1;
+
+        public void SetLineWeight(int lineWeight, GraphicsStyleType graphicsStyleType)
+        {
+            _document?.CheckModifiable();
+            if (lineWeight < 1 || lineWeight > 16) throw new Autodesk.Revit.Exceptions.ArgumentException("The line weight must be between 1 and 16.", nameof(lineWeight));
+            bool had = _lineWeights.TryGetValue(graphicsStyleType, out int old);
+            _lineWeights[graphicsStyleType] = lineWeight;
+            _document?.RecordUndo(() => { if (had) _lineWeights[graphicsStyleType] = old; else _lineWeights.Remove(graphicsStyleType); });
+        }
+
+        public ElementId GetLinePatternId(GraphicsStyleType graphicsStyleType) =>
+            _linePatterns.TryGetValue(graphicsStyleType, out ElementId id) ? id : LinePatternElement.GetSolidPatternId();
+
+        public void SetLinePatternId(ElementId linePatternId, GraphicsStyleType graphicsStyleType)
+        {
+            _document?.CheckModifiable();
+            bool had = _linePatterns.TryGetValue(graphicsStyleType, out ElementId old);
+            _linePatterns[graphicsStyleType] = linePatternId ?? LinePatternElement.GetSolidPatternId();
+            _document?.RecordUndo(() => { if (had) _linePatterns[graphicsStyleType] = old; else _linePatterns.Remove(graphicsStyleType); });
+        }
+
+        /// <summary>
+        /// The graphics style element of a subcategory, made with the subcategory.
+        /// </summary>
+        public GraphicsStyle GetGraphicsStyle(GraphicsStyleType graphicsStyleType) =>
+            _document == null ? null : System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<GraphicsStyle>(_document.AllElements),
+                g => g.GraphicsStyleCategory == this && g.GraphicsStyleType == graphicsStyleType);
+
         public static Category GetCategory(Document document, BuiltInCategory categoryId) =>
             document?.Settings.Categories.FindById(new ElementId(categoryId));
 

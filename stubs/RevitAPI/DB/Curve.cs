@@ -11,6 +11,38 @@ namespace Autodesk.Revit.DB
 
         public virtual bool IsCyclic => false;
 
+        public SetComparisonResult Intersect(Curve curve) => Intersect(curve, out IntersectionResultArray _);
+
+        /// <summary>
+        /// Where two lines meet (Overlap with the point), or whether they coincide (Equal,
+        /// Subset, Superset); the stand-in intersects lines only.
+        /// </summary>
+        public virtual SetComparisonResult Intersect(Curve curve, out IntersectionResultArray resultArray)
+        {
+            resultArray = null;
+            if (!(this is Line a) || !(curve is Line b))
+                throw new Autodesk.Revit.Exceptions.InvalidOperationException("The stand-in intersects lines only.");
+            XYZ cross = a.Direction.CrossProduct(b.Direction);
+            XYZ gap = b.Origin - a.Origin;
+            if (cross.IsZeroLength())
+            {
+                if ((gap - a.Direction * gap.DotProduct(a.Direction)).GetLength() > 1.0e-9) return SetComparisonResult.Disjoint;
+                if (!a.IsBound && !b.IsBound) return SetComparisonResult.Equal;
+                if (!a.IsBound) return SetComparisonResult.Superset;
+                if (!b.IsBound) return SetComparisonResult.Subset;
+                double b0 = (b.GetEndPoint(0) - a.Origin).DotProduct(a.Direction), b1 = (b.GetEndPoint(1) - a.Origin).DotProduct(a.Direction);
+                return System.Math.Max(b0, b1) < -1.0e-9 || System.Math.Min(b0, b1) > a.Length + 1.0e-9 ? SetComparisonResult.Disjoint : SetComparisonResult.Overlap;
+            }
+            if (System.Math.Abs(gap.DotProduct(cross)) > 1.0e-9 * cross.GetLength() * System.Math.Max(1, gap.GetLength())) return SetComparisonResult.Disjoint;
+            double t = gap.CrossProduct(b.Direction).DotProduct(cross) / cross.DotProduct(cross);
+            double u = gap.CrossProduct(a.Direction).DotProduct(cross) / cross.DotProduct(cross);
+            if ((a.IsBound && (t < -1.0e-9 || t > a.Length + 1.0e-9)) || (b.IsBound && (u < -1.0e-9 || u > b.Length + 1.0e-9)))
+                return SetComparisonResult.Disjoint;
+            resultArray = new IntersectionResultArray();
+            resultArray.Append(new IntersectionResult(a.Origin + a.Direction * t, t, 0));
+            return SetComparisonResult.Overlap;
+        }
+
         /// <summary>
         /// A copy moved by the transform; the stand-in maps bound curves by their end points and
         /// middle point.

@@ -5,6 +5,29 @@ namespace Autodesk.Revit.DB
     {
         internal CurveElement() { }
 
+        /// <summary>
+        /// The line style (a GraphicsStyle of a Lines subcategory); setting it moves the curve to
+        /// that subcategory.
+        /// </summary>
+        public Element LineStyle
+        {
+            get
+            {
+                Category category = Category;
+                if (category == null || Document == null) return null;
+                return category.GetGraphicsStyle(GraphicsStyleType.Projection);
+            }
+            set
+            {
+                if (!(value is GraphicsStyle style) || style.GraphicsStyleCategory == null)
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("The line style is not a graphics style.", nameof(value));
+                Document?.CheckModifiable();
+                ElementId old = Category?.Id;
+                SetCategoryInternal(style.GraphicsStyleCategory.Id);
+                Document?.RecordUndo(() => SetCategoryInternal(old));
+            }
+        }
+
         public Curve GeometryCurve
         {
             get => (Location as LocationCurve)?.Curve;

@@ -14,6 +14,7 @@ namespace Autodesk.Revit.DB
         {
             SetCategoryInternal(BuiltInCategory.OST_Dimensions);
             OwnerViewId = view.Id;
+            Location = new Location();
             _origin = line.Origin;
             _direction = line.Direction;
             _references = references.ToList();

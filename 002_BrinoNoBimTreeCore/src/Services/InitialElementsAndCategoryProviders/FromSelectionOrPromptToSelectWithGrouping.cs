@@ -7,7 +7,6 @@ using BrinoNo.BimTreeCore.Services.CategoryProviders;
 using BrinoNo.BimTreeCore.Models.Categories;
 using BrinoNo.BimTreeCore.UI.Categories;
 using BrinoNo.ElementExtentions;
-using BrinoNo.ElementUtils.Elements;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.BimTreeCore.Services.InitialElementsAndCategoryProviders

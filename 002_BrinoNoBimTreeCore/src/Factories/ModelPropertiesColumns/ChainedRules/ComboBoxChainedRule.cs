@@ -4,8 +4,6 @@ using BrinoNo.BimTreeCore.Manager;
 using BrinoNo.Common;
 using BrinoNo.Common.ChainedRules.Interfaces;
 using BrinoNo.Common.Excecutors.Interfaces;
-using BrinoNo.Common.Fabrics;
-using BrinoNo.Common.Tasks;
 using BrinoNo.Common.ValueConverter;
 using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.ElementExtentions;
@@ -15,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using UIC = BrinoNo.CommonControls.Fabrics.UIControlsFabric;
 namespace BrinoNo.BimTreeCore.Factories.ModelPropertiesColumns.ChainedRules
 {
     /// <summary>

@@ -1,0 +1,9 @@
+namespace BrinoNo.CommonControls.UI.DialogService
+{
+    /// <summary>
+    /// Shows messages and questions to the user on behalf of a view model.
+    /// </summary>
+    public interface IMessageDialogService
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Revit's Autodesk.Revit.DB.FillPatternHostOrientation: how a fill pattern is oriented in its host.
+namespace Autodesk.Revit.DB
+{
+    public enum FillPatternHostOrientation
+    {
+        ToView = 0,
+        ToHost = 1,
+        AlignToHost = 2
+    }
+}
