@@ -31,9 +31,9 @@ namespace BrinoNo.ElementUtils
 
         /// <summary>
         /// Writes the definitions as a shared parameter file (group groupName) in the temporary
-        /// folder and binds them to their categories. Binding needs the host's parameter bindings,
-        /// which this build of the host does not offer, so false is returned after the file is
-        /// written and the caller goes on without the parameters.
+        /// folder and binds each to its categories (instance or type binding) in the document's
+        /// open transaction. The user's shared parameter file is set back afterwards. True when
+        /// every definition is bound; one that is bound already counts as bound.
         /// </summary>
         public static bool CreateSharedParameters(Document document, string fileName, string groupName, Dictionary<string, Definition> definitions, bool deleteFile)
         {
@@ -45,13 +45,38 @@ namespace BrinoNo.ElementUtils
             text.AppendLine("*GROUP\tID\tNAME");
             text.AppendLine("GROUP\t1\t" + groupName);
             text.AppendLine("*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE");
-            foreach (Definition definition in definitions.Values)
-                text.AppendLine(string.Join("\t", "PARAM", definition.Guid.ToString(), definition.Name, definition.DataType?.TypeId ?? "TEXT", "", "1", "1", "", "1"));
             File.WriteAllText(path, text.ToString());
-            Console.WriteLine("Shared parameters " + string.Join(", ", definitions.Keys) + " were written to " + path + "; the host offers no parameter bindings to add them to the project.");
-            if (deleteFile && File.Exists(path))
-                File.Delete(path);
-            return false;
+
+            Autodesk.Revit.ApplicationServices.Application application = document.Application;
+            string userFile = application.SharedParametersFilename;
+            bool allBound = true;
+            try
+            {
+                application.SharedParametersFilename = path;
+                DefinitionFile definitionFile = application.OpenSharedParameterFile();
+                DefinitionGroup group = definitionFile.Groups.get_Item(groupName) ?? definitionFile.Groups.Create(groupName);
+                foreach (Definition definition in definitions.Values)
+                {
+                    var options = new ExternalDefinitionCreationOptions(definition.Name, definition.DataType) { GUID = definition.Guid };
+                    Autodesk.Revit.DB.Definition external = group.Definitions.get_Item(definition.Name) ?? group.Definitions.Create(options);
+                    ElementBinding binding = definition.Instance
+                        ? (ElementBinding)application.Create.NewInstanceBinding(definition.Categories)
+                        : application.Create.NewTypeBinding(definition.Categories);
+                    if (!document.ParameterBindings.Contains(external) && !document.ParameterBindings.Insert(external, binding))
+                        allBound = false;
+                }
+            }
+            catch (Exception)
+            {
+                allBound = false;
+            }
+            finally
+            {
+                application.SharedParametersFilename = userFile;
+                if (deleteFile && File.Exists(path))
+                    File.Delete(path);
+            }
+            return allBound;
         }
     }
 }

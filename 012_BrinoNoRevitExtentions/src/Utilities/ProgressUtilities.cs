@@ -18,5 +18,47 @@ namespace BrinoNo.Revit.Extentions.Utilities
         {
             Progress.Hide();
         }
+
+        public static bool IsShown()
+        {
+            return Progress.IsShown;
+        }
+
+        public static void SetStatus(string status)
+        {
+            Progress.SetStatus(status);
+        }
+
+        /// <summary>
+        /// The second line of the window; showOld is kept for callers that keep the previous text
+        /// beside the new one.
+        /// </summary>
+        public static void SetComment(string comment, bool showOld = true)
+        {
+            Progress.SetComment(comment);
+        }
+
+        public static void InitCounter(int maximum, bool showOld = true)
+        {
+            Progress.ProgressInit(maximum);
+        }
+
+        public static void IncrementProgressCounter(bool showOld = true)
+        {
+            Progress.ProgressNext();
+        }
+
+        /// <summary>
+        /// Switches the bar to running without a count, for steps of unknown length.
+        /// </summary>
+        public static void ProgressMargue()
+        {
+            Progress.ProgressInit(0);
+        }
+
+        public static bool WasTerminatedByUser()
+        {
+            return Progress.IsShown && Progress.WasTerminatedByUser;
+        }
     }
 }

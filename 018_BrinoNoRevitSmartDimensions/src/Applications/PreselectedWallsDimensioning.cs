@@ -3,10 +3,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.SmartDimensions.Common;
-using BrinoNo.Revit.SmartDimensions.Miscellaneous;
-using BrinoNo.Revit.SmartDimensions.UI;
-using BrinoNo.Revit.SmartDimensions.UI.View;
-
+using BrinoNo.Revit.SmartDimensions.Core;
 namespace BrinoNo.Revit.SmartDimensions.Applications
 {
 	/// <summary>

@@ -10,12 +10,8 @@ using Ac.Products;
 using BrinoNo.ElementUtils;
 using BrinoNo.Geometry;
 using BrinoNo.Revit.Extentions.Nlm;
-using BrinoNo.Revit.SmartDimensions.UI;
-using BrinoNo.Revit.SmartDimensions.UI.View;
 using BrinoNo.Revit.SmartDimensions.Menu;
 using Ac.Gui;
-using BrinoNo.Revit.SmartDimensions.Common.Message;
-
 namespace BrinoNo.Revit.SmartDimensions.Applications
 {
 	/// <summary>

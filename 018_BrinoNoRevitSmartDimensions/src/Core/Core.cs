@@ -3,13 +3,10 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using Sp.Agent.Package;
 using BrinoNo.ElementUtils;
 using BrinoNo.Geometry;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.Extentions.Licencing;
-using BrinoNo.Revit.Extentions.Licencing.Common;
-using BrinoNo.Revit.Extentions.Licencing.Interfaces;
 using BrinoNo.Revit.Extentions.Nlm;
 using BrinoNo.Revit.Extentions.Utilities;
 using BrinoNo.Revit.SmartDimensions.Common;
@@ -25,7 +22,7 @@ namespace BrinoNo.Revit.SmartDimensions.Core
 {
 	internal class Core
 	{
-		public Result Result;
+		public Result Result = Result.Failed;
 
 		public UIApplication uiApp;
 		public string message;

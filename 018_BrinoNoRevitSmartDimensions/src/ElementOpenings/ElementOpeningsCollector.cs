@@ -104,15 +104,10 @@ namespace BrinoNo.Revit.SmartDimensions.ElementOpenings
 
                     IList<Reference> refs = ReferencePlaneUtils.GetReferencesFromInstanceByType(openingFamilyInstance, refType);
 
-                    // The result can be null if any instance has no reference of this type, so
-                    // callers have to handle null.
+                    // An instance with no reference of this type adds nothing.
                     if (refs.Count() != 0)
                     {
                         facingOpeningRefs.AddRange(refs);
-                    }
-                    else
-                    {
-                        facingOpeningRefs = null;
                     }
                 }
             }
@@ -251,7 +246,8 @@ namespace BrinoNo.Revit.SmartDimensions.ElementOpenings
                             dimensionedElementOld[0].PointAndReference.RemoveRange(i, 2);
                             dimensionedElementOld[0].IntersectionPoints.RemoveRange(i, 2);
                             dimensionedElementOld[0].References.RemoveRange(i, 2);
-
+                            // The next pair has moved into position i.
+                            i -= 2;
                         }
                         i += 1;
                     }

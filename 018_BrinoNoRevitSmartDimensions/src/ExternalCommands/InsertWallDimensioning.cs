@@ -2,9 +2,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
-using BrinoNo.ElementExtentions.MethodExtentions;
-using BrinoNo.Geometry.DimensionUtilities;
-using BrinoNo.Geometry.PointObtainMethods;
 using BrinoNo.Geometry.ReferencePlanesUtilities;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.SmartDimensions.Common;
@@ -14,7 +11,7 @@ using BrinoNo.Revit.SmartDimensions.Forms;
 namespace BrinoNo.Revit.SmartDimensions.ExternalCommands
 {
     /// <summary>
-    /// Entry point that returns Succeeded and changes nothing in the model.
+    /// Entry point that opens the wall dimensioning dialog; its OK button runs the dimensioning.
     /// </summary>
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
 
@@ -22,7 +19,7 @@ namespace BrinoNo.Revit.SmartDimensions.ExternalCommands
     {
 
         /// <summary>
-        /// SUBJECT: Wall dimensioning entry point; completes without making any changes.
+        /// SUBJECT: Wall dimensioning entry point; shows the wall dimensioning dialog.
         /// </summary>
         /// <param name="uiApp"></param>
         /// <param name="message"></param>
@@ -30,6 +27,11 @@ namespace BrinoNo.Revit.SmartDimensions.ExternalCommands
         /// <returns></returns>
         public static Result InsertWallDimesnion(UIApplication uiApp, ref string message, ElementSet elements)
         {
+            using (var form = new Forms.WallDimensioning())
+            {
+                form.setCommandData(uiApp);
+                form.ShowDialog();
+            }
             return Result.Succeeded;
         }//end of execute method
 

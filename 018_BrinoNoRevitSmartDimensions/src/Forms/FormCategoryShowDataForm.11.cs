@@ -150,7 +150,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     Transaction tr = new Transaction(_uiApp.ActiveUIDocument.Document, "dim");
                     tr.Start();
-                    InsertDimensionAsOneLineForWallElementsSeparated(list[i], new XYZ(), multipleWallList[i].Orientation, multipleWallList[i], side: null, mode: null, setDimLinePos: false);
+                    InsertDimensionAsOneLineForWallElementsSeparated(list[i], new XYZ(), multipleWallList[i].Orientation, multipleWallList[i], null, null, false);
                     tr.Commit();
                 }
             }
@@ -160,7 +160,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     Transaction tr = new Transaction(_uiApp.ActiveUIDocument.Document, "dim");
                     tr.Start();
-                    InsertDimensionAsOneLineForWallElementsXML(list[i], pickedSideOrientation, new XYZ(), multipleWallList[i], side: joinGridDimensions, setDimLinePos: false, dimLineNr: dimLineNr);
+                    InsertDimensionAsOneLineForWallElementsXML(list[i], pickedSideOrientation, new XYZ(), multipleWallList[i], joinGridDimensions, false, dimLineNr);
                     tr.Commit();
                 }
             }
@@ -332,7 +332,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     Transaction tr = new Transaction(_uiApp.ActiveUIDocument.Document, "dim");
                     tr.Start();
-                    InsertDimensionAsOneLineForWallElementsSeparated(list[i], new XYZ(), multipleWallList[i].Orientation, multipleWallList[i], side: null, mode: null, setDimLinePos: false);
+                    InsertDimensionAsOneLineForWallElementsSeparated(list[i], new XYZ(), multipleWallList[i].Orientation, multipleWallList[i], null, null, false);
                     tr.Commit();
                 }
             }
@@ -342,7 +342,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     Transaction tr = new Transaction(_uiApp.ActiveUIDocument.Document, "dim");
                     tr.Start();
-                    InsertDimensionAsOneLineForWallElements(list[i], sidePoint, new XYZ(), multipleWallList[i], joinGridDimensions, setDimLinePos: false);
+                    InsertDimensionAsOneLineForWallElements(list[i], sidePoint, new XYZ(), multipleWallList[i], joinGridDimensions, false);
                     tr.Commit();
                 }
             }

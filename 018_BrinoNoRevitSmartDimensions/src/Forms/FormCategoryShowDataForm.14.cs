@@ -1,15 +1,7 @@
-using BrinoNo.Common.Xml;
 using BrinoNo.ElementUtils;
 using BrinoNo.Geometry;
-using BrinoNo.Revit.Common.Dimensions;
-using BrinoNo.Revit.Common.Enums;
-using BrinoNo.Revit.Common.Errors;
-using BrinoNo.Revit.Common.Geom;
-using BrinoNo.Revit.Common.Utils;
-using BrinoNo.Revit.Common.Wall;
-using BrinoNo.Revit.SmartDimensions.DimensioningTool.DimensioningToolUtils;
 using BrinoNo.Revit.SmartDimensions.ElementOpenings;
-using BrinoNo.Revit.SmartDimensions.SmartDimensions.Windows;
+using BrinoNo.Revit.SmartDimensions.Core;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
@@ -19,6 +11,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using View = Autodesk.Revit.DB.View;
 using Wall = Autodesk.Revit.DB.Wall;
 using int_ = System.Int32;
 using BrinoNo.Utilities;
@@ -134,7 +127,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     // first wall before the usual collection.
                     if (!dls.grids && !dls.intersectingWalls && !dls.openings && !dls.walls) //only wall ends
                     {
-                        ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                        ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                     }
 
                     // The mode numbers passed on select what is collected: 1 walls, 2 openings, 3
@@ -144,7 +137,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         var dimensionElements = new List<DimensionedElement>();
                         if (dls.walls)
                         {
-                            dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                            dimensionElements = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                         }
 
@@ -155,7 +148,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             // Openings are collected twice: first the elements found by mode 2,
                             // then the wall's openings measured at their centres and/or sides, and
                             // the two sets are merged for this wall.
-                            var firstTimeElementsToBeDimensioned = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
+                            var firstTimeElementsToBeDimensioned = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
                             var wallAndOpeningDimensions = ElementOpeningsCollector.wallsDimensionedByOpenings(multipleWallList[0], measureCenter, measureSides, _uiApp.ActiveUIDocument.ActiveView);
                             dimensionElements = ElementOpeningsCollector.SyncDimensionedElementByOpenings(firstTimeElementsToBeDimensioned, wallAndOpeningDimensions, multipleWallList[0], _uiApp.ActiveUIDocument.ActiveView);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
@@ -163,14 +156,14 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                         if (dls.intersectingWalls)
                         {
-                            dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                            dimensionElements = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                         }
 
                         //Grids
                         if (dls.grids)
                         {
-                            dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                            dimensionElements = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                         }
 
@@ -194,7 +187,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                             if (dls.walls)
                             {
-                                dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                                dimensionElements = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                             }
 
@@ -202,7 +195,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             {
                                 var measureCenter = WallDimensioningConfigurationForm.GetMeasureOpeningCenter(dssi.DefaultTableName, dssi);
                                 var measureSides = WallDimensioningConfigurationForm.GetMeasureOpeningSides(dssi.DefaultTableName, dssi);
-                                var firstTimeElementsToBeDimensioned = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
+                                var firstTimeElementsToBeDimensioned = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
                                 var wallAndOpeningDimensions = ElementOpeningsCollector.wallsDimensionedByOpenings(multipleWallList[wallNumber], measureCenter, measureSides, _uiApp.ActiveUIDocument.ActiveView);
                                 dimensionElements = ElementOpeningsCollector.SyncDimensionedElementByOpenings(firstTimeElementsToBeDimensioned, wallAndOpeningDimensions, multipleWallList[wallNumber], _uiApp.ActiveUIDocument.ActiveView);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
@@ -210,13 +203,13 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                             if (dls.intersectingWalls)
                             {
-                                dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                                dimensionElements = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                             }
 
                             if (dls.grids)
                             {
-                                dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                                dimensionElements = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                             }
 

@@ -1,20 +1,15 @@
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Architecture;
-using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.UI;
-using BrinoNo.Revit.SmartDimensions.Utilities;
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BrinoNo.Geometry;
 using Autodesk.Revit.Exceptions;
-using Autodesk.Revit.DB.Mechanical;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 using Application = System.Windows.Forms.Application;
-using Elem = BrinoNo.ElementUtils.Elem;
 using Form = System.Windows.Forms.Form;
 using System.Runtime.CompilerServices;
 

@@ -16,7 +16,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
         /// 3 plus the picked wall's inner faces, and mode 5 runs as 1 with grids in place of wall
         /// ends. Returns the sorted elements handed to the insert call.
         /// </summary>
-        private List<DimensionedElement> ApdorotiWallaXMLDELETE(Wall oneOfMultipleWall, Dictionary<ElementId, DimensionCreationMode> dimInfo, bool getGrids, int mode, bool getWallCenterLines, bool separateDimensionLines, bool removeGridDuplicates, bool onlyOneWall, double measuringHeight, bool openingCenterline, List<Wall> masterWalls)
+        private List<DimensionedElement> ApdorotiWalla(Wall oneOfMultipleWall, Dictionary<ElementId, DimensionCreationMode> dimInfo, bool getGrids, int mode, bool getWallCenterLines, bool separateDimensionLines, bool removeGridDuplicates, bool onlyOneWall, double measuringHeight, bool openingCenterline, List<Wall> masterWalls)
         {
             wallCenterLines = getWallCenterLines;
             Line hypotheticalVerticalLine = null;

@@ -5,6 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using View = Autodesk.Revit.DB.View;
 using Autodesk.Revit.DB;
 using BrinoNo.Geometry;
 using BrinoNo.Geometry.DataClasses;

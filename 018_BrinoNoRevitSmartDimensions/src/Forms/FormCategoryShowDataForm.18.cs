@@ -20,16 +20,8 @@ using Autodesk.Revit.DB.Structure;
 
 using BrinoNo.Geometry;
 using BrinoNo.Revit.Extentions;
-using BrinoNo.Revit.Forms;
-using BrinoNo.Revit.Menu;
-using BrinoNo.Revit.SmartDimensions.Additional;
 using BrinoNo.Revit.SmartDimensions.Core;
 using BrinoNo.Revit.UnitUtilities;
-using BrinoNo.Revit.ViewportsAndSheets_Management;
-using BrinoNo.Revit.SheetsModification_Reference;
-using BrinoNo.Revit.RevitTransactions;
-using BrinoNo.Elements.Selection;
-
 namespace BrinoNo.Revit.SmartDimensions.Forms
 {
     public partial class FormCategoryShowDataForm : System.Windows.Forms.Form
@@ -448,7 +440,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
     }
     public enum DimensionCreationMode
     {
-        FaceToFaceOnly, BetweenOwnFacesOnly, Both
+        None, FaceToFace, BetweenElements, OnlyOnElements, OnlyAutoDimension, CenterLine
     }
 
     public class DimensionSelectionFilter : ISelectionFilter

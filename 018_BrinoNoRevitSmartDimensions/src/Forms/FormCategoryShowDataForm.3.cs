@@ -13,7 +13,7 @@ using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.SmartDimensions.Common.Filters;
 using BrinoNo.Revit.SmartDimensions.Common;
 using System.Windows.Forms;
-using Tallenex.Mui;
+using Ac.Mui;
 using Autodesk.Revit.Exceptions;
 using System.Drawing;
 using BrinoNo.Revit.UnitUtilities;
@@ -23,13 +23,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 {
     public partial class FormCategoryShowDataForm : System.Windows.Forms.Form
     {
-        public bool wallCenterLines = true;
-        private XYZ pickedSideOrientation;
-        private XYZ sidePoint;
-        public Dimension selectedDimension;
-        public XYZ pickedDimensionPoint;
-        public Element oneOfMultipleWall;
-        public UIApplication _uiApp;
         /// <summary>
         /// Collects center-line references of walls joined at the master wall's start and end. A
         /// joined wall is used only when its location-line direction differs from the master's.

@@ -589,7 +589,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     if (Hellper.IsWallValid(wall))
                     {
-                        if (IsUpright(selectedLine, GetLocationCurveCurve(wall) as Line))
+                        if (IsUpright(selectedLine, LocationUtils.GetLocationCurveCurve(wall) as Line))
                         {
                             connectedWalls.Add(wall);
                         }

@@ -22,10 +22,8 @@ using Ac.Gui;
 using Ac.Mui;
 using Ac.Revit.Menu;
 using Sp.Agent;
-using static BrinoNo.Geometry.DataClasses.DrawingShtripInfo;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Electrical;
-
 namespace BrinoNo.Revit.SmartDimensions.Forms
 {
     public partial class FormCategoryShowDataForm : Form
@@ -134,7 +132,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 Boolean Z = false;
                 // X, Y and Z are set by ResetXorYorZ and later decide whether the references are
                 // sorted by Z.
-                ResetXorYorZ(out X, out Y, out Z);
+                ResetXorYorZ(ref X, ref Y, ref Z);
 
                 Line wallLine = null;
                 if (oneOfMultipleWall is Rebar)
@@ -267,12 +265,12 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 // rebar line and the rebar's level.
                 if (!rebar)
                 {
-                    getOulinePoints(_startPoint, _endPoint, out min, out max, curLevel, sectionView, up);
+                    getOulinePoints(_startPoint, _endPoint, ref min, ref max, curLevel, sectionView, up);
                 }
                 else
                 {
                     curLevel = LevelUtils.GetLevel(oneOfMultipleWall);
-                    getOulinePointsRebar(_modifiedStartPoint, _modifiedEndPoint, out min, out max, wallLine, curLevel);
+                    getOulinePointsRebar(_modifiedStartPoint, _modifiedEndPoint, ref min, ref max, wallLine, curLevel);
                 }
                 Outline outLine = new Outline(min, max);
                 Line outLine1 = LineUtils.NewLineBound(min, max);
@@ -617,10 +615,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                     {
                                         Line line1 = obj as Line;
 
-                                        // Each geometry line is drawn in the document before the
-                                        // intersection test.
-                                        DrawUtils.DrawLine(doc, line1);
-
                                         if (line1.Reference != null)
                                         {
                                             XYZ xYZ = FindLineIntersectionWithLine(lineReal, line1);
@@ -869,7 +863,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             {
                                 PointAndReference pf = null;
 
-                                getFiGeometry(wall, lineReal, ref floorFaces, ref listOfDimensionedRefAPI, out pf);
+                                getFiGeometry(wall, lineReal, ref floorFaces, ref listOfDimensionedRefAPI, ref pf);
 
                                 // With still no face, only a valid centre-line reference can be
                                 // added, and the element is then done.
@@ -923,7 +917,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             else if (GetElementFromReference(floorFaces[0].Reference, _uiApp) is FamilySymbol)
                             {
                                 PointAndReference pf = null;
-                                getFiGeometry(wall, lineReal, ref floorFaces, ref listOfDimensionedRefAPI, out pf);
+                                getFiGeometry(wall, lineReal, ref floorFaces, ref listOfDimensionedRefAPI, ref pf);
 
                                 if (floorFaces.Count == 0)
                                 {
@@ -985,7 +979,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                                 if(dmn == DimensionCreationMode.CenterLine && canBeUsedForCenterLine)
                                 {
-                                    GetCenterLines(wall, lineReal, out pf);
+                                    GetCenterLines(wall, lineReal, ref pf);
 
                                     if (pf != null)
                                     {
@@ -1034,12 +1028,12 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             DimensionCreationMode dmn = getDimensionMode(dimensionModes, wall.Category.Id);
                             if (dmn == DimensionCreationMode.CenterLine)
                             {
-                                GetCenterLines(wall, lineReal, out pf);
+                                GetCenterLines(wall, lineReal, ref pf);
                                 // For walls the wall centre line replaces the result of
                                 // GetCenterLines.
                                 if (wall is Wall)
                                 {
-                                    GetWallCenterLine(wall, lineReal, out pf);
+                                    GetWallCenterLine(wall, lineReal, ref pf);
                                 }
                             }
 

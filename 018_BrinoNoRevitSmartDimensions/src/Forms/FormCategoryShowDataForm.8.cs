@@ -16,10 +16,8 @@ using Autodesk.Revit.UI.Selection;
 using rv = BrinoNo.Revit;
 using double_ = System.Double;
 using ElementId = Autodesk.Revit.DB.ElementId;
-using Ac.DataSet;
 using System.Data.SqlClient;
 using BrinoNo.ElementExtentions;
-using rev = BrinoNo.Revit.SmartDimensions.ResourcesSD;
 using BrinoNo.Geometry;
 using BrinoNo.ElementUtils;
 
@@ -29,11 +27,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 {
     public partial class FormCategoryShowDataForm : System.Windows.Forms.Form
     {
-        public static XYZ _endPoint;
-        public static XYZ _startPoint;
-        public CheckBox checkBoxKilnoti;
-        public Element oneOfMultipleWall;
-        public UIApplication _uiApp;
         bool IsPlanView(ViewType viewType)
         {
             if (viewType == ViewType.FloorPlan || viewType == ViewType.CeilingPlan || viewType == ViewType.EngineeringPlan || viewType == ViewType.AreaPlan)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Ac.Control.HelpForms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using BrinoNo.ElementUtils;

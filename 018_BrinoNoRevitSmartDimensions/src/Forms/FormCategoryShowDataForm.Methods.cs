@@ -4,17 +4,13 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Geometry;
-using SPMeshUtils = BrinoNo.Common.SPMeshUtils;
-using FilteredElementCollector = BrinoNo.ElementUtils.FilteredElementCollector;
 using BrinoNo.Revit.UnitUtilities;
-using BrinoNo.Revit.UnitUtils;
 using Autodesk.Revit.DB.Structure;
 using System.Data;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.DB.Architecture;
 using BrinoNo.Common;
-using BrinoNo.Revit.Dim;
 using System.Windows.Forms;
+using View = Autodesk.Revit.DB.View;
 
 namespace BrinoNo.Revit.SmartDimensions.Forms
 {

@@ -8,8 +8,6 @@ using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
 using BrinoNo.Geometry;
 using BrinoNo.Geometry.DataClasses;
-using BrinoNo.Revit.SmartDimensions.SelectionFilters;
-
 namespace BrinoNo.Revit.SmartDimensions.Forms
 {
     public partial class FormCategoryShowDataForm

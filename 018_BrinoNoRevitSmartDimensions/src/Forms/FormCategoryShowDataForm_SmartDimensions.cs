@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
@@ -12,10 +11,6 @@ using BrinoNo.Revit.Extentions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
-
-using static BrinoNo.Pipelines.Command.SmartDimensions.SmartDimensionsCommand;
-using static BrinoNo.Revit.UnitUtilities.ParameterUnitUtils;
-
 using Autodesk.Revit.Attributes;
 
 using BrinoNo.Revit.UnitUtilities;

@@ -701,7 +701,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             // accepts.
             if (BrinoNo.Utilities.AppDomainUtils.ConfigAppDomain.IsWoodFramingCltOrSmartDocumentation())
             {
-                Common.UI.ConfigurabelFormSettingsAutomatic.BindFormSettingsToFile(this, "FormCategoryShowData.xml");
+                BrinoNo.Common.UI.ConfigurabelFormSettingsAutomatic.BindFormSettingsToFile(this, "FormCategoryShowData.xml");
             }   
         }
 
@@ -855,10 +855,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         DataTable dtTemp = dtCurrent.Copy();
                         dsTemp.Tables.Add(dtTemp);
                         int index = dsTemp.Tables.IndexOf(dtTemp);
-                        // Uses the new table's position as the index into oneDimensionLine. Any
-                        // exception in this block is swallowed, and the dialog still closes with
-                        // OK.
-                        dssi.oneDimensionLine[index] = checkBoxOneDimensionLine.Checked;
+                        // The new table is the last one, so its flag is appended. Any exception
+                        // in this block is swallowed, and the dialog still closes with OK.
+                        dssi.oneDimensionLine.Add(checkBoxOneDimensionLine.Checked);
                         dssi.filteringCategories.Add(GetCategoriesFilter());
                         dssi.Kilnoti = checkBoxKilnoti.Checked;
                         dssi.DefaultTableName = dtCurrent.TableName;

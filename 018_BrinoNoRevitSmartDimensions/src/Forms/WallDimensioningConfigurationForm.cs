@@ -10,12 +10,9 @@ using Ac.Mui;
 using Ac.Products;
 using Ac.Products.Licence;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI.Selection;
 using BrinoNo.Revit.Extentions.Common.Controls;
-using BrinoNo.Revit.Extentions.Symbols;
-using BrinoNo.Revit.Extentions.References;
 using BrinoNo.Revit.Extentions.Utilities;
 using BrinoNo.Revit.UnitUtilities;
 using BrinoNo.Revit.Extentions.Common;
@@ -34,6 +31,7 @@ using System.Xml.Schema;
 using BrinoNo.Revit.SmartDimensions.Forms;
 using System.Security.Cryptography;
 using Color = System.Drawing.Color;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 #endregion
 

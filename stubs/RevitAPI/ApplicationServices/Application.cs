@@ -16,6 +16,13 @@ namespace Autodesk.Revit.ApplicationServices
 
         internal IList<Document> OpenDocuments => _documents;
 
+        public string SharedParametersFilename { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The shared parameter file named by SharedParametersFilename; null when there is none.
+        /// </summary>
+        public DefinitionFile OpenSharedParameterFile() => DefinitionFile.Open(SharedParametersFilename);
+
         internal Document ActiveDocument { get; private set; }
 
         internal void Activate(Document document)

@@ -3,8 +3,16 @@ namespace Autodesk.Revit.DB
 {
     public class DefinitionGroup
     {
-        internal DefinitionGroup(string name) { Name = name; }
+        internal DefinitionGroup(string name)
+        {
+            Name = name;
+            Definitions = new Definitions(this);
+        }
 
         public string Name { get; }
+
+        public Definitions Definitions { get; }
+
+        internal DefinitionFile File { get; set; }
     }
 }

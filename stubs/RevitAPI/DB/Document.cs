@@ -44,6 +44,12 @@ namespace Autodesk.Revit.DB
 
         public Settings Settings => _settings ?? (_settings = new Settings(this));
 
+        private BindingMap _parameterBindings;
+
+        public BindingMap ParameterBindings => _parameterBindings ?? (_parameterBindings = new BindingMap(this));
+
+        internal void ApplyParameterBindings(Element element) { _parameterBindings?.ApplyTo(element); }
+
         private Autodesk.Revit.Creation.Document _create;
 
         public Autodesk.Revit.Creation.Document Create => _create ?? (_create = new Autodesk.Revit.Creation.Document(this));

@@ -69,7 +69,15 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public ParameterSet Parameters => new ParameterSet(_parameters);
+        public ParameterSet Parameters => new ParameterSet(BoundParameters());
+
+        private List<Parameter> BoundParameters()
+        {
+            Document?.ApplyParameterBindings(this);
+            return _parameters;
+        }
+
+        internal IList<Parameter> GetOrderedParametersInternal() => _parameters;
 
         public Parameter get_Parameter(BuiltInParameter parameterId)
         {
@@ -117,21 +125,21 @@ namespace Autodesk.Revit.DB
             return parameter;
         }
 
-        public Parameter get_Parameter(Guid guid) => _parameters.FirstOrDefault(p => p.IsShared && p.GUID == guid);
+        public Parameter get_Parameter(Guid guid) => BoundParameters().FirstOrDefault(p => p.IsShared && p.GUID == guid);
 
         public Parameter get_Parameter(Definition definition)
         {
             if (definition == null) return null;
-            return _parameters.FirstOrDefault(p => ReferenceEquals(p.Definition, definition))
+            return BoundParameters().FirstOrDefault(p => ReferenceEquals(p.Definition, definition))
                 ?? (definition is InternalDefinition d && d.BuiltInParameter != BuiltInParameter.INVALID ? get_Parameter(d.BuiltInParameter) : null)
                 ?? (definition is ExternalDefinition e ? get_Parameter(e.GUID) : null);
         }
 
-        public Parameter LookupParameter(string name) => _parameters.FirstOrDefault(p => p.Definition.Name == name);
+        public Parameter LookupParameter(string name) => BoundParameters().FirstOrDefault(p => p.Definition.Name == name);
 
-        public IList<Parameter> GetParameters(string name) => _parameters.Where(p => p.Definition.Name == name).ToList();
+        public IList<Parameter> GetParameters(string name) => BoundParameters().Where(p => p.Definition.Name == name).ToList();
 
-        public IList<Parameter> GetOrderedParameters() => _parameters.ToList();
+        public IList<Parameter> GetOrderedParameters() => BoundParameters().ToList();
 
         public GeometryElement get_Geometry(Options options)
         {
@@ -156,6 +164,40 @@ namespace Autodesk.Revit.DB
                 Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z))
             };
         }
+
+        private readonly Dictionary<Guid, ExtensibleStorage.Entity> _entities = new Dictionary<Guid, ExtensibleStorage.Entity>();
+
+        /// <summary>
+        /// A copy of the data of the schema stored on the element; an invalid entity when none.
+        /// </summary>
+        public ExtensibleStorage.Entity GetEntity(ExtensibleStorage.Schema schema)
+        {
+            if (schema == null) throw new ArgumentNullException(nameof(schema));
+            return _entities.TryGetValue(schema.GUID, out ExtensibleStorage.Entity entity)
+                ? new ExtensibleStorage.Entity(entity)
+                : new ExtensibleStorage.Entity();
+        }
+
+        public void SetEntity(ExtensibleStorage.Entity entity)
+        {
+            if (entity == null || !entity.IsValid()) throw new Autodesk.Revit.Exceptions.ArgumentException("The entity is not valid.", nameof(entity));
+            Document?.CheckModifiable();
+            Guid guid = entity.Schema.GUID;
+            bool had = _entities.TryGetValue(guid, out ExtensibleStorage.Entity old);
+            _entities[guid] = new ExtensibleStorage.Entity(entity);
+            Document?.RecordUndo(() => { if (had) _entities[guid] = old; else _entities.Remove(guid); });
+        }
+
+        public bool DeleteEntity(ExtensibleStorage.Schema schema)
+        {
+            if (schema == null || !_entities.TryGetValue(schema.GUID, out ExtensibleStorage.Entity old)) return false;
+            Document?.CheckModifiable();
+            _entities.Remove(schema.GUID);
+            Document?.RecordUndo(() => _entities[schema.GUID] = old);
+            return true;
+        }
+
+        public IList<Guid> GetEntitySchemaGuids() => _entities.Keys.ToList();
 
         public ElementId GetTypeId() => _typeId;
 

@@ -25,7 +25,12 @@ namespace BrinoNo.Revit.Extentions.Common.FormSettings
 
         public static void LoadFormData(Form form)
         {
-            FormData data = Read().FirstOrDefault(d => d.Name == Key(form));
+            LoadFormData(form, FileName);
+        }
+
+        public static void LoadFormData(Form form, string fileName)
+        {
+            FormData data = Read(fileName).FirstOrDefault(d => d.Name == Key(form));
             if (data == null || data.Width <= 0 || data.Height <= 0)
                 return;
             form.StartPosition = FormStartPosition.Manual;
@@ -34,25 +39,30 @@ namespace BrinoNo.Revit.Extentions.Common.FormSettings
 
         public static void SaveFormData(Form form)
         {
+            SaveFormData(form, FileName);
+        }
+
+        public static void SaveFormData(Form form, string fileName)
+        {
             if (form.WindowState != FormWindowState.Normal)
                 return;
-            List<FormData> all = Read();
+            List<FormData> all = Read(fileName);
             all.RemoveAll(d => d.Name == Key(form));
             all.Add(new FormData { Name = Key(form), Left = form.Left, Top = form.Top, Width = form.Width, Height = form.Height });
             try
             {
-                ApplicationData.SerializeXml(all, FileName);
+                ApplicationData.SerializeXml(all, fileName);
             }
             catch (Exception)
             {
             }
         }
 
-        private static List<FormData> Read()
+        private static List<FormData> Read(string fileName)
         {
             try
             {
-                return ApplicationData.DeserializeXml(typeof(List<FormData>), FileName) as List<FormData> ?? new List<FormData>();
+                return ApplicationData.DeserializeXml(typeof(List<FormData>), fileName) as List<FormData> ?? new List<FormData>();
             }
             catch (Exception)
             {

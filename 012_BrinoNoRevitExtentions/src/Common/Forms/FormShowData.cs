@@ -17,8 +17,41 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
         private readonly Button _buttonOK;
         private readonly Button _buttonCancel;
 
+        private readonly Label _selectionExplanation;
+
         public event EventHandler ShowDataAfterShown;
         public event DataGridViewCellEventHandler ShowDataCellDoubleClick;
+
+        /// <summary>
+        /// Raised when the selection changes and once the dialog is shown; a handler writes the
+        /// statistics itself, otherwise _msg gets the selected and total row counts.
+        /// </summary>
+        public event EventHandler SetStatisticsEvent;
+
+        /// <summary>
+        /// The count text, with {0} for the selected rows and {1} for the total.
+        /// </summary>
+        public string FormatedMessage { get; set; }
+
+        public int ItemsCount { get; }
+
+        private bool _showSelectionExplanation = true;
+
+        public bool ShowSelectionExplanation
+        {
+            get => _showSelectionExplanation;
+            set
+            {
+                _showSelectionExplanation = value;
+                _selectionExplanation.Visible = value;
+            }
+        }
+
+        public FormShowData(DataView dataView, string caption, DataGridViewSelectionMode selectionMode, bool[] visible, int[] widths, string[] headers, int count)
+            : this(dataView, caption, selectionMode, visible, widths, headers)
+        {
+            ItemsCount = count;
+        }
 
         public FormShowData(DataView dataView, string caption, DataGridViewSelectionMode selectionMode, bool[] visible, int[] widths, string[] headers)
         {
@@ -32,6 +65,11 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
             };
             dataGrid.BindingContext = new BindingContext();
             _msg = new Label { Name = "_msg", Dock = DockStyle.Top, AutoSize = true };
+            _selectionExplanation = new Label
+            {
+                Name = "labelSelectionExplanation", Dock = DockStyle.Top, AutoSize = true,
+                Text = Ac.Mui.Localization.GetString("labelSelectionExplanation", "Hold Ctrl or Shift to select more rows."),
+            };
             _buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right };
             _buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
@@ -39,6 +77,7 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
             buttons.Controls.Add(_buttonOK);
             Controls.Add(dataGrid);
             Controls.Add(_msg);
+            Controls.Add(_selectionExplanation);
             Controls.Add(buttons);
             AcceptButton = _buttonOK;
             CancelButton = _buttonCancel;
@@ -55,7 +94,20 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
             }
             dataGrid.CellDoubleClick += (s, e) => ShowDataCellDoubleClick?.Invoke(s, e);
             Shown += (s, e) => ShowDataAfterShown?.Invoke(this, e);
+            Shown += (s, e) => SetStatistics();
+            dataGrid.SelectionChanged += (s, e) => SetStatistics();
             Ac.Mui.Localization.SetControlsText(this);
+        }
+
+        private void SetStatistics()
+        {
+            if (SetStatisticsEvent != null)
+            {
+                SetStatisticsEvent(this, EventArgs.Empty);
+                return;
+            }
+            if (ItemsCount > 0 || !string.IsNullOrEmpty(FormatedMessage))
+                _msg.Text = string.Format(FormatedMessage ?? "{0} / {1}", dataGrid.SelectedRows.Count, ItemsCount > 0 ? ItemsCount : dataGrid.Rows.Count);
         }
     }
 }

@@ -18,6 +18,14 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public string SchemaName { get; }
 
+        private readonly List<Field> _fields = new List<Field>();
+
+        public Field GetField(string fieldName) => _fields.Find(f => f.FieldName == fieldName);
+
+        public IList<Field> ListFields() => new List<Field>(_fields);
+
+        internal void AddFieldInternal(string fieldName, Type valueType) => _fields.Add(new Field(this, fieldName, valueType));
+
         public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
 
         public static IList<Schema> ListSchemas() => new List<Schema>(Registered.Values);

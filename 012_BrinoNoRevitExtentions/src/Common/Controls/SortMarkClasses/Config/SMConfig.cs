@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using Ac.Mui;
 using BrinoNo.ElementExtentions;
+using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controls;
 
 namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 {
@@ -31,6 +33,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
                 PredefinedParameters.ParameterSortMark = ConfigurationParameter;
             }
             Mark.Add(new SMMarkPart(PredefinedParameters.ParameterSortMarkNumber));
+            EnsureFilterLines();
         }
 
         public string GUID { get; set; } = Guid.NewGuid().ToString();
@@ -61,7 +64,11 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 
         public List<SMMarkPart> Mark { get; set; } = new List<SMMarkPart>();
 
-        public List<SMFilter> ElementsFilter { get; set; } = new List<SMFilter>() { new SMFilter(), new SMFilter(), new SMFilter() };
+        public SMEnums Enums { get; set; } = new SMEnums();
+
+        public const int FilterLinesCount = 3;
+
+        public List<SMFilter> ElementsFilter { get; set; } = new List<SMFilter>();
 
         public bool ExcludeVoidElements { get; set; }
 
@@ -86,12 +93,23 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 
         public void SetData(DocumentContainer documentContainer)
         {
-            Document = documentContainer?.Doc;
+            SetData(documentContainer?.Doc);
         }
 
+        /// <summary>
+        /// Also completes the filter lines to the three the form shows.
+        /// </summary>
         public void SetData(Document document)
         {
             Document = document;
+            EnsureFilterLines();
+        }
+
+        public void EnsureFilterLines()
+        {
+            ElementsFilter = ElementsFilter ?? new List<SMFilter>();
+            while (ElementsFilter.Count < FilterLinesCount)
+                ElementsFilter.Add(new SMFilter());
         }
 
         public void SetSortByLines(bool sortByLines)
@@ -137,6 +155,17 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
             IEnumerable<SMParameter> source = usedOnly ? ParamsGroupBy.Concat(ParamsNumberBy).Concat(ParamsSubNumberBy) : all;
             result.AddRangeIfNotContains(source.Where(p => p.FullGuid != PredefinedParameters.ParameterSortMark.FullGuid));
             return result;
+        }
+
+        /// <summary>
+        /// Shows the tolerance of the sort-by parameters in the document's length unit.
+        /// </summary>
+        public void SetTolerationText(ref SMParameterCollector collector)
+        {
+            if (collector == null)
+                return;
+            collector.TolerationInMillimeters = Document?.DisplayUnitSystem != DisplayUnit.IMPERIAL;
+            collector.labelToleration.Text = Localization.GetString("labelToleration", "Toleration") + (collector.TolerationInMillimeters ? " [mm]:" : " [ft]:");
         }
 
         public SMParameters GetBuildInParameters() => new SMParameters(ParamsGroupBy.Concat(ParamsNumberBy).Concat(ParamsSubNumberBy).Where(p => p.Type == SMParameter.ParameterType.Built));

@@ -14,8 +14,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
     /// Numbers and marks elements by a configuration. The elements that pass its filter are
     /// grouped by the group-by values, sorted within each group by the sort-by and then the
     /// number-by values, and numbered from 1 per group; elements with equal number-by values share
-    /// a number. The mark built from the mark parts is written to the sort-mark parameter. The
-    /// caller provides the transaction.
+    /// a number. The mark built from the mark parts is written to the sort-mark parameter; values
+    /// of enumerated parameters are written as their marks. The caller provides the transaction.
     /// </summary>
     public static class SMNumbering
     {
@@ -171,7 +171,10 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
                 DataRow row = table.NewRow();
                 row["Element"] = element;
                 foreach (SMParameter parameter in parameters)
-                    row[parameter.ID().Value] = ReadValue(element, parameter);
+                {
+                    object value = ReadValue(element, parameter);
+                    row[parameter.ID().Value] = (object)config.Enums?.GetMark(parameter, value) ?? value;
+                }
                 table.Rows.Add(row);
             }
             return table;

@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace BrinoNo.Revit.Extentions.Utilities
+{
+    /// <summary>
+    /// Checks, before a tool runs, for faults of the whole session that would make any tool
+    /// misbehave.
+    /// </summary>
+    public static class GlobalErrorHandler
+    {
+        /// <summary>
+        /// True, and the user is told, when one of the suite's assemblies is loaded twice in
+        /// different versions (two installed add-ins shipping different builds).
+        /// </summary>
+        public static bool HaveGlobalErrors()
+        {
+            var clashes = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => !a.IsDynamic && a.GetName().Name.StartsWith("BrinoNo.", StringComparison.Ordinal))
+                .GroupBy(a => a.GetName().Name)
+                .Where(g => g.Select(a => a.GetName().Version).Distinct().Count() > 1)
+                .Select(g => g.Key)
+                .ToList();
+            if (clashes.Count == 0)
+                return false;
+            MessageBoxUtilities.ShowMessage1("These assemblies are loaded in more than one version: " + string.Join(", ", clashes) + ". Remove the older add-in and restart.", MessageBoxIcon.Error);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// Lets the tests start the jobs where the licence check would.
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("BrinoNo.Tests")]
