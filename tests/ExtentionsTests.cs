@@ -139,6 +139,67 @@ namespace BrinoNo.Tests
                 notWritten.OrderBy(x => doors.IndexOf(x.Item1)).Select(x => x.Item2).ToArray());
         }
         [Fact]
+        public void SortMarkDialogNumbersTheCategoryByItsSavedConfigurationOnlyOnOk()
+        {
+            var doc = new Document("Sort project");
+            var application = new Autodesk.Revit.ApplicationServices.Application();
+            application.Activate(doc);
+            var uiApp = new Autodesk.Revit.UI.UIApplication(application);
+            var doors = new List<Element>();
+            using (var t = new Transaction(doc, "model"))
+            {
+                t.Start();
+                foreach (string level in new[] { "L2", "L1", "L2", "L1", "L1" })
+                {
+                    Element door = doc.AddElement(new Element());
+                    door.SetCategoryInternal(BuiltInCategory.OST_Doors);
+                    door.AddParameter(new InternalDefinition("Level", BuiltInParameter.INVALID, SpecTypeId.String.Text, null), StorageType.String, level);
+                    door.AddParameter(BuiltInParameter.ALL_MODEL_MARK, "Mark", StorageType.String, "old");
+                    doors.Add(door);
+                }
+                t.Commit();
+            }
+            Category category = doors[0].Category;
+            string folder = Path.Combine(Path.GetTempPath(), "BrinoNoTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var repository = new BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig.SMConfigRepository(folder, category, "Mark");
+            SMConfig byLevel = repository.Configurations.Single().Item;
+            SMParameter levelParameter = SMParameterAnalizer.CollectParameters(byLevel, doors).Find(p => p.DisplayName == "Level");
+            byLevel.ParamsGroupBy.Add(levelParameter);
+            byLevel.Mark.Insert(0, new SMMarkPart(levelParameter, "", "-"));
+            repository.SaveAs(repository.Configurations.Single(), "By level");
+
+            string[] Sort(System.Windows.Forms.DialogResult answer, out BrinoNo.Global.FormExitCodes code)
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(f => f.Visible && f.Modal);
+                    if (form == null) return;
+                    form.DialogResult = form.GetType().Name == "FormSortMark" ? answer : System.Windows.Forms.DialogResult.Cancel;
+                    form.Close();
+                };
+                string parameterName = "Mark";
+                List<Element> elements = null;
+                timer.Start();
+                using (var t = new Transaction(doc, "sort"))
+                {
+                    t.Start();
+                    code = BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.SortMarkFunctions.Sort(uiApp, category, ref parameterName, ref elements, out List<Element> sorted, folder, folder);
+                    t.Commit();
+                }
+                timer.Stop();
+                timer.Dispose();
+                return doors.Select(d => d.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString()).ToArray();
+            }
+
+            Assert.Equal(new[] { "old", "old", "old", "old", "old" }, Sort(System.Windows.Forms.DialogResult.Cancel, out var cancelled));
+            Assert.Equal(BrinoNo.Global.FormExitCodes.FormResultNoWorkComplete, cancelled);
+            Assert.Equal(new[] { "L2-1", "L1-1", "L2-2", "L1-2", "L1-3" }, Sort(System.Windows.Forms.DialogResult.OK, out var numbered));
+            Assert.Equal(BrinoNo.Global.FormExitCodes.FormResultOkWorkComplete, numbered);
+        }
+
+        [Fact]
         public void DuctChartFitsTheBFormulaOverTheTypeWidths()
         {
             // Chart points for each width lie on lg p = 2 lg Q + b, with b = -1 + 0.5 lg(width in mm).

@@ -10,9 +10,9 @@ namespace BrinoNo.ElementUtils
     /// <summary>
     /// Creates project parameters from definitions by way of a temporary shared parameter file.
     /// </summary>
-    public static class SharedParameters
+    public static partial class SharedParameters
     {
-        public class Definition
+        public partial class Definition
         {
             public Definition(string name, ForgeTypeId dataType, CategorySet categories, bool instance)
             {

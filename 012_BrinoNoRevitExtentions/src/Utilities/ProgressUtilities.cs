@@ -14,6 +14,11 @@ namespace BrinoNo.Revit.Extentions.Utilities
                 Progress.HideCancelButton();
         }
 
+        public static void Show(string status)
+        {
+            Progress.Show(status, false);
+        }
+
         public static void Hide()
         {
             Progress.Hide();

@@ -28,7 +28,16 @@ namespace Autodesk.Revit.DB
 
         public bool IsFamilyDocument { get; internal set; }
 
-        public Autodesk.Revit.ApplicationServices.Application Application { get; internal set; }
+        private Autodesk.Revit.ApplicationServices.Application _application;
+
+        /// <summary>
+        /// The session the document is open in; a document made without one gets its own.
+        /// </summary>
+        public Autodesk.Revit.ApplicationServices.Application Application
+        {
+            get => _application ?? (_application = new Autodesk.Revit.ApplicationServices.Application());
+            internal set => _application = value;
+        }
 
         public bool IsReadOnly { get; internal set; }
 

@@ -45,6 +45,15 @@ namespace Autodesk.Revit.DB
 
         public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
 
+        public ElementId GroupId { get; internal set; } = ElementId.InvalidElementId;
+
+        public ElementId AssemblyInstanceId { get; internal set; } = ElementId.InvalidElementId;
+
+        /// <summary>
+        /// Model elements (not types, not view-specific) have a phase created and demolished.
+        /// </summary>
+        public bool HasPhases() => !(this is ElementType) && !ViewSpecific && Category != null && Category.CategoryType == CategoryType.Model;
+
         private Location _location;
 
         public Location Location

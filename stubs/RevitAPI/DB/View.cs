@@ -128,7 +128,7 @@ namespace Autodesk.Revit.DB
 
         internal virtual bool ShowsElement(Element element) =>
             !(element is ElementType) && !(element is View)
-            && (element.OwnerViewId == ElementId.InvalidElementId || element.OwnerViewId == Id)
+            && (element.OwnerViewId == ElementId.InvalidElementId ? ViewType != ViewType.Legend : element.OwnerViewId == Id)
             && !_hidden.Contains(element.Id);
     }
 }

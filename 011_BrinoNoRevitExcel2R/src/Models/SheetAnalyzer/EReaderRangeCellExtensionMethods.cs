@@ -299,12 +299,9 @@ namespace BrinoNo.Revit.Excel2R.Models.SheetAnalyzer
             return bStyle;
         }
 
-        /// <summary>
-        /// Reads the DiagonalUp class, the same as BstyleDU.
-        /// </summary>
         public static ExcelBorderStyle BstyleDD(this EReaderRange eCell)
         {
-            ExcelBorderStyle bStyle = eCell.GetAppliedBorderStyle(eStyleClass.DiagonalUp);
+            ExcelBorderStyle bStyle = eCell.GetAppliedBorderStyle(eStyleClass.DiagonalDown);
 
             return bStyle;
         }

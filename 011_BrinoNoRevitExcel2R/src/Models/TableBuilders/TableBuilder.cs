@@ -4,14 +4,12 @@ using BrinoNo.ElementUtils.StorageClasses;
 using BrinoNo.Revit.Excel2R.DTOs;
 using BrinoNo.Revit.Excel2R.Models.SheetAnalyzer;
 using BrinoNo.Revit.Excel2R.Persistance;
-using BrinoNo.Revit.Excel2R.UI.ValueProviders;
 using BrinoNo.Revit.Extentions.Utilities;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using BrinoNo.Utilities;
-using BrinoNo.Revit.Excel2R.UI.ViewModels;
 using Ac.Mui;
 using BrinoNo.Utilities.AppDomainUtils;
 

@@ -53,7 +53,7 @@ namespace BrinoNo.Revit.Excel2R.Providers.Fonts {
                     false, frmt);
                 fName = $"E2R {fsizemm}mm {FName}{FStyle}";
             } else {
-                string fsize = TextSizeUtils.MakeSizeImperial(fsizeInches);
+                string fsize = TextSizeUtils.MakeSizeImperial(fsizeInches * 304.8);
                 // A space is added before FStyle, which already starts with one, so imperial names
                 // with styles hold two spaces.
                 fName = $"E2R {fsize} ({fpt.ToString()}pt) {FName} {FStyle}";

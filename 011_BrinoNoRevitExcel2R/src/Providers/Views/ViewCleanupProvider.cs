@@ -1,7 +1,6 @@
 using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
-using BrinoNo.ElementUtils.DbActions;
 using BrinoNo.ElementUtils.StorageClasses;
 using BrinoNo.Revit.Excel2R.Models;
 using Autodesk.Revit.DB;

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using BrinoNo.Common.ValueProviders.Interfaces;
-using BrinoNo.CommonControls.ViewModels.Notifiers;
 using BrinoNo.ElementExtentions;
 using BrinoNo.Repository.Data.Factory.Interfaces;
 using BrinoNo.Revit.Excel2R.Filters;
 using BrinoNo.Revit.Excel2R.UI.ViewModel.Update;
 using BrinoNo.Utilities;
 using BrinoNo.ElementUtils;
-using BrinoNo.ElementUtils.DbActions;
 using BrinoNo.Revit.Excel2R.Providers.ViewsPersistance;
 using BrinoNo.Common.Filtering.Interfaces;
 using Autodesk.Revit.DB;

@@ -58,6 +58,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
                 AutoGenerateColumns = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
             };
             dataGridView.BindingContext = new BindingContext();
+            dataGridView.DataBindingComplete += (s, e) => ShowColumns();
             buttonDrawTable = new Button { Name = "buttonDrawTable", Text = "Draw Table", AutoSize = true };
             GenericButton1 = new Button { Name = "GenericButton1", Text = "Update", AutoSize = true };
             buttonConfigureGrouping = new Button { Name = "buttonConfigureGrouping", Text = "Configure Grouping", AutoSize = true };

@@ -37,13 +37,16 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
 
         private bool _showSelectionExplanation = true;
 
+        /// <summary>
+        /// Shows, for a grid that allows several rows, how to select more than one.
+        /// </summary>
         public bool ShowSelectionExplanation
         {
             get => _showSelectionExplanation;
             set
             {
                 _showSelectionExplanation = value;
-                _selectionExplanation.Visible = value;
+                _selectionExplanation.Visible = value && dataGrid.MultiSelect;
             }
         }
 
@@ -94,7 +97,11 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
             }
             dataGrid.CellDoubleClick += (s, e) => ShowDataCellDoubleClick?.Invoke(s, e);
             Shown += (s, e) => ShowDataAfterShown?.Invoke(this, e);
-            Shown += (s, e) => SetStatistics();
+            Shown += (s, e) =>
+            {
+                _selectionExplanation.Visible = _showSelectionExplanation && dataGrid.MultiSelect;
+                SetStatistics();
+            };
             dataGrid.SelectionChanged += (s, e) => SetStatistics();
             Ac.Mui.Localization.SetControlsText(this);
         }

@@ -58,7 +58,7 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.FillRegionsBuilder {
         foreach(ERow eRow in sheetInfo.Data) {
 
           foreach(ECell eCell in eRow.Cells) {
-            ProgressUtilities.SetComment($"{Tallenex.Mui.Localization.GetString("messageDrawingFillRegions")}, {currentTransactionCount}/{totalTransactionCount}", false);
+            ProgressUtilities.SetComment($"{Ac.Mui.Localization.GetString("messageDrawingFillRegions")}, {currentTransactionCount}/{totalTransactionCount}", false);
 
             ProgressUtilities.IncrementProgressCounter(false);
 

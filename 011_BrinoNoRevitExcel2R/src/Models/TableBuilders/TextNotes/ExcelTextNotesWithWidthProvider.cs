@@ -15,7 +15,7 @@ using BrinoNo.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static BrinoNo.Revit.ExcelReader.Servises.ExcelSizeConverter;
+using BrinoNo.Revit.ExcelReader.Servises.ExcelSizeConverter;
 
 namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.TextNotes
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Analysis;
 using BrinoNo.Revit.Excel2R.Models;
 using Ac.Mui;
 using Prism.Events;

@@ -6,7 +6,6 @@ using BrinoNo.Revit.Excel2R.Models;
 using BrinoNo.Revit.WPFStyles.Base;
 using System.ComponentModel;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Analysis;
 using BrinoNo.Revit.ExcelReader.Servises.ExcelSizeConverter;
 using Ac.Mui;
 using System.Windows.Controls;

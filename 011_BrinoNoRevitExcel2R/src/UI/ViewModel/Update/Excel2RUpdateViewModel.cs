@@ -2,7 +2,6 @@
 using Ac.Mui;
 using BrinoNo.CollectionExtensions;
 using BrinoNo.Common.UI;
-using BrinoNo.Common.UI.Constants;
 using BrinoNo.Common.ValueProviders.Implementations.Elements;
 using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.CommonControls.UI.DialogService;

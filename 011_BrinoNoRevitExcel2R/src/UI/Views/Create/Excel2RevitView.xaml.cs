@@ -6,7 +6,6 @@ using BrinoNo.Revit.Excel2R.UI.Views.Create;
 
 
 using BrinoNo.Revit.WPFStyles.Interfaces;
-using BrinoNo.Revit.WPFStyles.Views;
 
 namespace BrinoNo.Revit.Excel2R.UI.Views.Create
 {

@@ -11,6 +11,7 @@ using BrinoNo.CommonControls.UI.View;
 using BrinoNo.Common.Filtering.Interfaces;
 using BrinoNo.Common.Filtering.Model;
 using BrinoNo.Common.Filtering.Implementations.CriteriaComparers;
+using BooleanComparers = BrinoNo.Common.Filtering.Implementations.CriteriaComparers.BooleanComparers;
 using BrinoNo.Common.Filtering.Implementations.FiltersBy;
 using BrinoNo.Common.ValueChecking.Interfaces;
 using BrinoNo.Common.ValueChecking.Implementations;
@@ -1072,7 +1073,7 @@ public partial class FormSortMark
 
 	public void OpenHelp(object sender, HelpEventArgs hlpevent)
 	{
-		AppDomainUtils.ConfigAppDomain.ShowHelp();
+		BrinoNo.Utilities.AppDomainUtils.ConfigAppDomain.ShowHelp();
 	}
 
 	private void radioButtonDescending_CheckedChanged(object sender, EventArgs e)

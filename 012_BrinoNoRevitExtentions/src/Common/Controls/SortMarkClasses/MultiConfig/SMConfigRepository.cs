@@ -15,8 +15,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig
     /// <summary>
     /// The saved sort-mark configurations of one category: XML files in the category's folder
     /// (BuiltInCategory name) under the configurations folder, kinds other than Marking in a sub
-    /// folder of their kind. Only configurations for the given parameter are listed, unless the
-    /// parameter comes from the configurations (fromConfigParam) or all are asked for; when the
+    /// folder of their kind. When a parameter is given, only its configurations are listed, unless
+    /// the parameter comes from the configurations (fromConfigParam) or all are asked for; when the
     /// parameter has none, an unsaved default with guid "-1" stands in. The default configuration
     /// of a parameter is the one last used with it.
     /// </summary>
@@ -77,7 +77,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig
                         continue;
                     if (_fromConfigParam && string.IsNullOrWhiteSpace(item.Item.ConfigurationParameter?.InternalName))
                         continue;
-                    if (!_fromConfigParam && !_allParameters && !IsForParameter(item.Item, _parameterName))
+                    if (!_fromConfigParam && !_allParameters && !string.IsNullOrWhiteSpace(_parameterName) && !IsForParameter(item.Item, _parameterName))
                         continue;
                     item.FileRep = new XmlRepositoryFullReader<SMConfig>(item.FileInformation?.FullName ?? "", new XmlFullReaderFactory<SMConfig>());
                     result.Add(item);

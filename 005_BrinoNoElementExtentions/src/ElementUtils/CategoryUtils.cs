@@ -1,0 +1,17 @@
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.ElementUtils
+{
+    public static class CategoryUtils
+    {
+        /// <summary>
+        /// The built-in category of the category; INVALID for null and for user-made categories.
+        /// </summary>
+        public static BuiltInCategory GetBuiltInCategory(Category category)
+        {
+            if (category == null)
+                return BuiltInCategory.INVALID;
+            return CollectorUtils.GetBuiltInCategory(category.Id.IntegerValue);
+        }
+    }
+}
