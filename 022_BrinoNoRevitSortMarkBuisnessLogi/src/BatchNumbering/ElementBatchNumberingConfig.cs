@@ -264,15 +264,15 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
                                 // is harmless here.
                                 if (smCategory.Id.IntegerValue == -2001320 | smCategory.Id.IntegerValue == -2001330)
                                 {
-                                    cfg.NumberingType = SMNumberingType.GroupStandaloneNumberingOwnCategory;
+                                    cfg.NumberingType = SMNumberingType.StructuralSubnumberingAndMarking;
                                 }
                                 else if (smCategory.Id.IntegerValue == -2000011)
                                 {
-                                    cfg.NumberingType = SMNumberingType.ByRoomsAndAreas;
+                                    cfg.NumberingType = SMNumberingType.WallSubnumberingAndMarking;
                                 }
                                 else
                                 {
-                                    cfg.NumberingType = SMNumberingType.CategoryNumbering_Global;
+                                    cfg.NumberingType = SMNumberingType.Standard;
                                 }
 
                                 if (ProgressUtilities.WasTerminatedByUser())

@@ -41,7 +41,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.HelperClasses
         }
 
         /// <summary>
-        /// A read-only integer of instance-calculated source. No built-in parameter, providers or
+        /// A read-only integer of calculated source. No built-in parameter, providers or
         /// checkers are set on it.
         /// </summary>
         public static ParamInfo ConstructSortMarkNumberParameterData()
@@ -50,7 +50,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.HelperClasses
             {
                 Guid = CalculatedSortMarkParamGuid,
                 Name = TranslationUtilities.GetText("globalCaptionSortMarkNumber", "Sort Mark Number"),
-                Source = ParameterSource.InstanceCalculated,
+                Source = ParameterSource.Calculated,
                 ParamStorageType = Autodesk.Revit.DB.StorageType.Integer,
                 IsReadOnly = true
             };

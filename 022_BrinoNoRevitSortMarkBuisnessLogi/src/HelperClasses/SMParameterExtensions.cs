@@ -190,8 +190,8 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.HelperClasses
         }
 
         /// <summary>
-        /// The mapping is one-to-one except that ManuallyInput maps to Type and unknown values map
-        /// to Instance.
+        /// The mapping is one-to-one except that TypeParameter and ManuallyInput map to Type, both
+        /// instance calculated kinds map to Calculated, and unknown values map to Instance.
         /// </summary>
         public static ParameterSource ToParameterSource(this SMParameter.ParameterSource source)
         {
@@ -202,15 +202,15 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.HelperClasses
                 case SMParameter.ParameterSource.Type:
                     return ParameterSource.Type;
                 case SMParameter.ParameterSource.SharedParameter:
-                    return ParameterSource.SharedParameter;
+                    return ParameterSource.InstanceShared;
                 case SMParameter.ParameterSource.TypeParameter:
-                    return ParameterSource.TypeParameter;
+                    return ParameterSource.Type;
                 case SMParameter.ParameterSource.SharedTypeParameter:
-                    return ParameterSource.SharedTypeParameter;
+                    return ParameterSource.TypeShared;
                 case SMParameter.ParameterSource.CalculatedParameter:
                     return ParameterSource.Calculated;
                 case SMParameter.ParameterSource.InstanceCalculatedParameter:
-                    return ParameterSource.InstanceCalculated;
+                    return ParameterSource.Calculated;
                 case SMParameter.ParameterSource.TypeCalculated:
                     return ParameterSource.TypeCalculated;
                 case SMParameter.ParameterSource.ManuallyInput:

@@ -322,7 +322,7 @@ private string GenerateMark(List<NumberingPart<ParamInfo>> sortMarkParts, int so
 
                 // The calculated sort mark part always writes sortNumber, which is 0 from every
                 // call shown.
-                if (p.Parameter.Source == ParameterSource.AdditionalCalculated && p.Parameter.Guid == AdditionalCalculatedParamInfoUtils.CalculatedSortMarkParamGuid)
+                if (p.Parameter.Source == ParameterSource.Calculated && p.Parameter.Guid == AdditionalCalculatedParamInfoUtils.CalculatedSortMarkParamGuid)
                 {
                     extractedValue = sortNumber.ToString();
                     number = number + (p.Prefix ?? "") + extractedValue + (p.Suffix ?? "");

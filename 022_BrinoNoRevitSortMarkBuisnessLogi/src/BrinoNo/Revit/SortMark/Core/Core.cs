@@ -614,7 +614,7 @@ namespace BrinoNo.Revit.SortMark.Core
                     if (string.IsNullOrWhiteSpace(parName)) return Result.Cancelled;
                     string defaultConfigLocation = GetDefaultConfigurationLocation(UiApp.ActiveUIDocument.Document.DisplayUnitSystem);
                     List<Element> unIncludedElements = null;
-                    FormExitCodes result = SortMarkFunctions.Sort(UiApp, ccat, ref parName, ref ccatf, ref unIncludedElements, defaultConfigLocation, GetActiveConfigurationsLocation(UiApp.ActiveUIDocument.Document.DisplayUnitSystem), true, true, isFabParam, labelPrefix);
+                    FormExitCodes result = SortMarkFunctions.Sort(UiApp, ccat, ref parName, ref ccatf, out unIncludedElements, defaultConfigLocation, GetActiveConfigurationsLocation(UiApp.ActiveUIDocument.Document.DisplayUnitSystem), true, true, isFabParam, labelPrefix);
 
                     if (result == FormExitCodes.FormResultOkWorkComplete)
                     {
@@ -688,7 +688,7 @@ namespace BrinoNo.Revit.SortMark.Core
 
                 string defaultConfigLocation1 = GetDefaultConfigurationLocation(UiApp.ActiveUIDocument.Document.DisplayUnitSystem);
                 List<Element> unIncludedElements1 = null;
-                FormExitCodes result2 = SortMarkFunctions.Sort(UiApp, ccat, ref parName1, ref ccatf, ref unIncludedElements1,
+                FormExitCodes result2 = SortMarkFunctions.Sort(UiApp, ccat, ref parName1, ref ccatf, out unIncludedElements1,
                                              defaultConfigLocation1, GetActiveConfigurationsLocation(UiApp.ActiveUIDocument.Document.DisplayUnitSystem), true, true, isFabParam1, labelPrefix1);
 
                 if (result2 == FormExitCodes.FormResultOkWorkComplete)
