@@ -141,6 +141,21 @@ namespace BrinoNo.Tests
                 wall.Location = new LocationCurve(Line.CreateBound(new XYZ(0, y, 0), new XYZ(20, y, 0)));
             }
 
+            public FamilySymbol AddDoorType(FamilySymbol like, string name)
+            {
+                var type = Document.AddElement(new FamilySymbol { FamilyId = like.FamilyId });
+                type.SetNameInternal(name);
+                type.SetCategoryInternal(BuiltInCategory.OST_Doors);
+                return type;
+            }
+
+            public void AddDoor(FamilySymbol type)
+            {
+                var door = Document.AddElement(new FamilyInstance());
+                door.SetCategoryInternal(BuiltInCategory.OST_Doors);
+                door.SetTypeIdInternal(type.Id);
+            }
+
             public ElementId[] Block() =>
                 new FilteredElementCollector(Document, Legend.Id).WhereElementIsNotElementType().Where(e => !(e is CurveElement)).Select(e => e.Id).ToArray();
 
@@ -211,7 +226,7 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "Exterior - Brick", "Generic - 200mm" }, model.ComponentTypes());
             List<string> texts = model.TagTexts();
             Assert.Equal(8, texts.Count);
-            Assert.Equal(new[] { "Walls", "Exterior - Brick", "Walls", "Generic - 200mm" }, texts.Where(t => t != "").ToArray());
+            Assert.Equal(new[] { "Walls", "Exterior - Brick", "2", "Walls", "Generic - 200mm", "1" }, texts.Where(t => t != "").ToArray());
             Assert.Contains("<DynamicLegend", model.Legend.LookupParameter("DL_Legend").AsString());
 
             using (var t = new Transaction(model.Document, "New type"))
@@ -230,7 +245,52 @@ namespace BrinoNo.Tests
 
             Assert.Equal(new[] { "FormShowData" }, dialogs);
             Assert.Equal(new[] { "Concrete - 300mm", "Exterior - Brick", "Generic - 200mm" }, model.ComponentTypes());
-            Assert.Equal(new[] { "Walls", "Concrete - 300mm", "Walls", "Exterior - Brick", "Walls", "Generic - 200mm" }, model.TagTexts().Where(t => t != "").ToArray());
+            Assert.Equal(new[] { "Walls", "Concrete - 300mm", "1", "Walls", "Exterior - Brick", "2", "Walls", "Generic - 200mm", "1" }, model.TagTexts().Where(t => t != "").ToArray());
+        }
+
+        [Fact]
+        public void PreselectedTypesLegendGetsRowsOnlyForTheChosenTypes()
+        {
+            var model = new LegendModel();
+            using (var t = new Transaction(model.Document, "Door types"))
+            {
+                t.Start();
+                FamilySymbol single = new FilteredElementCollector(model.Document).OfClass(typeof(FamilySymbol)).OfCategory(BuiltInCategory.OST_Doors).Cast<FamilySymbol>().Single();
+                FamilySymbol narrow = model.AddDoorType(single, "0762 x 2032mm"), wide = model.AddDoorType(single, "1830 x 2134mm");
+                model.AddDoor(narrow);
+                model.AddDoor(wide);
+                model.AddDoor(wide);
+                model.Component.get_Parameter(BuiltInParameter.LEGEND_COMPONENT).Set(single.Id);
+                t.Commit();
+            }
+            var run = new BrinoNo.Revit.DynamicLegend.Core.Core { uiApp = model.UiApp, action = "LegendNewPreselect" };
+            new UIDocument(model.Document).Selection.SetElementIds(new[] { model.Component.Id, model.Tag.Id });
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new[] { model.ColumnsLine.Id });
+            Selection.Picks.Enqueue(new[] { model.Tag.Id });
+
+            List<string> dialogs = null;
+            CaptureConsole(() => dialogs = AnswerDialogs(run.StartWithProtection,
+                f =>
+                {
+                    DataGridView grid = ((FormShowData)f).dataGrid;
+                    grid.ClearSelection();
+                    foreach (DataGridViewRow row in grid.Rows) row.Selected = row.Cells["FamilyType"].Value.ToString() != "0762 x 2032mm";
+                    Ok(f);
+                },
+                f => Press(f, "ButtonPickColumns_Click"),
+                f =>
+                {
+                    Selection.Picks.Enqueue(new[] { model.RowsLine.Id });
+                    Selection.Picks.Enqueue(model.Block());
+                    Press(f, "ButtonPickRows_Click");
+                },
+                Ok));
+
+            Assert.Equal(Result.Succeeded, run.Result);
+            Assert.Equal(new[] { "FormShowData", "CreateLegendForm", "CreateLegendForm", "CreateLegendForm" }, dialogs);
+            Assert.Equal(new[] { "0915 x 2134mm", "1830 x 2134mm" }, model.ComponentTypes());
+            Assert.Equal(new[] { "Doors", "Single-Flush", "0915 x 2134mm", "1", "Doors", "Single-Flush", "1830 x 2134mm", "2" }, model.TagTexts().Where(t => t != "").ToArray());
         }
     }
 }

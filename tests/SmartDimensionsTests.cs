@@ -35,6 +35,7 @@ namespace BrinoNo.Tests
                 ConfigAppDomain.SetValue("ApplicationData_SubProductDOC2", "SmartDimensions");
                 ApplicationData.DeleteFile(PreselectedWallDimensioningXML.xmlFileName);
                 ApplicationData.DeleteFile("DimensionProfiles.xml");
+                ApplicationData.DeleteFile("WallDimensionProfiles.xml");
                 var app = new Application();
                 app.Activate(Doc);
                 UiApp = new UIApplication(app);
@@ -271,6 +272,109 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { 20.0 }, Segments(chains[2]));
             double offset = BrinoNo.Revit.SmartDimensions.ExternalCommands.ChangeDimensionOffset.GetOffsetFromConfiguration();
             Assert.Equal(-0.5 - offset, chains[0].Curve.Evaluate(0, false).Y, 6);
+        }
+
+        /// <summary>
+        /// Runs a job whose modal dialogs are answered in turn while they are open; any further
+        /// dialog is cancelled.
+        /// </summary>
+        private static List<string> Answer(Action run, params Action<System.Windows.Forms.Form>[] answers)
+        {
+            var shown = new List<string>();
+            var queue = new Queue<Action<System.Windows.Forms.Form>>(answers);
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (form == null) return;
+                shown.Add(form.GetType().Name);
+                if (queue.Count > 0) queue.Dequeue()(form);
+                else { form.DialogResult = System.Windows.Forms.DialogResult.Cancel; form.Close(); }
+            };
+            timer.Start();
+            try { run(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return shown;
+        }
+
+        private static T Control<T>(System.Windows.Forms.Form form, string name) where T : System.Windows.Forms.Control =>
+            (T)form.Controls.Find(name, true).Single();
+
+        private static void Press(System.Windows.Forms.Form form, string button) => Control<System.Windows.Forms.Button>(form, button).PerformClick();
+
+        [Fact]
+        public void SettingsDialogInsertDimensionsTheWallsCrossedByThePickedLine()
+        {
+            var model = new Model();
+            Result result = Result.Failed;
+
+            List<string> shown = Answer(() => result = model.Run("OpenSmartDimensionsSettings", new XYZ(2, -5, 0), Click(model.Wall2)),
+                f => Press(f, "buttonInsertDimension"));
+
+            Assert.Equal(new[] { "FormCategoryShowDataForm" }, shown);
+            Assert.Equal(Result.Succeeded, result);
+            Dimension dimension = model.Dimensions.Single();
+            Assert.Equal(new[] { model.Wall1.Id, model.Wall1.Id, model.Wall2.Id, model.Wall2.Id },
+                dimension.References.Cast<Reference>().Select(r => r.ElementId));
+            Assert.Equal(new[] { 1.0, 9.0, 1.0 }, Segments(dimension));
+            System.Data.DataTable saved = DataSetSerializationInfo.GetPersited().Ds.Tables["Walls&Framing"];
+            Assert.Equal(saved.Rows.Count, saved.Rows.Cast<System.Data.DataRow>().Select(r => r[0]).Distinct().Count());
+        }
+
+        [Fact]
+        public void WallsConfigurationDialogDimensionsWithThePresetChosenInIt()
+        {
+            var model = new Model();
+            model.Select(model.Wall1);
+            Result result = Result.Failed;
+            const string preset = "External Walls (Outside Dimensioning)";
+
+            List<string> shown = Answer(() => result = model.Run("PreselectedWallsDimensioningConfiguration", new XYZ(12, -5, 0)),
+                f =>
+                {
+                    Control<System.Windows.Forms.ComboBox>(f, "dimensionPresetComboBox").SelectedItem = preset;
+                    Press(f, "buttonInsertDimension");
+                });
+
+            Assert.Equal(new[] { "WallDimensioningConfigurationForm" }, shown);
+            Assert.Equal(Result.Succeeded, result);
+            List<Dimension> chains = model.Dimensions.OrderByDescending(d => d.Curve.Evaluate(0, false).Y).ToList();
+            Assert.Equal(new[] { 8.5, 3.0, 8.5 }, Segments(chains[0]));
+            Assert.Contains(model.Door.Id, chains[0].References.Cast<Reference>().Select(r => r.ElementId));
+            Assert.Equal(new[] { 5.0, 15.0 }, Segments(chains[1]));
+            Assert.Equal(new[] { 20.0 }, Segments(chains[2]));
+            var saved = (DataSetSerializationInfo)ApplicationData.DeserializeXml(typeof(DataSetSerializationInfo), PreselectedWallDimensioningXML.xmlFileName, true);
+            Assert.Equal(preset, saved.DefaultTableName);
+        }
+
+        [Fact]
+        public void WallDimensioningDialogDimensionsTheGridsAlongThePickedWall()
+        {
+            var model = new Model();
+            Grid second;
+            using (var t = new Transaction(model.Doc, "grid"))
+            {
+                t.Start();
+                second = Grid.Create(model.Doc, Line.CreateBound(new XYZ(15, -5, 0), new XYZ(15, 15, 0)));
+                t.Commit();
+            }
+            Result result = Result.Failed;
+
+            List<string> shown = Answer(() => result = model.Run("InsertWallDimensioning", Click(model.Wall1), null, new XYZ(12, -5, 0)),
+                f =>
+                {
+                    Control<System.Windows.Forms.CheckBox>(f, "cbIntersectingGrids").Checked = true;
+                    Press(f, "buttonOK");
+                });
+
+            Assert.Equal(new[] { "WallDimensioning" }, shown);
+            Assert.Equal(Result.Succeeded, result);
+            Dimension dimension = model.Dimensions.Single();
+            Assert.Equal(new[] { model.Grid.Id, second.Id }, dimension.References.Cast<Reference>().Select(r => r.ElementId));
+            Assert.Equal(10, dimension.Value.Value, 6);
+            Assert.Equal(-5, dimension.Curve.Evaluate(0, false).Y, 6);
+            var saved = (WallDimesioningSerializationInfo)ApplicationData.DeserializeXml(typeof(WallDimesioningSerializationInfo), "WallDimensionProfiles.xml");
+            Assert.True(saved.Grids);
         }
 
         [Fact]

@@ -14,6 +14,7 @@ namespace BrinoNo.ElementExtentions
     public class ElementsToDataTable
     {
         public const string ElementColumnName = "ZALTEZAElementHid";
+        public const string ResultColumnPrefix = "res_";
 
         private readonly bool _apiValues;
 
@@ -79,14 +80,15 @@ namespace BrinoNo.ElementExtentions
 
         /// <summary>
         /// Adds a column for each listed parameter the table lacks, read from each row's element
-        /// or its type.
+        /// or its type. Result columns (ResultColumnPrefix, e.g. res_Quantity) are no element
+        /// parameters: the browsers work them out per group, so they get no column here.
         /// </summary>
         public static void AddMissingValues(List<ParameterInfo> parameters, ref DataTable table)
         {
             DataTable target = table;
             if (parameters == null || target == null)
                 return;
-            foreach (ParameterInfo info in parameters.Where(p => !string.IsNullOrEmpty(p.Name) && !target.Columns.Contains(p.Name)).ToList())
+            foreach (ParameterInfo info in parameters.Where(p => !string.IsNullOrEmpty(p.Name) && !p.Name.StartsWith(ResultColumnPrefix) && !target.Columns.Contains(p.Name)).ToList())
             {
                 table.Columns.Add(info.Name);
                 if (!table.Columns.Contains(ElementColumnName))

@@ -1,4 +1,4 @@
-// Stand-in for the network licence server (the Software Potential licence service the licence layer asks for a seat): no such server can be had, so every request is refused with the reason.
+// Stand-in for the network licence server (the service the licence layer asks for a seat): no such server can be had, so every request is refused with the reason.
 using System;
 
 namespace NetworkLicense

@@ -60,7 +60,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.dgData.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgData.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
             this.dgData.Location = new System.Drawing.Point(12, 120);
             this.dgData.Name = "dgData";
             this.dgData.RowHeadersWidth = 51;
@@ -328,18 +327,20 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
         #endregion
 
-        private readonly System.Collections.Generic.Dictionary<System.Drawing.Point, object> shownCellValues = new System.Collections.Generic.Dictionary<System.Drawing.Point, object>();
+        private readonly System.Collections.Generic.Dictionary<System.Tuple<object, int>, object> shownCellValues = new System.Collections.Generic.Dictionary<System.Tuple<object, int>, object>();
 
         /// <summary>
-        /// Passes a cell change on only when the value differs from the one last seen, so writing
-        /// a cell's own value again does not run the handler (some runtimes raise the event for
-        /// every write).
+        /// Passes a cell change on only when the value of that data row's column differs from the
+        /// one last seen, as the .NET Framework grid raises CellValueChanged only for a real change
+        /// (Mono's grid raises it for every write, and the column 4/5 handlers would then call each
+        /// other without end).
         /// </summary>
         private void dgData_CellValueReallyChanged(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
             {
-                var cell = new System.Drawing.Point(e.ColumnIndex, e.RowIndex);
+                object row = (object)(this.dgData.Rows[e.RowIndex].DataBoundItem as System.Data.DataRowView)?.Row ?? this.dgData.Rows[e.RowIndex];
+                var cell = System.Tuple.Create(row, e.ColumnIndex);
                 object value = this.dgData[e.ColumnIndex, e.RowIndex].Value;
                 if (this.shownCellValues.TryGetValue(cell, out object shown) && object.Equals(shown, value))
                 {
