@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 
 namespace BrinoNo.Geometry
 {
-    public static partial class BoundingBoxUtils
+    public static class BoundingBoxUtils
     {
         public static BoundingBoxXYZ GetBoundingBox(this Element element, View view)
         {
@@ -19,5 +19,7 @@ namespace BrinoNo.Geometry
             Transform t = boundingBox.Transform ?? Transform.Identity;
             return new Outline(t.OfPoint(boundingBox.Min), t.OfPoint(boundingBox.Max));
         }
+
+        public static XYZ GetBoundingBoxMidPoint(BoundingBoxXYZ boundingBox) => (boundingBox.Min + boundingBox.Max) / 2.0;
     }
 }

@@ -8,7 +8,7 @@ namespace BrinoNo.ElementUtils
     /// <summary>
     /// Collector shortcuts. Lists are never null: an empty list stands for "nothing found".
     /// </summary>
-    public static partial class CollectorUtils
+    public static class CollectorUtils
     {
         public static Element GetElement(Document document, ElementId id)
         {
@@ -113,6 +113,46 @@ namespace BrinoNo.ElementUtils
         {
             if (view?.Document == null) return new List<Element>();
             return new FilteredElementCollector(view.Document, view.Id).WhereElementIsNotElementType().ToElements().ToList();
+        }
+
+        /// <summary>
+        /// The categories with the given ids that hold elements in the document (types with
+        /// elementTypes), by name.
+        /// </summary>
+        public static Dictionary<string, Category> GetAllCategories(HashSet<int> categoryIds, Document document, bool elementTypes)
+        {
+            List<Element> elements = null;
+            return GetAllCategories(categoryIds, document, elementTypes, false, ref elements);
+        }
+
+        /// <summary>
+        /// As above; collectElements also hands back the elements found.
+        /// </summary>
+        public static Dictionary<string, Category> GetAllCategories(HashSet<int> categoryIds, Document document, bool elementTypes, bool collectElements, ref List<Element> elements)
+        {
+            var categories = new Dictionary<string, Category>();
+            if (collectElements) elements = new List<Element>();
+            var collector = new FilteredElementCollector(document);
+            IEnumerable<Element> found = elementTypes ? collector.WhereElementIsElementType() : collector.WhereElementIsNotElementType();
+            foreach (Element element in found.Where(e => e.Category != null && (categoryIds == null || categoryIds.Contains(e.Category.Id.IntegerValue))))
+            {
+                if (!categories.ContainsKey(element.Category.Name)) categories.Add(element.Category.Name, element.Category);
+                if (collectElements) elements.Add(element);
+            }
+            return categories.OrderBy(c => c.Key).ToDictionary(c => c.Key, c => c.Value);
+        }
+
+        /// <summary>
+        /// The line styles of the document: the projection graphics styles of the Lines
+        /// subcategories.
+        /// </summary>
+        public static List<GraphicsStyle> GetLineStyles(Document document)
+        {
+            if (document == null) return new List<GraphicsStyle>();
+            return new FilteredElementCollector(document).OfClass(typeof(GraphicsStyle)).Cast<GraphicsStyle>()
+                .Where(x => x.GraphicsStyleType == GraphicsStyleType.Projection
+                    && x.GraphicsStyleCategory?.Parent?.Id == new ElementId(BuiltInCategory.OST_Lines))
+                .ToList();
         }
     }
 }

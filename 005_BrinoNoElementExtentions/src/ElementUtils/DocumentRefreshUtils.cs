@@ -3,7 +3,7 @@ using Autodesk.Revit.UI;
 
 namespace BrinoNo.ElementUtils
 {
-    public static partial class DocumentRefreshUtils
+    public static class DocumentRefreshUtils
     {
         /// <summary>
         /// Regenerates the model when it is open for changes; outside a transaction there is
@@ -15,5 +15,13 @@ namespace BrinoNo.ElementUtils
         }
 
         public static void RegenerateDocument(UIApplication uiApp) => RegenerateDocument(uiApp?.ActiveUIDocument?.Document);
+
+        /// <summary>
+        /// Regenerates the model so the active view shows the latest changes.
+        /// </summary>
+        public static void RegenerateWithRefreshActiveView(Document document)
+        {
+            RegenerateDocument(document);
+        }
     }
 }

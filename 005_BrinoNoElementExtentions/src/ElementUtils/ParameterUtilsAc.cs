@@ -8,7 +8,7 @@ namespace BrinoNo.ElementUtils
     /// Null-safe reading and writing of element parameters. Values are handed out by storage type:
     /// string, double, int (bool for Yes/No parameters) or ElementId; null when there is no parameter.
     /// </summary>
-    public static partial class ParameterUtilsAc
+    public static class ParameterUtilsAc
     {
         public static Parameter GetParameter(Element element, BuiltInParameter builtInParameter)
         {
@@ -195,6 +195,21 @@ namespace BrinoNo.ElementUtils
             }
             catch (Autodesk.Revit.Exceptions.ModificationOutsideTransactionException) { throw; }
             catch { return false; }
+        }
+
+        public static FamilyParameter AddParameter(FamilyManager familyManager, string parameterName, ForgeTypeId groupTypeId, ForgeTypeId specTypeId, bool isInstance)
+        {
+            return familyManager.AddParameter(parameterName, groupTypeId, specTypeId, isInstance);
+        }
+
+        public static void Set(FamilyManager familyManager, FamilyParameter familyParameter, double value)
+        {
+            familyManager.Set(familyParameter, value);
+        }
+
+        public static void Set(FamilyManager familyManager, FamilyParameter familyParameter, string value)
+        {
+            familyManager.Set(familyParameter, value);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace BrinoNo.ElementUtils
     /// Reading and setting the user's selection, and prompting for picks; a cancelled pick gives
     /// null.
     /// </summary>
-    public static partial class SelectionUtils
+    public static class SelectionUtils
     {
         public static List<Element> GetSelectionElements(UIDocument uiDoc)
         {
@@ -53,6 +53,67 @@ namespace BrinoNo.ElementUtils
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Selects the elements; without replace they are added to the current selection.
+        /// </summary>
+        public static void SelectElements(UIDocument uiDoc, List<Element> elements, bool replace)
+        {
+            SelectElements(uiDoc, (elements ?? new List<Element>()).Where(e => e != null).Select(e => e.Id).ToList(), replace);
+        }
+
+        /// <summary>
+        /// The user frames elements with a rectangle; they become the selection. False when the
+        /// user cancels.
+        /// </summary>
+        public static bool WindowSelect(UIDocument uiDoc, string prompt)
+        {
+            try
+            {
+                IList<Element> elements = uiDoc.Selection.PickElementsByRectangle(prompt);
+                uiDoc.Selection.SetElementIds(elements.Select(e => e.Id).ToList());
+                return true;
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Lets the user pick one element (e.g. to look at the view) and selects it; null on Esc.
+        /// </summary>
+        public static Element PickOne(UIDocument uiDoc)
+        {
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(ObjectType.Element);
+                uiDoc.Selection.SetElementIds(new List<ElementId> { reference.ElementId });
+                return uiDoc.Document.GetElement(reference.ElementId);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// As PromptUserToSelectInModel; cancelled tells whether the user pressed Esc.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIApplication uiApp, ObjectType objectType, ISelectionFilter filter, string prompt, out bool cancelled)
+        {
+            try
+            {
+                Reference reference = uiApp.ActiveUIDocument.Selection.PickObject(objectType, filter, prompt);
+                cancelled = false;
+                return reference == null ? null : uiApp.ActiveUIDocument.Document.GetElement(reference.ElementId);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                cancelled = true;
                 return null;
             }
         }

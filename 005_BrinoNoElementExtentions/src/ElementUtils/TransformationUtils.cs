@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementUtils
 {
-    public static partial class TransformationUtils
+    public static class TransformationUtils
     {
         /// <summary>
         /// Moves the element by the vector inside the open transaction, regenerating after when
@@ -13,6 +13,22 @@ namespace BrinoNo.ElementUtils
             ElementTransformUtils.MoveElement(element.Document, element.Id, translation);
             if (regenerate)
                 element.Document.Regenerate();
+        }
+
+        /// <summary>
+        /// Moves the element by the vector; false when Revit refuses (pinned, no location).
+        /// </summary>
+        public static bool Move(Document document, Element element, XYZ translation)
+        {
+            try
+            {
+                ElementTransformUtils.MoveElement(document, element.Id, translation);
+                return true;
+            }
+            catch (Autodesk.Revit.Exceptions.ArgumentException)
+            {
+                return false;
+            }
         }
     }
 }
