@@ -12,22 +12,13 @@ using BrinoNo.Revit.DynamicLegend;
 using BrinoNo.Revit.DynamicLegend.Commands;
 using BrinoNo.Revit.Extentions.Common.Forms;
 using Xunit;
+using static BrinoNo.Tests.TestUser;
 using View = Autodesk.Revit.DB.View;
 
 namespace BrinoNo.Tests
 {
     public class DynamicLegendTests
     {
-        private static string CaptureConsole(Action action)
-        {
-            TextWriter old = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try { action(); }
-            finally { Console.SetOut(old); }
-            return writer.ToString();
-        }
-
         private static UIApplication OpenProject(out Document document)
         {
             document = new Document("Legend project");
@@ -168,31 +159,6 @@ namespace BrinoNo.Tests
                 new FilteredElementCollector(Document, Legend.Id).OfCategory(BuiltInCategory.OST_LegendComponents)
                     .OrderBy(c => -((LocationPoint)c.Location).Point.Y)
                     .Select(c => Document.GetElement(c.get_Parameter(BuiltInParameter.LEGEND_COMPONENT).AsElementId()).Name).ToList();
-        }
-
-        /// <summary>
-        /// Plays the user at the legend dialogs: each dialog that opens gets the next answer, as the
-        /// add-in's own automatic update answers its legend form once it is shown; a dialog with no
-        /// answer left is cancelled so that a run never hangs.
-        /// </summary>
-        private static List<string> AnswerDialogs(Action run, params Action<Form>[] answers)
-        {
-            var shown = new List<string>();
-            var queue = new Queue<Action<Form>>(answers);
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>()
-                    .LastOrDefault(f => f.Visible && f.Modal && f.WindowState != FormWindowState.Minimized);
-                if (form == null) return;
-                shown.Add(form.GetType().Name);
-                if (queue.Count > 0) queue.Dequeue()(form);
-                else { form.DialogResult = DialogResult.Cancel; form.Close(); }
-            };
-            timer.Start();
-            try { run(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            return shown;
         }
 
         private static void Press(Form form, string method) =>

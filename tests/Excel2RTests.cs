@@ -16,21 +16,12 @@ using BrinoNo.Revit.Excel2R.UI.ViewModel.Update;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
 using Xunit;
+using static BrinoNo.Tests.TestUser;
 
 namespace BrinoNo.Tests
 {
     public class Excel2RTests
     {
-        private static string CaptureConsole(Action action)
-        {
-            TextWriter old = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try { action(); }
-            finally { Console.SetOut(old); }
-            return writer.ToString();
-        }
-
         /// <summary>
         /// A project with one text type (2.5 mm), one filled region type and the drafting view type,
         /// as a new Revit project has.

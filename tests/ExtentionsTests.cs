@@ -13,21 +13,12 @@ using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using BrinoNo.Revit.Extentions.Licencing;
 using Xunit;
+using static BrinoNo.Tests.TestUser;
 
 namespace BrinoNo.Tests
 {
     public class ExtentionsTests
     {
-        private static string CaptureConsole(Action action)
-        {
-            TextWriter old = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try { action(); }
-            finally { Console.SetOut(old); }
-            return writer.ToString();
-        }
-
         [Fact]
         public void LicenceServerRefusesProtectedToolsAndTellsTheUser()
         {

@@ -9,6 +9,7 @@ using BrinoNo.Revit.SmartDimensions.Core;
 using BrinoNo.Revit.SmartDimensions.Forms;
 using BrinoNo.Utilities.AppDomainUtils;
 using Xunit;
+using static BrinoNo.Tests.TestUser;
 using Selection = Autodesk.Revit.UI.Selection.Selection;
 
 namespace BrinoNo.Tests
@@ -127,20 +128,16 @@ namespace BrinoNo.Tests
         public void HostPressIsRefusedByTheLicenceServer()
         {
             var model = new Model();
-            var writer = new StringWriter();
-            TextWriter old = Console.Out;
-            Console.SetOut(writer);
-            Result result;
-            try
+            Result result = Result.Succeeded;
+            string shown = CaptureConsole(() =>
             {
                 string message = "";
                 result = new BrinoNo.Revit.SmartDimensions.Commands.DimensionLevels().Execute(new ExternalCommandData(model.UiApp), ref message, new ElementSet());
-            }
-            finally { Console.SetOut(old); }
+            });
 
             Assert.Equal(Result.Failed, result);
             Assert.Empty(model.Dimensions);
-            Assert.Contains("licence", writer.ToString());
+            Assert.Contains("licence", shown);
         }
 
         [Fact]
@@ -274,29 +271,6 @@ namespace BrinoNo.Tests
             Assert.Equal(-0.5 - offset, chains[0].Curve.Evaluate(0, false).Y, 6);
         }
 
-        /// <summary>
-        /// Runs a job whose modal dialogs are answered in turn while they are open; any further
-        /// dialog is cancelled.
-        /// </summary>
-        private static List<string> Answer(Action run, params Action<System.Windows.Forms.Form>[] answers)
-        {
-            var shown = new List<string>();
-            var queue = new Queue<Action<System.Windows.Forms.Form>>(answers);
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(f => f.Visible && f.Modal);
-                if (form == null) return;
-                shown.Add(form.GetType().Name);
-                if (queue.Count > 0) queue.Dequeue()(form);
-                else { form.DialogResult = System.Windows.Forms.DialogResult.Cancel; form.Close(); }
-            };
-            timer.Start();
-            try { run(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            return shown;
-        }
-
         private static T Control<T>(System.Windows.Forms.Form form, string name) where T : System.Windows.Forms.Control =>
             (T)form.Controls.Find(name, true).Single();
 
@@ -308,7 +282,7 @@ namespace BrinoNo.Tests
             var model = new Model();
             Result result = Result.Failed;
 
-            List<string> shown = Answer(() => result = model.Run("OpenSmartDimensionsSettings", new XYZ(2, -5, 0), Click(model.Wall2)),
+            List<string> shown = AnswerDialogs(() => result = model.Run("OpenSmartDimensionsSettings", new XYZ(2, -5, 0), Click(model.Wall2)),
                 f => Press(f, "buttonInsertDimension"));
 
             Assert.Equal(new[] { "FormCategoryShowDataForm" }, shown);
@@ -329,7 +303,7 @@ namespace BrinoNo.Tests
             Result result = Result.Failed;
             const string preset = "External Walls (Outside Dimensioning)";
 
-            List<string> shown = Answer(() => result = model.Run("PreselectedWallsDimensioningConfiguration", new XYZ(12, -5, 0)),
+            List<string> shown = AnswerDialogs(() => result = model.Run("PreselectedWallsDimensioningConfiguration", new XYZ(12, -5, 0)),
                 f =>
                 {
                     Control<System.Windows.Forms.ComboBox>(f, "dimensionPresetComboBox").SelectedItem = preset;
@@ -360,7 +334,7 @@ namespace BrinoNo.Tests
             }
             Result result = Result.Failed;
 
-            List<string> shown = Answer(() => result = model.Run("InsertWallDimensioning", Click(model.Wall1), null, new XYZ(12, -5, 0)),
+            List<string> shown = AnswerDialogs(() => result = model.Run("InsertWallDimensioning", Click(model.Wall1), null, new XYZ(12, -5, 0)),
                 f =>
                 {
                     Control<System.Windows.Forms.CheckBox>(f, "cbIntersectingGrids").Checked = true;
@@ -381,18 +355,14 @@ namespace BrinoNo.Tests
         public void HelpUpdateAndAboutAreShown()
         {
             var model = new Model();
-            var writer = new StringWriter();
-            TextWriter old = Console.Out;
-            Console.SetOut(writer);
-            try
+            string shown = CaptureConsole(() =>
             {
                 new BrinoNo.Revit.SmartDimensions.Commands.EHelpWeb().Start(model.UiApp);
                 new BrinoNo.Revit.SmartDimensions.Commands.commandUpdate().Start(model.UiApp);
                 new BrinoNo.Revit.SmartDimensions.Commands.About().Start(model.UiApp);
-            }
-            finally { Console.SetOut(old); }
+            });
 
-            string[] lines = writer.ToString().Split('\n');
+            string[] lines = shown.Split('\n');
             Assert.Equal(2, lines.Count(l => l.StartsWith("Open link: http")));
             Assert.Contains(lines, l => l.StartsWith("Dialog [About] Smart Dimensions"));
         }

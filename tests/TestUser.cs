@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace BrinoNo.Tests
+{
+    public static class TestUser
+    {
+        public static string CaptureConsole(Action action)
+        {
+            TextWriter old = Console.Out;
+            var writer = new StringWriter();
+            Console.SetOut(writer);
+            try { action(); }
+            finally { Console.SetOut(old); }
+            return writer.ToString();
+        }
+
+        /// <summary>
+        /// Plays the user at modal dialogs: each dialog that opens gets the next answer while it is
+        /// open; a dialog with no answer left is cancelled so that a run never hangs.
+        /// </summary>
+        public static List<string> AnswerDialogs(Action run, params Action<Form>[] answers)
+        {
+            var shown = new List<string>();
+            var queue = new Queue<Action<Form>>(answers);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>()
+                    .LastOrDefault(f => f.Visible && f.Modal && f.WindowState != FormWindowState.Minimized);
+                if (form == null) return;
+                shown.Add(form.GetType().Name);
+                if (queue.Count > 0) queue.Dequeue()(form);
+                else { form.DialogResult = DialogResult.Cancel; form.Close(); }
+            };
+            timer.Start();
+            try { run(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return shown;
+        }
+    }
+}
