@@ -7,7 +7,7 @@ namespace BrinoNo.ElementUtils
         /// <summary>
         /// The built-in category of the category; INVALID for null and for user-made categories.
         /// </summary>
-        public static BuiltInCategory GetBuiltInCategory(Category category)
+        public static BuiltInCategory GetBuiltInCategory(this Category category)
         {
             if (category == null)
                 return BuiltInCategory.INVALID;

@@ -18,6 +18,9 @@ namespace BrinoNo.ElementUtils
 
         public static ParameterSet ParametersSet(this Element element) => ParameterUtilsAc.ParametersSet(element);
 
+        public static List<Element> GetElementsByCategory(this Document document, Category category) =>
+            CollectorUtils.GetElementsOfCategory(document, category);
+
         public static object GetParameterValue(this Element element, BuiltInParameter builtInParameter) =>
             ParameterUtilsAc.GetParameterValue(element, builtInParameter);
 

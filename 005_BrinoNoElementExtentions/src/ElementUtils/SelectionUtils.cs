@@ -117,5 +117,31 @@ namespace BrinoNo.ElementUtils
                 return null;
             }
         }
+
+        /// <summary>
+        /// True when the selection holds elements of more than one category.
+        /// </summary>
+        public static bool IsMultipleCategoriesSelected(UIApplication uiApp)
+        {
+            return GetSelectionElements(uiApp.ActiveUIDocument).Where(e => e.Category != null).Select(e => e.Category.Id).Distinct().Count() > 1;
+        }
+
+        /// <summary>
+        /// The selected elements of one category.
+        /// </summary>
+        public static List<Element> GetElementsSelected(UIApplication uiApp, BuiltInCategory category)
+        {
+            return GetSelectionElements(uiApp.ActiveUIDocument).Where(e => e.Category != null && e.Category.Id.IntegerValue == (int)category).ToList();
+        }
+
+        /// <summary>
+        /// As PromptUserToSelectInModel; with selectPicked the picked element becomes the selection.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIApplication uiApp, ObjectType objectType, ISelectionFilter filter, string prompt, bool selectPicked)
+        {
+            Element element = PromptUserToSelectInModel(uiApp, objectType, filter, prompt);
+            if (element != null && selectPicked) SelectElements(uiApp.ActiveUIDocument, new List<ElementId> { element.Id }, true);
+            return element;
+        }
     }
 }

@@ -32,6 +32,7 @@ namespace Autodesk.Revit.UI
         {
             foreach (EventHandler<IdlingEventArgs> handler in IdlingHandlers.GetOrCreateValue(Application).ToList())
                 handler(this, new IdlingEventArgs());
+            ExternalEvent.RunPending(this);
         }
     }
 }

@@ -5,5 +5,9 @@ namespace BrinoNo.CommonControls.UI.DialogService
     /// </summary>
     public interface IMessageDialogService
     {
+        /// <summary>
+        /// Asks a yes / yes to all / no question.
+        /// </summary>
+        MessageDialogResult ShowYesAppyToAllNoDialog(string caption, string message);
     }
 }

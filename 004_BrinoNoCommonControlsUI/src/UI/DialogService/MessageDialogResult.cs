@@ -1,0 +1,11 @@
+namespace BrinoNo.CommonControls.UI.DialogService
+{
+    public enum MessageDialogResult
+    {
+        Yes,
+        No,
+        YesToAll,
+        Ignore,
+        Cancel,
+    }
+}
