@@ -219,13 +219,28 @@ namespace RevitHost
         {
             try
             {
-                return assembly.GetTypes();
+                return assembly.GetTypes().Where(Loads);
             }
             catch (ReflectionTypeLoadException ex)
             {
                 Console.WriteLine("Note: {0} of the add-in's types cannot be loaded ({1})", ex.Types.Count(t => t == null),
                     ex.LoaderExceptions.Select(e => e.Message).FirstOrDefault());
-                return ex.Types.Where(t => t != null);
+                return ex.Types.Where(t => t != null && Loads(t));
+            }
+        }
+
+        /// <summary>
+        /// False for a type whose fields name a type that cannot be loaded here (WPF's, under Mono).
+        /// </summary>
+        private static bool Loads(Type type)
+        {
+            try
+            {
+                return typeof(object).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -24,6 +25,12 @@ namespace BrinoNo.Revit.Extentions.BID
         public bool MultiSelect;
         public List<Category> PreselectedCategories = new List<Category>();
         public List<Category> SelectedCategories = new List<Category>();
+        public List<int> excludedCategoryIds = new List<int>();
+
+        /// <summary>
+        /// Raised with an element of each offered category as sender; Cancel leaves the category out.
+        /// </summary>
+        public event CancelEventHandler CheckElementCategory;
 
         /// <summary>
         /// The categories the dialog offers, sorted by name.
@@ -32,8 +39,18 @@ namespace BrinoNo.Revit.Extentions.BID
         {
             return _document.Settings.Categories.Cast<Category>()
                 .Where(c => CategoryIds == null || CategoryIds.Count == 0 || CategoryIds.Contains(c.Id.IntegerValue))
+                .Where(c => excludedCategoryIds == null || !excludedCategoryIds.Contains(c.Id.IntegerValue))
+                .Where(c => CheckElementCategory == null || IsCategoryAccepted(c))
                 .OrderBy(c => c.Name)
                 .ToList();
+        }
+
+        private bool IsCategoryAccepted(Category category)
+        {
+            Element element = new FilteredElementCollector(_document).OfCategoryId(category.Id).WhereElementIsNotElementType().FirstElement();
+            var args = new CancelEventArgs();
+            CheckElementCategory(element, args);
+            return !args.Cancel;
         }
 
         public bool PromptSelectCategory()

@@ -24,7 +24,7 @@ namespace BrinoNo.Revit.Extentions.Utilities
         /// The Metric or Imperial folder of the library, ending with a separator so file names can
         /// be appended; create makes it when missing.
         /// </summary>
-        public static string GetLibraryLocation(DisplayUnit displayUnit, string libraryLocation, bool create)
+        public static string GetLibraryLocation(DisplayUnit displayUnit, string libraryLocation, bool create = false)
         {
             string folder = Path.Combine(libraryLocation ?? string.Empty, displayUnit == DisplayUnit.IMPERIAL ? "Imperial" : "Metric");
             if (create && !Directory.Exists(folder))

@@ -24,6 +24,23 @@ namespace BrinoNo.Revit.Extentions.Utilities
             Progress.Hide();
         }
 
+        /// <summary>
+        /// showOld is kept for callers that keep the window's last text.
+        /// </summary>
+        public static void Hide(bool showOld)
+        {
+            Progress.Hide();
+        }
+
+        /// <summary>
+        /// Shows the window with a counter of maximum steps.
+        /// </summary>
+        public static void ShowProgressWithInit(string status, int maximum)
+        {
+            Show(status);
+            InitCounter(maximum);
+        }
+
         public static bool IsShown()
         {
             return Progress.IsShown;

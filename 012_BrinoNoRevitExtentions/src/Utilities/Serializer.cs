@@ -9,5 +9,10 @@ namespace BrinoNo.Revit.Extentions.Utilities
         {
             return BrinoNo.Utilities.SerializationUtils.Serializer.SerializeXml(objectToSerialize);
         }
+
+        public static void SerializeXml(object objectToSerialize, string fullFileName)
+        {
+            BrinoNo.Utilities.SerializationUtils.Serializer.SerializeXml(objectToSerialize, fullFileName);
+        }
     }
 }

@@ -7,43 +7,29 @@ using BrinoNo.CommonControls.UI.ItemsMapping;
 using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Services;
 using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels;
 using BrinoNo.CommonControls.UI.ReportViews;
-using BrinoNo.CommonControls.UI.ReportViews.Assets.Enums;
-using BrinoNo.Common.Filtering.Collectors;
-using BrinoNo.Common.Filtering.Filter;
 using BrinoNo.Common.Filtering.Interfaces;
-using BrinoNo.Common.Messaging.EventClasses;
 using BrinoNo.Common.Model;
-using BrinoNo.Common.ValueProviders.Implementation;
 using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
-using BrinoNo.GlobalConstants;
 using BrinoNo.Repository.Configuration;
 using BrinoNo.Repository.Configuration.Interfaces;
-using BrinoNo.Repository.Entities;
-using BrinoNo.Repository.Model;
 using BrinoNo.Repository.Repositories.Implementations;
 using BrinoNo.Repository.Repositories.Interfaces;
-using BrinoNo.Repository.Repositories.Status;
-using BrinoNo.Repository.Services.Interfaces;
 using BrinoNo.Repository.Common;
 using BrinoNo.Revit.Extentions.Common.Enums;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
-using BrinoNo.Revit.Extentions.Odv;
 using BrinoNo.Revit.Extentions.Utilities;
-using BrinoNo.Revit.Extentions.Utilities.Units;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils;
-using BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.OneClickMarking;
 using BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance;
 using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Providers;
 using BrinoNo.Revit.SortMark.Core;
 using BrinoNo.Revit.SortMark.BuisnessLogic.QrBarcode;
 using BrinoNo.Revit.SortMark.Dto;
 using BrinoNo.Revit.WPFStyles.Base;
-using BrinoNo.ModalContentPresenter.Services;
 using BrinoNo.Utilities;
 using BrinoNo.Utilities.AppDomainUtils;
 using Prism.Events;
@@ -53,35 +39,19 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using DateTime = System.DateTime;
-using BrinoNo.Utilities.UI;
-using BrinoNo.Utilities.Localization;
-using BrinoNo.ElementUtils.Parameters;
-using BrinoNo.Utilities.InputOutput.InputOutputUtilies;
 using BrinoNo.Common.ValueProviders;
 using System.IO;
-using BrinoNo.Repository.Services;
-using BrinoNo.Repository.Common.IOServices;
-using BrinoNo.Repository.Common.DataTransfer;
 using BrinoNo.Repository.Data.Factory.Interfaces;
-using BrinoNo.Utilities.InputOutput;
 using BrinoNo.CommonControls.Services;
-using BrinoNo.GlobalConstants.Dictionaries;
 using BrinoNo.Repository.Data.Factory.Implemantations;
-using BrinoNo.CollectionExtensions.CollectionUtilies;
-using BrinoNo.Revit.FramingExtensions4D.Classes.Common;
 using System.Windows.Media.Imaging;
 using System.Windows.Forms;
 using System.Windows.Media;
 using Color = System.Windows.Media.Color;
 using MessageBox = System.Windows.Forms.MessageBox;
-using BrinoNo.Common.Enums;
-using BrinoNo.Common.UnitUtils;
-using BrinoNo.Revit.Extentions.Common.Utils;
 using Ac.ProgressBar;
-using ProgressForm = BrinoNo.Revit.Extentions.Common.Controls.ProgressForm;
 using Autodesk.Revit.UI;
 using Application = Autodesk.Revit.ApplicationServices.Application;
-using BrinoNo.Revit.Extentions.Backups;
 
 namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
 {
@@ -135,7 +105,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
 
                 if (mappedToRun != null)
                 {
-                    res = DoBatchNumbering(mainVm.MappingVm);
+                    res = DoBatchNumbering(mappedToRun);
                 }
             }
             catch (Exception)
@@ -545,12 +515,12 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
                                                                                        new XmlRepositoryFullReaderFactory<CurrentRepository>());
 
             var repositoryVm = new RepositoryManager<ElementsBatchNumeringConfiguration>(tPath,
-                                                assistedConfigsRepo: provider,
-                                                availableRepositoriesProvider: availableConfigsProvider,
-                                                emptyConfigsChecker: new GenericEmptyConfigsChecker<ElementsBatchNumeringConfiguration>(),
-                                                defaultConfigFactory: new DefaultBatchNumberingConfigFactory(),
-                                                loader: configurableConfigsRepo,
-                                                readerFactory: configsReaderFactory,
+                                                currentConfigProvider: provider,
+                                                availableConfigsProvider: availableConfigsProvider,
+                                                availableConfigsChecker: new GenericEmptyConfigsChecker<ElementsBatchNumeringConfiguration>(),
+                                                defaultRepProvider: new DefaultBatchNumberingConfigFactory(),
+                                                currentDirectoryRepository: configurableConfigsRepo,
+                                                fileRepFactory: configsReaderFactory,
                                                 eventAggregator: eventAggregator,
                                                 useEventForSaving: useEventForSaving);
             repositoryVm.Initialize();

@@ -44,7 +44,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.QrBarcode
         /// A null dictionary keeps the empty cache from the field initializer. A non-null one is
         /// held by reference, so categories cached here also appear in the caller's dictionary.
         /// </summary>
-        public QrBarcodeDataProvider(DocumentContainer docH, Dictionary<BuiltInCategory, CategoryElementsAndParameters> categoryAndElements)
+        public QrBarcodeDataProvider(DocumentContainer docH, Dictionary<BuiltInCategory, CategoryElementsAndParameters> categoryAndElements = null)
         {
             _docH = docH;
             if (categoryAndElements != null)

@@ -2,20 +2,14 @@ using BrinoNo.BimCore.Models.BimElement;
 using BrinoNo.BimCore.Models.Parameters;
 using BrinoNo.CommonControls.DTO;
 using BrinoNo.Common.Filtering.Interfaces;
-using BrinoNo.Common.Filtering.Implementations.FilterBy;
 using BrinoNo.Common.Filtering.Implementations.Filters;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
-using BrinoNo.Revit.Extentions.Common.Controls.SortMarkModels;
-using BrinoNo.Revit.Extentions.Common.Controls.SortMarkModels.Dto;
 using BrinoNo.Revit.Extentions.Utilities;
-using BrinoNo.Repository.GlobalSettings.Storages;
 using BrinoNo.Revit.SortMark.BuisnessLogic.HelperClasses;
 using BrinoNo.Revit.SortMark.Dto;
-using BrinoNo.Revit.SortMark.Models.Settings;
-using BrinoNo.Revit.SortMark.Models.Settings.QrBarcode;
 using Autodesk.Revit.DB;
 using System;
 using System.Collections.Generic;
@@ -26,13 +20,10 @@ using System.Windows.Forms;
 using Ac.Mui;
 using BrinoNo.CollectionExtensions;
 using BrinoNo.BimCore.Enums;
-using BarcodeImageGenerator = BrinoNo.Revit.Extentions.Common.Controls.SortMarkClass.BarcodeGenerator.BarcodeImageGenerator;
+using BarcodeImageGenerator = BrinoNo.Revit.SortMark.BuisnessLogic.QrBarcode.BarcodeImageGenerator;
 using CollectionUtils = BrinoNo.Utilities.CollectionUtils;
-using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Models;
 using System.Drawing;
 using System.Drawing.Imaging;
-using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClass.BarcodeGenerator;
-using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClass.QrBarcodeGenerator;
 
 namespace BrinoNo.Revit.SortMark.BuisnessLogic.QrBarcode
 {

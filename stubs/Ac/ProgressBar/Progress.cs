@@ -45,6 +45,11 @@ namespace Ac.ProgressBar
             Value = 0;
         }
 
+        /// <summary>
+        /// A bar that runs without a count.
+        /// </summary>
+        public static void ProgressMargue() => ProgressInit(0);
+
         public static void ProgressNext()
         {
             if (Value < Maximum) Value++;

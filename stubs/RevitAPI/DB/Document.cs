@@ -49,6 +49,10 @@ namespace Autodesk.Revit.DB
 
         public DisplayUnit DisplayUnitSystem { get; internal set; } = DisplayUnit.METRIC;
 
+        private ProjectLocation _activeProjectLocation;
+
+        public ProjectLocation ActiveProjectLocation => _activeProjectLocation ?? (_activeProjectLocation = new ProjectLocation());
+
         public View ActiveView { get; internal set; }
 
         public Settings Settings => _settings ?? (_settings = new Settings(this));

@@ -18,6 +18,8 @@ namespace Autodesk.Revit.DB
 
         public bool HandFlipped { get; internal set; }
 
+        public bool Mirrored { get; internal set; }
+
         /// <summary>
         /// A hosted instance faces its host wall's exterior side; others face +Y turned by the
         /// location's rotation.

@@ -106,6 +106,19 @@ namespace BrinoNo.BimCore.Models.Parameters
             }
         }
 
+        /// <summary>
+        /// As the value above; without convert the value is given as the provider reads it.
+        /// </summary>
+        public object this[Element e, bool appendUnits, bool convert]
+        {
+            get
+            {
+                if (convert)
+                    return this[e, appendUnits];
+                return e == null || ParameterProvider == null ? null : ParameterProvider.Provide(e);
+            }
+        }
+
         public override bool Equals(object obj)
         {
             return obj is ParamInfo other && other.Guid == Guid;

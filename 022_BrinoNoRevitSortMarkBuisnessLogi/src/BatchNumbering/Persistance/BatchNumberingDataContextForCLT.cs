@@ -50,8 +50,8 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance
             if (!string.IsNullOrEmpty(subProductData))
             {
                 pathsProjConfiguration = Path.Combine(pathsProjConfiguration, subProductData);
-                pathsProjConfiguration = Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
             }
+            pathsProjConfiguration = Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
 
             configPath = pathsProjConfiguration;
 
@@ -102,8 +102,8 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance
             if (!string.IsNullOrEmpty(subProductData))
             {
                 pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, subProductData);
-                pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
             }
+            pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
 
             BatchNumberingNumberElementsAndTypes batchNumberingSavingCLT = new BatchNumberingNumberElementsAndTypes();
             batchNumberingSavingCLT.NumberElementsGUID = NumberElementsGUID;
@@ -123,8 +123,8 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance
             if (!string.IsNullOrEmpty(subProductData))
             {
                 pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, subProductData);
-                pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
             }
+            pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
             var cltNumberingGuis = BrinoNo.Utilities.SerializationUtils.Serializer.DeserializeXml(typeof(BatchNumberingNumberElementsAndTypes),
                 pathsProjConfiguration, false, false)
                     as BatchNumberingNumberElementsAndTypes;
@@ -146,8 +146,8 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance
             if (!string.IsNullOrEmpty(subProductData))
             {
                 pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, subProductData);
-                pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
             }
+            pathsProjConfiguration = System.IO.Path.Combine(pathsProjConfiguration, "BatchNumberingNumberElementsAndTypes.xml");
             var cltNumberingGuis = BrinoNo.Utilities.SerializationUtils.Serializer.DeserializeXml(typeof(BatchNumberingNumberElementsAndTypes),
                 pathsProjConfiguration, false, false)
                     as BatchNumberingNumberElementsAndTypes;

@@ -34,7 +34,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Providers
             }
             else
             {
-                var path = Core.Core.GetActiveConfigurationsLocation(_docH.DisplayUnitSystem);
+                var path = Core.GetActiveConfigurationsLocation(_docH.DisplayUnitSystem);
                 var configRepository = new SMConfigRepository(path, category, null, false,
                     true, SmConfigType.ForType);
                 if (_useCache)

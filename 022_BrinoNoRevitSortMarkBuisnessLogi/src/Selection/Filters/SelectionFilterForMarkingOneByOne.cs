@@ -3,7 +3,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using BrinoNo.Common.Filtering.Interfaces;
-using BrinoNo.ElementUtils.Filtering;
 
 namespace BrinoNo.Revit.SortMark.BuisnessLogic.Selection.Filters
 {

@@ -14,7 +14,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
     /// sort the elements, how the mark is built and which parameter receives it.
     /// </summary>
     [Serializable]
-    public class SMConfig
+    public class SMConfig : BrinoNo.Repository.Configuration.Interfaces.IConfiguration
     {
         public static string ElementDataParameterName = "SortMarkElementData";
 
@@ -41,6 +41,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
         public string ConfigurationGUID { get => GUID; set => GUID = value; }
 
         public string ConfigurationName { get; set; }
+
+        public bool IsPedefinedConfig { get; set; }
 
         public string CategoryName { get; set; }
 

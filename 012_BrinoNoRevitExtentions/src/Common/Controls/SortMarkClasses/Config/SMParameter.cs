@@ -107,7 +107,10 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
 
         public SMParameterId ID() => new SMParameterId(FullGuid);
 
-        public string DisplaySystemType() => Source.ToString();
+        /// <summary>
+        /// The type of the parameter's values in a data table.
+        /// </summary>
+        public Type DisplaySystemType() => StorageType == ParameterStorageType.Integer ? typeof(int) : StorageType == ParameterStorageType.Double ? typeof(double) : typeof(string);
 
         public override string ToString() => DisplayName;
     }

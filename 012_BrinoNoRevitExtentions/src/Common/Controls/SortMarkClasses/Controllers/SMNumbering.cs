@@ -146,7 +146,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers
             }
         }
 
-        private static Parameter FindParameter(Element source, SMParameter parameter)
+        internal static Parameter FindParameter(Element source, SMParameter parameter)
         {
             if (source == null)
                 return null;

@@ -37,7 +37,6 @@ using BrinoNo.ElementUtils.ExtensibleStorageUtils;
 using BrinoNo.ElementUtils.SelectionFilter;
 using BrinoNo.Global;
 using BrinoNo.ModalContentPresenter;
-using BrinoNo.Repository.InstalledComponents;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.Extentions.BID;
 using BrinoNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
@@ -50,7 +49,6 @@ using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using BrinoNo.Revit.Extentions.Common.Forms;
 using BrinoNo.Revit.Extentions.Licencing;
 using BrinoNo.Revit.Extentions.Utilities;
-using BrinoNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils;
 using BrinoNo.Revit.WPFStyles.Base;
 using Prism.Events;
@@ -123,7 +121,7 @@ namespace BrinoNo.Revit.SortMark.Core
         public  string Action;
         //TransactionGroup
         public Document Doc;
-        public  Result Result;
+        public  Result Result = Result.Failed;
 
         #endregion Public Variables
 
@@ -639,6 +637,7 @@ namespace BrinoNo.Revit.SortMark.Core
                 else
                 {
                     Revit.Extentions.Common.Controls.SortGrids.SortGrids.Sort(UiApp.ActiveUIDocument.Document, false, TransactionGroupName);
+                    return Result.Succeeded;
                 }
 
                 return Result.Cancelled;

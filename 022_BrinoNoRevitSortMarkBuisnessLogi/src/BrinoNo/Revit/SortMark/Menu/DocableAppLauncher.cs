@@ -1,5 +1,4 @@
 using Ac.AppApi.Controllers.Interfaces;
-using Ac.AppApi.Models.Interfaces;
 using Ac.Products;
 using BrinoNo.Utilities.AppDomainUtils;
 using Ac.AppApi.Models.Menu;
@@ -230,6 +229,8 @@ namespace BrinoNo.Revit.SortMark.Menu
 
             gHelp.MenuItems.Add(cmdHelpDocumentation);
             gHelp.MenuItems.Add(cmdHelpAbout);
+
+            docableMenu.MenuGroups.Add(gHelp);
 
             return docableMenu;
         }

@@ -1,0 +1,23 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace BrinoNo.Revit.SortMark.Commands
+{
+	[Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+	public class cSortElements : IExternalCommand, Ac.AppApi.Controllers.Interfaces.ISmartRevitAppWithResult
+	{
+		public System.Action calledFromCLT = null;
+
+		public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			return Start(commandData.Application);
+		}
+
+		public Result Start(UIApplication UiApp) => Start(UiApp, calledFromCLT);
+		public Result Start(UIApplication UiApp, System.Action toolSetupInjection = null)
+		{
+			return CoreStarter.Start(UiApp, "cSortElements", "menuItemSortElements", toolSetupInjection);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using BrinoNo.Common.Excecutors.Implementations;
+using BrinoNo.Common.UI;
+
+namespace BrinoNo.Revit.SortMark.Commands
+{
+	[Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
+	public class cSortElementsByMarkOneByOne : IExternalCommand, Ac.AppApi.Controllers.Interfaces.ISmartRevitAppWithResult
+	{
+		public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			return Start(commandData.Application);
+		}
+
+		public Result Start(UIApplication UiApp) => Start(UiApp, null);
+		public Result Start(UIApplication UiApp, System.Action toolSetupInjection = null, ActionExecutor actionExecutor = null,
+			ModlessWindowDocumentChangingHelper modlesChangingHelper = null)
+		{
+			return CoreStarter.Start(UiApp, "cSortElementsByMarkOneByOne", "cSortElementsByMarkOneByOne", toolSetupInjection, actionExecutor, modlesChangingHelper);
+		}
+	}
+}

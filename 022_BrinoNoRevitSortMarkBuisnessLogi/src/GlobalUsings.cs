@@ -1,0 +1,2 @@
+global using AppDomainUtils = BrinoNo.Utilities.AppDomainUtils;
+global using Localization = Ac.Mui.Localization;
