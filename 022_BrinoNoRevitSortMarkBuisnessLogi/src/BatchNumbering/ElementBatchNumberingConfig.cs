@@ -105,7 +105,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
 
                 if (mappedToRun != null)
                 {
-                    res = DoBatchNumbering(mappedToRun);
+                    res = DoBatchNumbering(mainVm.MappingVm);
                 }
             }
             catch (Exception)

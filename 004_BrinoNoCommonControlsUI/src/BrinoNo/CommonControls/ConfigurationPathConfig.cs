@@ -62,6 +62,7 @@ namespace BrinoNo.CommonControls
         {
             if (PathViewModels != null)
                 Paths = PathViewModels.Select(vm => new ConfigPath { PathText = vm.PathText, IsSelected = vm.IsSelected, Type = vm.Type, Uid = vm.Uid }).ToList();
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             Serializer.SerializeXml(this, FilePath);
         }
     }

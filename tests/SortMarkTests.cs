@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using Autodesk.Revit.UI;
+using Selection = Autodesk.Revit.UI.Selection.Selection;
+using BrinoNo.CommonControls;
+using BrinoNo.CommonControls.DTO;
+using BrinoNo.ElementExtentions;
+using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.ElementData;
+using BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering;
+using BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance;
+using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Persistance.Schemas;
+using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Providers;
+using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Services;
+using BrinoNo.Revit.SortMark.BuisnessLogic.QrBarcode;
+using BrinoNo.Revit.SortMark.Dto;
+using BrinoNo.Utilities.AppDomainUtils;
+using Xunit;
+using static BrinoNo.Tests.TestUser;
+using Core = BrinoNo.Revit.SortMark.Core.Core;
+
+namespace BrinoNo.Tests
+{
+    public class SortMarkTests
+    {
+        private readonly Document _doc = new Document("Sort mark project");
+        private readonly UIApplication _uiApp;
+        private readonly string _configs = Path.Combine(Path.GetTempPath(), "BrinoNoTests-" + Guid.NewGuid().ToString("N"));
+
+        public SortMarkTests()
+        {
+            var application = new Autodesk.Revit.ApplicationServices.Application();
+            application.Activate(_doc);
+            _uiApp = new UIApplication(application);
+            Selection.Picks.Clear();
+            ConfigAppDomain.InitAppDomain("en", "DOC2", "SortMark", "");
+            Directory.CreateDirectory(_configs);
+            var paths = ConfigurationPathConfig.GetSettings(false, _configs, true);
+            paths.Save();
+            Core.UiApp = _uiApp;
+        }
+
+        private Result Run(string action, params Action<Form>[] answers)
+        {
+            var core = new Core { Action = action };
+            Core.UiApp = _uiApp;
+            Core.TransactionGroupName = action;
+            Shown = CaptureConsole(() => Dialogs = AnswerDialogs(core.StartWithProtection, answers));
+            return core.Result;
+        }
+
+        private string Shown;
+        private List<string> Dialogs;
+
+        private static Action<Form> Choose(string value)
+        {
+            return form =>
+            {
+                DataGridView grid = Controls(form).OfType<DataGridView>().First();
+                grid.ClearSelection();
+                grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => c.Value?.ToString() == value)).Selected = true;
+                form.DialogResult = DialogResult.OK;
+                form.Close();
+            };
+        }
+
+        private static readonly Action<Form> Ok = form => { form.DialogResult = DialogResult.OK; form.Close(); };
+
+        private static IEnumerable<Control> Controls(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        private T Model<T>(Func<T> create)
+        {
+            using (var t = new Transaction(_doc, "model"))
+            {
+                t.Start();
+                T result = create();
+                t.Commit();
+                return result;
+            }
+        }
+
+        private Element Door(string level, bool handFlipped = false, bool facingFlipped = false)
+        {
+            var door = _doc.AddElement(new FamilyInstance());
+            door.SetCategoryInternal(BuiltInCategory.OST_Doors);
+            door.HandFlipped = handFlipped;
+            door.FacingFlipped = facingFlipped;
+            door.AddParameter(new InternalDefinition("Level", BuiltInParameter.INVALID, SpecTypeId.String.Text, null), StorageType.String, level);
+            door.AddParameter(new InternalDefinition("Comments", BuiltInParameter.INVALID, SpecTypeId.String.Text, null), StorageType.String, "");
+            door.AddParameter(BuiltInParameter.ALL_MODEL_MARK, "Mark", StorageType.String, "");
+            return door;
+        }
+
+        private static string Text(Element e, string name) => e.LookupParameter(name).AsString();
+
+        [Fact]
+        public void HostPrintsTheDockMenuWithHelpAndTheLicenceRefusesAPressedCommand()
+        {
+            string root = Path.GetDirectoryName(typeof(SortMarkTests).Assembly.Location);
+            while (!File.Exists(Path.Combine(root, "BrinoNo.slnx")))
+                root = Path.GetDirectoryName(root);
+            var start = new ProcessStartInfo("mono")
+            {
+                Arguments = $"\"{Path.Combine(root, "stubs", "RevitHost", "bin", "Debug", "RevitHost.exe")}\" " +
+                    $"\"{Path.Combine(root, "022_BrinoNoRevitSortMarkBuisnessLogi", "bin", "Debug", "BrinoNo.Revit.SortMark.dll")}\" " +
+                    $"--model \"{Path.Combine(root, "stubs", "RevitHost", "Sample.xml")}\" --press \"Sort Grids\" --no-save",
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            using (Process host = Process.Start(start))
+            {
+                string output = host.StandardOutput.ReadToEnd();
+                host.WaitForExit();
+
+                foreach (string group in new[] { "Configure Paths", "Renumber Elements", "Orientation/Swing", "Calculate", "Help" })
+                    Assert.Contains($"Group \"{group}\"", output);
+                Assert.Contains("class=BrinoNo.Revit.SortMark.Commands.cAbout", output);
+                Assert.Contains("licence", output);
+                Assert.DoesNotContain("Result: Succeeded", output);
+                Assert.Equal(1, host.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void ChosenConfigurationFolderIsSavedAndReadBack()
+        {
+            string network = Path.Combine(_configs, "network");
+            var settings = ConfigurationPathConfig.GetSettings(true, _configs, false);
+            settings.PathViewModels[0].IsSelected = false;
+            settings.PathViewModels[1].IsSelected = true;
+            settings.PathViewModels[1].PathText = network;
+            settings.Save();
+
+            Assert.Equal(network, ConfigurationPathConfig.GetSettings(true, _configs, false).GetPath());
+            Assert.Equal(network, Core.GetActiveConfigurationsLocation(DisplayUnit.METRIC));
+        }
+
+        [Fact]
+        public void GridsAreRenumberedAndAGridSelectionKeepsItsNewNames()
+        {
+            var grids = Model(() => new[]
+            {
+                Grid.Create(_doc, Line.CreateBound(new XYZ(20, 0, 0), new XYZ(20, 50, 0))),
+                Grid.Create(_doc, Line.CreateBound(new XYZ(5, 0, 0), new XYZ(5, 50, 0))),
+                Grid.Create(_doc, Line.CreateBound(new XYZ(0, 10, 0), new XYZ(50, 10, 0))),
+            });
+            Model(() => { foreach (Grid g in grids) g.Name = "G" + g.Id.IntegerValue; return 0; });
+            var settings = new BrinoNo.Revit.Extentions.Common.Controls.SortGrids.SortGridsXmlObject();
+            settings.Add("V", new BrinoNo.Revit.Extentions.Common.Controls.SortGrids.SortGridsSettings("V", "1", false, false, true));
+            settings.Add("H", new BrinoNo.Revit.Extentions.Common.Controls.SortGrids.SortGridsSettings("H", "A", false, false, true));
+            settings.previouslySelectedSettings = "V,H";
+            ApplicationData.SerializeXml(settings, BrinoNo.Revit.Extentions.Common.Controls.SortGrids.FormSortGrids.XmlFileName, "DOC2", "SortMark");
+
+            Assert.Equal(Result.Succeeded, Run("cSortGrids"));
+            Assert.Equal(new[] { "2", "1", "A" }, grids.Select(g => g.Name).ToArray());
+
+            Model(() => { foreach (Grid g in grids) g.Name = "G" + g.Id.IntegerValue; return 0; });
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(grids.Select(g => g.Id).ToList());
+            Assert.Equal(Result.Succeeded, Run("cSortElements"));
+            Assert.Equal(new[] { "2", "1", "A" }, grids.Select(g => g.Name).ToArray());
+        }
+
+        [Fact]
+        public void SelectedDoorsAreNumberedIntoTheChosenParameter()
+        {
+            var doors = Model(() => new[] { Door("L1"), Door("L2"), Door("L1") });
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(doors.Select(d => d.Id).ToList());
+
+            Assert.Equal(Result.Succeeded, Run("cSortElements", Choose("Comments"), Ok));
+
+            Assert.Equal(new[] { "1", "2", "3" }, doors.Select(d => Text(d, "Comments")).ToArray());
+            Assert.Contains("3 elements of category 'Doors' were written to parameter 'Comments'", Shown);
+        }
+
+        [Fact]
+        public void RoomsAreNumberedAndAnEmptyCategoryIsRefused()
+        {
+            Assert.Equal(Result.Cancelled, Run("cSortRooms"));
+            Assert.Contains("The model has no elements of this category.", Shown);
+
+            var rooms = Model(() => Enumerable.Range(0, 2).Select(i =>
+            {
+                var room = _doc.AddElement(new Autodesk.Revit.DB.Architecture.Room());
+                room.AddParameter(new InternalDefinition("Comments", BuiltInParameter.INVALID, SpecTypeId.String.Text, null), StorageType.String, "");
+                return room;
+            }).ToArray());
+            Assert.Equal(Result.Succeeded, Run("cSortRooms", Choose("Comments"), Ok));
+            Assert.Equal(new[] { "1", "2" }, rooms.Select(r => Text(r, "Comments")).ToArray());
+        }
+
+        [Fact]
+        public void DoorSwingAndMirroredStateAreWritten()
+        {
+            var doors = Model(() => new[] { Door("L1"), Door("L1", handFlipped: true), Door("L1", true, true) });
+            ((FamilyInstance)doors[1]).Mirrored = true;
+
+            Assert.Equal(Result.Succeeded, Run("cWriteSwingDirection", Choose("Comments")));
+            Assert.Equal(new[] { "Left", "Right", "Left" }, doors.Select(d => Text(d, "Comments")).ToArray());
+
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(doors.Select(d => d.Id).ToList());
+            Assert.Equal(Result.Succeeded, Run("cWriteHandFlipOrientation", Choose("Comments")));
+            Assert.Equal(new[] { "Not Flipped/Mirrored", "Flipped/Mirrored", "Not Flipped/Mirrored" }, doors.Select(d => Text(d, "Comments")).ToArray());
+        }
+
+        [Fact]
+        public void WallOrientationIsWrittenAsACompassDirection()
+        {
+            var walls = Model(() => new[] { new XYZ(10, 0, 0), new XYZ(0, 10, 0) }.Select(end =>
+            {
+                Wall wall = _doc.AddElement(new Wall());
+                wall.Location = new LocationCurve(Line.CreateBound(XYZ.Zero, end));
+                wall.AddParameter(new InternalDefinition("Comments", BuiltInParameter.INVALID, SpecTypeId.String.Text, null), StorageType.String, "");
+                return wall;
+            }).ToArray());
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(walls.Select(w => w.Id).ToList());
+
+            Assert.Equal(Result.Succeeded, Run("cWriteOrientation", Choose("Comments")));
+            Assert.Equal(walls.Select(w => Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationServices.GetDirection(w.Orientation)).ToArray(),
+                walls.Select(w => Text(w, "Comments")).ToArray());
+            Assert.NotEqual(Text(walls[0], "Comments"), Text(walls[1], "Comments"));
+        }
+
+        [Fact]
+        public void StoredSortDataIsClearedFromTheSelection()
+        {
+            Schema schema = BrinoNo.ElementUtils.ExtensibleStorageUtils.SchemaUtils.GetOrCreateSchema("SortData", new Guid(SMElementData.Schema_GUID), "Data", "");
+            var doors = Model(() =>
+            {
+                var made = new[] { Door("L1"), Door("L1") };
+                foreach (Element d in made)
+                {
+                    var entity = new Entity(schema);
+                    entity.Set("Data", "1");
+                    d.SetEntity(entity);
+                }
+                return made;
+            });
+            Assert.NotNull(SMElementData.Load(doors[0]));
+
+            Assert.Equal(Result.Cancelled, Run("cClearPreviousSortDataFromElements", Ok));
+            Assert.NotNull(SMElementData.Load(doors[0]));
+
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { doors[0].Id });
+            Assert.Equal(Result.Succeeded, Run("cClearPreviousSortDataFromElements"));
+            Assert.Null(SMElementData.Load(doors[0]));
+            Assert.NotNull(SMElementData.Load(doors[1]));
+        }
+
+        [Fact]
+        public void CltBatchSetupPairIsSavedAndReadBackWithoutASubProduct()
+        {
+            ConfigAppDomain.SetValue("ApplicationData_SubProductDOC2CLT", "");
+            var context = new BatchNumberingDataContextForCLT(null, new DocumentContainer(_uiApp), null, null, null, null)
+            {
+                NumberElementsGUID = "elements-guid",
+                NumberTypesGUID = "types-guid",
+            };
+            context.SaveCLTConfigsOnClose();
+
+            Assert.Equal("elements-guid", BatchNumberingDataContextForCLT.GetCltElementsGUID());
+            Assert.Equal("types-guid", BatchNumberingDataContextForCLT.GetCltTypesGUID());
+        }
+    }
+}
