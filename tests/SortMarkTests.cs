@@ -44,6 +44,7 @@ namespace BrinoNo.Tests
             var paths = ConfigurationPathConfig.GetSettings(false, _configs, true);
             paths.Save();
             Core.UiApp = _uiApp;
+            _doc.ActiveView = Model(() => _doc.AddElement(new ViewPlan()));
         }
 
         private Result Run(string action, params Action<Form>[] answers)
@@ -266,6 +267,115 @@ namespace BrinoNo.Tests
 
             Assert.Equal("elements-guid", BatchNumberingDataContextForCLT.GetCltElementsGUID());
             Assert.Equal("types-guid", BatchNumberingDataContextForCLT.GetCltTypesGUID());
+        }
+
+        private Element[] PlacedDoors()
+        {
+            return Model(() => new[] { new XYZ(1000 / 304.8, 2000 / 304.8, 3), new XYZ(0, 0, 1) }.Select(point =>
+            {
+                Element door = Door("L1");
+                door.Location = new LocationPoint(point);
+                door.AddParameter(new InternalDefinition("Top", BuiltInParameter.INVALID, SpecTypeId.Length, null), StorageType.Double, 0.0);
+                return door;
+            }).ToArray());
+        }
+
+        [Fact]
+        public void TopElevationAndStartCoordinatesAreWritten()
+        {
+            Element[] doors = PlacedDoors();
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(doors.Select(d => d.Id).ToList());
+
+            Assert.Equal(Result.Succeeded, Run("cCalculateElevations", Choose("Top"), Choose("Top elevation, project")));
+            Assert.Equal(new[] { 10.0, 8.0 }, doors.Select(d => d.LookupParameter("Top").AsDouble()).ToArray());
+
+            Assert.Equal(Result.Succeeded, Run("cCalculateCoordinates", Choose("Comments"), Choose("Project coordinates of the start point")));
+            Assert.Equal(new[] { "X=1000; Y=2000; Z=914.4", "X=0; Y=0; Z=304.8" }, doors.Select(d => Text(d, "Comments")).ToArray());
+        }
+
+        private SMConfig SaveOneByOneConfig(Category doors, List<Element> elements)
+        {
+            var repository = new BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig.SMConfigRepository(_configs, doors, "Comments", false, false, SmConfigType.ForType);
+            SMConfig config = repository.Configurations.Single().Item;
+            SMParameters parameters = BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers.SMParameterAnalizer.CollectParameters(config, elements);
+            SMParameter level = parameters.Find(p => p.DisplayName == "Level");
+            config.ParamsGroupBy.Add(level);
+            config.Mark.Insert(0, new SMMarkPart(level, "", "-"));
+            return repository.SaveAs(repository.Configurations.Single(), "One by one").Item;
+        }
+
+        private BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.ViewModels.OneByOneMarkingViewModel MarkingWindow(Element first)
+        {
+            var docH = new DocumentContainer(_uiApp);
+            var numbers = new SMOneByOneElementNumberSchemaProvider();
+            var repositories = new SMConfigsRepositoryProvider(docH);
+            SMConfigsWithLastNumberProviderResult configs = new SMConfigsWithLastNumberForCategoryProvider(docH, repositories, numbers).Provide(first);
+            var marked = new BrinoNo.Common.ValueProviders.Implementations.ElementValues.ElementsProviderByElementFilerProvider(docH,
+                new BrinoNo.BimCore.Services.ElementFilterProviders.CategoryNotTypeElementsFilterProvider().Provide(new[] { BuiltInCategory.OST_Doors }),
+                new BrinoNo.Common.Filtering.Implementations.Filters.ElementFilters.ElementPredicateFilter(numbers.Provide().HasInfo));
+            return new BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.ViewModels.OneByOneMarkingViewModel(docH, first, first.Category,
+                new BrinoNo.Common.Excecutors.Implementations.ActionExecutor(_uiApp), numbers, configs.CurrentConfig, configs.AvailabelConfigs, marked,
+                new MarkedElementViewModelsProvider(docH, marked, numbers), new OneByOneElementMarker(docH, repositories, numbers),
+                new BrinoNo.CommonControls.UI.DialogService.MessageDialogService());
+        }
+
+        [Fact]
+        public void PickedElementsAreMarkedOneByOnePerGroupAndTheNumberingResumes()
+        {
+            Element[] doors = Model(() => new[] { Door("L1"), Door("L2"), Door("L1"), Door("L1") });
+            SMConfig config = SaveOneByOneConfig(doors[0].Category, doors.ToList());
+
+            var window = MarkingWindow(doors[0]);
+            Assert.Equal(config.ConfigurationGUID, window.CurrentConfig.Config.ConfigurationGUID);
+            Selection.Picks.Enqueue(new[] { doors[1].Id });
+            Selection.Picks.Enqueue(new[] { doors[2].Id });
+            window.StartMarkingCommand.Execute(null);
+            Assert.Equal("", Text(doors[1], "Comments"));
+            CaptureConsole(() => _uiApp.RaiseIdling());
+
+            Assert.Equal(new[] { "L1-1", "L2-1", "L1-2", "" }, doors.Select(d => Text(d, "Comments")).ToArray());
+            Assert.Equal(new[] { "L1-1", "L1-2", "L2-1" }, window.MarkedElements.Select(m => m.Mark).OrderBy(m => m).ToArray());
+            Assert.Equal(2, new SMOneByOneElementNumberSchemaProvider().Provide().GetInfo(doors[2]).AssignedNumber);
+            var stored = SMOneByOneLastConfigNumberSchema.GetSMOneByOneLastConfigByConfig(_doc, config, false);
+            Assert.Equal(2, stored.LastNumbers.Values.Max());
+
+            // A later session goes on from the stored numbers of the group; an element already
+            // numbered under that record is passed over, and Esc at the pick ends with nothing marked.
+            CaptureConsole(() => MarkingWindow(doors[3]).StartMarking());
+            Assert.Equal("L1-3", Text(doors[3], "Comments"));
+            string shown = CaptureConsole(() => MarkingWindow(doors[1]).StartMarking());
+            Assert.Equal("L2-1", Text(doors[1], "Comments"));
+            Assert.Contains("Esc", shown);
+            Assert.Contains("0 elements of category 'Doors' were processed.", shown);
+        }
+
+        [Fact]
+        public void QrCodesAreMadeOncePerDistinctTextAndSetOnTheElements()
+        {
+            Element[] doors = Model(() => new[] { "L1", "L2", "L1" }.Select(level =>
+            {
+                Element door = Door(level);
+                door.AddParameter(new InternalDefinition("Code", BuiltInParameter.INVALID, SpecTypeId.Reference.Image, null), StorageType.ElementId, ElementId.InvalidElementId);
+                return door;
+            }).ToArray());
+            var config = new QrBarcodeConfiguration
+            {
+                CategoryId = (int)BuiltInCategory.OST_Doors,
+                MarkParameter = new EntryGuidAndName { Guid = "Instance:Code" },
+                SortMarkParts = new List<QrBarcodeSortMarkPart> { new QrBarcodeSortMarkPart { Guid = "Instance:Level", Prefix = "D-" } },
+            };
+
+            var data = new QrBarcodeDataProvider(new DocumentContainer(_uiApp));
+            Assert.True(QrBarcodeDataProvider.ConstructImageParameterFilter().Belongs(doors[0]));
+            QrBarcodeManager manager = data.ConvertQrBarcodeConfigToParamInfo(config);
+            bool done = false;
+            Model(() => done = manager.GenerateQrBarcodes(data.CachedCategoryAndElements[BuiltInCategory.OST_Doors].Elements));
+
+            Assert.True(done);
+            var images = doors.Select(d => _doc.GetElement(d.LookupParameter("Code").AsElementId()) as ImageType).ToArray();
+            Assert.Equal(new[] { "D-L1.png", "D-L2.png", "D-L1.png" }, images.Select(i => i.Name).ToArray());
+            Assert.Same(images[0], images[2]);
+            Assert.Equal(2, new FilteredElementCollector(_doc).OfClass(typeof(ImageType)).GetElementCount());
         }
     }
 }

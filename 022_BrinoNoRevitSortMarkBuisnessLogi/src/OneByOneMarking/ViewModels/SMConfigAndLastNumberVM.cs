@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using BrinoNo.ElementUtils;
+using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Persistance;
 using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Persistance.Schemas;
@@ -24,8 +26,17 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.ViewModels
 
         public string Name => Config.ConfigurationName;
 
+        /// <summary>
+        /// Each setup is first fitted to the document: its parameters are taken from those the
+        /// elements of its category have.
+        /// </summary>
         public static List<SMConfigAndLastNumberVM> Convert(Document doc, List<SMConfig> configs)
         {
+            foreach (SMConfig config in configs)
+            {
+                config.SetData(doc);
+                config.FixAndRemoveNonAvailableParams(SMParameterAnalizer.CollectParameters(config, CollectorUtils.GetElementsOfCategory(doc, (BuiltInCategory)config.CategoryId)));
+            }
             return configs.Select(c => new SMConfigAndLastNumberVM(c, SMOneByOneLastConfigNumberSchema.GetSMOneByOneLastConfigByConfig(doc, c, true))).ToList();
         }
 
