@@ -377,5 +377,21 @@ namespace BrinoNo.Tests
             Assert.Same(images[0], images[2]);
             Assert.Equal(2, new FilteredElementCollector(_doc).OfClass(typeof(ImageType)).GetElementCount());
         }
+
+        [Fact]
+        public void HelpOpensTheHelpAddressAndAboutShowsTheComponent()
+        {
+            Result help = Result.Failed, about = Result.Failed;
+            string shown = CaptureConsole(() =>
+            {
+                help = new BrinoNo.Revit.SortMark.Commands.cEHelp().Start(_uiApp);
+                about = new BrinoNo.Revit.SortMark.Commands.cAbout().Start(_uiApp);
+            });
+
+            Assert.Equal(Result.Succeeded, help);
+            Assert.Contains("Open link: http://www.vendor.example/products/evbevik/sort-mark/e-help", shown);
+            Assert.Equal(Result.Cancelled, about);
+            Assert.Contains("Dialog [About] Sort Mark 2022.0.0", shown);
+        }
     }
 }
