@@ -12,7 +12,7 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// The box's outline in model coordinates; null for no box.
         /// </summary>
-        public static Outline GetOutline(BoundingBoxXYZ boundingBox)
+        public static Outline GetOutline(this BoundingBoxXYZ boundingBox)
         {
             if (boundingBox == null)
                 return null;

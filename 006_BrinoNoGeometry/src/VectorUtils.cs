@@ -43,6 +43,14 @@ namespace BrinoNo.Geometry
         }
 
         /// <summary>
+        /// The vector turned about the axis by the angle in radians.
+        /// </summary>
+        public static XYZ RotateVector(this XYZ vector, XYZ axis, double angle)
+        {
+            return Transform.CreateRotation(axis, angle).OfVector(vector);
+        }
+
+        /// <summary>
         /// The vector, or its reverse, whichever points the way of the guide.
         /// </summary>
         public static XYZ PickVector(XYZ vector, XYZ guide)

@@ -52,6 +52,9 @@ namespace BrinoNo.ElementUtils
         public static bool SetParameterValue(this Element element, string parameterName, object value) =>
             ParameterUtilsAc.SetParameterValue(element, parameterName, value);
 
+        public static bool SetParameterValue(this Parameter parameter, object value) =>
+            ParameterUtilsAc.SetParameterValue(parameter, value);
+
         /// <summary>
         /// Converts the value to the given type first (e.g. a grid cell's text to double), then writes it.
         /// </summary>

@@ -59,5 +59,24 @@ namespace BrinoNo.Geometry.Extensions
         {
             return point.DistanceTo(plane) <= tolerance;
         }
+
+        public static XYZ Project(this Plane plane, XYZ point)
+        {
+            return ProjectionUtils.PointProjectionOnPlane(plane, point);
+        }
+
+        /// <summary>
+        /// The line through the projections of the line's ends. A line square to the plane
+        /// projects to a point; it is then returned unchanged with keepSquareLine, else null.
+        /// </summary>
+        public static Line Project(this Plane plane, Line line, bool keepSquareLine)
+        {
+            XYZ start = plane.Project(line.GetEndPoint(0));
+            XYZ end = plane.Project(line.GetEndPoint(1));
+            if (start.DistanceTo(end) < ParallelTolerance)
+                return keepSquareLine ? line : null;
+
+            return Line.CreateBound(start, end);
+        }
     }
 }

@@ -74,6 +74,27 @@ namespace Autodesk.Revit.Creation
             return _document.AddElement(instance);
         }
 
+        /// <summary>
+        /// A tag of the first loaded room tag type at the point, on the room's level; Revit refuses
+        /// without a room tag type.
+        /// </summary>
+        public Autodesk.Revit.DB.Architecture.RoomTag NewRoomTag(LinkElementId roomId, UV point, ElementId viewId)
+        {
+            _document.CheckModifiable();
+            if (roomId == null || point == null || viewId == null)
+                throw new System.ArgumentNullException(roomId == null ? nameof(roomId) : point == null ? nameof(point) : nameof(viewId));
+            if (!(_document.GetElement(roomId.HostElementId) is Autodesk.Revit.DB.Architecture.Room room))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("roomId is not a room.", nameof(roomId));
+            if (!(_document.GetElement(viewId) is View))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is not a view.", nameof(viewId));
+            FamilySymbol type = _document.AllElements.OfType<FamilySymbol>().FirstOrDefault(s => s.Category != null && s.Category.BuiltInCategory == BuiltInCategory.OST_RoomTags)
+                ?? throw new Autodesk.Revit.Exceptions.InvalidOperationException("No room tag type is loaded.");
+            var tag = new Autodesk.Revit.DB.Architecture.RoomTag { TaggedLocalRoomId = room.Id, OwnerViewId = viewId };
+            tag.SetTypeIdInternal(type.Id);
+            tag.Location = new LocationPoint(new XYZ(point.U, point.V, room.BaseElevation));
+            return _document.AddElement(tag);
+        }
+
         public ModelCurve NewModelCurve(Curve curve, SketchPlane sketchPlane)
         {
             if (curve == null || sketchPlane == null) throw new System.ArgumentNullException(curve == null ? nameof(curve) : nameof(sketchPlane));

@@ -14,6 +14,11 @@ namespace Autodesk.Revit.DB
 
         internal ElementId HostId { get; set; } = ElementId.InvalidElementId;
 
+        /// <summary>
+        /// The face the instance is placed on; null when it is not placed on a face.
+        /// </summary>
+        public Reference HostFace { get; internal set; }
+
         public bool FacingFlipped { get; internal set; }
 
         public bool HandFlipped { get; internal set; }

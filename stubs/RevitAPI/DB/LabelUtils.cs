@@ -10,12 +10,18 @@ namespace Autodesk.Revit.DB
     {
         private static readonly Dictionary<BuiltInParameter, string> ParameterLabels = new Dictionary<BuiltInParameter, string>();
 
+        /// <summary>
+        /// The registered label, else one made from the member name; a built-in id this stand-in
+        /// does not name gets "Parameter &lt;id&gt;".
+        /// </summary>
         public static string GetLabelFor(BuiltInParameter parameterId)
         {
             lock (ParameterLabels)
                 if (ParameterLabels.TryGetValue(parameterId, out string label)) return label;
-            if (parameterId == BuiltInParameter.INVALID || !Enum.IsDefined(typeof(BuiltInParameter), parameterId))
+            if (parameterId == BuiltInParameter.INVALID || (int)parameterId >= 0)
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The parameter id is not a built-in parameter.", nameof(parameterId));
+            if (!Enum.IsDefined(typeof(BuiltInParameter), parameterId))
+                return "Parameter " + (int)parameterId;
             string text = parameterId.ToString().Replace("_PARAM", string.Empty).Replace('_', ' ').ToLowerInvariant();
             return CultureInfo.InvariantCulture.TextInfo.ToTitleCase(text);
         }

@@ -12,6 +12,10 @@ namespace Autodesk.Revit.DB
             MaximumPoint = new XYZ(Math.Max(minimumPoint.X, maximumPoint.X), Math.Max(minimumPoint.Y, maximumPoint.Y), Math.Max(minimumPoint.Z, maximumPoint.Z));
         }
 
+        public Outline(Outline other) : this(other.MinimumPoint, other.MaximumPoint)
+        {
+        }
+
         public XYZ MinimumPoint { get; set; }
 
         public XYZ MaximumPoint { get; set; }

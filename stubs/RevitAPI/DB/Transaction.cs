@@ -47,9 +47,12 @@ namespace Autodesk.Revit.DB
             return Start();
         }
 
+        /// <summary>
+        /// A committed or rolled back transaction can be started again, as in Revit.
+        /// </summary>
         public TransactionStatus Start()
         {
-            if (_status != TransactionStatus.Uninitialized)
+            if (_status == TransactionStatus.Started)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has already been started.");
             if (string.IsNullOrEmpty(_name))
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction does not have a valid name assigned.");

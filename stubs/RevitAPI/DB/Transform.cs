@@ -23,6 +23,17 @@ namespace Autodesk.Revit.DB
 
         public static Transform CreateTranslation(XYZ vector) => new Transform(vector, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ);
 
+        /// <summary>
+        /// The turn by the angle in radians about the axis through the origin.
+        /// </summary>
+        public static Transform CreateRotation(XYZ axis, double angle)
+        {
+            XYZ k = axis.Normalize();
+            double cos = System.Math.Cos(angle), sin = System.Math.Sin(angle);
+            XYZ Turn(XYZ v) => v * cos + k.CrossProduct(v) * sin + k * (k.DotProduct(v) * (1 - cos));
+            return new Transform(XYZ.Zero, Turn(XYZ.BasisX), Turn(XYZ.BasisY), Turn(XYZ.BasisZ));
+        }
+
         public XYZ Origin { get; set; }
 
         public XYZ BasisX { get; set; }

@@ -246,7 +246,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverla
         /// </summary>
         public static XYZ SearchForEmptyNoElmentPst(Element tag, View view, XYZ direction, Element elementToTag,
             bool avoidOverlapElementToTag = true,
-            List<Outline> tagsOutlines = null, XYZ tagOutlineDelta = null, bool forceSearchLoop = false, Outline myTagOutline = null)
+            List<Outline> tagsOutlines = null, XYZ tagOutlineDelta = null, bool forceSearchLoop = false, Outline myTagOutline = null, bool desirableDirection = false)
         {
             // In the loop, delta grows by 0.01 per step and the sign flips each step when the sign
             // toggles, giving 0.01, -0.02, 0.03 and so on. The loop stops once |delta| passes 10
@@ -260,7 +260,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverla
             var bb = tag.get_BoundingBox(view);
             // The non-loop branch returns a single jump of one tag box size along direction. It is
             // the same computation as MoveToDesiredDirectioByTagBoxSize.
-            if (avoidOverlapElementToTag && !forceSearchLoop)
+            if (avoidOverlapElementToTag && !forceSearchLoop && !desirableDirection)
             {
                 if (direction.IsAlmostEqualTo(XYZ.BasisZ) || direction.Negate().IsAlmostEqualTo(XYZ.BasisZ))
                 {

@@ -1,0 +1,14 @@
+using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
+
+namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
+{
+    /// <summary>
+    /// The settings of one view of a smart view configuration that tagging reads.
+    /// </summary>
+    public interface IViewConfigItem
+    {
+        RevitAssemblyViewType AssemblieViewType { get; }
+
+        TaggingTemplate TaggingTemplate { get; }
+    }
+}

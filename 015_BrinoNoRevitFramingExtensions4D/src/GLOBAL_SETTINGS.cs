@@ -1,0 +1,12 @@
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.Revit.FramingExtensions4D
+{
+    public static class GLOBAL_SETTINGS
+    {
+        /// <summary>
+        /// The document the configuration windows read types and templates from.
+        /// </summary>
+        public static Document DocumentStatic { get; set; }
+    }
+}
