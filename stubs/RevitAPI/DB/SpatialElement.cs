@@ -33,6 +33,16 @@ namespace Autodesk.Revit.DB
 
         internal double BaseElevation => Level?.ProjectElevation ?? 0d;
 
+        /// <summary>
+        /// The boundary loops as drawn and raised by the unbounded height; none when not enclosed.
+        /// </summary>
+        internal override IList<GeometryObject> BuildGeometry(Options options)
+        {
+            if (_loops.Count == 0) return base.BuildGeometry(options);
+            Transform up = Transform.CreateTranslation(XYZ.BasisZ * UnboundedHeightInternal);
+            return _loops.SelectMany(l => l).SelectMany(s => new GeometryObject[] { s.GetCurve(), s.GetCurve().CreateTransformed(up) }).ToList();
+        }
+
         public IList<IList<BoundarySegment>> GetBoundarySegments(SpatialElementBoundaryOptions options)
         {
             if (options == null) throw new ArgumentNullException(nameof(options));

@@ -127,7 +127,7 @@ namespace Autodesk.Revit.DB
         }
 
         internal virtual bool ShowsElement(Element element) =>
-            !(element is ElementType) && !(element is View)
+            !(element is ElementType) && !(element is View) && !(element is Family)
             && (element.OwnerViewId == ElementId.InvalidElementId ? ViewType != ViewType.Legend : element.OwnerViewId == Id)
             && !_hidden.Contains(element.Id);
     }

@@ -11,6 +11,8 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
     /// </summary>
     public class PreferredPosition
     {
+        private bool _verticalOffsetByElementFaceShown;
+
         public TagginRulePositionHorizontal TagginRulePositionHorizontal { get; set; }
 
         public TagginRulePositionVertical TagginRulePositionVertical { get; set; }
@@ -26,7 +28,11 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
         public TagginRuleAvoidTagOverlap TagginRuleAvoidTagOverlap { get; set; }
 
         [XmlIgnore]
-        public Visibility VerticalOffsetByElementFaceVisibility { get; set; } = Visibility.Collapsed;
+        public Visibility VerticalOffsetByElementFaceVisibility
+        {
+            get => _verticalOffsetByElementFaceShown ? Visibility.Visible : Visibility.Collapsed;
+            set => _verticalOffsetByElementFaceShown = value == Visibility.Visible;
+        }
 
         [XmlIgnore]
         public Dictionary<TagginRulePositionHorizontal, string> TagginRulePositionHorizontalValues { get; set; }

@@ -805,10 +805,8 @@ namespace BrinoNo.Revit.SmartTags
                                     }
                                 }
 
-                                // The outline, including any rejected offset, is used for the
-                                // overlap search and then added to the list so later tags avoid
-                                // this one.
-                                est = estTag;
+                                // The outline is used for the overlap search and then added to
+                                // the list so later tags avoid this one.
                                 var positionDelta = TagOverlapFixer.AvoidOverlapForTags(doc, view,
                                     tagsOutlines,
                                     e, tagD, iTagElement, est);

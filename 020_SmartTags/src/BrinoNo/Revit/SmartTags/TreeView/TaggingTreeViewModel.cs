@@ -54,7 +54,7 @@ namespace BrinoNo.Revit.SmartTags.TreeView
 
             foreach (var rule in configuration.TaggingRules)
             {
-                Prepare(rule);
+                rule.SetTagTypes();
                 Rules.Add(rule);
             }
             SelectedRule = Rules.FirstOrDefault();
@@ -66,7 +66,7 @@ namespace BrinoNo.Revit.SmartTags.TreeView
         public TaggingRule AddRule(int category)
         {
             var rule = new TaggingRule(new[] { ElementViewType.Plan, ElementViewType.Section, ElementViewType.Elevation }, category);
-            Prepare(rule);
+            rule.SetTagTypes();
             Configuration.TaggingRules.Add(rule);
             Rules.Add(rule);
             SelectedRule = rule;
@@ -78,12 +78,6 @@ namespace BrinoNo.Revit.SmartTags.TreeView
             Configuration.TaggingRules.Remove(SelectedRule);
             Rules.Remove(SelectedRule);
             SelectedRule = Rules.FirstOrDefault();
-        }
-
-        private static void Prepare(TaggingRule rule)
-        {
-            rule.SetTagTypes();
-            rule.SetTagElementFaceOffsetVisibility();
         }
     }
 }
