@@ -260,7 +260,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags.TagOverla
             var bb = tag.get_BoundingBox(view);
             // The non-loop branch returns a single jump of one tag box size along direction. It is
             // the same computation as MoveToDesiredDirectioByTagBoxSize.
-            if (avoidOverlapElementToTag && !forceSearchLoop && !desirableDirection)
+            if (avoidOverlapElementToTag && !forceSearchLoop)
             {
                 if (direction.IsAlmostEqualTo(XYZ.BasisZ) || direction.Negate().IsAlmostEqualTo(XYZ.BasisZ))
                 {

@@ -5,6 +5,7 @@ using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using BrinoNo.Revit.WPFStyles.Base;
 using Autodesk.Revit.UI;
 using Prism.Events;
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
@@ -23,7 +24,7 @@ namespace BrinoNo.Revit.SmartTags.TreeView
         public TaggingTreeViewModel(ITreeConfigView view, IEventAggregator eventAggregator, UIApplication uiApp)
         {
             eventAggregator.GetEvent<RepositoryChangedEvent<TaggingConfiguration>>().Subscribe(Load);
-            AddRuleCommand = new RelayCommand(x => AddRule((int)x));
+            AddRuleCommand = new RelayCommand(x => AddRule(Convert.ToInt32(x)));
             RemoveRuleCommand = new RelayCommand(x => RemoveRule(), x => SelectedRule != null);
         }
 
