@@ -218,6 +218,45 @@ namespace BrinoNo.Tests
             Assert.Equal(tags.Select(x => x.Id).OrderBy(x => x.IntegerValue), ViewTags.GetViewTags(model.Plan, "SmartViewTags").TagInstances.Select(x => x.TagId).OrderBy(x => x.IntegerValue));
         }
 
+        private sealed class ViewConfig : IViewConfig, IViewConfigItem
+        {
+            public RevitAssemblyViewType AssemblieViewType { get; set; }
+
+            public TaggingTemplate TaggingTemplate { get; } = new TaggingTemplate();
+
+            public IViewConfigItem GetIViewParameters(View view) => this;
+        }
+
+        [Fact]
+        public void AViewIsTaggedByTheConfigurationItsViewSettingsNameAndNotAtAllWhenItsKindIsNotTagged()
+        {
+            var model = new Model();
+            Wall wall = model.AddWall(0, 0, 20, 0);
+            FamilyInstance door = model.AddDoor(10, wall);
+            SmartTagsInitializer.PrepareSmartTags(model.UiApp);
+            model.SaveConfiguration(Rule(BuiltInCategory.OST_Walls, model.WallTag, TagginRulePositionHorizontal.Left, TagginRulePositionVertical.Center));
+            TaggingConfiguration doors = model.SaveConfiguration(Rule(BuiltInCategory.OST_Doors, model.DoorTag, TagginRulePositionHorizontal.Center, TagginRulePositionVertical.Top));
+            var viewConfig = new ViewConfig { AssemblieViewType = RevitAssemblyViewType.Elevation };
+            viewConfig.TaggingTemplate.TaggingGUID = new GuidAndName(doors.ID.ToString(), doors.Name);
+
+            void Tag()
+            {
+                using (var t = new Transaction(model.Doc, "tags"))
+                {
+                    t.Start();
+                    new SmartTagsCreator().InitializeCreation(new List<View> { model.Plan }, viewConfig, t, model.UiApp.ActiveUIDocument);
+                    t.Commit();
+                }
+            }
+
+            Tag();
+            Assert.Empty(model.Tags(model.Plan));
+
+            viewConfig.AssemblieViewType = RevitAssemblyViewType.Plan;
+            Tag();
+            Assert.Equal(new[] { door.Id }, model.Tags(model.Plan).Select(Tagged));
+        }
+
         [Fact]
         public void PreparingReadsTheConfigurationsFromTheChosenFolderAndBuildsTheFiltersOncePerDocument()
         {
