@@ -1,5 +1,6 @@
 using System.Windows;
 using BrinoNo.Common.UI;
+using BrinoNo.CommonControls.DTO;
 
 namespace BrinoNo.CommonControls
 {

@@ -3,12 +3,11 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using BrinoNo.CommonControls.DTO;
 using BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryPath.ModelView;
 using BrinoNo.Utilities.AppDomainUtils;
 using BrinoNo.Utilities.SerializationUtils;
 
-namespace BrinoNo.CommonControls
+namespace BrinoNo.CommonControls.DTO
 {
     /// <summary>
     /// Where a tool keeps its configuration files: a local and a network folder, one of them
