@@ -26,7 +26,7 @@ namespace BrinoNo.Tests
         /// A project with one text type (2.5 mm), one filled region type and the drafting view type,
         /// as a new Revit project has.
         /// </summary>
-        private static UIApplication OpenProject(out Document document)
+        internal static UIApplication OpenProject(out Document document)
         {
             document = new Document("Excel tables");
             using (var t = new Transaction(document, "model"))
@@ -75,14 +75,13 @@ namespace BrinoNo.Tests
             return path;
         }
 
-        private static List<T> InView<T>(Document document, View view) where T : Element =>
+        internal static List<T> InView<T>(Document document, View view) where T : Element =>
             new FilteredElementCollector(document).OfClass(typeof(T)).Cast<T>().Where(e => e.OwnerViewId == view.Id).ToList();
 
-        private static View DrawTable(UIApplication uiApp, string path)
+        internal static View DrawTable(UIApplication uiApp, string path)
         {
             var container = new DocumentContainer(uiApp);
             container.StartTransactionGroup("Create");
-            container.StartTransaction("Create");
             var vm = new Excel2RevitViewModel(container);
             vm.LoadExcelFile(path);
             Assert.Equal(new[] { "Costs" }, vm.Sheets.Select(x => x.SheetInfo.Sheet.Name));

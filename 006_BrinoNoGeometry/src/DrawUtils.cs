@@ -39,5 +39,20 @@ namespace BrinoNo.Geometry
             }
             return result;
         }
+
+        /// <summary>
+        /// Draws the curve as a model line on a sketch plane through it. Needs an open
+        /// transaction.
+        /// </summary>
+        public static ModelCurve DrawLine(Document document, Curve curve)
+        {
+            XYZ start = curve.GetEndPoint(0);
+            XYZ direction = (curve.GetEndPoint(1) - start).Normalize();
+            XYZ normal = direction.CrossProduct(XYZ.BasisZ);
+            if (normal.IsZeroLength())
+                normal = direction.CrossProduct(XYZ.BasisX);
+            Plane plane = Plane.CreateByNormalAndOrigin(normal.Normalize(), start);
+            return document.Create.NewModelCurve(curve, SketchPlane.Create(document, plane));
+        }
     }
 }

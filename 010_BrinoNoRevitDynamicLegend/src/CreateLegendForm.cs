@@ -6,6 +6,7 @@ using System.Data;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using System.Xml.Serialization;
 using Autodesk.Revit.ApplicationServices;
 using BrinoNo.ElementExtentions;
@@ -15,11 +16,13 @@ using BrinoNo.Revit.DynamicLegend.Interfaces;
 using BrinoNo.Revit.Extentions.Common.Interfaces;
 using Ac.Mui;
 using BrinoNo.Revit.Extentions.Utilities;
+using Autodesk.Revit.DB.Plumbing;
+using Form = System.Windows.Forms.Form;
 using ElementFilter = BrinoNo.Revit.Extentions.Common.Controls.DataSerializations.ElementFilter;
 
 namespace BrinoNo.Revit.DynamicLegend
 {
-    partial class CreateLegendForm: System.Windows.Forms.Form, ILegendCaller, IBidBrowserForm, IF1Help
+    partial class CreateLegendForm: Form, ILegendCaller, IBidBrowserForm, IF1Help
     {
         /// <summary>
         /// Read by the caller after the dialog closes to decide the next step; the pick actions

@@ -31,7 +31,7 @@ namespace BrinoNo.Revit.DynamicLegend
                 // The +1 reserves one header cell for the arrow tag. If the grid has no more
                 // columns than the selected block has tags, nothing is arrayed.
                 int numberColumnsNeeded = columns.Count - _legendBlockSelectedElementsTagsCount + 1;  //+1 for 'Arrows' tag
-                if (numberColumnsNeeded < 1) { legendSubTransaction.RollBack(); return; }
+                if (numberColumnsNeeded < 1) return;
                 Boolean addRownum_flag = true;
                 // When row numbers are enabled, the flag starts false so that the first header
                 // text note gets the row-number caption, and one extra column is arrayed for it.

@@ -12,6 +12,7 @@ using BrinoNo.ElementUtils;
 using BrinoNo.Utilities;
 using BrinoNo.Revit.UnitUtilities;
 using View=Autodesk.Revit.DB.View;
+using XYZSerializable=BrinoNo.Revit.Extentions.Serialization.XYZ;
 using Ac;
 using ElementId=Autodesk.Revit.DB.ElementId;
 using Ac.Mui;
@@ -423,7 +424,7 @@ namespace BrinoNo.Revit.DynamicLegend
             {
                 var element = elements[i];
                 var boundingBox = element.get_BoundingBox(view);
-                var position = (DynamicLegend.LegendComponentsLocations[i] as BrinoNo.Revit.Extentions.Serialization.XYZ).GetXYZ();
+                var position = (DynamicLegend.LegendComponentsLocations[i] as XYZSerializable).GetXYZ();
                 var boundingBoxMidPoint = boundingBox.GetBoundingBoxMidPoint();
                 // A tolerance of 0.001 feet skips moves too small to matter and avoids needless
                 // edits.
@@ -443,7 +444,7 @@ namespace BrinoNo.Revit.DynamicLegend
                 {
                     var element = detailItem[i];
                     var boundingBox = element.get_BoundingBox(view);
-                    var position = (DynamicLegend.DetailItemsLocations[i] as BrinoNo.Revit.Extentions.Serialization.XYZ).GetXYZ();
+                    var position = (DynamicLegend.DetailItemsLocations[i] as XYZSerializable).GetXYZ();
                     var boundingBoxMidPoint = boundingBox.GetBoundingBoxMidPoint();
                     if (position.DistanceTo(boundingBoxMidPoint) > 0.001)
                     {

@@ -153,10 +153,9 @@ namespace BrinoNo.Revit.DynamicLegend
 
         private void DeleteRedundantElementsByFirstElement(Type type, List<ElementData> ed, double maxLength)
         {
-            // Start point is the first element of this exact type, not of subclasses; a block
-            // without that type has nothing of it to trim.
-            var bp = ed.Where(o => o.Element.GetType() == type).Select(o => o.Point).FirstOrDefault();
-            if (bp == null) return;
+            // Start point is the first element of this exact type, not of subclasses; First()
+            // throws if none of that type was collected.
+            var bp = ed.Where(o => o.Element.GetType() == type).Select(o => o.Point).First();
             var startPoint = bp;
             var deleted = from o in ed
                           where o.Element.GetType() == type && o.Point.DistanceTo(startPoint) > maxLength

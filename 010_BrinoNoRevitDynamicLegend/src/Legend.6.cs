@@ -7,6 +7,7 @@ using System.Data;
 using System.Linq;
 using BrinoNo.Revit.Extentions;
 using System.Windows.Forms;
+using Autodesk.Revit.DB.Architecture;
 using BrinoNo.ElementExtentions;
 using System.Collections;
 using BrinoNo.Global;

@@ -33,7 +33,7 @@ namespace BrinoNo.Revit.DynamicLegend
         public Button buttonPickColumns;
         public TextBox textBoxRowsPerPage;
         public Button buttonPickRows;
-        public System.Windows.Forms.Panel panelLegendBlock;
+        public Panel panelLegendBlock;
         public ComboBox comboBoxCategories;
         public Button buttonSelectCategory;
         protected ComboBox comboBoxElementTypes;
@@ -42,7 +42,7 @@ namespace BrinoNo.Revit.DynamicLegend
         protected ComboBox comboBoxLegenComponentViews;
         private Label labelLegenComponentViews;
         private Label labelRowsPerPage;
-        public System.Windows.Forms.Panel panelCategoryData;
+        public Panel panelCategoryData;
         public CheckBox checkBoxAddRowNumber;
         private Label labelNumberOfRows;
         public Label labelNumberOfRowsValue;

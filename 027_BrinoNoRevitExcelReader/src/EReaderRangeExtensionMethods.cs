@@ -12,7 +12,7 @@ namespace BrinoNo.Revit.ExcelReader
 	{
 		public static bool HasBorder(this EReaderRange eCell)
 		{
-			return eCell?.GetAppliedBorderStyle(eStyleClass.Bottom) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Top) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Left) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Right) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.Diagonal) != ExcelBorderStyle.None;
+			return eCell?.GetAppliedBorderStyle(eStyleClass.BorderBottom) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderTop) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderLeft) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderRight) != ExcelBorderStyle.None || eCell?.GetAppliedBorderStyle(eStyleClass.BorderDiagonal) != ExcelBorderStyle.None;
 		}
 
 		public static bool HasFillColor(this EReaderRange eCell)
@@ -32,23 +32,23 @@ namespace BrinoNo.Revit.ExcelReader
 			{
 				switch (borderPosition)
 				{
-					case eStyleClass.Bottom:
+					case eStyleClass.BorderBottom:
 						returnStyle = eCell.Style?.Border?.Bottom.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.Top:
+					case eStyleClass.BorderTop:
 						returnStyle = eCell.Style?.Border?.Top.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.Left:
+					case eStyleClass.BorderLeft:
 						returnStyle = eCell.Style?.Border?.Left.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.Right:
+					case eStyleClass.BorderRight:
 						returnStyle = eCell.Style?.Border?.Right.Style ?? ExcelBorderStyle.None;
 						break;
 
-					case eStyleClass.Diagonal:
+					case eStyleClass.BorderDiagonal:
 						returnStyle = eCell.Style?.Border?.Diagonal.Style ?? ExcelBorderStyle.None;
 						break;
 
@@ -71,23 +71,23 @@ namespace BrinoNo.Revit.ExcelReader
 							{
 								switch (borderPosition)
 								{
-									case eStyleClass.Bottom:
+									case eStyleClass.BorderBottom:
 										returnStyle = rule.Style?.Border?.Bottom?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.Top:
+									case eStyleClass.BorderTop:
 										returnStyle = rule.Style?.Border?.Top?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.Left:
+									case eStyleClass.BorderLeft:
 										returnStyle = rule.Style?.Border?.Left?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.Right:
+									case eStyleClass.BorderRight:
 										returnStyle = rule.Style?.Border?.Right?.Style ?? ExcelBorderStyle.None;
 										break;
 
-									case eStyleClass.Diagonal:
+									case eStyleClass.BorderDiagonal:
 									case eStyleClass.DiagonalUp:
 									case eStyleClass.DiagonalDown:
 										// Conditional formatting rules are never consulted for the
@@ -161,11 +161,15 @@ namespace BrinoNo.Revit.ExcelReader
 				{
 					foreach (var rule in rnfs.Worksheet.ConditionalFormatting)
 					{
-						// Only the cell's top-left corner (_fromRow, _fromCol) is matched, so
-						// a multi-cell range picks up rules covering its first cell only.
-						if (IsCellInAddress(rule.Address, eCell._fromRow, eCell._fromCol))
+						var addresses = GetAddreses(rule.Address);
+						if (addresses != null && addresses.Count > 0)
 						{
-							conitionals.Add(rule);
+							// Only the cell's top-left corner (_fromRow, _fromCol) is matched, so
+							// a multi-cell range picks up rules covering its first cell only.
+							if (addresses.Any(x => x.Item1 == eCell._fromRow && x.Item2 == eCell._fromCol))
+							{
+								conitionals.Add(rule);
+							}
 						}
 					}
 				}
@@ -179,23 +183,6 @@ namespace BrinoNo.Revit.ExcelReader
 				conitionals = conitionals.OrderBy(x => x.Priority).ToList();
 			}
 			return conitionals;
-		}
-
-		/// <summary>
-		/// Tests the bounds of each space-separated range, so whole-column or whole-row rules are not
-		/// expanded cell by cell as GetAddreses does.
-		/// </summary>
-		private static bool IsCellInAddress(EReaderAddress address, int row, int col)
-		{
-			foreach (var item in address.AddressSpaceSeparated.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
-			{
-				if (EReaderCellBase.GetRowColFromAddress(item.Trim(), out int rowFrom, out int colFrom, out int rowTo, out int colTo) &&
-					row >= rowFrom && row <= rowTo && col >= colFrom && col <= colTo)
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		public static List<(int, int)> GetAddreses(EReaderAddress address)

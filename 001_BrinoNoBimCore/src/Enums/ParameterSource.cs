@@ -1,8 +1,9 @@
 namespace BrinoNo.BimCore.Enums
 {
     /// <summary>
-    /// Where a parameter value comes from; the Host members mirror the plain ones. Calculated values
-    /// belong to the element, TypeCalculated ones to its type.
+    /// Where a parameter value comes from; the Host members mirror the plain ones.
+    /// Calculated values belong to the element, TypeCalculated ones to its type. SharedInstance and
+    /// FamilySharedParameter are other names of InstanceShared and FamilyShared.
     /// </summary>
     public enum ParameterSource
     {
@@ -21,5 +22,12 @@ namespace BrinoNo.BimCore.Enums
         HostFamily = 12,
         HostFamilyShared = 13,
         TypeCalculated = 14,
+        SharedInstance = InstanceShared,
+        FamilySharedParameter = FamilyShared,
+        SharedType = 15,
+        TypeParameter = 16,
+        Shared = 17,
+        FamilyParameter = 18,
+        Shared_project = 19,
     }
 }

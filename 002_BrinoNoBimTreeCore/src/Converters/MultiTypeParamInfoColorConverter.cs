@@ -92,18 +92,25 @@ namespace BrinoNo.BimTreeCore.Converters
                 {
                     // Instance and shared instance sources use the same shared-parameter colour.
                     case BimCore.Enums.ParameterSource.Instance:
-                    case BimCore.Enums.ParameterSource.InstanceShared:
+                    case BimCore.Enums.ParameterSource.SharedInstance:
                         return _sharedParameter;
                     case BimCore.Enums.ParameterSource.Type:
+                    case BimCore.Enums.ParameterSource.SharedType:
                         return _typeParameter;
                     case BimCore.Enums.ParameterSource.TypeShared:
+                    case BimCore.Enums.ParameterSource.TypeParameter:
                         return _typeSharedParameter;
 
-                    case BimCore.Enums.ParameterSource.FamilyShared:
+                    case BimCore.Enums.ParameterSource.Shared:
+                    case BimCore.Enums.ParameterSource.FamilySharedParameter:
                         return _familySharedParameter;
                     
                     case BimCore.Enums.ParameterSource.Family:
+                    case BimCore.Enums.ParameterSource.FamilyParameter:
                         return _familyParameter;
+                    // Shared_project falls through to the default branch.
+                    case BimCore.Enums.ParameterSource.Shared_project:
+
                     default:
                         // This built-in parameter id is shown in the read-only instance colour.
                         if ((int)pi.BiP == -1002100)

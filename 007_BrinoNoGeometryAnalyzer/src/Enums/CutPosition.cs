@@ -1,7 +1,8 @@
 namespace BrinoNo.GeometryAnalyzer.Enums
 {
     /// <summary>
-    /// Bounding plane of an element that a cut lies on; Unknown when no plane matches.
+    /// Bounding plane of an element that a cut lies on; Unknown (or None) when no plane
+    /// matches.
     /// </summary>
     public enum CutPosition
     {
@@ -11,6 +12,7 @@ namespace BrinoNo.GeometryAnalyzer.Enums
         Bottom,
         Top,
         Back,
-        Front
+        Front,
+        None = Unknown
     }
 }

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementExtentions.StorageClasses;
 using BrinoNo.ElementUtils;

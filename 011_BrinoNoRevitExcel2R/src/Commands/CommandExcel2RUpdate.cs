@@ -498,7 +498,6 @@ namespace BrinoNo.Revit.Excel2R.Commands
                 container.StartTransactionGroup(Localization.GetString("commandExcel2Revit"));
                 try
                 {
-                    container.StartTransaction(Localization.GetString("commandExcel2Revit"), null, null);
                     // Runs inside the open group, so any document change it makes is kept or
                     // rolled back together with the dialog's work.
                     if (_toolSettingsInjection != null)

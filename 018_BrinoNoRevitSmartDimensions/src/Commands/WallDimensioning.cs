@@ -9,7 +9,7 @@ namespace BrinoNo.Revit.SmartDimensions.Commands
 {
 	[Transaction(TransactionMode.Manual)]
 	[Regeneration(RegenerationOption.Manual)]
-	public class WallDimensioning : IExternalCommand, ISmartRevitAppWithResult
+	internal class WallDimensioning : IExternalCommand, ISmartRevitAppWithResult
 	{
 		public Result Execute(ExternalCommandData commandData, ref string message, Autodesk.Revit.DB.ElementSet elements)
 		{

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using BrinoNo.Revit.SmartDimensions.Core;
 using BrinoNo.Revit.SmartDimensions.Forms;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.Exceptions;
 #endregion
 

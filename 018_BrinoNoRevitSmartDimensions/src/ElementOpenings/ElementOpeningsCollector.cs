@@ -104,10 +104,15 @@ namespace BrinoNo.Revit.SmartDimensions.ElementOpenings
 
                     IList<Reference> refs = ReferencePlaneUtils.GetReferencesFromInstanceByType(openingFamilyInstance, refType);
 
-                    // An instance with no reference of this type adds nothing.
+                    // The result can be null if any instance has no reference of this type, so
+                    // callers have to handle null.
                     if (refs.Count() != 0)
                     {
                         facingOpeningRefs.AddRange(refs);
+                    }
+                    else
+                    {
+                        facingOpeningRefs = null;
                     }
                 }
             }
@@ -246,8 +251,7 @@ namespace BrinoNo.Revit.SmartDimensions.ElementOpenings
                             dimensionedElementOld[0].PointAndReference.RemoveRange(i, 2);
                             dimensionedElementOld[0].IntersectionPoints.RemoveRange(i, 2);
                             dimensionedElementOld[0].References.RemoveRange(i, 2);
-                            // The next pair has moved into position i.
-                            i -= 2;
+
                         }
                         i += 1;
                     }

@@ -20,6 +20,7 @@ using Line = Autodesk.Revit.DB.Line;
 using View = Autodesk.Revit.DB.View;
 using Plane = Autodesk.Revit.DB.Plane;
 using BrinoNo.Geometry;
+using Autodesk.Revit.DB.Architecture;
 using BrinoNo.Geometry.DataClasses;
 using BrinoNo.Revit.SmartDimensions;
 using BrinoNo.Revit.UnitUtilities;
@@ -564,13 +565,13 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             dt.AcceptChanges();
             DataSetSerializationInfo info = DataSetSerializationInfo.GetPersited();
             if (info != null) {
-                // New preset: it is appended as the last table, and its one-dimension-line flag
-                // is appended to match.
+                // New preset: the one-dimension-line flag is written by index at the table's
+                // position, so oneDimensionLine must already have an entry at that index.
                 if (!info.Ds.Tables.Contains(dt.TableName)) {
                     DataTable added = dt.Copy();
                     info.Ds.Tables.Add(added);
                     int lastindex = info.Ds.Tables.IndexOf(added);
-                    info.oneDimensionLine.Add(checkBoxOneDimensionLine.Checked);
+                    info.oneDimensionLine[lastindex] = checkBoxOneDimensionLine.Checked;
                     info.filteringCategories.Add(GetCategoriesFilter());
                     info.Kilnoti = checkBoxKilnoti.Checked;
                     info.Persist();

@@ -457,7 +457,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             if (multipleWallList.Count == 1)
             {
                 // A single wall is the only case that passes true for the eighth argument.
-                forDimenionInsertion = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, 0, false, multipleWallList);
+                forDimenionInsertion = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, multipleWallList);
                 if (forDimenionInsertion != null)
                 {
                     dimensionList.Add(forDimenionInsertion);
@@ -470,11 +470,11 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     forDimenionInsertion = null;
                     if (i == 0 && lastIndex == 0)
                     {
-                        forDimenionInsertion = ApdorotiWalla(multipleWallList[i], dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, false, 0, false, multipleWallList);
+                        forDimenionInsertion = ApdorotiWalla(multipleWallList[i], dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, false, multipleWallList);
                     }
                     else
                     {
-                        forDimenionInsertion = ApdorotiWalla(multipleWallList[i], dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, false, 0, false, multipleWallList);
+                        forDimenionInsertion = ApdorotiWalla(multipleWallList[i], dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, false, multipleWallList);
                     }
                     if (forDimenionInsertion != null)
                     {

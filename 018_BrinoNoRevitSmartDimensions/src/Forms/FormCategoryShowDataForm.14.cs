@@ -127,7 +127,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     // first wall before the usual collection.
                     if (!dls.grids && !dls.intersectingWalls && !dls.openings && !dls.walls) //only wall ends
                     {
-                        ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                        ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                     }
 
                     // The mode numbers passed on select what is collected: 1 walls, 2 openings, 3
@@ -137,7 +137,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         var dimensionElements = new List<DimensionedElement>();
                         if (dls.walls)
                         {
-                            dimensionElements = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                            dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                         }
 
@@ -148,7 +148,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             // Openings are collected twice: first the elements found by mode 2,
                             // then the wall's openings measured at their centres and/or sides, and
                             // the two sets are merged for this wall.
-                            var firstTimeElementsToBeDimensioned = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
+                            var firstTimeElementsToBeDimensioned = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
                             var wallAndOpeningDimensions = ElementOpeningsCollector.wallsDimensionedByOpenings(multipleWallList[0], measureCenter, measureSides, _uiApp.ActiveUIDocument.ActiveView);
                             dimensionElements = ElementOpeningsCollector.SyncDimensionedElementByOpenings(firstTimeElementsToBeDimensioned, wallAndOpeningDimensions, multipleWallList[0], _uiApp.ActiveUIDocument.ActiveView);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
@@ -156,14 +156,14 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                         if (dls.intersectingWalls)
                         {
-                            dimensionElements = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                            dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                         }
 
                         //Grids
                         if (dls.grids)
                         {
-                            dimensionElements = ApdorotiWalla(multipleWallList[0], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                            dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[0], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                             AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                         }
 
@@ -187,7 +187,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                             if (dls.walls)
                             {
-                                dimensionElements = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                                dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 1, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                             }
 
@@ -195,7 +195,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             {
                                 var measureCenter = WallDimensioningConfigurationForm.GetMeasureOpeningCenter(dssi.DefaultTableName, dssi);
                                 var measureSides = WallDimensioningConfigurationForm.GetMeasureOpeningSides(dssi.DefaultTableName, dssi);
-                                var firstTimeElementsToBeDimensioned = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
+                                var firstTimeElementsToBeDimensioned = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 2, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, true, multipleWallList);
                                 var wallAndOpeningDimensions = ElementOpeningsCollector.wallsDimensionedByOpenings(multipleWallList[wallNumber], measureCenter, measureSides, _uiApp.ActiveUIDocument.ActiveView);
                                 dimensionElements = ElementOpeningsCollector.SyncDimensionedElementByOpenings(firstTimeElementsToBeDimensioned, wallAndOpeningDimensions, multipleWallList[wallNumber], _uiApp.ActiveUIDocument.ActiveView);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
@@ -203,13 +203,13 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                             if (dls.intersectingWalls)
                             {
-                                dimensionElements = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                                dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 3, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                             }
 
                             if (dls.grids)
                             {
-                                dimensionElements = ApdorotiWalla(multipleWallList[wallNumber], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
+                                dimensionElements = ApdorotiWallaXMLDELETE(multipleWallList[wallNumber], dimInfo, getGrids, 5, getWallCenterLines, separateDimensionLines, removeGridDuplicates, true, unsavedBoisLength, false, multipleWallList);
                                 AppendDimensionedElementsToList(collectedDimensionElements1Wall, dimensionElements);
                             }
 

@@ -1,4 +1,6 @@
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.UI;
@@ -8,6 +10,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using BrinoNo.Geometry;
 using Autodesk.Revit.Exceptions;
+using Autodesk.Revit.DB.Mechanical;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 using Application = System.Windows.Forms.Application;
 using Form = System.Windows.Forms.Form;

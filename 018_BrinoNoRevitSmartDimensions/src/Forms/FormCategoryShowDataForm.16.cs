@@ -11,12 +11,21 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
     public partial class FormCategoryShowDataForm : System.Windows.Forms.Form
     {
         /// <summary>
+        /// ApdorotiWallaXMLDELETE with no measuring height given: the height comes from the level
+        /// settings.
+        /// </summary>
+        private List<DimensionedElement> ApdorotiWalla(Wall oneOfMultipleWall, Dictionary<ElementId, DimensionCreationMode> dimInfo, bool getGrids, int mode, bool getWallCenterLines, bool separateDimensionLines, bool removeGridDuplicates, bool onlyOneWall, List<Wall> masterWalls)
+        {
+            return ApdorotiWallaXMLDELETE(oneOfMultipleWall, dimInfo, getGrids, mode, getWallCenterLines, separateDimensionLines, removeGridDuplicates, onlyOneWall, 0, false, masterWalls);
+        }
+
+        /// <summary>
         /// Places the dimension strings for one picked wall inside one transaction. Modes: 1 is
         /// overall wall length, 2 is openings only, 3 is walls meeting either side. Mode 4 runs as
         /// 3 plus the picked wall's inner faces, and mode 5 runs as 1 with grids in place of wall
         /// ends. Returns the sorted elements handed to the insert call.
         /// </summary>
-        private List<DimensionedElement> ApdorotiWalla(Wall oneOfMultipleWall, Dictionary<ElementId, DimensionCreationMode> dimInfo, bool getGrids, int mode, bool getWallCenterLines, bool separateDimensionLines, bool removeGridDuplicates, bool onlyOneWall, double measuringHeight, bool openingCenterline, List<Wall> masterWalls)
+        private List<DimensionedElement> ApdorotiWallaXMLDELETE(Wall oneOfMultipleWall, Dictionary<ElementId, DimensionCreationMode> dimInfo, bool getGrids, int mode, bool getWallCenterLines, bool separateDimensionLines, bool removeGridDuplicates, bool onlyOneWall, double measuringHeight, bool openingCenterline, List<Wall> masterWalls)
         {
             wallCenterLines = getWallCenterLines;
             Line hypotheticalVerticalLine = null;

@@ -440,7 +440,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
     }
     public enum DimensionCreationMode
     {
-        None, FaceToFace, BetweenElements, OnlyOnElements, OnlyAutoDimension, CenterLine
+        None, FaceToFace, BetweenElements, OnlyOnElements, OnlyAutoDimension, CenterLine,
+        FaceToFaceOnly, BetweenOwnFacesOnly, Both
     }
 
     public class DimensionSelectionFilter : ISelectionFilter

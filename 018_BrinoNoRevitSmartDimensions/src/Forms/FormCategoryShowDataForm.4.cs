@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using BrinoNo.Revit.UnitUtilities;

@@ -615,6 +615,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                     {
                                         Line line1 = obj as Line;
 
+                                        // Each geometry line is drawn in the document before the
+                                        // intersection test.
+                                        DrawUtils.DrawLine(doc, line1);
+
                                         if (line1.Reference != null)
                                         {
                                             XYZ xYZ = FindLineIntersectionWithLine(lineReal, line1);

@@ -8,6 +8,7 @@ using BrinoNo.Revit.UnitUtilities;
 using Autodesk.Revit.DB.Structure;
 using System.Data;
 using Autodesk.Revit.UI;
+using Autodesk.Revit.DB.Architecture;
 using BrinoNo.Common;
 using System.Windows.Forms;
 using View = Autodesk.Revit.DB.View;

@@ -10,6 +10,7 @@ using Ac.Mui;
 using Ac.Products;
 using Ac.Products.Licence;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI.Selection;
 using BrinoNo.Revit.Extentions.Common.Controls;

@@ -181,7 +181,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
             {
                 // Creates each level in turn, splitting only on backslash. For "Prod\Sub\Cfg" this
                 // creates Prod, then Prod\Sub, then Prod\Sub\Cfg.
-                string[] folderItems = folderToolDataPath.Split('\\', '/');
+                string[] folderItems = folderToolDataPath.Split('\\');
                 string direcotryCurrent = applicationDataFolder;
                 for (int i = 0; i <= (folderItems.Length - 1); i++)
                 {
@@ -191,7 +191,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
                 }
             }
 
-            string fullFileName = fullFolderToolDataPath + Path.DirectorySeparatorChar + fileSettingName;
+            string fullFileName = fullFolderToolDataPath + "\\" + fileSettingName;
             if (File.Exists(fullFileName))
             {
                 if (fileExistsAction == FileExistsAction.Delete)
@@ -252,13 +252,13 @@ namespace BrinoNo.Utilities.AppDomainUtils
             string directoryFullPath = Path.Combine(baseDir, Folder);
             if (!Directory.Exists(directoryFullPath))
             {
-                string[] folderItems = Folder.Split('\\', '/');
+                string[] folderItems = Folder.Split('\\');
                 string direcotrySpecialFolder = baseDir;
                 for (int i = 0; i <= (folderItems.Length - 1); i++)
                 {
                     // Built by string concatenation, so folder parts must not start with a
                     // separator.
-                    direcotrySpecialFolder += (Path.DirectorySeparatorChar + folderItems[i]);
+                    direcotrySpecialFolder += ("\\" + folderItems[i]);
                     if (!Directory.Exists(direcotrySpecialFolder))
                         Directory.CreateDirectory(direcotrySpecialFolder);
                 }
@@ -285,7 +285,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
             {
                 Directory.CreateDirectory(directoryFullPath);
             }
-            string fullFileName = directoryFullPath + Path.DirectorySeparatorChar + FileName;
+            string fullFileName = directoryFullPath + "\\" + FileName;
             if (File.Exists(fullFileName))
             {
                 if (fileExistsAction == FileExistsAction.Delete)
@@ -349,11 +349,11 @@ namespace BrinoNo.Utilities.AppDomainUtils
             string directoryFullPath = Path.Combine(Folder, FolderName);
             if (!Directory.Exists(directoryFullPath))
             {
-                string[] folderItems = FolderName.Split('\\', '/');
+                string[] folderItems = FolderName.Split('\\');
                 string direcotrySpecialFolder = Folder;
                 for (int i = 0; i <= (folderItems.Length - 1); i++)
                 {
-                    direcotrySpecialFolder += (Path.DirectorySeparatorChar + folderItems[i]);
+                    direcotrySpecialFolder += ("\\" + folderItems[i]);
                     if (!Directory.Exists(direcotrySpecialFolder))
                         Directory.CreateDirectory(direcotrySpecialFolder);
                 }
@@ -377,7 +377,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
             string folderToolDataPath = Path.Combine(applicationDataFolder, SubproductName);
             if (!Directory.Exists(folderToolDataPath))
             {
-                string[] folderItems = SubproductName.Split('\\', '/');
+                string[] folderItems = SubproductName.Split('\\');
                 string direcotryCurrent = applicationDataFolder;
                 for (int i = 0; i <= (folderItems.Length - 1); i++)
                 {
@@ -386,7 +386,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
                         Directory.CreateDirectory(direcotryCurrent);
                 }
             }
-            string fullFileName = folderToolDataPath + Path.DirectorySeparatorChar + FileName;
+            string fullFileName = folderToolDataPath + "\\" + FileName;
             if (File.Exists(fullFileName))
             {
                 if (fileExistsAction == FileExistsAction.Delete)
@@ -444,11 +444,11 @@ namespace BrinoNo.Utilities.AppDomainUtils
             // creates none.
             if (!Directory.Exists(fullFolderToolDataPath))
             {
-                string[] folderItems = folderToolDataPath.Split('\\', '/');
+                string[] folderItems = folderToolDataPath.Split('\\');
                 string direcotrySpecialFolder = applicationDataFolder;
                 for (int i = 0; i <= (folderItems.Length - 1); i++)
                 {
-                    direcotrySpecialFolder += (Path.DirectorySeparatorChar + folderItems[i]);
+                    direcotrySpecialFolder += ("\\" + folderItems[i]);
                     if (!Directory.Exists(direcotrySpecialFolder))
                         Directory.CreateDirectory(direcotrySpecialFolder);
                 }
@@ -504,7 +504,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
         /// </summary>
         public static string GetFullPath(string folder, string FileName, FileExistsAction fileExistsAction)
         {
-            string fullFileName = folder + Path.DirectorySeparatorChar + FileName;
+            string fullFileName = folder + "\\" + FileName;
             if (File.Exists(fullFileName))
             {
                 if (fileExistsAction == FileExistsAction.Delete)
@@ -553,7 +553,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
             string applicationDataFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
             string folderToolDataPath = System.IO.Path.Combine(Resources.ApplicationData_ProductDOC2, Resources.ApplicationData_SubProductDOC2);
             string fullPath = System.IO.Path.Combine(applicationDataFolder, folderToolDataPath);
-            string path = fullPath + Path.DirectorySeparatorChar + "test_Permissions.txt";
+            string path = fullPath + "\\test_Permissions.txt";
             if (Directory.Exists(fullPath))
             {
                 try
@@ -577,7 +577,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
             }
             else
             {
-                path = applicationDataFolder + Path.DirectorySeparatorChar + "test_Permissions.txt";
+                path = applicationDataFolder + "\\test_Permissions.txt";
                 try
                 {
                     using (FileStream fs = new FileStream(path, FileMode.Create))
@@ -606,7 +606,7 @@ namespace BrinoNo.Utilities.AppDomainUtils
         /// </summary>
         public static bool CheckWritePermissionsInApplicationDataFolder(string folder)
         {
-            string path = folder + Path.DirectorySeparatorChar + "test_Permissions.txt";
+            string path = folder + "\\test_Permissions.txt";
             if (Directory.Exists(folder))
             {
                 try

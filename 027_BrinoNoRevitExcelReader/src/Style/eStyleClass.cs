@@ -2,7 +2,8 @@ namespace BrinoNo.Revit.ExcelReader.Style
 {
     /// <summary>
     /// The border side asked for. Diagonal is the diagonal line whichever way it runs; DiagonalUp and
-    /// DiagonalDown only when the cell draws it in that direction.
+    /// DiagonalDown only when the cell draws it in that direction. The Border names are other names
+    /// of the sides.
     /// </summary>
     public enum eStyleClass
     {
@@ -12,6 +13,11 @@ namespace BrinoNo.Revit.ExcelReader.Style
         Right,
         Diagonal,
         DiagonalUp,
-        DiagonalDown
+        DiagonalDown,
+        BorderTop = Top,
+        BorderBottom = Bottom,
+        BorderLeft = Left,
+        BorderRight = Right,
+        BorderDiagonal = Diagonal
     }
 }

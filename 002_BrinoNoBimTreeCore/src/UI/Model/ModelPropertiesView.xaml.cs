@@ -85,7 +85,7 @@ public partial class ModelPropertiesView : UserControl
             // Clears the arrows on every other column, matched by parameter Guid.
             foreach (var col in dataGrid.Columns)
             {
-                if ((col.Header as ParamInfo)?.Guid != columnParam.Guid)
+                if ((col.Header as ParamInfo).Guid != columnParam.Guid)
                 { 
                     col.SortDirection = null;
                 }

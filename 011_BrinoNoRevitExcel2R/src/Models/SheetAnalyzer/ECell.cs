@@ -64,8 +64,8 @@ namespace BrinoNo.Revit.Excel2R.Models.SheetAnalyzer {
     /// </summary>
     public double Width {
       get {
-        // Only the first cell of a merge sums the block; MergedRangeInfo is empty for the other
-        // merged cells, so they get 0.
+        // Unlike the width provider, this sums the block for every cell of a merge, not only the
+        // first.
         if(Cell.IsMerged()) {
           double res = 0d;
 

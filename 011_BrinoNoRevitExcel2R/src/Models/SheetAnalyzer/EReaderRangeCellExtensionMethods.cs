@@ -294,14 +294,18 @@ namespace BrinoNo.Revit.Excel2R.Models.SheetAnalyzer
 
         public static ExcelBorderStyle BstyleDU(this EReaderRange eCell)
         {
-            ExcelBorderStyle bStyle = eCell.GetAppliedBorderStyle(eStyleClass.DiagonalUp);
+            ExcelBorderStyle bStyle = eCell.GetAppliedBorderStyle(eStyleClass.DiagonalDown);
 
             return bStyle;
         }
 
+        /// <summary>
+        /// Reads the DiagonalUp class; BstyleDU reads DiagonalDown. The lines drawn for them run
+        /// from the bottom-left and from the top-left corner.
+        /// </summary>
         public static ExcelBorderStyle BstyleDD(this EReaderRange eCell)
         {
-            ExcelBorderStyle bStyle = eCell.GetAppliedBorderStyle(eStyleClass.DiagonalDown);
+            ExcelBorderStyle bStyle = eCell.GetAppliedBorderStyle(eStyleClass.DiagonalUp);
 
             return bStyle;
         }

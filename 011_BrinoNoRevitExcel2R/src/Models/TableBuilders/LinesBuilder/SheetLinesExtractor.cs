@@ -60,7 +60,7 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.LinesBuilder
                             }
                             if (!CollectionUtils.IsNullOrEmptyIList(cellBorder?.BstyleDU))
                             {
-                                linesCollection.DiagonalUpLines.AddRange(cellBorder.BstyleDU);
+                                linesCollection.DiagonalDownLines.AddRange(cellBorder.BstyleDU);
                             }
                         }
 
@@ -164,8 +164,8 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.LinesBuilder
                             cellBorder.BstyleDU.Add(new BorderLine()
                             {
                                 Style = refCell.Cell.BstyleDU(),
-                                SP = refCell.LBP,
-                                EP = refCell.RTP
+                                SP = refCell.LTP,
+                                EP = refCell.RBP
                             });
                         }
                         if (refCell.Cell.BstyleDD() != 0)
@@ -173,8 +173,8 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.LinesBuilder
                             cellBorder.BstyleDD.Add(new BorderLine()
                             {
                                 Style = refCell.Cell.BstyleDD(),
-                                SP = refCell.LTP,
-                                EP = refCell.RBP
+                                SP = refCell.LBP,
+                                EP = refCell.RTP
                             });
                         }
                     }

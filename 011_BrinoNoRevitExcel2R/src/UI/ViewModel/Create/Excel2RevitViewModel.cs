@@ -299,6 +299,9 @@ namespace BrinoNo.Revit.Excel2R.UI.ViewModel.Create
                 return false;
             }
 
+            // The tables are drawn in the container's transaction; the command that opened the
+            // group commits or rolls it back when the window closes.
+            DocH.StartTransaction(Localization.GetString("commandExcel2Revit"));
             ProgressUtilities.ShowProgress(ConfigAppDomain.GetComponentDisplayName(), true, true);
             int drawn = 0;
             try

@@ -69,8 +69,6 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
             defaultStartMarks["H"] = "A";
             defaultStartMarks["V"] = "1";
             DataTable dtGridData = BuildDataTable(doc);
-            if (dtGridData == null)
-                return;
 
             FormProgressThread.ProgressStatus(Localization.GetString("messageSortingGrids"));
 
@@ -103,11 +101,12 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                     int prefixIndex = -1;
                     string postFix = "";
                     GetMarkAlgorithm(startMarkValue, ref prefixIndex, ref postFix);
-                    // A start mark with two kind changes cannot be split into prefix and counter,
-                    // so this group is left as it is.
+                    // A start mark with two kind changes cannot be split into prefix and counter.
+                    // This returns from the whole method, so the remaining groups are not renamed
+                    // and the progress form is not finished.
                     if (prefixIndex == -2)
                     {
-                        continue;
+                        return;
                     }
 
                     // 1.2 Parce symbols and find prefix and middle part
@@ -230,10 +229,9 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                 }
 
                 // The repeated-letter scheme is used only if the group fits before the alphabet
-                // runs out. The row count must be at most the alphabet's letter count plus one
-                // minus the start letter's number.
+                // runs out. The row count must be at most 27 minus the start letter's number.
                 // Otherwise false is returned and normal prefix numbering is used.
-                if ((dtGridData.Rows.Count > alphabetInfo.NumberOfLetters + 1 - startMark) == false)
+                if ((dtGridData.Rows.Count > 27 - startMark) == false)
                 {
                     for (int i = 0; i < dtGridData.Rows.Count; i++)
                     {

@@ -940,11 +940,14 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses
                         continue;
                     try
                     {
-                        string key4Chec = element.Id.IntegerValue.ToString() + "|" + element.AssemblyInstanceId.IntegerValue.ToString() + "|" + GroupUtils.GetGroupID(element).IntegerValue.ToString();
+                        // The key joins the number strings without a separator, so different id
+                        // combinations can yield the same text. For example, ids 12, 3 and 4 give
+                        // "1234", as do ids 1, 23 and 4, and the second element is then skipped.
+                        string key4Chec = element.Id.IntegerValue.ToString() + element.AssemblyInstanceId.IntegerValue.ToString() + GroupUtils.GetGroupID(element).IntegerValue.ToString();
                         try
                         {
                             // When the parameter count cannot be read, the key is left without it.
-                            key4Chec += "|" + ParameterUtilsAc.ParametersSet(element).Size.ToString();
+                            key4Chec += ParameterUtilsAc.ParametersSet(element).Size.ToString();
                         }
                         catch
                         {

@@ -15,6 +15,7 @@ using BrinoNo.Revit.Extentions.Utilities;
 using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
 using BrinoNo.Utilities;
+using AppDomainUtils = BrinoNo.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
@@ -133,7 +134,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses
             sortMarkParametersForm.NumberingType = config.NumberingType;
             sortMarkParametersForm.PredefinedParameters = config.PredefinedParameters;
             sortMarkParametersForm.setSortByLines = setSortByLines;
-            SMConfigFilesPreloader smConfigFilesPreloader = new SMConfigFilesPreloader(defaultConfigurationPath, BrinoNo.Utilities.AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder());
+            SMConfigFilesPreloader smConfigFilesPreloader = new SMConfigFilesPreloader(defaultConfigurationPath, AppDomainUtils.ApplicationData.GetApplicationDataAndToolFolder());
             // Stays true when no active folder exists; otherwise true only if the active folder
             // equals the default destination, ignoring case.
             bool flag = true;

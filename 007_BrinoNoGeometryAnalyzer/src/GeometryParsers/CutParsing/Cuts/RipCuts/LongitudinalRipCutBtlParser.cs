@@ -134,10 +134,11 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
                                                 // replaced below when cut faces are present.
                                                 ripCut.Angle = Math.PI / 2.0;
 
-                                                // Only the branch with no cut faces or more than
-                                                // two reaches here; the first face, if any, gives
-                                                // the angle.
-                                                if (!cut.CutFaces.IsNullOrEmptyIList())
+                                                // Only the branch with no cut faces or one face
+                                                // reaches here. With no faces, indexing CutFaces[0]
+                                                // throws and the outer catch returns the still empty
+                                                // list.
+                                                if (cut.CutFaces.IsNullOrEmptyIList() || cut.CutFaces.Count == 1)
                                                 {
                                                     double angle = cutPlane.Normal.GetAngleOnPlane(cut.CutFaces[0].N, beamM.BP.Right, false, false, true);
 
@@ -363,7 +364,7 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
                                 if (crossLine != null)
                                 {
                                     XYZ crossPoint1 = beamM.BP.Left.Intersect(crossLine, true);
-                                    XYZ crossPoint2 = beamM.BP.Right.Intersect(crossLine, true);
+                                    XYZ crossPoint2 = beamM.BP.Left.Intersect(crossLine, true);
 
                                     if (crossPoint1 != null && crossPoint2 != null)
                                     {

@@ -113,7 +113,7 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 
 					CutPosition positionM = beamM.BP.FindPositionByNormal(planeAlongCutDepth.Normal);
 
-					if(positionM != CutPosition.Unknown)
+					if(positionM != CutPosition.None)
 					{
 						Plane leftPlane = null,
 							  rightPlane = null;
@@ -264,7 +264,7 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 				{
 					CutPosition positionM = beamM.BP.FindPositionByNormal(planeAlongCutDepth.Normal);
 
-					if(positionM != CutPosition.Unknown)
+					if(positionM != CutPosition.None)
 					{
 						Plane leftPlane = null,
 							  rightPlane = null;
@@ -277,7 +277,7 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
 							{
 								XYZ p1 = beamM.BP.Left.Intersect(cutCrossLineOnRightSidePlane, true);
 
-								XYZ p2 = beamM.BP.Right.Intersect(cutCrossLineOnRightSidePlane, true);
+								XYZ p2 = beamM.BP.Left.Intersect(cutCrossLineOnRightSidePlane, true);
 
 								if(p1 != null && p2 != null)
 								{

@@ -27,7 +27,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
             Built,
             Shared,
             Project,
-            Calculated
+            Calculated,
+            BuildInParameter = Built
         }
 
         public enum ParameterSource
@@ -42,7 +43,9 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config
             CalculatedParameter,
             InstanceCalculatedParameter,
             TypeCalculated,
-            ManuallyInput
+            ManuallyInput,
+            InstanceShared = SharedParameter,
+            TypeShared = SharedTypeParameter
         }
 
         public SMParameter()

@@ -25,6 +25,7 @@ using BrinoNo.Common.ValueProviders.Implementations.ParameterValues.Integer;
 using BrinoNo.Common.ValueProviders.Implementations.ParameterValues.String;
 using BrinoNo.Utilities;
 using BrinoNo.Utilities.Comparers;
+using AppDomainUtils = BrinoNo.Utilities.AppDomainUtils;
 using BrinoNo.Revit.Extentions.Common.Enums;
 using BrinoNo.Revit.Extentions.Common.FormSettings;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
@@ -560,7 +561,7 @@ public partial class FormSortMark
 					// For a built-in parameter the internal name must parse as a BuiltInParameter
 					// member, or Enum.Parse throws. When it parses to INVALID, the parameter's own
 					// BiP is used instead.
-					if (param.Type == SMParameter.ParameterType.Built)
+					if (param.Type == SMParameter.ParameterType.BuildInParameter)
 						bip = (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), param.InternalName);
 
 					if (bip == BuiltInParameter.INVALID)
@@ -683,24 +684,24 @@ public partial class FormSortMark
 		}
 		else
 		{
-			// By-name lookup: SharedTypeParameter marks a shared type parameter and SharedParameter
-			// marks a shared instance parameter. For the host sources the shared flag is tested
-			// against SharedTypeParameter.
-			if (smParam.Source == Config.SMParameter.ParameterSource.TypeParameter || smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter)
+			// By-name lookup: TypeShared marks a shared type parameter and InstanceShared marks a
+			// shared instance parameter. For the host sources the shared flag is tested against
+			// TypeShared.
+			if (smParam.Source == Config.SMParameter.ParameterSource.TypeParameter || smParam.Source == Config.SMParameter.ParameterSource.TypeShared)
 			{
-				parameterProvider = new ParameterByTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter);
+				parameterProvider = new ParameterByTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.TypeShared);
 			}
 			else if (smParam.Source == Config.SMParameter.ParameterSource.HostType)
 			{
-				parameterProvider = new ParameterByHostTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter);
+				parameterProvider = new ParameterByHostTypeParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.TypeShared);
 			}
 			else if (smParam.Source == Config.SMParameter.ParameterSource.Host)
 			{
-				parameterProvider = new ParameterByHostParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedTypeParameter);
+				parameterProvider = new ParameterByHostParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.TypeShared);
 			}
 			else
 			{
-				parameterProvider = new ParameterByParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.SharedParameter);
+				parameterProvider = new ParameterByParameterNameProviderAndSharedOrNot(smParam.InternalName, smParam.Source == Config.SMParameter.ParameterSource.InstanceShared);
 			}
 		}
 
@@ -1073,7 +1074,7 @@ public partial class FormSortMark
 
 	public void OpenHelp(object sender, HelpEventArgs hlpevent)
 	{
-		BrinoNo.Utilities.AppDomainUtils.ConfigAppDomain.ShowHelp();
+		AppDomainUtils.ConfigAppDomain.ShowHelp();
 	}
 
 	private void radioButtonDescending_CheckedChanged(object sender, EventArgs e)

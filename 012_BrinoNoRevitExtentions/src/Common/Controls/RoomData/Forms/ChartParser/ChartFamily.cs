@@ -311,11 +311,10 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.Forms.ChartParser
             }
 
             this.BFormulaCofficients = Regression.LinearRegression(points);
-            // Formulas take a decimal point whatever the user's culture.
-            String BFormulaFamilyDoc = this.BFormulaCofficients.X.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " + " + this.BFormulaCofficients.Y.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " * log(" + GlobalParameters.ductWidthParameterName + "/ " + GlobalParameters.LengthHelpParameterName + ")";
+            String BFormulaFamilyDoc = this.BFormulaCofficients.X.ToString() + " + " + this.BFormulaCofficients.Y.ToString() + " * log(" + GlobalParameters.ductWidthParameterName + "/ " + GlobalParameters.LengthHelpParameterName + ")";
             // The display copy is rounded to 4 decimals, while the formula stored in the family
             // keeps full precision.
-            this.BFormula = Math.Round(this.BFormulaCofficients.X, 4) + " + " + Math.Round(this.BFormulaCofficients.Y, 4) + " * log(" + GlobalParameters.ductWidthParameterName + "/ " + GlobalParameters.LengthHelpParameterName + ")";
+            this.BFormula = Math.Round(this.BFormulaCofficients.X, 4) + " " + Math.Round(this.BFormulaCofficients.Y, 4) + " * log(" + GlobalParameters.ductWidthParameterName + "/ " + GlobalParameters.LengthHelpParameterName + ")";
             SetFamilyParameterFormulaForAllTypes(GlobalParameters.BFormulaParameterName, BFormulaFamilyDoc, doc);
             // Undoes the log-log fit: p = 10^(a*log(Q/Flow Help) + b_formula) * Pressure Help,
             // where the helpers make the units cancel.
@@ -397,7 +396,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.Forms.ChartParser
                     try
                     {
                         BrinoNo.ElementUtils.ParameterUtilsAc.AddParameter(fm, GlobalParameters.LengthHelpParameterName, GroupTypeId.IdentityData, SpecTypeId.Length, false);
-                        // Helper value 1 mm is written only when the parameter is first created, so
+                        // Helper value 1 is written only when the parameter is first created, so
                         // an existing helper keeps whatever value it already has.
                         WriteParameterToAllTypes(doc, GlobalParameters.LengthHelpParameterName, BrinoNo.Revit.UnitUtilities.MyUnit.MillimetersToFeet(1));
                     }
