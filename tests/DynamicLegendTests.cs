@@ -35,11 +35,11 @@ namespace BrinoNo.Tests
         {
             UIApplication uiApp = OpenProject(out Document document);
             Result result = Result.Succeeded;
-            string shown = CaptureConsole(() => result = new CommandLoadExampleTags().Start(uiApp));
+            var said = new List<string>();
+            AnswerDialogs(() => result = new CommandLoadExampleTags().Start(uiApp), Note(said));
 
             Assert.NotEqual(Result.Succeeded, result);
-            Assert.Contains("Dialog", shown);
-            Assert.Contains("licence", shown);
+            Assert.Contains("licence", Assert.Single(said));
             Assert.Empty(LoadedFamilies(document));
         }
 
@@ -49,18 +49,20 @@ namespace BrinoNo.Tests
             UIApplication uiApp = OpenProject(out Document document);
             var core = new BrinoNo.Revit.DynamicLegend.Core.Core { uiApp = uiApp, action = "LoadExampleTags" };
 
-            string shown = CaptureConsole(core.StartWithProtection);
+            var said = new List<string>();
+            AnswerDialogs(core.StartWithProtection, Note(said), Note(said));
 
             Assert.Equal(Result.Succeeded, core.Result);
             Assert.Equal(new[] { "M_SM_Legend Component Dimension", "M_SM_Legend Parameter Text" }, LoadedFamilies(document));
             FamilySymbol tag = new FilteredElementCollector(document).OfClass(typeof(AnnotationSymbolType)).Cast<FamilySymbol>().Single();
             Assert.Equal("M_SM_Legend Parameter Text", tag.FamilyName);
-            Assert.Contains("was loaded from", shown);
+            Assert.Contains(said, s => s.Contains("was loaded from"));
             Assert.False(document.IsModifiable);
 
-            shown = CaptureConsole(core.StartWithProtection);
+            said.Clear();
+            AnswerDialogs(core.StartWithProtection, Note(said), Note(said));
             Assert.Equal(2, LoadedFamilies(document).Length);
-            Assert.DoesNotContain("could not be loaded", shown);
+            Assert.DoesNotContain(said, s => s.Contains("could not be loaded"));
         }
 
         /// <summary>

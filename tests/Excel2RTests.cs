@@ -98,15 +98,16 @@ namespace BrinoNo.Tests
         {
             UIApplication uiApp = OpenProject(out Document document);
             var results = new List<Result>();
-            string shown = CaptureConsole(() =>
+            var said = new List<string>();
+            AnswerDialogs(() =>
             {
                 results.Add(new CommandExcel2R().Start(uiApp));
                 results.Add(new CommandExcel2RUpdate().Start(uiApp));
                 results.Add(new CommandToolTipOn().Start(uiApp));
-            });
+            }, Note(said), Note(said), Note(said));
 
             Assert.All(results, r => Assert.Equal(Result.Failed, r));
-            Assert.Contains("licence", shown);
+            Assert.Equal(3, said.Count(s => s.Contains("licence")));
             Assert.Empty(new FilteredElementCollector(document).OfClass(typeof(ViewDrafting)).ToElements());
         }
 

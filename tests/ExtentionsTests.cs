@@ -23,15 +23,17 @@ namespace BrinoNo.Tests
         public void LicenceServerRefusesProtectedToolsAndTellsTheUser()
         {
             bool ran = false, returned = true;
-            string shown = CaptureConsole(() =>
+            var said = new List<string>();
+            List<string> dialogs = AnswerDialogs(() =>
             {
                 LicencingManager.LaunchProtectedTool(() => ran = true);
                 returned = LicencingManager.LaunchProtectedToolFunction(() => ran = true);
-            });
+            }, Note(said), Note(said));
 
             Assert.False(ran);
             Assert.False(returned);
-            Assert.Equal(2, shown.Split('\n').Count(l => l.StartsWith("Dialog") && l.Contains("Warning") && l.Contains("licence")));
+            Assert.Equal(2, dialogs.Count);
+            Assert.All(said, s => Assert.Contains("licence", s));
         }
 
         [Fact]
@@ -62,13 +64,14 @@ namespace BrinoNo.Tests
                 t.Commit();
             }
 
-            string shown = CaptureConsole(() => SortGrids.Sort(doc, false, "Sort Grids"));
+            var said = new List<string>();
+            CaptureConsole(() => AnswerDialogs(() => SortGrids.Sort(doc, false, "Sort Grids"), Note(said)));
 
             // Vertical grids go first; "2" is still held by a horizontal grid then, so x12 keeps a
             // pseudo mark and the user is warned.
             Assert.Equal(new[] { "1", "2'", "3", "A", "B" },
                 new[] { "x5", "x12", "x20", "y10", "y30" }.Select(k => names[k].Name).ToArray());
-            Assert.Contains("Dialog", shown);
+            Assert.Equal(new[] { "messageUnableChangeGridNames messageNamesUseOtherGrids messagePseudoMarks" }, said);
             Assert.False(doc.IsModifiable);
 
             CaptureConsole(() => SortGrids.Sort(doc, false, "Sort Grids"));

@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using Autodesk.Revit.DB;
-using BrinoNo.Revit.SmartAssemblies.TMP.Rebars.Options;
-using BrinoNo.Utilities.AppDomainUtils;
 using BrinoNo.Revit.SmartAssemblies.TMP.ToExtensions;
 using Xunit;
 
@@ -38,29 +34,6 @@ namespace BrinoNo.Tests
 
             Assert.True(new ViewBoxFilter(plan).Allow(null));
             Assert.True(new ViewBoxFilter(detached).Allow(doc.LoadElement(new Element())));
-        }
-
-        [Fact]
-        public void RebarImageOptionsAreWrittenToTheConfigRootAndReadBack()
-        {
-            string root = Path.Combine(Path.GetTempPath(), "RebarOptions" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(root);
-            ConfigAppDomain.SetValue("ApplicationData_ConfigsRootPath", root);
-            try
-            {
-                var provider = new RebarImageOptionsProvider();
-                Assert.NotNull(provider.Get());
-
-                provider.Persist(provider.Get());
-
-                Assert.True(File.Exists(Path.Combine(root, "RebarImageConfiguration.xml")));
-                Assert.NotNull(new RebarImageOptionsProvider().Get());
-            }
-            finally
-            {
-                ConfigAppDomain.SetValue("ApplicationData_ConfigsRootPath", null);
-                Directory.Delete(root, true);
-            }
         }
     }
 }

@@ -32,7 +32,7 @@ namespace BrinoNo.Tests
 
             public Model()
             {
-                ConfigAppDomain.SetValue("ApplicationData_ProductDOC2", "T4B");
+                ConfigAppDomain.SetValue("ApplicationData_ProductDOC2", "BrinoNo");
                 ConfigAppDomain.SetValue("ApplicationData_SubProductDOC2", "SmartDimensions");
                 ApplicationData.DeleteFile(PreselectedWallDimensioningXML.xmlFileName);
                 ApplicationData.DeleteFile("DimensionProfiles.xml");
@@ -129,15 +129,16 @@ namespace BrinoNo.Tests
         {
             var model = new Model();
             Result result = Result.Succeeded;
-            string shown = CaptureConsole(() =>
+            var said = new List<string>();
+            AnswerDialogs(() =>
             {
                 string message = "";
                 result = new BrinoNo.Revit.SmartDimensions.Commands.DimensionLevels().Execute(new ExternalCommandData(model.UiApp), ref message, new ElementSet());
-            });
+            }, Note(said));
 
             Assert.Equal(Result.Failed, result);
             Assert.Empty(model.Dimensions);
-            Assert.Contains("licence", shown);
+            Assert.Contains("licence", Assert.Single(said));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace BrinoNo.Tests
@@ -41,5 +42,16 @@ namespace BrinoNo.Tests
             finally { timer.Stop(); timer.Dispose(); }
             return shown;
         }
+
+        /// <summary>
+        /// An answer that notes what the dialog says (a message box's text, which Mono draws without
+        /// a label, else the caption) and presses OK.
+        /// </summary>
+        public static Action<Form> Note(List<string> texts) => form =>
+        {
+            texts.Add(form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as string ?? form.Text);
+            form.DialogResult = DialogResult.OK;
+            form.Close();
+        };
     }
 }

@@ -16,7 +16,7 @@ namespace BrinoNo.Tests
         [Fact]
         public void SettingsFileLandsInProductFolderAndReadsBack()
         {
-            string product = "T4BTests" + Guid.NewGuid().ToString("N");
+            string product = "BrinoNoTests" + Guid.NewGuid().ToString("N");
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), product, "Common");
             ConfigAppDomain.SetValue("ApplicationData_ProductDOC2", product);
             ConfigAppDomain.SetValue("ApplicationData_SubProductDOC2", "Common");

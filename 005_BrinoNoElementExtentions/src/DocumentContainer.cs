@@ -65,13 +65,17 @@ namespace BrinoNo.ElementExtentions
         }
 
         /// <summary>
-        /// Opens a transaction; the failure preprocessor and the handling options, when given, are
-        /// applied by the caller's host and are not needed by the in-memory model.
+        /// Opens a transaction; the failure handling options and the failures preprocessor, when
+        /// given, are set on it.
         /// </summary>
         public bool StartTransaction(string name, object failuresPreprocessor = null, object failureHandlingOptions = null)
         {
             if (Doc == null || _transaction != null) return false;
             _transaction = new Transaction(Doc, string.IsNullOrEmpty(name) ? "Transaction" : name);
+            if (failureHandlingOptions is FailureHandlingOptions options)
+                _transaction.SetFailureHandlingOptions(options);
+            if (failuresPreprocessor is IFailuresPreprocessor preprocessor)
+                _transaction.SetFailureHandlingOptions(_transaction.GetFailureHandlingOptions().SetFailuresPreprocessor(preprocessor));
             return _transaction.Start() == TransactionStatus.Started;
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementExtentions
@@ -35,9 +36,13 @@ namespace BrinoNo.ElementExtentions
         }
 
         /// <summary>
-        /// The documents linked into the given one; the stand-in model has no link instances, so
-        /// only loaded links would appear here.
+        /// The loaded documents linked into the given one, each with the transform of its link
+        /// instance.
         /// </summary>
-        public static List<DocumentInfo> GetLinkedDocumentsInformation(Document document) => new List<DocumentInfo>();
+        public static List<DocumentInfo> GetLinkedDocumentsInformation(Document document) =>
+            new FilteredElementCollector(document).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>()
+                .Where(link => link.GetLinkDocument() != null)
+                .Select(link => new DocumentInfo(link.GetLinkDocument(), link.GetTotalTransform(), true))
+                .ToList();
     }
 }

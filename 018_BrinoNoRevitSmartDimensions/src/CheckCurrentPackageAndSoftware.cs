@@ -1,11 +1,13 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
+using BrinoNo.Revit.Extentions.Utilities;
 
 namespace BrinoNo.Revit.SmartDimensions
 {
     /// <summary>
     /// Checks the installation before the ribbon is built: the package definition beside the
-    /// add-in must be readable and must name this component.
+    /// add-in must be readable and must name this component. A fault is shown to the user.
     /// </summary>
     public static class CheckCurrentPackageAndSoftware
     {
@@ -15,19 +17,19 @@ namespace BrinoNo.Revit.SmartDimensions
             {
                 if (!File.Exists(CurrentPackage.DefinitionFile))
                 {
-                    Console.WriteLine("Smart Dimensions is not installed correctly: " + CurrentPackage.DefinitionFile + " is missing.");
+                    MessageBoxUtilities.ShowMessage1("Smart Dimensions is not installed correctly: " + CurrentPackage.DefinitionFile + " is missing.", MessageBoxIcon.Hand);
                     return false;
                 }
                 if (CurrentComponent.Component == null)
                 {
-                    Console.WriteLine("Smart Dimensions is not installed correctly: the package does not hold the component " + CurrentComponentId.Id + ".");
+                    MessageBoxUtilities.ShowMessage1("Smart Dimensions is not installed correctly: the package does not hold the component " + CurrentComponentId.Id + ".", MessageBoxIcon.Hand);
                     return false;
                 }
                 return true;
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Smart Dimensions is not installed correctly: " + ex.Message);
+                MessageBoxUtilities.ShowMessage1("Smart Dimensions is not installed correctly: " + ex.Message, MessageBoxIcon.Hand);
                 return false;
             }
         }

@@ -23,7 +23,8 @@
 //   --save <file>        where the model is saved after the pressed command (default: <model>.saved.xml);
 //   --no-save            does not save it.
 //
-// TaskDialog.Show prints the dialog and returns at once. At the end OnShutdown is called.
+// TaskDialog.Show prints the dialog and returns at once; a modal dialog that nobody answers (a message
+// box, a form) is printed and closed. At the end OnShutdown is called.
 // Exit code: 0 done, 1 the pressed command did not succeed, 2 bad arguments or load failure,
 // 3 no such button, or the button cannot be pressed.
 using System;
@@ -96,7 +97,7 @@ namespace RevitHost
 
             var application = new Application();
             var uiControlledApplication = new UIControlledApplication(new ControlledApplication());
-            List<IExternalApplication> started = StartApplications(addIn, uiControlledApplication);
+            List<IExternalApplication> started = UnansweredDialogs.Run(() => StartApplications(addIn, uiControlledApplication));
             PrintRibbon(uiControlledApplication);
 
             Document document = null;
@@ -126,7 +127,7 @@ namespace RevitHost
 
             int exitCode = 0;
             if (options.Press != null)
-                exitCode = Press(options, buttons, uiApplication, document);
+                exitCode = UnansweredDialogs.Run(() => Press(options, buttons, uiApplication, document));
 
             if (document != null && options.Press != null && !options.NoSave)
             {

@@ -331,9 +331,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
         /// <summary>
         /// Passes a cell change on only when the value of that data row's column differs from the
-        /// one last seen, as the .NET Framework grid raises CellValueChanged only for a real change
-        /// (Mono's grid raises it for every write, and the column 4/5 handlers would then call each
-        /// other without end).
+        /// one last seen, so that the column 4/5 handlers, which write each other's cells, do not
+        /// call each other without end.
         /// </summary>
         private void dgData_CellValueReallyChanged(object sender, System.Windows.Forms.DataGridViewCellEventArgs e)
         {

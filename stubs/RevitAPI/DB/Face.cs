@@ -13,12 +13,8 @@ namespace Autodesk.Revit.DB
 
         public SetComparisonResult Intersect(Curve curve) => Intersect(curve, out IntersectionResultArray _);
 
-        public virtual SetComparisonResult Intersect(Curve curve, out IntersectionResultArray results)
-        {
-            results = null;
-            return SetComparisonResult.Disjoint;
-        }
+        public abstract SetComparisonResult Intersect(Curve curve, out IntersectionResultArray results);
 
-        public virtual IntersectionResult Project(XYZ point) => null;
+        public abstract IntersectionResult Project(XYZ point);
     }
 }

@@ -1,12 +1,10 @@
-using System.Windows.Forms;
-
 namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.Forms.ChartParser
 {
     /// <summary>
-    /// Shows the picture of a chart; the user picks the chart frame and the points read for each
-    /// family type.
+    /// The reader of a chart picture that a chart family type keeps; its Coordinates name what the
+    /// next pick on the picture sets.
     /// </summary>
-    public class ImageValueReader : Form
+    public class ImageValueReader
     {
         /// <summary>
         /// What the next click on the picture sets.
