@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB.ExtensibleStorage;
+using BrinoNo.Repository.Data.Factory.Interfaces;
 using System;
 
 namespace BrinoNo.Revit.FramingDimensioning.Common.Factories
@@ -17,6 +18,8 @@ namespace BrinoNo.Revit.FramingDimensioning.Common.Factories
             // Values default to strings.
             return Create<string>(id);
         }
+
+        Schema IFactory<Schema, Guid>.Construct(Guid id) => Create(id);
 
         public Schema Create<T>(Guid id)
         {

@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Type ValueType { get; }
 
+        public Type KeyType { get; internal set; }
+
         public Schema Schema { get; }
     }
 }

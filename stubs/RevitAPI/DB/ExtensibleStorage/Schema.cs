@@ -18,13 +18,17 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public string SchemaName { get; }
 
+        public AccessLevel ReadAccessLevel { get; internal set; }
+
+        public AccessLevel WriteAccessLevel { get; internal set; }
+
         private readonly List<Field> _fields = new List<Field>();
 
         public Field GetField(string fieldName) => _fields.Find(f => f.FieldName == fieldName);
 
         public IList<Field> ListFields() => new List<Field>(_fields);
 
-        internal void AddFieldInternal(string fieldName, Type valueType) => _fields.Add(new Field(this, fieldName, valueType));
+        internal void AddFieldInternal(string fieldName, Type keyType, Type valueType) => _fields.Add(new Field(this, fieldName, valueType) { KeyType = keyType });
 
         public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
 

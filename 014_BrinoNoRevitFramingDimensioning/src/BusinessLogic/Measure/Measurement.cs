@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.FramingDimensioning.BusinessLogic.Measure
+{
+    public class Measurement
+    {
+    }
+}
