@@ -16,5 +16,18 @@ namespace BrinoNo.Geometry
         public Face Face { get; }
 
         public Transform T { get; }
+
+        /// <summary>
+        /// The face's normal in the model; a curved face has no single normal and gives zero.
+        /// </summary>
+        public XYZ GetNormal()
+        {
+            return Face is PlanarFace planarFace ? T.OfVector(planarFace.FaceNormal) : XYZ.Zero;
+        }
+
+        public SetComparisonResult Intersect(Line line)
+        {
+            return Face.Intersect(T.Inverse.OfLine(line));
+        }
     }
 }

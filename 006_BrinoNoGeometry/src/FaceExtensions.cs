@@ -9,6 +9,14 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// The edges of all the face's loops.
         /// </summary>
+        /// <summary>
+        /// The end points of all the faces' edges.
+        /// </summary>
+        public static IEnumerable<XYZ> GetPointsOfFaceEadges(this IEnumerable<Face> faces)
+        {
+            return faces.SelectMany(GetEdges).SelectMany(e => new[] { e.AsCurve().GetEndPoint(0), e.AsCurve().GetEndPoint(1) });
+        }
+
         public static List<Edge> GetEdges(this Face face)
         {
             var edges = new List<Edge>();

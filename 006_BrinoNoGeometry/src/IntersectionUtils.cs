@@ -54,6 +54,11 @@ namespace BrinoNo.Geometry
             return origin + direction * t;
         }
 
+        /// <summary>
+        /// Where the line, taken as unbounded, crosses the plane; null when it runs parallel.
+        /// </summary>
+        public static XYZ LinePlaneIntersection(this Plane plane, Line line) => LinePlaneIntersectionRealNotProjection(plane, line);
+
         internal static IEnumerable<Solid> GetSolids(GeometryElement geometryElement)
         {
             if (geometryElement == null)

@@ -74,14 +74,77 @@ namespace BrinoNo.Geometry
         /// </summary>
         public static List<Tuple<XYZ, FaceAndTransfom>> FindIntersectionsWithFaces(this Line line, Element wall)
         {
+            return FindIntersectionsWithFaces(line, wall, new Options { ComputeReferences = true });
+        }
+
+        public static List<Tuple<XYZ, FaceAndTransfom>> FindIntersectionsWithFaces(this Line line, Element wall, Options options)
+        {
             var result = new List<Tuple<XYZ, FaceAndTransfom>>();
-            var options = new Options { ComputeReferences = true };
             foreach (Solid solid in IntersectionUtils.GetSolids(wall.get_Geometry(options)))
                 foreach (Face face in solid.Faces)
                     if (face.Intersect(line, out IntersectionResultArray results) == SetComparisonResult.Overlap && results != null)
                         foreach (IntersectionResult r in results)
                             result.Add(Tuple.Create(r.XYZPoint, new FaceAndTransfom(face, Transform.Identity)));
             return result;
+        }
+
+        public static Line ReverseLine(this Line line)
+        {
+            return Line.CreateBound(line.GetEndPoint(1), line.GetEndPoint(0));
+        }
+
+        public static Line MoveLine(this Line line, XYZ vector)
+        {
+            return Line.CreateBound(line.GetEndPoint(0) + vector, line.GetEndPoint(1) + vector);
+        }
+
+        public static XYZ GetCenter(this Line line)
+        {
+            return (line.GetEndPoint(0) + line.GetEndPoint(1)) / 2.0;
+        }
+
+        /// <summary>
+        /// The foot of the point on the line taken as unbounded.
+        /// </summary>
+        public static XYZ GetPointOnLine(this Line line, XYZ point)
+        {
+            XYZ origin = line.IsBound ? line.GetEndPoint(0) : line.Origin;
+            return origin + line.Direction * (point - origin).DotProduct(line.Direction);
+        }
+
+        public static bool IsPointOnAnyEnd(this Line line, XYZ point)
+        {
+            return line.GetEndPoint(0).IsAlmostEqualTo(point) || line.GetEndPoint(1).IsAlmostEqualTo(point);
+        }
+
+        public static XYZ GetHighestPoint(this Line line)
+        {
+            return line.GetEndPoint(0).Z >= line.GetEndPoint(1).Z ? line.GetEndPoint(0) : line.GetEndPoint(1);
+        }
+
+        public static XYZ GetLowestPoint(this Line line)
+        {
+            return line.GetEndPoint(0).Z < line.GetEndPoint(1).Z ? line.GetEndPoint(0) : line.GetEndPoint(1);
+        }
+
+        public static bool IsVertical(this Line line)
+        {
+            return line.Direction.IsParallel(XYZ.BasisZ);
+        }
+
+        /// <summary>
+        /// The unit vector across the line, in its vertical plane, that points up.
+        /// </summary>
+        public static XYZ GetPerpendicularVectorToCurveUp(this Line line)
+        {
+            XYZ side = XYZ.BasisZ.CrossProduct(line.Direction);
+            XYZ up = line.Direction.CrossProduct(side).Normalize();
+            return up.Z < 0 ? up.Negate() : up;
+        }
+
+        public static Line OfLine(this Transform transform, Line line)
+        {
+            return Line.CreateBound(transform.OfPoint(line.GetEndPoint(0)), transform.OfPoint(line.GetEndPoint(1)));
         }
 
         public static bool AreLinesEqual(Line x, Line y)

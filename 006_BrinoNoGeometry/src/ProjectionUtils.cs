@@ -6,7 +6,7 @@ namespace BrinoNo.Geometry
 {
     public static class ProjectionUtils
     {
-        public static XYZ PointProjectionOnPlane(Plane plane, XYZ point)
+        public static XYZ PointProjectionOnPlane(this Plane plane, XYZ point)
         {
             double distance = plane.Normal.DotProduct(point - plane.Origin);
             return point - plane.Normal * distance;
@@ -28,6 +28,11 @@ namespace BrinoNo.Geometry
         public static XYZ GetPointProjected(Curve curve, XYZ point)
         {
             return curve.Project(point).XYZPoint;
+        }
+
+        public static Line LineProjectationOnPlane(Plane plane, Line line)
+        {
+            return Line.CreateBound(PointProjectionOnPlane(plane, line.GetEndPoint(0)), PointProjectionOnPlane(plane, line.GetEndPoint(1)));
         }
 
         public static List<XYZ> PointsProjectionOnPlane(Plane plane, List<XYZ> points)

@@ -25,17 +25,32 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// True when the vector has a component along side larger than the tolerance.
         /// </summary>
-        public static bool IsVectorPointingToSide(XYZ vector, XYZ side, double tolerance)
+        public static bool IsVectorPointingToSide(this XYZ vector, XYZ side, double tolerance)
         {
             return vector.DotProduct(side) > tolerance;
         }
 
-        public static bool IsVectorsEqualAnySide(XYZ first, XYZ second)
+        public static bool IsVectorsEqualAnySide(this XYZ first, XYZ second)
         {
             XYZ a = first.Normalize();
             XYZ b = second.Normalize();
             return a.IsAlmostEqualTo(b, Tolerance) || a.IsAlmostEqualTo(b.Negate(), Tolerance);
         }
+
+        public static bool IsVectorsEqual(this XYZ first, XYZ second)
+        {
+            return first.IsAlmostEqualTo(second, Tolerance);
+        }
+
+        /// <summary>
+        /// True when the vectors lie along one line, either way; a zero vector is parallel to none.
+        /// </summary>
+        public static bool IsParallel(this XYZ first, XYZ second)
+        {
+            return !first.IsZeroLength() && !second.IsZeroLength() && IsVectorsEqualAnySide(first, second);
+        }
+
+        public static bool AreParallel(this XYZ first, XYZ second) => IsParallel(first, second);
 
         public static bool IsVectorsPerpendicular(XYZ first, XYZ second)
         {

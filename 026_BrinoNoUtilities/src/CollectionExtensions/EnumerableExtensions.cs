@@ -40,5 +40,10 @@ namespace BrinoNo.CollectionExtensions
                 action(item);
             }
         }
+
+        public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> source, IEqualityComparer<T> comparer)
+        {
+            return new HashSet<T>(source, comparer);
+        }
     }
 }

@@ -14,6 +14,8 @@ namespace Autodesk.Revit.DB
 
         internal ElementId HostId { get; set; } = ElementId.InvalidElementId;
 
+        public MEPModel MEPModel { get; internal set; }
+
         public bool FacingFlipped { get; internal set; }
 
         public bool HandFlipped { get; internal set; }

@@ -46,6 +46,8 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector WhereElementIsViewIndependent() => Add(e => e.OwnerViewId == ElementId.InvalidElementId);
 
+        public FilteredElementCollector WhereElementIsCurveDriven() => Add(e => e.Location is LocationCurve);
+
         public FilteredElementCollector OwnedByView(ElementId viewId) => Add(e => e.OwnerViewId == viewId);
 
         public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude)

@@ -23,6 +23,16 @@ namespace Autodesk.Revit.DB
             && point.Y >= MinimumPoint.Y - tolerance && point.Y <= MaximumPoint.Y + tolerance
             && point.Z >= MinimumPoint.Z - tolerance && point.Z <= MaximumPoint.Z + tolerance;
 
+        /// <summary>
+        /// Scales the outline about its centre.
+        /// </summary>
+        public void Scale(double scale)
+        {
+            XYZ center = (MinimumPoint + MaximumPoint) / 2.0;
+            MinimumPoint = center + (MinimumPoint - center) * scale;
+            MaximumPoint = center + (MaximumPoint - center) * scale;
+        }
+
         public bool Intersects(Outline other, double tolerance) =>
             other.MinimumPoint.X <= MaximumPoint.X + tolerance && other.MaximumPoint.X >= MinimumPoint.X - tolerance
             && other.MinimumPoint.Y <= MaximumPoint.Y + tolerance && other.MaximumPoint.Y >= MinimumPoint.Y - tolerance

@@ -40,6 +40,28 @@ namespace Autodesk.Revit.DB
         public double Volume => Faces.Cast<PlanarFace>().Sum(f => f.Origin.DotProduct(f.FaceNormal) * f.Area) / 3.0;
 
         /// <summary>
+        /// The centre of the enclosed volume: the volume-weighted centres of the tetrahedra that
+        /// join the origin to each face's triangles.
+        /// </summary>
+        public XYZ ComputeCentroid()
+        {
+            XYZ moment = XYZ.Zero;
+            double volume = 0;
+            foreach (PlanarFace face in Faces.Cast<PlanarFace>())
+            {
+                IList<XYZ> v = face.Vertices;
+                for (int i = 1; i + 1 < v.Count; i++)
+                {
+                    double area = (v[i] - v[0]).CrossProduct(v[i + 1] - v[0]).GetLength() / 2.0;
+                    double tetra = v[0].DotProduct(face.FaceNormal) * area / 3.0;
+                    moment = moment + (v[0] + v[i] + v[i + 1]) * (tetra / 4.0);
+                    volume += tetra;
+                }
+            }
+            return System.Math.Abs(volume) < 1.0e-12 ? XYZ.Zero : moment / volume;
+        }
+
+        /// <summary>
         /// A box standing on origin: lx along xDir, ly along yDir, lz up; xDir x yDir must be +Z.
         /// </summary>
         internal static Solid CreatePrism(XYZ origin, XYZ xDir, XYZ yDir, double lx, double ly, double lz)

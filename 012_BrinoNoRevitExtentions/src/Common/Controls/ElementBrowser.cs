@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.ElementExtentions;
 using BrinoNo.Utilities.AppDomainUtils;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BrinoNo.Revit.Extentions.Common.Controls
 {

@@ -1,0 +1,40 @@
+namespace BrinoNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
+{
+    public enum ConnectionDirection
+    {
+        None,
+        Up,
+        Down,
+        Left,
+        Right,
+        Top,
+        Bottom,
+        TopBottom,
+        Horizontal,
+        Vertical,
+        All4,
+        MiddleUp,
+        MiddleDown,
+        MiddleLeft,
+        MiddleRight,
+        TopLeft,
+        TopRight,
+        TopCenter,
+        TopFront,
+        TopBack,
+        TopBackCenter,
+        BottomLeft,
+        BottomFront,
+        BottomBack,
+        TopJoists,
+        BottomJoists,
+        LeftJoists,
+        RightJoists,
+        AnyJoists,
+        LineOnRight,
+        LineOnRightPointOnLeft,
+        LineOnRightMiddleUpPointOnLeft,
+        LineOnRightMiddleDownPointOnLeft,
+        PointOnUpCenter
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrinoNo.Revit.InsertExtensions.Insertion.Validators
+{
+    /// <summary>
+    /// Lets every insertion pass.
+    /// </summary>
+    public class EmptyValidator : IInsertionValidator
+    {
+    }
+}

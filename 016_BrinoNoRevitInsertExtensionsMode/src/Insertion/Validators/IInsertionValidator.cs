@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.InsertExtensions.Insertion.Validators
+{
+    public interface IInsertionValidator
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.InsertExtensions.Intersections.Validators
+{
+    public interface IPlaceOnHostSideValidator
+    {
+    }
+}

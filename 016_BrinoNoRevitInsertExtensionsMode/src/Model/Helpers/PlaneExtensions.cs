@@ -1,0 +1,3 @@
+namespace BrinoNo.Revit.InsertExtensions.Model.Helpers
+{
+}

@@ -1,0 +1,14 @@
+// Stand-in for Revit's Autodesk.Revit.DB.PartUtils: queries on divided elements and their parts.
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public static class PartUtils
+    {
+        /// <summary>
+        /// True when parts were made from the element.
+        /// </summary>
+        public static bool HasAssociatedParts(Document document, ElementId elementId) =>
+            document.AllElements.OfType<Part>().Any(p => p.SourceElementId == elementId);
+    }
+}
