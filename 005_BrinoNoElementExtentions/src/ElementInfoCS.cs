@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Mechanical;
 using BrinoNo.ElementUtils;
 
 namespace BrinoNo.ElementExtentions
@@ -27,6 +29,26 @@ namespace BrinoNo.ElementExtentions
         public string Type { get; set; } = string.Empty;
         public string Family_And_Type { get; set; } = string.Empty;
         public string FullId { get; private set; } = string.Empty;
+        public ElementId Id => Element?.Id;
+        public string Document { get; set; }
+        public string Level { get; set; }
+        public string Phase { get; set; }
+        public string Mark { get; set; }
+        public string Functionality { get; set; }
+        public string RoomName { get; set; }
+        public string RoomNumber { get; set; }
+        public string Department { get; set; }
+        public string SpaceName { get; set; }
+        public string SpaceNumber { get; set; }
+        public string ZoneName { get; set; }
+        public string HostFamily { get; set; }
+        public string HostType { get; set; }
+        public string HostMark { get; set; }
+        public string HostID { get; set; }
+        public string SystemType { get; set; }
+        public string SystemName { get; set; }
+        public string BID_Keynote { get; set; }
+        public string BID_Phase { get; set; }
 
         public void SetFullId() { FullId = ElementInfoUtils.GetFullId(Element); }
 
@@ -44,6 +66,17 @@ namespace BrinoNo.ElementExtentions
                     elements.Add(new ElementInfoCS(element, true));
         }
 
+        /// <summary>
+        /// The room, or with includeSpaces the space when there is no room, that holds the
+        /// element's location, in the element's phase.
+        /// </summary>
+        public static SpatialElement GetSpatialElement(ElementInfoCS elementInfo, bool includeSpaces)
+        {
+            Element element = elementInfo.Element;
+            XYZ point = LocationPoint(element);
+            return point == null ? null : SpatialElementUtils.GetSpatialElementAtPoint(element.Document, PhaseUtils.GetPhase(element), point, includeSpaces);
+        }
+
         public override string ToString() => Family_And_Type;
 
         private void ReadNames()
@@ -54,6 +87,37 @@ namespace BrinoNo.ElementExtentions
             Type = type?.Name ?? Element.Name ?? string.Empty;
             Family = type?.FamilyName ?? string.Empty;
             Family_And_Type = string.IsNullOrEmpty(Family) ? Type : Family + ": " + Type;
+            Document = Element.Document?.Title;
+            Level = LevelUtils.Level(Element)?.Name;
+            Phase = (CollectorUtils.GetElement(Element.Document, ParameterUtilsAc.GetParameter(Element, BuiltInParameter.PHASE_CREATED)?.AsElementId()) as Phase)?.Name;
+            Mark = ParameterUtilsAc.GetParameter(Element, BuiltInParameter.ALL_MODEL_MARK)?.AsString();
+            Functionality = ParameterUtilsAc.GetParameter_InstanceOrType(Element, BuiltInParameter.FUNCTION_PARAM)?.AsValueString();
+            Element host = (Element as FamilyInstance)?.Host;
+            if (host != null)
+            {
+                var hostInfo = new ElementInfoCS(host, true);
+                HostFamily = hostInfo.Family;
+                HostType = hostInfo.Type;
+                HostMark = hostInfo.Mark;
+                HostID = host.Id.ToString();
+            }
+            if (!(Element is SpatialElement) && LocationPoint(Element) != null)
+            {
+                Room room = GetSpatialElement(this, false) as Room;
+                RoomName = room?.Name;
+                RoomNumber = room?.Number;
+                Department = room == null ? null : ParameterUtilsAc.GetParameter(room, BuiltInParameter.ROOM_DEPARTMENT)?.AsString();
+                Space space = Element.Document.GetSpaceAtPoint(LocationPoint(Element));
+                SpaceName = space?.Name;
+                SpaceNumber = space?.Number;
+            }
+        }
+
+        private static XYZ LocationPoint(Element element)
+        {
+            if (element?.Location is LocationPoint point) return point.Point;
+            if (element?.Location is LocationCurve curve) return curve.Curve.Evaluate(0.5, true);
+            return null;
         }
     }
 }

@@ -34,8 +34,7 @@ namespace BrinoNo.Revit.Extentions.VB
                 _with2.Text = PelreLiaSerialization.zaltezaChoosedCategories.Translate(ref _with1);
             }
 
-            // Runs after the loop so the default check states apply to the designer order of the
-            // items.
+            // Runs after the loop, which gives the items the names SetDefaultValues finds them by.
             SetDefaultValues();
         }
 
@@ -101,8 +100,7 @@ namespace BrinoNo.Revit.Extentions.VB
         }
 
         /// <summary>
-        /// This name list is not used by the shown code; SetDefaultValues indexes the list items by
-        /// position and reads only filterLevelSelected.
+        /// SetDefaultValues checks the item of each name here as filterLevelSelected says.
         /// </summary>
         private static readonly string[] filterLevelNames = new[] { "Document", "Functionality", "HostFamily", "HostType", "Category", "Level", "Family", "Type", "RoomName", "RoomNumber", "Department", "ZoneName", "SpaceName", "SpaceNumber", "Phase", "Id" };
         private static readonly bool[] filterLevelSelected = new[] { false, false, false, false, true, true, false, false, false, false, false, false, false, false, false, false };
@@ -215,10 +213,8 @@ namespace BrinoNo.Revit.Extentions.VB
         {
             int i;
             var loopTo = filterLevelSelected.Count() - 1;
-            // Assumes the list has at least as many items as filterLevelSelected has entries; it
-            // relies on the designer order of the first entries.
             for (i = 0; i <= loopTo; i += 1)
-                filterLevelList.Items[i].Checked = filterLevelSelected[i];
+                filterLevelList.Items[filterLevelNames[i]].Checked = filterLevelSelected[i];
         }
 
         private void moveUpButton_Click(object sender, EventArgs e)

@@ -18,6 +18,8 @@ namespace Autodesk.Revit.UI
 
         public Document Document { get; }
 
+        public UIApplication Application => new UIApplication(Document.Application);
+
         public Autodesk.Revit.UI.Selection.Selection Selection { get; }
 
         public View ActiveView
