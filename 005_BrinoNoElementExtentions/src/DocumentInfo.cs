@@ -24,6 +24,22 @@ namespace BrinoNo.ElementExtentions
 
         public XYZ OfPointInMainDocument(XYZ point) => TransformToMainDocument.OfPoint(point);
 
+        /// <summary>
+        /// A point of this document in the main document; inverse takes a main document point here.
+        /// </summary>
+        public XYZ OfPointInMainDocument(XYZ point, bool inverse) => inverse ? OfPointInInstance(point) : OfPointInMainDocument(point);
+
+        /// <summary>
+        /// The element's location point in the main document (through its document's info when
+        /// listed).
+        /// </summary>
+        public static XYZ GetLocationPointPoint(Element element, List<DocumentInfo> documentsInfo)
+        {
+            XYZ point = (element.Location as LocationPoint)?.Point;
+            DocumentInfo info = documentsInfo?.Find(d => d.Doc == element.Document);
+            return point == null || info == null ? point : info.OfPointInMainDocument(point);
+        }
+
         public XYZ OfVectorInMainDocument(XYZ vector) => TransformToMainDocument.OfVector(vector);
 
         public XYZ OfPointInInstance(XYZ pointInMainDocument) => OfVectorInInstance(pointInMainDocument - TransformToMainDocument.Origin);

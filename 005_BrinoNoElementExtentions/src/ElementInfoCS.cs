@@ -16,6 +16,11 @@ namespace BrinoNo.ElementExtentions
         /// <summary>
         /// readNames fills Category, Family, Type and Family_And_Type from the element and its type.
         /// </summary>
+        /// <summary>
+        /// An element of a document among documentsInfo (its own info when known).
+        /// </summary>
+        public ElementInfoCS(Element element, DocumentInfo documentInfo, bool readNames, List<DocumentInfo> documentsInfo) : this(element, readNames) { }
+
         public ElementInfoCS(Element element, bool readNames)
         {
             Element = element;
@@ -49,6 +54,10 @@ namespace BrinoNo.ElementExtentions
         public string SystemName { get; set; }
         public string BID_Keynote { get; set; }
         public string BID_Phase { get; set; }
+        public Level LevelObject { get; set; }
+        public Element HostElement { get; set; }
+        public Room Room { get; set; }
+        public Space Space { get; set; }
 
         public void SetFullId() { FullId = ElementInfoUtils.GetFullId(Element); }
 
@@ -68,13 +77,23 @@ namespace BrinoNo.ElementExtentions
 
         /// <summary>
         /// The room, or with includeSpaces the space when there is no room, that holds the
-        /// element's location, in the element's phase.
+        /// element's location, in the element's phase; for a door or window in a wall, the one
+        /// behind it, else the one in front.
         /// </summary>
         public static SpatialElement GetSpatialElement(ElementInfoCS elementInfo, bool includeSpaces)
         {
             Element element = elementInfo.Element;
             XYZ point = LocationPoint(element);
-            return point == null ? null : SpatialElementUtils.GetSpatialElementAtPoint(element.Document, PhaseUtils.GetPhase(element), point, includeSpaces);
+            if (point == null) return null;
+            Phase phase = PhaseUtils.GetPhase(element);
+            SpatialElement found = SpatialElementUtils.GetSpatialElementAtPoint(element.Document, phase, point, includeSpaces);
+            if (found == null && element is FamilyInstance instance && instance.Host is Wall wall)
+            {
+                XYZ probe = instance.FacingOrientation * (wall.Width / 2 + 0.1);
+                found = SpatialElementUtils.GetSpatialElementAtPoint(element.Document, phase, point - probe, includeSpaces)
+                    ?? SpatialElementUtils.GetSpatialElementAtPoint(element.Document, phase, point + probe, includeSpaces);
+            }
+            return found;
         }
 
         public override string ToString() => Family_And_Type;
@@ -88,11 +107,12 @@ namespace BrinoNo.ElementExtentions
             Family = type?.FamilyName ?? string.Empty;
             Family_And_Type = string.IsNullOrEmpty(Family) ? Type : Family + ": " + Type;
             Document = Element.Document?.Title;
-            Level = LevelUtils.Level(Element)?.Name;
+            LevelObject = LevelUtils.Level(Element);
+            Level = LevelObject?.Name;
             Phase = (CollectorUtils.GetElement(Element.Document, ParameterUtilsAc.GetParameter(Element, BuiltInParameter.PHASE_CREATED)?.AsElementId()) as Phase)?.Name;
             Mark = ParameterUtilsAc.GetParameter(Element, BuiltInParameter.ALL_MODEL_MARK)?.AsString();
             Functionality = ParameterUtilsAc.GetParameter_InstanceOrType(Element, BuiltInParameter.FUNCTION_PARAM)?.AsValueString();
-            Element host = (Element as FamilyInstance)?.Host;
+            Element host = HostElement = (Element as FamilyInstance)?.Host;
             if (host != null)
             {
                 var hostInfo = new ElementInfoCS(host, true);
@@ -103,11 +123,11 @@ namespace BrinoNo.ElementExtentions
             }
             if (!(Element is SpatialElement) && LocationPoint(Element) != null)
             {
-                Room room = GetSpatialElement(this, false) as Room;
+                Room room = Room = GetSpatialElement(this, false) as Room;
                 RoomName = room?.Name;
                 RoomNumber = room?.Number;
                 Department = room == null ? null : ParameterUtilsAc.GetParameter(room, BuiltInParameter.ROOM_DEPARTMENT)?.AsString();
-                Space space = Element.Document.GetSpaceAtPoint(LocationPoint(Element));
+                Space space = Space = Element.Document.GetSpaceAtPoint(LocationPoint(Element));
                 SpaceName = space?.Name;
                 SpaceNumber = space?.Number;
             }

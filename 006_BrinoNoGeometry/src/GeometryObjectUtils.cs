@@ -20,6 +20,15 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// The first line of the geometry that carries a reference; null when there is none.
         /// </summary>
+        public static ElementGeometryType GetElementGeometryType(Element element)
+        {
+            GeometryObject first = element.get_Geometry(new Options())?.FirstOrDefault();
+            if (first is GeometryInstance) return ElementGeometryType.geGeometryInstance;
+            if (first is Solid) return ElementGeometryType.Solid;
+            if (first is Mesh) return ElementGeometryType.Mesh;
+            return ElementGeometryType.FACE;
+        }
+
         public static Line GetFirstLineWithreference(GeometryElement geometryElement)
         {
             return geometryElement?.OfType<Line>().FirstOrDefault(l => l.Reference != null);

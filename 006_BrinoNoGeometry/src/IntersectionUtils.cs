@@ -57,6 +57,42 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// Where the line, taken as unbounded, crosses the plane; null when it runs parallel.
         /// </summary>
+        /// <summary>
+        /// Where the curve meets the element's faces in the model, with the faces hit; transform is
+        /// the one the hits are given in (the model's).
+        /// </summary>
+        public static List<XYZ> FindIntersectionsMethodEPP(Curve curve, Element element, ref List<Face> faces, ref Transform transform, Options options = null)
+        {
+            transform = Transform.Identity;
+            return FindIntersections(curve, element, ref faces, options ?? new Options { ComputeReferences = true });
+        }
+
+        /// <summary>
+        /// Where a line in the family's own coordinates meets the faces of an instance's symbol
+        /// geometry, with the faces hit.
+        /// </summary>
+        public static List<XYZ> GetIntersectionsGeometryInstanceLocal(Line localLine, Element element, ref List<Face> faces)
+        {
+            faces = new List<Face>();
+            var points = new List<XYZ>();
+            foreach (GeometryInstance instance in element.get_Geometry(new Options { ComputeReferences = true })?.OfType<GeometryInstance>() ?? Enumerable.Empty<GeometryInstance>())
+            {
+                foreach (Solid solid in GetSolids(instance.GetSymbolGeometry()))
+                {
+                    foreach (Face face in solid.Faces)
+                    {
+                        if (face.Intersect(localLine, out IntersectionResultArray results) == SetComparisonResult.Overlap && results != null)
+                        {
+                            foreach (IntersectionResult result in results)
+                                points.Add(result.XYZPoint);
+                            faces.Add(face);
+                        }
+                    }
+                }
+            }
+            return points;
+        }
+
         public static XYZ LinePlaneIntersection(this Plane plane, Line line) => LinePlaneIntersectionRealNotProjection(plane, line);
 
         internal static IEnumerable<Solid> GetSolids(GeometryElement geometryElement)

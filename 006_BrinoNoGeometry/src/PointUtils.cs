@@ -9,6 +9,15 @@ namespace BrinoNo.Geometry
             return new XYZ(point.X, point.Y, z);
         }
 
+        /// <summary>
+        /// True when the point lies across the line between its ends.
+        /// </summary>
+        public static bool IsPointInBoundLimits(XYZ point, Line line)
+        {
+            double along = (point - line.GetEndPoint(0)).DotProduct(line.Direction);
+            return along >= -1.0e-9 && along <= line.Length + 1.0e-9;
+        }
+
         public static bool IsTwoPointsEqualByDoubleComparison(XYZ first, XYZ second, double tolerance)
         {
             return XYZUtils.IsTwoPointsEqualByDoubleComparison(first, second, tolerance);

@@ -25,6 +25,15 @@ namespace BrinoNo.Geometry
             return line.Project(point).XYZPoint;
         }
 
+        /// <summary>
+        /// The foot of the perpendicular from the point to the line; null when it falls beyond the
+        /// line's ends.
+        /// </summary>
+        public static XYZ GetPointProjectedPerpendicular(Line line, XYZ point)
+        {
+            return PointUtils.IsPointInBoundLimits(point, line) ? line.GetPointOnLine(point) : null;
+        }
+
         public static XYZ GetPointProjected(Curve curve, XYZ point)
         {
             return curve.Project(point).XYZPoint;

@@ -52,6 +52,37 @@ namespace BrinoNo.Geometry
 
         public static bool AreParallel(this XYZ first, XYZ second) => IsParallel(first, second);
 
+        public static bool IsCollinearVectors(this XYZ first, XYZ second) => IsParallel(first, second);
+
+        public static XYZ GetCrossProduct(this XYZ first, XYZ second) => first.CrossProduct(second).Normalize();
+
+        /// <summary>
+        /// The curve's direction flattened onto the horizontal plane.
+        /// </summary>
+        public static XYZ GetVectorOfCurveByXY(this Curve curve)
+        {
+            XYZ vector = GetVectorOfCurve(curve);
+            return new XYZ(vector.X, vector.Y, 0).Normalize();
+        }
+
+        /// <summary>
+        /// The line's direction turned, when needed, to point towards +X (or +Y, then +Z).
+        /// </summary>
+        public static XYZ GetVectorOfCurveByToPositiveDirection(Line line)
+        {
+            XYZ vector = line.Direction;
+            double sign = Math.Abs(vector.X) > Tolerance ? vector.X : Math.Abs(vector.Y) > Tolerance ? vector.Y : vector.Z;
+            return sign < 0 ? vector.Negate() : vector;
+        }
+
+        /// <summary>
+        /// The axis across the instance's hand and facing.
+        /// </summary>
+        public static XYZ GetFamilyInstanceCrossProduct(FamilyInstance familyInstance)
+        {
+            return familyInstance.HandOrientation.CrossProduct(familyInstance.FacingOrientation);
+        }
+
         public static bool IsVectorsPerpendicular(XYZ first, XYZ second)
         {
             return Math.Abs(first.Normalize().DotProduct(second.Normalize())) < Tolerance;

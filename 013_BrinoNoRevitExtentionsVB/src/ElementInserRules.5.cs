@@ -19,7 +19,7 @@ using BrinoNo.GlobalConstants;
 using BrinoNo.MepUtils;
 using BrinoNo.Utilities;
 using BrinoNo.ElementUtils;
-using BrinoNo.ElementUtils.CreateElementUtils;
+using static BrinoNo.ElementUtils.CreateElementUtils;
 using BrinoNo.ElementUtils.FamilySymbols;
 
 using Microsoft.VisualBasic;

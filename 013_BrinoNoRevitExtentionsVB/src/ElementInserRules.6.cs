@@ -15,7 +15,7 @@ using BrinoNo.Geometry;
 using BrinoNo.ElementExtentions.StorageClasses;
 using BrinoNo.Revit.Extentions.InsertElements.ByCategory;
 using BrinoNo.Revit.Extentions.InsertElements.InsertElements;
-using BrinoNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
+using static BrinoNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using BrinoNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses;
 
 using BrinoNo.Utilities;
@@ -29,7 +29,7 @@ namespace BrinoNo.Revit.Extentions.VB
 {
     #region "public class "
 
-    public class ElementInserRules : InsertElements.InsertElements.ElementInserRules
+    public partial class ElementInserRules : InsertElements.InsertElements.ElementInserRules
     {
 
         #region "methods "

@@ -10,7 +10,7 @@ using Microsoft.VisualBasic.CompilerServices;
 
 namespace BrinoNo.Revit.Extentions.VB
 {
-	public class ElementInserRules : InsertElements.InsertElements.ElementInserRules
+	public partial class ElementInserRules : InsertElements.InsertElements.ElementInserRules
 	{
 		/// <summary>
 		/// Places a line-based instance along the wall line, offset into the given room, at the

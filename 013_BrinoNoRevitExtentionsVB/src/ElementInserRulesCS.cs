@@ -20,7 +20,7 @@ using BrinoNo.Utilities;
 using BrinoNo.Revit.Extentions.Calculate.Heating;
 using BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using BrinoNo.Revit.Extentions.InsertElements;
-using BrinoNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
+using static BrinoNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
 using BrinoNo.Revit.Extentions.MEP.Common;
 using BrinoNo.Revit.Extentions.Properties;
 using BrinoNo.Revit.Extentions.Utilities;

@@ -63,6 +63,11 @@ namespace BrinoNo.ElementUtils
             return new FilteredElementCollector(document).OfCategory(category).WhereElementIsNotElementType().ToElements().ToList();
         }
 
+        public static HashSet<Element> GetElementsByTypeAndCategory(Document document, Type elementClass, BuiltInCategory category)
+        {
+            return new HashSet<Element>(new FilteredElementCollector(document).OfClass(elementClass).OfCategory(category));
+        }
+
         public static List<Element> GetElementsOfCategory(Document document, Category category)
         {
             if (document == null || category == null) return new List<Element>();

@@ -36,5 +36,14 @@ namespace BrinoNo.ElementUtils
         }
 
         public static string GetElementUniqueSpecificId(Element element) => GetFullId(element);
+
+        /// <summary>
+        /// Gives the element the type; element is then read again from its document.
+        /// </summary>
+        public static void ChangeTypeId<T>(ref T element, ElementId typeId) where T : Element
+        {
+            element.ChangeTypeId(typeId);
+            element = (T)element.Document.GetElement(element.Id);
+        }
     }
 }

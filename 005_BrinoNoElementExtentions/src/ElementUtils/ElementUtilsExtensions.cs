@@ -44,7 +44,7 @@ namespace BrinoNo.ElementUtils
         }
 
         public static double GetParameterValueAsDoubleNotNullable(this Element element, BuiltInParameter builtInParameter) =>
-            ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(ParameterUtilsAc.GetParameter(element, builtInParameter));
+            ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, builtInParameter);
 
         public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, object value) =>
             ParameterUtilsAc.SetParameterValue(element, builtInParameter, value);
@@ -116,5 +116,27 @@ namespace BrinoNo.ElementUtils
 
         public static ICollection<ElementId> DeleteElement(this Document document, Element element) =>
             DocumentUtils.DeleteElement(document, element);
+
+        public static Element GetHost(this FamilyInstance familyInstance) => familyInstance?.Host;
+
+        public static Phase GetPhase(this Element element) => PhaseUtils.GetPhase(element);
+
+        public static void MoveElement(this Element element, XYZ translation, bool regenerate) =>
+            TransformationUtils.MoveElement(element, translation, regenerate);
+
+        /// <summary>
+        /// The corners of the element's box, each taken onto the line.
+        /// </summary>
+        public static List<XYZ> GetBoundingBoxPointsOnCurve(this Element element, Line line)
+        {
+            BoundingBoxXYZ box = element.get_BoundingBox(null);
+            var points = new List<XYZ>();
+            if (box == null) return points;
+            foreach (double x in new[] { box.Min.X, box.Max.X })
+                foreach (double y in new[] { box.Min.Y, box.Max.Y })
+                    foreach (double z in new[] { box.Min.Z, box.Max.Z })
+                        points.Add(line.Project(new XYZ(x, y, z)).XYZPoint);
+            return points;
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementUtils
@@ -33,6 +35,24 @@ namespace BrinoNo.ElementUtils
             Parameter parameter = GetParameter(element, parameterName);
             if (parameter == null) parameter = GetParameter(ElementInfoUtils.GetObjectTypeAsElement(element, null), parameterName);
             return parameter;
+        }
+
+        /// <summary>
+        /// isInstanceParameter tells whether the parameter was found on the element itself.
+        /// </summary>
+        public static Parameter GetParameter_InstanceOrType(Element element, string parameterName, ref bool isInstanceParameter)
+        {
+            Parameter parameter = GetParameter(element, parameterName);
+            isInstanceParameter = parameter != null;
+            return parameter ?? GetParameter(ElementInfoUtils.GetObjectTypeAsElement(element, null), parameterName);
+        }
+
+        /// <summary>
+        /// The element's parameters of the given data type.
+        /// </summary>
+        public static List<Parameter> GetElementParameters(Element element, ForgeTypeId specTypeId)
+        {
+            return ParametersSet(element).Cast<Parameter>().Where(p => p.Definition?.GetDataType() == specTypeId).ToList();
         }
 
         public static Parameter GetParameter_InstanceOrType(Element element, BuiltInParameter builtInParameter)
@@ -130,6 +150,9 @@ namespace BrinoNo.ElementUtils
             if (parameter.StorageType == StorageType.Integer) return parameter.AsInteger();
             return defaultValue;
         }
+
+        public static double GetParameterValueAsDoubleNotNullable(Element element, BuiltInParameter builtInParameter) =>
+            GetParameterValueAsDoubleNotNullable(GetParameter(element, builtInParameter));
 
         public static double GetParameterValueAsDoubleNotNullable(Parameter parameter)
         {

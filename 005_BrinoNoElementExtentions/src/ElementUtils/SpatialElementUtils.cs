@@ -38,6 +38,16 @@ namespace BrinoNo.ElementUtils
         /// <summary>
         /// The room at the point, or when there is none and includeSpaces is set, the space.
         /// </summary>
+        /// <summary>
+        /// The room (or space) at the point or, when there is none, the one within the distance
+        /// below it.
+        /// </summary>
+        public static SpatialElement GetSpatialElementAtPoint(Document document, XYZ point, bool includeSpaces, double distanceBelow)
+        {
+            return GetSpatialElementAtPoint(document, null, point, includeSpaces)
+                ?? GetSpatialElementAtPoint(document, null, point - XYZ.BasisZ * distanceBelow, includeSpaces);
+        }
+
         public static SpatialElement GetSpatialElementAtPoint(Document document, Phase phase, XYZ point, bool includeSpaces)
         {
             if (document == null || point == null) return null;

@@ -15,6 +15,14 @@ namespace BrinoNo.Revit.UnitUtilities
             return MyUnit.ConvertFromInternalUnitsToMillimeters(value);
         }
 
+        /// <summary>
+        /// An angle in radians to degrees.
+        /// </summary>
+        public static double DUT_DEGREES_AND_MINUTES_FromApi(this double value)
+        {
+            return value * 180.0 / System.Math.PI;
+        }
+
         public static double Document_Length_DUT_FromApi(this double value, Document doc)
         {
             return IsMetric(doc) ? value * MetersPerFoot : value;
@@ -27,14 +35,6 @@ namespace BrinoNo.Revit.UnitUtilities
         {
             double length = Document_Length_DUT_FromApi(value, doc);
             return decimals < 0 ? length : System.Math.Round(length, decimals);
-        }
-
-        /// <summary>
-        /// A length in the document's display units back to the API's feet.
-        /// </summary>
-        public static double Document_Length_DUT_ToApi(this double value, Document doc)
-        {
-            return IsMetric(doc) ? value / MetersPerFoot : value;
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace BrinoNo.Revit.UnitUtilities
             return IsMetric(doc) ? value * MetersPerFoot * MetersPerFoot * MetersPerFoot : value;
         }
 
-        private static bool IsMetric(Document doc)
+        internal static bool IsMetric(Document doc)
         {
             return doc == null || doc.DisplayUnitSystem == DisplayUnit.METRIC;
         }

@@ -14,6 +14,18 @@ namespace BrinoNo.Revit.Extentions.Utilities
         /// True, and the user is told, when one of the suite's assemblies is loaded twice in
         /// different versions (two installed add-ins shipping different builds).
         /// </summary>
+        /// <summary>
+        /// True when the project information can be read (a project, not a family); otherwise the
+        /// user is told when showMessage is set.
+        /// </summary>
+        public static bool IsProjectInformationAccesibile(Autodesk.Revit.DB.Document document, bool showMessage = false)
+        {
+            bool accessible = document != null && document.IsValidObject && !document.IsFamilyDocument;
+            if (!accessible && showMessage)
+                MessageBoxUtilities.ShowMessage1(TranslationUtilities.GetMessageText("messageProjectInformationNotAccessible"), MessageBoxIcon.Exclamation);
+            return accessible;
+        }
+
         public static bool HaveGlobalErrors()
         {
             var clashes = AppDomain.CurrentDomain.GetAssemblies()

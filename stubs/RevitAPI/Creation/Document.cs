@@ -1,6 +1,8 @@
 // Stand-in for Revit's Autodesk.Revit.Creation.Document: the factory of a document's annotation and model elements.
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.Creation
 {
@@ -74,10 +76,93 @@ namespace Autodesk.Revit.Creation
             return _document.AddElement(instance);
         }
 
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, StructuralType structuralType) =>
+            Place(symbol, new LocationPoint(location), null, null);
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Level level, StructuralType structuralType) =>
+            Place(symbol, new LocationPoint(location), null, level);
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, StructuralType structuralType) =>
+            Place(symbol, new LocationPoint(location), host, null);
+
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Level level, StructuralType structuralType) =>
+            Place(symbol, new LocationPoint(location), host, level);
+
+        /// <summary>
+        /// Places a face-based instance on the face (which must carry a reference), its hand
+        /// along the reference direction.
+        /// </summary>
+        public FamilyInstance NewFamilyInstance(Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            if (face?.Reference == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The face has no reference.", nameof(face));
+            double rotation = referenceDirection == null || referenceDirection.IsZeroLength() ? 0d : System.Math.Atan2(referenceDirection.Y, referenceDirection.X);
+            return Place(symbol, new LocationPoint(location, rotation), _document.GetElement(face.Reference.ElementId), null);
+        }
+
+        public FamilyInstance NewFamilyInstance(Line line, FamilySymbol symbol, Level level, StructuralType structuralType)
+        {
+            if (line == null || !line.IsBound) throw new Autodesk.Revit.Exceptions.ArgumentException("The line must be bound.", nameof(line));
+            return Place(symbol, new LocationCurve(line.Clone()), null, level);
+        }
+
+        /// <summary>
+        /// An instance of an active type with the instance parameters its family defines.
+        /// </summary>
+        private FamilyInstance Place(FamilySymbol symbol, Location location, Element host, Level level)
+        {
+            _document.CheckModifiable();
+            if (symbol == null) throw new System.ArgumentNullException(nameof(symbol));
+            if (!symbol.IsActive) throw new Autodesk.Revit.Exceptions.ArgumentException("The symbol is not active.", nameof(symbol));
+            var instance = new FamilyInstance { Location = location, HostId = host?.Id ?? ElementId.InvalidElementId };
+            instance.LevelId = level?.Id ?? host?.LevelId ?? ElementId.InvalidElementId;
+            instance.SetCategoryInternal(symbol.Category?.Id);
+            instance.SetTypeIdInternal(symbol.Id);
+            instance.SetNameInternal(symbol.Name);
+            Family family = symbol.Family;
+            if (family != null)
+                foreach (FamilyXmlParameter p in family.InstanceParameters)
+                    instance.AddParameter(p.Definition, p.StorageType, p.Value);
+            return _document.AddElement(instance);
+        }
+
+        public Group PlaceGroup(XYZ location, GroupType groupType)
+        {
+            _document.CheckModifiable();
+            if (location == null || groupType == null) throw new System.ArgumentNullException(location == null ? nameof(location) : nameof(groupType));
+            var group = new Group { Location = new LocationPoint(location) };
+            group.SetTypeIdInternal(groupType.Id);
+            group.SetNameInternal(groupType.Name);
+            return _document.AddElement(group);
+        }
+
+        /// <summary>
+        /// A union fitting of the document's first pipe fitting type joining the two connectors,
+        /// which must meet at one point.
+        /// </summary>
+        public FamilyInstance NewUnionFitting(Connector connector, Connector connector2)
+        {
+            _document.CheckModifiable();
+            if (!connector.Origin.IsAlmostEqualTo(connector2.Origin))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The connectors are not at the same point.", nameof(connector2));
+            FamilySymbol type = _document.AllElements.OfType<FamilySymbol>()
+                .FirstOrDefault(s => s.Category?.Id.IntegerValue == (int)BuiltInCategory.OST_PipeFitting)
+                ?? throw new Autodesk.Revit.Exceptions.InvalidOperationException("No union fitting type is loaded.");
+            var fitting = new FamilyInstance { Location = new LocationPoint(connector.Origin), LevelId = connector.Owner.LevelId };
+            fitting.SetCategoryInternal(type.Category.Id);
+            fitting.SetTypeIdInternal(type.Id);
+            fitting.SetNameInternal(type.Name);
+            fitting.MEPModel = new MEPModel(new ConnectorManager(fitting, new List<Connector> { new Connector(fitting, 0, connector.Origin), new Connector(fitting, 1, connector.Origin) }));
+            _document.AddElement(fitting);
+            List<Connector> ports = fitting.MEPModel.ConnectorManager.Connectors.Cast<Connector>().ToList();
+            ports[0].ConnectTo(connector);
+            ports[1].ConnectTo(connector2);
+            return fitting;
+        }
+
         public ModelCurve NewModelCurve(Curve curve, SketchPlane sketchPlane)
         {
             if (curve == null || sketchPlane == null) throw new System.ArgumentNullException(curve == null ? nameof(curve) : nameof(sketchPlane));
-            var modelCurve = new ModelCurve();
+            var modelCurve = curve is Line ? new ModelLine() : new ModelCurve();
             modelCurve.SetCategoryInternal(BuiltInCategory.OST_Lines);
             modelCurve.Location = new LocationCurve(curve.Clone());
             return _document.AddElement(modelCurve);

@@ -79,6 +79,11 @@ namespace Autodesk.Revit.DB
 
         public double Distance(XYZ point) => Project(point).Distance;
 
+        /// <summary>
+        /// The raw parameter of an end: its distance along the curve from the start.
+        /// </summary>
+        public virtual double GetEndParameter(int index) => index == 0 ? 0d : GetLengthInternal();
+
         public abstract Curve Clone();
 
         public void MakeUnbound() { IsBound = false; }

@@ -21,6 +21,31 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The element cannot be moved.", nameof(elementToMove));
         }
 
+        /// <summary>
+        /// Turns a point-based element about the axis: its point goes round the axis and, for a
+        /// vertical axis, its rotation grows by the angle (counterclockwise seen from the axis
+        /// direction's tip).
+        /// </summary>
+        public static void RotateElement(Document document, ElementId elementId, Line axis, double angle)
+        {
+            document.CheckModifiable();
+            Element element = document.GetElement(elementId)
+                ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementId));
+            if (!(element.Location is LocationPoint location))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The element cannot be rotated.", nameof(elementId));
+            XYZ origin = axis.IsBound ? axis.GetEndPoint(0) : axis.Origin;
+            XYZ k = axis.Direction.Normalize();
+            XYZ v = location.Point - origin;
+            XYZ turned = v * Math.Cos(angle) + k.CrossProduct(v) * Math.Sin(angle) + k * (k.DotProduct(v) * (1 - Math.Cos(angle)));
+            location.Point = origin + turned;
+            if (Math.Abs(Math.Abs(k.Z) - 1) < 1.0e-9)
+            {
+                double old = location.Rotation;
+                location.Rotation = old + angle * Math.Sign(k.Z);
+                document.RecordUndo(() => location.Rotation = old);
+            }
+        }
+
         public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
         {
             foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);

@@ -14,6 +14,8 @@ namespace Autodesk.Revit.DB
 
         public bool IsInPlace { get; internal set; }
 
+        public FamilyPlacementType FamilyPlacementType { get; internal set; } = FamilyPlacementType.OneLevelBased;
+
         internal Document FamilyDocument { get; set; }
 
         internal List<FamilyXmlParameter> InstanceParameters { get; } = new List<FamilyXmlParameter>();

@@ -20,6 +20,22 @@ namespace Autodesk.Revit.DB
 
         public bool HandFlipped { get; internal set; }
 
+        public Element SuperComponent => Document?.GetElement(SuperComponentId);
+
+        internal ElementId SuperComponentId { get; set; } = ElementId.InvalidElementId;
+
+        public bool flipFacing() => Flip(() => FacingFlipped = !FacingFlipped);
+
+        public bool flipHand() => Flip(() => HandFlipped = !HandFlipped);
+
+        private bool Flip(System.Action flip)
+        {
+            Document?.CheckModifiable();
+            flip();
+            Document?.RecordUndo(flip);
+            return true;
+        }
+
         /// <summary>
         /// A hosted instance faces its host wall's exterior side; others face +Y turned by the
         /// location's rotation.
@@ -88,6 +104,13 @@ namespace Autodesk.Revit.DB
 
         internal override IList<GeometryObject> BuildGeometry(Options options)
         {
+            if (Location is LocationCurve curve && curve.Curve is Line line)
+            {
+                XYZ across = XYZ.BasisZ.CrossProduct(line.Direction).Normalize();
+                Solid beam = Solid.CreatePrism(line.GetEndPoint(0) - across * (Depth / 2), line.Direction, across, line.Length, Depth, Height);
+                beam.SetReferences(this);
+                return new List<GeometryObject> { beam };
+            }
             if (!(Location is LocationPoint location)) return base.BuildGeometry(options);
             XYZ hand = HandOrientation;
             XYZ facing = FacingOrientation;

@@ -19,6 +19,11 @@ namespace Autodesk.Revit.DB
 
         public bool IsActive => _isActive;
 
+        /// <summary>
+        /// The type's preview: a blank image of the size, as no pictures are kept.
+        /// </summary>
+        public System.Drawing.Bitmap GetPreviewImage(System.Drawing.Size size) => new System.Drawing.Bitmap(size.Width, size.Height);
+
         public void Activate()
         {
             Document?.CheckModifiable();

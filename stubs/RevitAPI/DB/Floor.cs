@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class Floor : HostObject
+    public class Floor : CeilingAndFloor
     {
         internal Floor() { SetCategoryInternal(BuiltInCategory.OST_Floors); }
     }

@@ -5,6 +5,8 @@ namespace Autodesk.Revit.DB
     {
         internal ViewPlan() { }
 
+        public AreaScheme AreaScheme { get; internal set; }
+
         public PlanViewRange GetViewRange() => new PlanViewRange(LevelId);
     }
 }

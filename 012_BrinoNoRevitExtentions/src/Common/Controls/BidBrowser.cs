@@ -31,6 +31,9 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         public ContextMenuStrip GridContextMenu;
 
         public bool RefreshDataNeeded;
+
+        public DataGridView GetDataGridView() => dataGridView;
+
         public bool DataSettingsStarted;
         public List<KeyValue> RowFilter = new List<KeyValue>();
         public List<KeyValue> RowFilterGrid = new List<KeyValue>();

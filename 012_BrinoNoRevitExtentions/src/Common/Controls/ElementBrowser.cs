@@ -115,6 +115,10 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         /// <summary>
         /// The elements of the rows the grid shows now.
         /// </summary>
+        public List<string> GetSelectedColumns() => selectedParameters;
+
+        public BidBrowser GetBidBrowser() => bidBrowser;
+
         public List<ElementInfoCS> GetCurrentGridViewRows()
         {
             return bidBrowser.dataGridView.Rows.Cast<DataGridViewRow>()

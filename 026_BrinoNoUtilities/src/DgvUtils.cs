@@ -1,12 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace BrinoNo.ElementExtentions
+namespace BrinoNo.Utilities
 {
-    /// <summary>
-    /// Helpers for the grids of element browsers.
-    /// </summary>
     public class DgvUtils
     {
         /// <summary>
@@ -40,6 +38,38 @@ namespace BrinoNo.ElementExtentions
                     e.Handled = true;
                     return;
                 }
+            }
+        }
+
+        /// <summary>
+        /// The columns that hold a selected cell, in display order.
+        /// </summary>
+        public static List<DataGridViewColumn> GetSelectedColumns(DataGridView dataGridView)
+        {
+            return dataGridView.SelectedCells.Cast<DataGridViewCell>().Select(c => c.OwningColumn).Distinct().OrderBy(c => c.DisplayIndex).ToList();
+        }
+
+        /// <summary>
+        /// Opens a drop-down cell's list at the first click.
+        /// </summary>
+        public static void DataGridViewComboBox_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (sender is DataGridView grid && e.RowIndex >= 0 && e.ColumnIndex >= 0
+                && grid.Rows[e.RowIndex].Cells[e.ColumnIndex] is DataGridViewComboBoxCell cell && !cell.ReadOnly)
+            {
+                grid.BeginEdit(true);
+                if (grid.EditingControl is ComboBox comboBox) comboBox.DroppedDown = true;
+            }
+        }
+
+        /// <summary>
+        /// Commits a drop-down cell's choice at once, so the value changes without leaving the cell.
+        /// </summary>
+        public static void DataGridViewComboBox_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+        {
+            if (sender is DataGridView grid && grid.IsCurrentCellDirty && grid.CurrentCell is DataGridViewComboBoxCell)
+            {
+                grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
         }
     }

@@ -1,0 +1,6 @@
+namespace BrinoNo.ElementUtils.FamilySymbols
+{
+    public static class FamilySymbolUtils
+    {
+    }
+}

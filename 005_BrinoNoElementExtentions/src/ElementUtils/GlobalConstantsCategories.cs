@@ -1,0 +1,7 @@
+namespace BrinoNo.ElementUtils
+{
+    public enum GlobalConstantsCategories
+    {
+        Lines = -2000051
+    }
+}

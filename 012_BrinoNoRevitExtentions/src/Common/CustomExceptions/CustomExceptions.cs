@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.Extentions.Common.CustomExceptions
+{
+    public static class CustomExceptions
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameter_Manual
+{
+    public static class RuleParameterManual
+    {
+    }
+}

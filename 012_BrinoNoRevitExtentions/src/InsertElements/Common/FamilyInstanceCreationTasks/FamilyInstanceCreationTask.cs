@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.Extentions.InsertElements.Common.FamilyInstanceCreationTasks
+{
+    public static class FamilyInstanceCreationTask
+    {
+    }
+}

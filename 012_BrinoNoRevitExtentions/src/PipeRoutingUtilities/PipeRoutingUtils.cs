@@ -1,0 +1,6 @@
+namespace BrinoNo.Revit.Extentions.PipeRoutingUtilities
+{
+    public static class PipeRoutingUtils
+    {
+    }
+}

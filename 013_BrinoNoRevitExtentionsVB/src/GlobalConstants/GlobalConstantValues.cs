@@ -1,0 +1,6 @@
+namespace BrinoNo.GlobalConstants
+{
+    public static class GlobalConstantValues
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace BrinoNo.Shared.Utilities
+{
+    public static class SharedUtilities
+    {
+    }
+}
