@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters;
 using BrinoNo.Revit.Extentions.InsertElements.ByCategory;
@@ -161,6 +162,50 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void PipesAreSplitByUnionsAtTheLayoutSpacing()
+        {
+            var model = new Model();
+            Pipe pipe;
+            FamilySymbol union;
+            using (var t = new Transaction(model.Doc, "pipe"))
+            {
+                t.Start();
+                pipe = model.Doc.AddElement(new Pipe { Location = new LocationCurve(Line.CreateBound(new XYZ(0, 5, 9), new XYZ(20, 5, 9))) });
+                var family = model.Doc.AddElement(new Family());
+                union = model.Doc.AddElement(new FamilySymbol { FamilyId = family.Id });
+                union.SetCategoryInternal(BuiltInCategory.OST_PipeFitting);
+                union.SetNameInternal("Union");
+                t.Commit();
+            }
+            var parameters = new RuleParameterSet();
+            parameters.AddRuleParameterDouble("LayoutRule", "Layout", (int)RulesConfiguration.LayoutRule.FixedDistance);
+            parameters.AddRuleParameterDouble("LayoutRuleValue", "Spacing", 6 * 0.3048);
+            parameters.AddRuleParameterDouble("Justification", "Justification", (int)Justification.Center);
+            new RulesConfiguration
+            {
+                Items = { new RulesConfiguration.RulesConfigurationItem { Name = "Unions", HostCategoryId = (int)BuiltInCategory.OST_PipeCurves, Rule = ElementInserRulesType.LineAtBothSides, InsertFamilyType = RulesConfiguration.HostType.Point, ParameterSet = parameters } }
+            }.Save(model.Library);
+            var table = new DataTable();
+            table.Columns.Add("Id", typeof(int));
+            table.Columns.Add("ElementObject", typeof(object));
+            table.Rows.Add(pipe.Id.IntegerValue, pipe);
+            var elements = new DataGridView { DataSource = table };
+            var panel = new InsertElementsControl();
+            new Form { Controls = { panel, elements } };
+            panel.Init(model.UiApp, model.Doc.Settings.Categories.get_Item(BuiltInCategory.OST_PipeCurves), elements, model.Library);
+            panel.Controler.AfterSelect(ExpandToType(panel, "Pipe Fitting"));
+            panel.Controler.Add1();
+
+            CaptureConsole(() => panel.Controler.Insert2Model(ref elements));
+
+            List<FamilyInstance> unions = new FilteredElementCollector(model.Doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .Where(i => i.Symbol?.Id == union.Id).ToList();
+            Assert.Equal(new[] { 1.0, 7.0, 13.0, 19.0 }, unions.Select(u => Math.Round(((LocationPoint)u.Location).Point.X, 6)).OrderBy(x => x).ToArray());
+            Assert.Equal(5, new FilteredElementCollector(model.Doc).OfClass(typeof(Pipe)).GetElementCount());
+            Assert.All(unions, u => Assert.Equal(2, u.MEPModel.ConnectorManager.Connectors.Cast<Connector>().Count(c => c.IsConnected)));
+        }
+
+        [Fact]
         public void WindowsWithoutAWallGetNothingAndTheRestIsStillPlaced()
         {
             var model = new Model();
@@ -171,6 +216,18 @@ namespace BrinoNo.Tests
             CaptureConsole(() => panel.Controler.Insert2Model(ref elements));
 
             Assert.Equal("1", panel.lbInsertedElements.Text);
+        }
+
+        [Fact]
+        public void InsertingWithNoComponentTellsTheUserAndLeavesNoTransactionOpen()
+        {
+            var model = new Model();
+            InsertElementsControl panel = model.OpenPanel(model.Windows.Take(1), out DataGridView elements);
+
+            string shown = CaptureConsole(() => panel.Controler.Insert2Model(ref elements));
+
+            Assert.Contains("messageNoElementsSelected", shown);
+            Assert.False(model.Doc.IsModifiable);
         }
 
         [Fact]

@@ -813,6 +813,8 @@ namespace BrinoNo.Revit.Extentions.VB
                 if (_selectedComponents.Rows.Count == 0)
                 {
                     UtilitiesVB.ShowMessage("messageNoElementsSelected");
+                    if (transaction?.GetStatus() == TransactionStatus.Started)
+                        transaction.RollBack();
                     return;
                 }
 
