@@ -13,6 +13,10 @@ namespace BrinoNo.Revit.InsertExtensions.Model.Hosts
         {
         }
 
+        protected FloorHost(Element element) : base(element)
+        {
+        }
+
         public override XYZ GetFacingOrientation() => XYZ.BasisZ;
 
         public override XYZ GetLocationLineDirection() => GetLocationLine().Direction;
