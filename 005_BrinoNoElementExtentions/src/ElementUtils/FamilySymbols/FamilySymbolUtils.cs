@@ -1,6 +1,0 @@
-namespace BrinoNo.ElementUtils.FamilySymbols
-{
-    public static class FamilySymbolUtils
-    {
-    }
-}

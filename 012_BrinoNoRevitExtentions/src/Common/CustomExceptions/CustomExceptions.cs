@@ -1,6 +1,0 @@
-namespace BrinoNo.Revit.Extentions.Common.CustomExceptions
-{
-    public static class CustomExceptions
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters.RuleParameter_Manual
-{
-    public static class RuleParameterManual
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace BrinoNo.Revit.Extentions.InsertElements.Common.FamilyInstanceCreationTasks
-{
-    public static class FamilyInstanceCreationTask
-    {
-    }
-}

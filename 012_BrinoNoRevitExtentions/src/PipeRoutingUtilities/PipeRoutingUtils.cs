@@ -1,6 +1,0 @@
-namespace BrinoNo.Revit.Extentions.PipeRoutingUtilities
-{
-    public static class PipeRoutingUtils
-    {
-    }
-}

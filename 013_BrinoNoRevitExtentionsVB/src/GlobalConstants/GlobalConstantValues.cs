@@ -1,6 +1,0 @@
-namespace BrinoNo.GlobalConstants
-{
-    public static class GlobalConstantValues
-    {
-    }
-}

@@ -1,3 +1,0 @@
-namespace BrinoNo.Revit.InsertExtensions.Model.Helpers
-{
-}

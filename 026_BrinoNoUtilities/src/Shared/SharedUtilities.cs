@@ -1,6 +1,0 @@
-namespace BrinoNo.Shared.Utilities
-{
-    public static class SharedUtilities
-    {
-    }
-}
