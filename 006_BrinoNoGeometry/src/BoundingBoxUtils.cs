@@ -20,6 +20,16 @@ namespace BrinoNo.Geometry
             return new Outline(t.OfPoint(boundingBox.Min), t.OfPoint(boundingBox.Max));
         }
 
+        public static Outline GetOutline(Document document, XYZ min, XYZ max)
+        {
+            return new Outline(min, max);
+        }
+
+        public static Outline GetOutline(Element element)
+        {
+            return GetOutline(element.get_BoundingBox(null));
+        }
+
         public static XYZ GetBoundingBoxMidPoint(BoundingBoxXYZ boundingBox) => (boundingBox.Min + boundingBox.Max) / 2.0;
     }
 }

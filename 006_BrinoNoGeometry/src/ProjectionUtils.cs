@@ -6,7 +6,7 @@ namespace BrinoNo.Geometry
 {
     public static class ProjectionUtils
     {
-        public static XYZ PointProjectionOnPlane(Plane plane, XYZ point)
+        public static XYZ PointProjectionOnPlane(this Plane plane, XYZ point)
         {
             double distance = plane.Normal.DotProduct(point - plane.Origin);
             return point - plane.Normal * distance;
@@ -25,9 +25,23 @@ namespace BrinoNo.Geometry
             return line.Project(point).XYZPoint;
         }
 
+        /// <summary>
+        /// The foot of the perpendicular from the point to the line; null when it falls beyond the
+        /// line's ends.
+        /// </summary>
+        public static XYZ GetPointProjectedPerpendicular(Line line, XYZ point)
+        {
+            return PointUtils.IsPointInBoundLimits(point, line) ? line.GetPointOnLine(point) : null;
+        }
+
         public static XYZ GetPointProjected(Curve curve, XYZ point)
         {
             return curve.Project(point).XYZPoint;
+        }
+
+        public static Line LineProjectationOnPlane(Plane plane, Line line)
+        {
+            return Line.CreateBound(PointProjectionOnPlane(plane, line.GetEndPoint(0)), PointProjectionOnPlane(plane, line.GetEndPoint(1)));
         }
 
         public static List<XYZ> PointsProjectionOnPlane(Plane plane, List<XYZ> points)

@@ -25,16 +25,62 @@ namespace BrinoNo.Geometry
         /// <summary>
         /// True when the vector has a component along side larger than the tolerance.
         /// </summary>
-        public static bool IsVectorPointingToSide(XYZ vector, XYZ side, double tolerance)
+        public static bool IsVectorPointingToSide(this XYZ vector, XYZ side, double tolerance)
         {
             return vector.DotProduct(side) > tolerance;
         }
 
-        public static bool IsVectorsEqualAnySide(XYZ first, XYZ second)
+        public static bool IsVectorsEqualAnySide(this XYZ first, XYZ second)
         {
             XYZ a = first.Normalize();
             XYZ b = second.Normalize();
             return a.IsAlmostEqualTo(b, Tolerance) || a.IsAlmostEqualTo(b.Negate(), Tolerance);
+        }
+
+        public static bool IsVectorsEqual(this XYZ first, XYZ second)
+        {
+            return first.IsAlmostEqualTo(second, Tolerance);
+        }
+
+        /// <summary>
+        /// True when the vectors lie along one line, either way; a zero vector is parallel to none.
+        /// </summary>
+        public static bool IsParallel(this XYZ first, XYZ second)
+        {
+            return !first.IsZeroLength() && !second.IsZeroLength() && IsVectorsEqualAnySide(first, second);
+        }
+
+        public static bool AreParallel(this XYZ first, XYZ second) => IsParallel(first, second);
+
+        public static bool IsCollinearVectors(this XYZ first, XYZ second) => IsParallel(first, second);
+
+        public static XYZ GetCrossProduct(this XYZ first, XYZ second) => first.CrossProduct(second).Normalize();
+
+        /// <summary>
+        /// The curve's direction flattened onto the horizontal plane.
+        /// </summary>
+        public static XYZ GetVectorOfCurveByXY(this Curve curve)
+        {
+            XYZ vector = GetVectorOfCurve(curve);
+            return new XYZ(vector.X, vector.Y, 0).Normalize();
+        }
+
+        /// <summary>
+        /// The line's direction turned, when needed, to point towards +X (or +Y, then +Z).
+        /// </summary>
+        public static XYZ GetVectorOfCurveByToPositiveDirection(Line line)
+        {
+            XYZ vector = line.Direction;
+            double sign = Math.Abs(vector.X) > Tolerance ? vector.X : Math.Abs(vector.Y) > Tolerance ? vector.Y : vector.Z;
+            return sign < 0 ? vector.Negate() : vector;
+        }
+
+        /// <summary>
+        /// The axis across the instance's hand and facing.
+        /// </summary>
+        public static XYZ GetFamilyInstanceCrossProduct(FamilyInstance familyInstance)
+        {
+            return familyInstance.HandOrientation.CrossProduct(familyInstance.FacingOrientation);
         }
 
         public static bool IsVectorsPerpendicular(XYZ first, XYZ second)

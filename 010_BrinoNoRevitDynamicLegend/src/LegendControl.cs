@@ -13,6 +13,7 @@ using BrinoNo.Revit.DynamicLegend.Serialization;
 using BrinoNo.Revit.Extentions;
 
 using Mui = Ac.Mui.Localization;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BrinoNo.Revit.DynamicLegend
 {

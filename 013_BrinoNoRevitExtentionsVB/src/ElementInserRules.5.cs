@@ -9,6 +9,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
 using BrinoNo.Revit.Extentions.Common.Controls.Modify2MenuCommands;
+using BrinoNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateCoordinates;
 using BrinoNo.Revit.Extentions.InsertElements.ByCategory;
 using BrinoNo.Revit.Extentions.InsertElements.InsertElements;
 using BrinoNo.Revit.UnitUtilities;
@@ -19,7 +20,7 @@ using BrinoNo.GlobalConstants;
 using BrinoNo.MepUtils;
 using BrinoNo.Utilities;
 using BrinoNo.ElementUtils;
-using BrinoNo.ElementUtils.CreateElementUtils;
+using static BrinoNo.ElementUtils.CreateElementUtils;
 using BrinoNo.ElementUtils.FamilySymbols;
 
 using Microsoft.VisualBasic;

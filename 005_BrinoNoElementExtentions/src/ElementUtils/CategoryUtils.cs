@@ -4,6 +4,11 @@ namespace BrinoNo.ElementUtils
 {
     public static class CategoryUtils
     {
+        public static Category GetCategory(Document document, BuiltInCategory category)
+        {
+            return document.Settings.Categories.get_Item(category);
+        }
+
         /// <summary>
         /// The built-in category of the category; INVALID for null and for user-made categories.
         /// </summary>

@@ -11,5 +11,15 @@ namespace BrinoNo.ElementUtils
         {
             return (element as FamilyInstance)?.Host;
         }
+
+        /// <summary>
+        /// What the instances of the type's family are hosted by (None when the family does not
+        /// say).
+        /// </summary>
+        public static FamilyHostingBehavior GetFamilyHostingBehavior(FamilySymbol familySymbol)
+        {
+            Parameter hosting = familySymbol?.Family?.get_Parameter(BuiltInParameter.FAMILY_HOSTING_BEHAVIOR);
+            return hosting == null ? FamilyHostingBehavior.None : (FamilyHostingBehavior)hosting.AsInteger();
+        }
     }
 }

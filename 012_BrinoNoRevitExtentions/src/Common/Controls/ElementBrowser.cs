@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.ElementExtentions;
 using BrinoNo.Utilities.AppDomainUtils;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BrinoNo.Revit.Extentions.Common.Controls
 {
@@ -114,6 +115,10 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         /// <summary>
         /// The elements of the rows the grid shows now.
         /// </summary>
+        public List<string> GetSelectedColumns() => selectedParameters;
+
+        public BidBrowser GetBidBrowser() => bidBrowser;
+
         public List<ElementInfoCS> GetCurrentGridViewRows()
         {
             return bidBrowser.dataGridView.Rows.Cast<DataGridViewRow>()

@@ -1,6 +1,7 @@
 using System.Globalization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using BrinoNo.ElementUtils;
 using BrinoNo.Revit.UnitUtilities;
 
 namespace BrinoNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.CalculateCoordinates
@@ -16,6 +17,15 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.Modify2MenuCommands.Calculate
         public CalculateCoordinates(UIApplication uiApp)
         {
             _uiApp = uiApp;
+        }
+
+        /// <summary>
+        /// The project elevation of the floor the element stands on: its level's, else its own
+        /// height.
+        /// </summary>
+        public double CalculateProjectElevation(Element element)
+        {
+            return LevelUtils.Level(element)?.ProjectElevation ?? (element.Location as LocationPoint)?.Point.Z ?? 0d;
         }
 
         /// <summary>
