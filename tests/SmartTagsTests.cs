@@ -224,7 +224,17 @@ namespace BrinoNo.Tests
 
             public TaggingTemplate TaggingTemplate { get; } = new TaggingTemplate();
 
+            public ViewTemplateConfigItem ViewTemplate { get; } = new ViewTemplateConfigItem();
+
+            public ViewTypeConfigItem ViewTypeTemplate { get; } = new ViewTypeConfigItem();
+
+            public DimensioningConfigItem DimensioningTemplate { get; } = new DimensioningConfigItem();
+
             public IViewConfigItem GetIViewParameters(View view) => this;
+
+            public void SetAllDimensioningAndTaggingTemplates(List<GuidAndName> dimensioningTemplates) { }
+
+            public void SetAllViewTemplates(Document doc) { }
         }
 
         [Fact]

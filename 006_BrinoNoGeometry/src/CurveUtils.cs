@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.Geometry
@@ -22,6 +24,24 @@ namespace BrinoNo.Geometry
             return curve.Intersect(other, out IntersectionResultArray results) == SetComparisonResult.Overlap && results != null && results.Size > 0
                 ? results.get_Item(0).XYZPoint
                 : null;
+        }
+
+        /// <summary>
+        /// The points where two of the curves meet, end to end within the tolerance; each once.
+        /// </summary>
+        public static List<XYZ> GetConnectionPoints(List<Curve> curves, double tolerance)
+        {
+            var ends = curves.SelectMany((c, i) => new[] { (i, c.GetEndPoint(0)), (i, c.GetEndPoint(1)) }).ToList();
+            var points = new List<XYZ>();
+            foreach (var end in ends)
+            {
+                bool meets = ends.Any(other => other.Item1 != end.Item1 && other.Item2.DistanceTo(end.Item2) <= tolerance);
+                if (meets && !points.Any(p => p.DistanceTo(end.Item2) <= tolerance))
+                {
+                    points.Add(end.Item2);
+                }
+            }
+            return points;
         }
     }
 }

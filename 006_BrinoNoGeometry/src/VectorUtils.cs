@@ -103,5 +103,13 @@ namespace BrinoNo.Geometry
         {
             return vector.DotProduct(guide) < 0 ? vector.Negate() : vector;
         }
+
+        /// <summary>
+        /// The vector laid flat in plan: its X and Y, normalized.
+        /// </summary>
+        public static XYZ Get2DVector(XYZ vector)
+        {
+            return new XYZ(vector.X, vector.Y, 0).Normalize();
+        }
     }
 }

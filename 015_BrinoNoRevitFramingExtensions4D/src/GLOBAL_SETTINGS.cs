@@ -8,5 +8,11 @@ namespace BrinoNo.Revit.FramingExtensions4D
         /// The document the configuration windows read types and templates from.
         /// </summary>
         public static Document DocumentStatic { get; set; }
+
+        /// <summary>
+        /// Dimensioning runs through the framing tools' own system, which keeps no configurations
+        /// in the smart assemblies cache.
+        /// </summary>
+        public static bool UseFramingDimensioningSystem { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
+
 namespace BrinoNo.Revit.FramingExtensions4D
 {
     public static class GLOBAL_STATE
@@ -6,5 +9,19 @@ namespace BrinoNo.Revit.FramingExtensions4D
         /// The name of the tool whose settings are in use, e.g. "SmartViews".
         /// </summary>
         public static string CommonSettingFolderName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The kind of host the running tool works on.
+        /// </summary>
+        public static FrameHostType FRAME_HOST_TYPE { get; set; } = FrameHostType.Undefined;
+
+        /// <summary>
+        /// Whether the running tool frames in metal (steel) rather than wood.
+        /// </summary>
+        public static bool IsSteelTool()
+        {
+            return CommonSettingFolderName.IndexOf("Steel", StringComparison.OrdinalIgnoreCase) >= 0
+                || CommonSettingFolderName.IndexOf("Metal", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
     }
 }

@@ -1,1 +1,2 @@
 global using Localization = Ac.Mui.Localization;
+global using BimType = BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.FrameHostType;

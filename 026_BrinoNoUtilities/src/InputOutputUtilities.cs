@@ -39,8 +39,14 @@ namespace BrinoNo.Utilities
             MoveDirectory(path, newPath);
         }
 
-        public static void MoveDirectory(string path, string newPath)
+        /// <summary>
+        /// Moves the folder, merging it into one already at the new path; false when there is no
+        /// folder to move.
+        /// </summary>
+        public static bool MoveDirectory(string path, string newPath)
         {
+            if (!DirectoryExists(path))
+                return false;
             if (DirectoryExists(newPath))
             {
                 CopyDirectoryAndSubDirectories(path, newPath, true, "*.*");
@@ -50,6 +56,7 @@ namespace BrinoNo.Utilities
             {
                 Directory.Move(path, newPath);
             }
+            return true;
         }
 
         public static void CopyDirectoryAndSubDirectories(string sourcePath, string destinationPath, bool overwrite, string searchPattern)

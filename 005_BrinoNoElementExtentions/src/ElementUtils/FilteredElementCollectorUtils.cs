@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementUtils
@@ -27,6 +28,16 @@ namespace BrinoNo.ElementUtils
             var min = new XYZ(Math.Min(point1.X, point2.X), Math.Min(point1.Y, point2.Y), Math.Min(point1.Z, point2.Z));
             var max = new XYZ(Math.Max(point1.X, point2.X), Math.Max(point1.Y, point2.Y), Math.Max(point1.Z, point2.Z));
             return GetFilteredElementCollectorByBoundingBoxXYZ(document, min, max);
+        }
+
+        /// <summary>
+        /// Passes the elements of the document's model categories.
+        /// </summary>
+        public static ElementMulticategoryFilter ModelCategoriesMultiFilter(Document document)
+        {
+            var categories = document.Settings.Categories.Cast<Category>()
+                .Where(c => c.CategoryType == CategoryType.Model).Select(c => c.Id).ToList();
+            return new ElementMulticategoryFilter(categories);
         }
     }
 }

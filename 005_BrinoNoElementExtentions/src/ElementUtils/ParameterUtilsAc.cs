@@ -234,5 +234,13 @@ namespace BrinoNo.ElementUtils
         {
             familyManager.Set(familyParameter, value);
         }
+
+        /// <summary>
+        /// The element's mark; empty when it has none.
+        /// </summary>
+        public static string GetMark(Element element)
+        {
+            return GetParameterValueString(element, BuiltInParameter.ALL_MODEL_MARK) ?? string.Empty;
+        }
     }
 }

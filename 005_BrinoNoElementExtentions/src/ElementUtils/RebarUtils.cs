@@ -32,5 +32,24 @@ namespace BrinoNo.ElementUtils
                 across = XYZ.BasisX;
             return Line.CreateBound(middle, middle + across.Normalize());
         }
+    
+        /// <summary>
+        /// The normal of the plane the bar's centre line lies in; for a straight bar, the direction
+        /// the bars are spread along.
+        /// </summary>
+        public static XYZ GetRebarNormal(Rebar rebar)
+        {
+            var curves = GetRebarCenterLines(rebar);
+            var points = curves.SelectMany(c => new[] { c.GetEndPoint(0), c.GetEndPoint(1) }).ToList();
+            for (int i = 2; i < points.Count; i++)
+            {
+                XYZ normal = (points[1] - points[0]).CrossProduct(points[i] - points[0]);
+                if (!normal.IsZeroLength())
+                    return normal.Normalize();
+            }
+            if (curves.FirstOrDefault() is Line bar && GetRebarDistributionPath(rebar) is Line path && !path.Direction.IsAlmostEqualTo(bar.Direction))
+                return path.Direction;
+            return XYZ.BasisZ;
+        }
     }
 }

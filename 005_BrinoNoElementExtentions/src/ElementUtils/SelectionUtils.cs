@@ -143,5 +143,13 @@ namespace BrinoNo.ElementUtils
             if (element != null && selectPicked) SelectElements(uiApp.ActiveUIDocument, new List<ElementId> { element.Id }, true);
             return element;
         }
+
+        /// <summary>
+        /// The selected elements the filter allows.
+        /// </summary>
+        public static List<Element> GetElementsFromSelection(UIDocument uiDoc, ISelectionFilter filter)
+        {
+            return GetSelectionElements(uiDoc).Where(e => filter == null || filter.AllowElement(e)).ToList();
+        }
     }
 }

@@ -4,7 +4,7 @@ using BrinoNo.ElementUtils;
 using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Service;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Starts;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils;
-using BrinoNo.Revit.SmartViews.SmartViewsUpdate;
+using static BrinoNo.Revit.SmartViews.Starts.SmartViewsUpdate;
 using BrinoNo.Utilities;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;

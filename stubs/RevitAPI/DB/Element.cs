@@ -255,6 +255,16 @@ namespace Autodesk.Revit.DB
 
         internal virtual bool DependsOn(ElementId id) => false;
 
+        public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
+
+        /// <summary>
+        /// The elements that would be deleted with this one (those it hosts, owns or types) and
+        /// pass the filter.
+        /// </summary>
+        public IList<ElementId> GetDependentElements(ElementFilter filter) =>
+            Document.AllElements.Where(e => e.GetTypeId() == Id || e.OwnerViewId == Id || e.DependsOn(Id))
+                .Where(e => filter == null || filter.PassesFilter(e)).Select(e => e.Id).ToList();
+
         internal List<GeometryObject> GeometryObjects { get; } = new List<GeometryObject>();
 
         internal virtual IList<GeometryObject> BuildGeometry(Options options) => GeometryObjects;

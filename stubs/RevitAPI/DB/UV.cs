@@ -3,6 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class UV
     {
+        public UV() : this(0, 0) { }
+
         public UV(double u, double v)
         {
             U = u;

@@ -5,7 +5,52 @@ namespace Autodesk.Revit.DB
     {
         private int _scale = 100;
 
-        internal View() { SetCategoryInternal(BuiltInCategory.OST_Views); }
+        internal View()
+        {
+            SetCategoryInternal(BuiltInCategory.OST_Views);
+            AddParameter(BuiltInParameter.VIEWER_CROP_REGION_VISIBLE, "Crop Region Visible", StorageType.Integer, 0);
+        }
+
+        private ElementId _viewTemplateId = ElementId.InvalidElementId;
+
+        /// <summary>
+        /// The template that controls the view; a template must be a view template of the document.
+        /// </summary>
+        public ElementId ViewTemplateId
+        {
+            get => _viewTemplateId;
+            set
+            {
+                Document?.CheckModifiable();
+                if (value != null && value != ElementId.InvalidElementId && !(Document?.GetElement(value) is View template && template.IsTemplate))
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not a view template.", nameof(value));
+                ElementId old = _viewTemplateId;
+                _viewTemplateId = value ?? ElementId.InvalidElementId;
+                Document?.RecordUndo(() => _viewTemplateId = old);
+            }
+        }
+
+        internal void Orient(XYZ origin, XYZ rightDirection, XYZ upDirection, XYZ viewDirection)
+        {
+            Origin = origin;
+            RightDirection = rightDirection;
+            UpDirection = upDirection;
+            ViewDirection = viewDirection;
+        }
+
+        internal static string NextName(Document document, string prefix)
+        {
+            int n = 1;
+            while (System.Linq.Enumerable.Any(document.AllElements, e => e is View v && v.Name == prefix + " " + n)) n++;
+            return prefix + " " + n;
+        }
+
+        internal static ViewFamilyType CheckType(Document document, ElementId viewFamilyTypeId, params ViewFamily[] families)
+        {
+            if (!(document.GetElement(viewFamilyTypeId) is ViewFamilyType type) || System.Array.IndexOf(families, type.ViewFamily) < 0)
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The view family type is not of the view's family.", nameof(viewFamilyTypeId));
+            return type;
+        }
 
         public ViewType ViewType { get; internal set; } = ViewType.FloorPlan;
 

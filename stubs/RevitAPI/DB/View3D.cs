@@ -13,6 +13,21 @@ namespace Autodesk.Revit.DB
 
         public bool IsSectionBoxActive => _sectionBox.Enabled;
 
+        /// <summary>
+        /// An isometric view from the south east, named "{3D} 1", "{3D} 2"...
+        /// </summary>
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
+        {
+            CheckType(document, viewFamilyTypeId, ViewFamily.ThreeDimensional);
+            var view = new View3D();
+            view.SetTypeIdInternal(viewFamilyTypeId);
+            XYZ direction = view.ViewDirection;
+            XYZ right = XYZ.BasisZ.CrossProduct(direction).Normalize();
+            view.Orient(XYZ.Zero, right, direction.CrossProduct(right).Normalize(), direction);
+            view.SetNameInternal(NextName(document, "{3D}"));
+            return document.AddElement(view);
+        }
+
         public BoundingBoxXYZ GetSectionBox() => Copy(_sectionBox);
 
         /// <summary>

@@ -7,5 +7,8 @@ namespace BrinoNo.CommonControls.UI.DialogService
         YesToAll,
         Ignore,
         Cancel,
+        Success,
+        Selected,
+        Result02,
     }
 }

@@ -1,4 +1,7 @@
+using System.IO;
 using System.Windows.Forms;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace BrinoNo.CommonControls.UI.DialogService
 {
@@ -22,6 +25,28 @@ namespace BrinoNo.CommonControls.UI.DialogService
                     case DialogResult.No: return MessageDialogResult.No;
                     default: return MessageDialogResult.Cancel;
                 }
+            }
+        }
+
+        /// <summary>
+        /// A report with its image beside the text and an OK button; OK gives the result reported,
+        /// closing the window Cancel.
+        /// </summary>
+        public MessageDialogResult ShowOkDialogWithImage(string caption, string message, MessageDialogResult result, ImageSource image, BitmapImage icon)
+        {
+            using (var form = new Form { Text = caption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen, AutoSize = true, MinimizeBox = false, MaximizeBox = false })
+            {
+                var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, FlowDirection = FlowDirection.LeftToRight };
+                if ((image as BitmapImage)?.StreamSource is Stream stream)
+                {
+                    stream.Position = 0;
+                    panel.Controls.Add(new PictureBox { Image = new System.Drawing.Bitmap(stream), SizeMode = PictureBoxSizeMode.AutoSize });
+                }
+                panel.Controls.Add(new Label { Text = message, AutoSize = true, MaximumSize = new System.Drawing.Size(400, 0) });
+                panel.SetFlowBreak(panel.Controls[panel.Controls.Count - 1], true);
+                panel.Controls.Add(new Button { Text = Ac.Mui.Localization.GetString("globalCaptionOk", "OK"), DialogResult = DialogResult.OK });
+                form.Controls.Add(panel);
+                return form.ShowDialog() == DialogResult.OK ? result : MessageDialogResult.Cancel;
             }
         }
     }

@@ -20,6 +20,14 @@ namespace BrinoNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
             return GetAll().Select(x => x.Item).ToList();
         }
 
+        /// <summary>
+        /// Keeps a configuration of which a folder holds one, as the file of its type's name.
+        /// </summary>
+        public void Save(T item)
+        {
+            Save(typeof(T).Name, item);
+        }
+
         public void Delete(string name)
         {
             var fullPath = Path.Combine(DirectoryPath, name + ".xml");

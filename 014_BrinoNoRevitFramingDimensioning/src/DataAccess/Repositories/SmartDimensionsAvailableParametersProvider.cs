@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using BrinoNo.Common.Filtering.Interfaces;
+using BrinoNo.Common.ValueProviders.Implementations;
 using BrinoNo.CommonControls.Filtering.Implementations.FiltersBy;
 using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Providers;
 using BrinoNo.Revit.FramingDimensioning.Common.Providers.ParameterProviders;
@@ -23,6 +24,11 @@ namespace BrinoNo.Revit.FramingDimensioning.DataAccess.Repositories
                 .ToDictionary(x => x, x => sharedParameterProvider.GetSharedParameters(x)
                     .Select(p => (IFilterBy<Element, Parameter, object>)ElementFilterByFactory.GetSharedParameterFilter(p, document))
                     .ToList());
+        }
+
+        public static SmartDimensionsAvailableParametersProvider Create(Document document)
+        {
+            return new SmartDimensionsAvailableParametersProvider(document, new DocumentSharedParameterProvider(new QuickProvider<Document>(document)));
         }
 
         public Dictionary<int, List<IFilterBy<Element, Parameter, object>>> CachedParametersByCategory { get; }

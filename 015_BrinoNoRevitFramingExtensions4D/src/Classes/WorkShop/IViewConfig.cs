@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
 {
@@ -9,5 +11,9 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
     public interface IViewConfig
     {
         IViewConfigItem GetIViewParameters(View view);
+
+        void SetAllDimensioningAndTaggingTemplates(List<GuidAndName> dimensioningTemplates);
+
+        void SetAllViewTemplates(Document doc);
     }
 }

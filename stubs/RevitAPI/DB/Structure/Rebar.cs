@@ -32,6 +32,12 @@ namespace Autodesk.Revit.DB.Structure
             return _centerlineCurves.Select(c => c.CreateTransformed(shift)).ToList();
         }
 
+        internal ElementId HostId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetHostId() => HostId;
+
+        internal override bool DependsOn(ElementId id) => HostId == id;
+
         public int NumberOfBarPositions =>
             _distributionDirection == null || _spacing <= 0 ? 1 : (int)System.Math.Floor(_arrayLength / _spacing + 1.0e-9) + 1;
 

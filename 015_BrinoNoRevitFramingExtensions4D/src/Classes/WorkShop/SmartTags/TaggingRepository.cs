@@ -38,6 +38,16 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags
         }
 
         /// <summary>
+        /// The tagging configurations as choices, after "none" ("-1").
+        /// </summary>
+        public static List<GuidAndName> GetAllTaggingConfigs()
+        {
+            var all = new List<GuidAndName> { new GuidAndName("-1", Ac.Mui.Localization.GetString("globalListItemNone", "-- None --")) };
+            all.AddRange(GetTaggingConfigs().Select(x => new GuidAndName(x.ID.ToString(), x.Name)));
+            return all;
+        }
+
+        /// <summary>
         /// The loaded tag types that tag the category, as id and "Family : Type".
         /// </summary>
         public static List<GuidAndName> GetTagTypes(int category)
