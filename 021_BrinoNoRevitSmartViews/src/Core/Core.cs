@@ -38,7 +38,7 @@ namespace BrinoNo.Revit.SmartViews.Core
             _command = command;
         }
 
-        public Result Result { get; private set; }
+        public Result Result { get; private set; } = Result.Failed;
         public UIApplication UIApp { get; private set; }
 
         public void Start()

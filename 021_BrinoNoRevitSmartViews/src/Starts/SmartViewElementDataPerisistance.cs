@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.ExtensibleStorage;
+using BrinoNo.ElementUtils.PersistanceUtils;
 
 namespace BrinoNo.Revit.SmartViews.Starts
 {
@@ -15,8 +15,9 @@ namespace BrinoNo.Revit.SmartViews.Starts
     /// </summary>
     public class SmartViewElementDataPerisistance
     {
-        private const string FieldName = "SmartViews";
-        private static readonly Guid SchemaGuid = new Guid("8D0A6B41-3C7E-4F0B-9E26-5A1D7C93E2F4");
+        private static readonly GeneralElementSchema<SmartViewLinks> Schema = new GeneralElementSchema<SmartViewLinks>(
+            new Guid("8D0A6B41-3C7E-4F0B-9E26-5A1D7C93E2F4"), "SmartViews", "The smart views made for the element.", "SmartViews");
+
         private readonly bool _useForStackElements;
         private readonly bool _bothSlots;
 
@@ -31,19 +32,14 @@ namespace BrinoNo.Revit.SmartViews.Starts
 
         public IList<ElementId> RetrieveDataFromElement(Element element, bool otherSlot = false)
         {
-            var ids = Read(element).TryGetValue(Key(otherSlot, "Ids"), out string text) ? text : string.Empty;
-            return ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => new ElementId(int.Parse(x))).ToList();
+            return Slot(Read(element), otherSlot).Ids.Select(x => new ElementId(x)).ToList();
         }
 
         public string GetSmartViewsConfigName(Element element)
         {
-            var stored = Read(element);
-            stored.TryGetValue(Key(false, "Config"), out string name);
-            if (string.IsNullOrEmpty(name) && _bothSlots)
-            {
-                stored.TryGetValue(Key(true, "Config"), out name);
-            }
-            return name;
+            var links = Read(element);
+            var name = Slot(links, false).ConfigurationName;
+            return string.IsNullOrEmpty(name) && _bothSlots ? Slot(links, true).ConfigurationName : name;
         }
 
         /// <summary>
@@ -66,37 +62,35 @@ namespace BrinoNo.Revit.SmartViews.Starts
         public void StoreDataInElement(Element element, IList<ElementId> ids, string configurationName = null, string stackName = null,
             ElementId stackHostId = null, bool otherSlot = false)
         {
-            var stored = Read(element);
-            stored[Key(otherSlot, "Ids")] = ids == null ? string.Empty : string.Join(",", ids.Select(x => x.IntegerValue));
-            stored[Key(otherSlot, "Config")] = string.IsNullOrEmpty(stackName) ? configurationName ?? string.Empty : stackName + "\\" + configurationName;
-            var entity = new Entity(GetSchema());
-            entity.Set(FieldName, (IDictionary<string, string>)stored);
-            element.SetEntity(entity);
+            var links = Read(element);
+            var slot = Slot(links, otherSlot);
+            slot.Ids = ids == null ? new List<int>() : ids.Select(x => x.IntegerValue).ToList();
+            slot.ConfigurationName = string.IsNullOrEmpty(stackName) ? configurationName : stackName + "\\" + configurationName;
+            Schema.SaveInfo(element, links);
         }
 
-        private string Key(bool otherSlot, string what)
+        private SmartViewLink Slot(SmartViewLinks links, bool otherSlot)
         {
-            return (_useForStackElements != otherSlot ? "Stack" : "Single") + what;
+            return _useForStackElements != otherSlot ? links.Stack : links.Single;
         }
 
-        private static Dictionary<string, string> Read(Element element)
+        private static SmartViewLinks Read(Element element)
         {
-            var entity = element.GetEntity(GetSchema());
-            var stored = entity.IsValid() ? entity.Get<IDictionary<string, string>>(FieldName) : null;
-            return stored == null ? new Dictionary<string, string>() : new Dictionary<string, string>(stored);
+            return Schema.GetInfo(element) ?? new SmartViewLinks();
         }
+    }
 
-        private static Schema GetSchema()
-        {
-            var schema = Schema.Lookup(SchemaGuid);
-            if (schema != null)
-            {
-                return schema;
-            }
-            var builder = new SchemaBuilder(SchemaGuid).SetSchemaName(FieldName)
-                .SetReadAccessLevel(AccessLevel.Public).SetWriteAccessLevel(AccessLevel.Public);
-            builder.AddMapField(FieldName, typeof(string), typeof(string));
-            return builder.Finish();
-        }
+    public class SmartViewLinks
+    {
+        public SmartViewLink Single { get; set; } = new SmartViewLink();
+
+        public SmartViewLink Stack { get; set; } = new SmartViewLink();
+    }
+
+    public class SmartViewLink
+    {
+        public List<int> Ids { get; set; } = new List<int>();
+
+        public string ConfigurationName { get; set; }
     }
 }

@@ -19,7 +19,8 @@ namespace BrinoNo.Revit.SmartViews.SheetConfiguration.DataModels
         public List<SheetViewConfig> SheetViewConfigs { get; set; } = new List<SheetViewConfig>();
 
         /// <summary>
-        /// The names of the view types that go on the sheets; null before they are set.
+        /// The names of the view types that go on the sheets; null or empty (as read back from a
+        /// file) before they are set, when every type goes.
         /// </summary>
         public List<string> SheetFilterParams { get; set; }
 
@@ -88,7 +89,8 @@ namespace BrinoNo.Revit.SmartViews.SheetConfiguration.DataModels
 
         public bool ViewFamilyTypePassesFilter(SheetViewConfig config)
         {
-            return SheetFilterParams == null || config.ViewInProject != null && SheetFilterParams.Contains(GetViewTypeName(config.ViewInProject));
+            return SheetFilterParams == null || SheetFilterParams.Count == 0
+                || config.ViewInProject != null && SheetFilterParams.Contains(GetViewTypeName(config.ViewInProject));
         }
 
         /// <summary>

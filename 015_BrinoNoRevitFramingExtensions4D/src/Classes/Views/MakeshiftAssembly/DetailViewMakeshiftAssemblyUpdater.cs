@@ -152,6 +152,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 {
                     view3D.SetSectionBox(WorldBox(elements));
                 }
+                Crop(view3D, elements);
                 return view3D;
             }
 
@@ -161,11 +162,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
             if (planType != null)
             {
                 var plan = ViewPlan.Create(doc, planType.Id, level.Id);
-                var planBox = plan.CropBox;
-                planBox.Transform = Frame(plan.Origin, plan.RightDirection, plan.UpDirection, plan.ViewDirection);
-                FitAround(planBox, elements, false);
-                plan.CropBox = planBox;
-                plan.CropBoxActive = true;
+                Crop(plan, elements);
                 return plan;
             }
 
@@ -181,25 +178,33 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
         }
 
         /// <summary>
+        /// Crops the view around the elements as the view sees them.
+        /// </summary>
+        private static void Crop(View view, List<Element> elements)
+        {
+            var box = view.CropBox;
+            box.Transform = Frame(view.Origin, view.RightDirection, view.UpDirection, view.ViewDirection);
+            FitAround(box, elements, false);
+            view.CropBox = box;
+            view.CropBoxActive = true;
+        }
+
+        /// <summary>
         /// Right, up and view direction (towards the viewer) of a view of the kind: elevations look
         /// at the front, back, sides, top or bottom of the host; a section cuts across its length.
         /// </summary>
         private static XYZ[] GetOrientation(RevitAssemblyViewType viewType, FrameVectors v)
         {
+            if (viewType == RevitAssemblyViewType.ElevationTop || AssemblyViewConfigItem.GetRevitViewType(viewType) == ViewType.FloorPlan)
+            {
+                return new[] { v.LeftToRight, v.Normal.Negate(), v.BottomToTop };
+            }
             switch (viewType)
             {
                 case RevitAssemblyViewType.ElevationBack: return new[] { v.LeftToRight.Negate(), v.BottomToTop, v.Normal.Negate() };
                 case RevitAssemblyViewType.ElevationLeft: return new[] { v.Normal, v.BottomToTop, v.LeftToRight.Negate() };
                 case RevitAssemblyViewType.ElevationRight:
                 case RevitAssemblyViewType.Section: return new[] { v.Normal.Negate(), v.BottomToTop, v.LeftToRight };
-                case RevitAssemblyViewType.ElevationTop:
-                case RevitAssemblyViewType.Plan:
-                case RevitAssemblyViewType.PlanGround:
-                case RevitAssemblyViewType.PlanSlabs:
-                case RevitAssemblyViewType.PlanReinforcement:
-                case RevitAssemblyViewType.PlanFormwork:
-                case RevitAssemblyViewType.PlanInserts:
-                case RevitAssemblyViewType.PlanSleeves: return new[] { v.LeftToRight, v.Normal.Negate(), v.BottomToTop };
                 case RevitAssemblyViewType.ElevationBottom: return new[] { v.LeftToRight, v.Normal, v.BottomToTop.Negate() };
                 default: return new[] { v.LeftToRight, v.BottomToTop, v.Normal };
             }

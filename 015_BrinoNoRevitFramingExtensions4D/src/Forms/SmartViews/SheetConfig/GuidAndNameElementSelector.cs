@@ -6,7 +6,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.SmartViews.SheetConfig
 {
     /// <summary>
     /// The chosen element of a list of the document's elements by unique id and name ("-1" for
-    /// none), such as a title block or a viewport type.
+    /// none, also when none is given), such as a title block or a viewport type.
     /// </summary>
     public class GuidAndNameElementSelector : TaggingTemplate
     {
@@ -14,7 +14,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.SmartViews.SheetConfig
         public GuidAndName SelectedGUID
         {
             get => TaggingGUID;
-            set => TaggingGUID = value;
+            set => TaggingGUID = value ?? new GuidAndName("-1", string.Empty);
         }
     }
 }
