@@ -8,7 +8,9 @@ using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Providers;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Starts;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop;
+using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Events;
 using BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
@@ -53,7 +55,10 @@ namespace BrinoNo.Tests
                 _plan.SetNameInternal("Level 1");
                 foreach (var family in new[] { ViewFamily.Section, ViewFamily.FloorPlan, ViewFamily.ThreeDimensional })
                     _doc.AddElement(new ViewFamilyType { ViewFamily = family }).SetNameInternal(family.ToString());
-                _beamType = _doc.AddElement(new FamilySymbol());
+                var beams = _doc.AddElement(new Family());
+                beams.SetNameInternal("Beam");
+                beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
+                _beamType = _doc.AddElement(new FamilySymbol { FamilyId = beams.Id });
                 _beamType.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
                 _beamType.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
                 _beamType.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
@@ -372,6 +377,50 @@ namespace BrinoNo.Tests
             var dimensions = new FilteredElementCollector(_doc).OfClass(typeof(Dimension)).Cast<Dimension>().ToList();
             Assert.Equal(new[] { Named(Views(), "B1 - Front").Id }, dimensions.Select(x => x.OwnerViewId));
             Assert.Equal(10, dimensions.Single().Value.Value, 6);
+        }
+
+        [Fact]
+        public void AViewIsTaggedByTheTaggingConfigurationItsViewSettingsName()
+        {
+            var wall = Change(() =>
+            {
+                var type = _doc.AddElement(new WallType());
+                type.AddParameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM, "Width", StorageType.Double, 1.0);
+                var added = _doc.AddElement(new Wall { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))), LevelId = _level.Id });
+                added.SetTypeIdInternal(type.Id);
+                added.AddParameter(BuiltInParameter.ALL_MODEL_MARK, "Mark", StorageType.String, "W1");
+                return added;
+            });
+            Store(wall);
+            var tagType = Change(() =>
+            {
+                var family = _doc.AddElement(new Family());
+                family.SetNameInternal("Wall Tag");
+                family.SetCategoryInternal(BuiltInCategory.OST_WallTags);
+                var type = _doc.AddElement(new FamilySymbol { FamilyId = family.Id });
+                type.SetNameInternal("Standard");
+                type.SetCategoryInternal(BuiltInCategory.OST_WallTags);
+                return type;
+            });
+            Run(new Job(uiApp =>
+            {
+                TaggingRepository.SetTaggingConfigPath(_doc);
+                var rule = new TaggingRule(new[] { ElementViewType.Plan, ElementViewType.Section, ElementViewType.Elevation }, (int)BuiltInCategory.OST_Walls);
+                foreach (TaggingDetails details in rule.TaggingDetails)
+                    details.TaggingTemplate.TaggingGUID = new GuidAndName(tagType.Id.IntegerValue.ToString(), "Wall Tag : Standard");
+                var tagging = new TaggingConfiguration { Name = "Walls", TaggingRules = new List<TaggingRule> { rule } };
+                TaggingRepository.GetRepository().Save(tagging.ID.ToString(), tagging);
+                var views = SmartViewsSetupRepository.GetDefaultSmartViewsWorkShopmanager(_doc);
+                views.SmartViewsConfig.AssemblyViewConfigItems.Single(x => x.ViewName == "Section").TaggingTemplate.TaggingGUID = new GuidAndName(tagging.ID.ToString(), tagging.Name);
+                views.Persist();
+                return Result.Succeeded;
+            }), new List<string>());
+
+            Run(new SmartViewsUpdate(), new List<string>(), wall);
+
+            var tags = new FilteredElementCollector(_doc).OfClass(typeof(IndependentTag)).Cast<IndependentTag>().ToList();
+            Assert.Equal(new[] { Named(Views(), "W1 - Section").Id }, tags.Select(x => x.OwnerViewId));
+            Assert.Equal(wall.Id, tags.Single().TaggedLocalElementId);
         }
 
         [Fact]
