@@ -22,6 +22,24 @@ namespace BrinoNo.ElementExtentions
             return dataGridView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
         }
 
+        public static void SetDataGridViewRowCellsSelected(DataGridViewRow row, bool selected)
+        {
+            foreach (DataGridViewCell cell in row.Cells)
+                cell.Selected = selected;
+        }
+
+        /// <summary>
+        /// Moves the current cell off the row (to the next visible one), e.g. before it is hidden;
+        /// no current cell when there is none.
+        /// </summary>
+        public static void SetDataGridViewCurrentCell(DataGridView dataGridView, int rowIndex)
+        {
+            DataGridViewRow next = dataGridView.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Visible && r.Index > rowIndex)
+                ?? dataGridView.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Visible && r.Index != rowIndex);
+            DataGridViewCell cell = next?.Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
+            dataGridView.CurrentCell = cell;
+        }
+
         /// <summary>
         /// Typing a letter moves to the next row whose key column starts with it.
         /// </summary>

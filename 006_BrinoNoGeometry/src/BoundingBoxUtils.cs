@@ -20,6 +20,27 @@ namespace BrinoNo.Geometry
             return new Outline(t.OfPoint(boundingBox.Min), t.OfPoint(boundingBox.Max));
         }
 
+        /// <summary>
+        /// Puts the smaller coordinates in min and the larger in max.
+        /// </summary>
+        public static void FixBBoxMinMax(ref XYZ min, ref XYZ max)
+        {
+            XYZ low = new XYZ(System.Math.Min(min.X, max.X), System.Math.Min(min.Y, max.Y), System.Math.Min(min.Z, max.Z));
+            max = new XYZ(System.Math.Max(min.X, max.X), System.Math.Max(min.Y, max.Y), System.Math.Max(min.Z, max.Z));
+            min = low;
+        }
+
+        public static Outline GetBoxOutline(Viewport viewport) => viewport.GetBoxOutline();
+
+        /// <summary>
+        /// The upper-left corner of the element's box in the view; null for no box.
+        /// </summary>
+        public static XYZ GetBoundingBoxUpperLeftPoint(Element element, View view)
+        {
+            BoundingBoxXYZ box = element?.get_BoundingBox(view);
+            return box == null ? null : new XYZ(box.Min.X, box.Max.Y, box.Min.Z);
+        }
+
         public static XYZ GetBoundingBoxMidPoint(BoundingBoxXYZ boundingBox) => (boundingBox.Min + boundingBox.Max) / 2.0;
     }
 }

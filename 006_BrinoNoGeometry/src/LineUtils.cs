@@ -17,6 +17,14 @@ namespace BrinoNo.Geometry
             return Line.CreateBound(start, end);
         }
 
+        /// <summary>
+        /// The line through both points, bounded by them when asked.
+        /// </summary>
+        public static Line NewLine(XYZ start, XYZ end, bool bound)
+        {
+            return bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, (end - start).Normalize());
+        }
+
         public static Line NewLineUnbound(XYZ origin, XYZ direction)
         {
             return Line.CreateUnbound(origin, direction);

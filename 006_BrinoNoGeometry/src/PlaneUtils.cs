@@ -14,6 +14,11 @@ namespace BrinoNo.Geometry
             return Plane.CreateByNormalAndOrigin(normal, origin);
         }
 
+        public static Plane NewPlane(XYZ basisX, XYZ basisY, XYZ origin)
+        {
+            return Plane.CreateByOriginAndBasis(origin, basisX, basisY);
+        }
+
         public static SketchPlane NewSketchPlane(Document document, Plane plane)
         {
             return SketchPlane.Create(document, plane);

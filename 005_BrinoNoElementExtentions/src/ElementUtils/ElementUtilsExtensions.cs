@@ -16,6 +16,11 @@ namespace BrinoNo.ElementUtils
         public static Parameter GetParameter(this Element element, string parameterName) =>
             ParameterUtilsAc.GetParameter(element, parameterName);
 
+        public static Parameter GetParameter(this Element element, Definition definition) => element?.get_Parameter(definition);
+
+        public static string GetParameterValueString(this Element element, BuiltInParameter builtInParameter) =>
+            ParameterUtilsAc.GetParameterValueString(element, builtInParameter);
+
         public static ParameterSet ParametersSet(this Element element) => ParameterUtilsAc.ParametersSet(element);
 
         public static object GetParameterValue(this Element element, BuiltInParameter builtInParameter) =>
@@ -30,6 +35,13 @@ namespace BrinoNo.ElementUtils
             if (parameter == null || !parameter.HasValue || parameter.StorageType != StorageType.Integer) return defaultValue;
             return parameter.AsInteger();
         }
+
+        public static Element GetParameterValueAsElement(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameterValueAsElement(element, parameterName);
+
+        public static bool SetParameterValue(this Parameter parameter, object value) => ParameterUtilsAc.SetParameterValue(parameter, value);
+
+        public static List<View> GetViewsOnSheet(this ViewSheet sheet) => ViewUtils.GetViewsOnSheet(sheet);
 
         public static Element GetParameterValueAsElement(this Element element, BuiltInParameter builtInParameter) =>
             ParameterUtilsAc.GetParameterValueAsElement(element, builtInParameter);

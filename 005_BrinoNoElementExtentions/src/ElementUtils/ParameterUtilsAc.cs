@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Globalization;
 using Autodesk.Revit.DB;
 
@@ -48,7 +49,7 @@ namespace BrinoNo.ElementUtils
             return element.Parameters;
         }
 
-        public static ForgeTypeId GetParameterGroupForgeId(Definition definition)
+        public static ForgeTypeId GetParameterGroupForgeId(this Definition definition)
         {
             if (definition == null) return new ForgeTypeId();
             return definition.GetGroupTypeId();
@@ -151,6 +152,40 @@ namespace BrinoNo.ElementUtils
             Parameter parameter = GetParameter(element, builtInParameter);
             if (parameter == null || parameter.StorageType != StorageType.ElementId) return null;
             return CollectorUtils.GetElement(element.Document, parameter.AsElementId());
+        }
+
+        public static Element GetParameterValueAsElement(Element element, string parameterName)
+        {
+            Parameter parameter = GetParameter(element, parameterName);
+            if (parameter == null || parameter.StorageType != StorageType.ElementId) return null;
+            return CollectorUtils.GetElement(element.Document, parameter.AsElementId());
+        }
+
+        /// <summary>
+        /// Copies every writable instance parameter of the source that the target has too, except
+        /// the built-in ones listed; a value the target refuses is skipped.
+        /// </summary>
+        public static void CopyAllInstanceParameters(Element source, Element target, int[] excludedBuiltInParameters)
+        {
+            foreach (Parameter parameter in ParametersSet(source))
+            {
+                if (parameter.Definition is InternalDefinition d && excludedBuiltInParameters != null && excludedBuiltInParameters.Contains((int)d.BuiltInParameter))
+                    continue;
+                Parameter targetParameter = target.get_Parameter(parameter.Definition);
+                if (targetParameter == null || targetParameter.IsReadOnly || !parameter.HasValue)
+                    continue;
+                try
+                {
+                    switch (parameter.StorageType)
+                    {
+                        case StorageType.String: targetParameter.Set(parameter.AsString()); break;
+                        case StorageType.Integer: targetParameter.Set(parameter.AsInteger()); break;
+                        case StorageType.Double: targetParameter.Set(parameter.AsDouble()); break;
+                        case StorageType.ElementId: targetParameter.Set(parameter.AsElementId()); break;
+                    }
+                }
+                catch (Autodesk.Revit.Exceptions.ArgumentException) { }
+            }
         }
 
         public static bool SetParameterValue(Element element, BuiltInParameter builtInParameter, object value) =>

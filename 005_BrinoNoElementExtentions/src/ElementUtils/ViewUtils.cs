@@ -14,6 +14,50 @@ namespace BrinoNo.ElementUtils
             return view.Document.GetElement(view.Duplicate(ViewDuplicateOption.WithDetailing)) as View;
         }
 
+        public static void HideElements(View view, ICollection<ElementId> elementIds)
+        {
+            view.HideElements(elementIds);
+        }
+
+        /// <summary>
+        /// Puts the view on the sheet in a viewport centred at the point.
+        /// </summary>
+        public static Viewport AddView(ViewSheet sheet, View view, UV point)
+        {
+            return Viewport.Create(sheet.Document, sheet.Id, view.Id, new XYZ(point.U, point.V, 0));
+        }
+
+        public static List<View> GetViewsOnSheet(ViewSheet sheet) => GetViewsOnSheet(sheet, ViewType.Undefined, null);
+
+        /// <summary>
+        /// The views of the sheet's viewports: of the given type (any for Undefined), leaving out
+        /// the types of typeFilter.
+        /// </summary>
+        public static List<View> GetViewsOnSheet(ViewSheet sheet, ViewType type, List<ViewType> typeFilter)
+        {
+            return new FilteredElementCollector(sheet.Document, sheet.Id).OfClass(typeof(Viewport)).Cast<Viewport>()
+                .Select(v => sheet.Document.GetElement(v.ViewId) as View)
+                .Where(v => v != null && (type == ViewType.Undefined || v.ViewType == type) && (typeFilter == null || !typeFilter.Contains(v.ViewType)))
+                .ToList();
+        }
+
+        public static ViewSheet NewViewSheet(Document document, ElementId titleBlockTypeId)
+        {
+            return ViewSheet.Create(document, titleBlockTypeId);
+        }
+
+        /// <summary>
+        /// A new plan of the family cut at the level, with the name given.
+        /// </summary>
+        public static ViewPlan NewViewPlan(Document document, string name, Level level, ViewFamily viewFamily)
+        {
+            ViewFamilyType type = new FilteredElementCollector(document).OfClass(typeof(ViewFamilyType)).Cast<ViewFamilyType>()
+                .First(t => t.ViewFamily == viewFamily);
+            ViewPlan plan = ViewPlan.Create(document, type.Id, level.Id);
+            plan.Name = name;
+            return plan;
+        }
+
         public static void UnHideElements(View view, List<Element> elements)
         {
             List<ElementId> ids = elements.Where(e => e != null && view.IsElementHidden(e.Id)).Select(e => e.Id).ToList();

@@ -40,5 +40,25 @@ namespace BrinoNo.Revit.Extentions.Utilities
             if (columns == null) return new List<string>();
             return columns.Where(c => table == null || !table.Columns.Contains(c)).ToList();
         }
+
+        /// <summary>
+        /// An empty list source for combo boxes: the stored Value and the Display text.
+        /// </summary>
+        public static DataTable GetDataTable4DataSource()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Value", typeof(string));
+            table.Columns.Add("Display", typeof(string));
+            return table;
+        }
+
+        /// <summary>
+        /// The valueColumn of the first row whose keyColumn holds the key; null when none does.
+        /// </summary>
+        public static object GetValueObject(this DataTable table, string keyColumn, string key, string valueColumn)
+        {
+            DataRow row = table?.Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToString(r[keyColumn], CultureInfo.InvariantCulture) == key);
+            return row?[valueColumn];
+        }
     }
 }

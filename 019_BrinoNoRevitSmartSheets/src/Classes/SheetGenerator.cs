@@ -116,7 +116,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
             var duplicated = new SheetInfo();
             duplicated.SheetName = this.SheetName;
             if (string.IsNullOrEmpty(lastSheetNumber))
-                lastSheetNumber = BrinoNo.Revit.Extentions.SheetManager.GetNewSheetNumber(this.SheetNumber);
+                lastSheetNumber = SheetManager.GetNewSheetNumber(this.SheetNumber);
             else
             {
                 var se = lastSheetNumber.EndNumber();
@@ -133,10 +133,10 @@ namespace BrinoNo.Revit.SmartSheets.Classes
                     lastSheetNumber = prefix + suffix;
                 }
 
-                lastSheetNumber = BrinoNo.Revit.Extentions.SheetManager.GetNewSheetNumber(lastSheetNumber);
+                lastSheetNumber = SheetManager.GetNewSheetNumber(lastSheetNumber);
             }
 
-            lastSheetNumber = BrinoNo.Revit.Extentions.SheetManager.GetNewSheetNumber(this.SheetNumber);
+            lastSheetNumber = SheetManager.GetNewSheetNumber(this.SheetNumber);
 
             duplicated.SheetNumber = lastSheetNumber;
 
@@ -206,8 +206,8 @@ namespace BrinoNo.Revit.SmartSheets.Classes
 
             foreach (var bip in TemplateViewports)
             {
-                var view = BrinoNo.Revit.Extentions.ViewManager.GetView(bip, viewsAll, true);
-                var vInfo = BrinoNo.Revit.Extentions.ViewManager.GetInfo(view);
+                var view = ViewManager.GetView(bip, viewsAll, true);
+                var vInfo = ViewManager.GetInfo(view);
                 if (vInfo != null)
                     dt.Rows.Add(bip.UniqueId, vInfo.DisplayName, bip);
 

@@ -82,7 +82,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
 
                     // The template viewport's box minimum is the sheet anchor. The result is the
                     // new viewport's box minimum, which is the point MoveVieport aligns.
-                    XYZ templSheetOrigin = templateViewport.BoundingBox[newSheet].Min;
+                    XYZ templSheetOrigin = templateViewport.get_BoundingBox(newSheet).Min;
                     Line templateViewVertical = LineUtils.NewLineUnbound(templateView.Origin, templateView.RightDirection);
                     Line newViewVertical = LineUtils.NewLineUnbound(newView.Origin, newView.RightDirection);
 

@@ -60,6 +60,11 @@ namespace BrinoNo.Revit.SmartSheets.Controllers
     private Bitmap _bmpBlueHover;
     private Bitmap _bmpDisabled;
 
+    public ViewportsController(string parametersFileName, string groupingFileName, List<ElementInfoCS> elements)
+      : base(parametersFileName, groupingFileName, elements)
+    {
+    }
+
     public void InitController(ref ElementBrowser elementBrowser)
     {
       _elementBrowser = elementBrowser;

@@ -21,7 +21,7 @@ using System.Windows.Media.Imaging;
 using MsBox = System.Windows.Forms.MessageBox;
 using MsBoxIcon = System.Windows.Forms.MessageBoxButtons;
 using MsBoxBut = System.Windows.Forms.MessageBoxIcon;
-using cGVS = GlobalConstantsSS;
+using cGVS = BrinoNo.Revit.SmartSheets.SmartSheetsConstants.GlobalConstantsSS;
 using cL = Ac.Mui.Localization;
 
 

@@ -14,6 +14,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
     using System.Windows.Forms;
     using BrinoNo.Revit.SmartSheets.Classes;
     using Ac.Mui;
+    using Color = System.Drawing.Color;
 
     /// <summary>
     /// Dialog that maps views onto new sheets. Each grid column after the first stands for one
@@ -221,7 +222,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                                     // Only NoAction views are unique in the grid. Duplicate
                                     // entries may appear in many cells, so they are not cleared
                                     // elsewhere.
-                                    if (((cell.Value is ViewInfo && cell.Value == info && info.Action == ViewInfo.ViewInfoAction.NoAction)
+                                    if (((cell.Value is ViewInfo && cell.Value == info && info.Action == ViewInfo.ViewInfoAction.None)
                                         || (cell.Value is string && object.Equals(cell.Value, info.DisplayName) && _views.ContainsKey((string)cell.Value)))
                                         && cell != dgMap.CurrentCell)
                                     {

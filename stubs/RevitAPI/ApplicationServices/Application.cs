@@ -18,6 +18,8 @@ namespace Autodesk.Revit.ApplicationServices
 
         public string SharedParametersFilename { get; set; } = string.Empty;
 
+        public ProductType Product { get; internal set; } = ProductType.Revit;
+
         /// <summary>
         /// The shared parameter file named by SharedParametersFilename; null when there is none.
         /// </summary>

@@ -74,6 +74,18 @@ namespace Autodesk.Revit.Creation
             return _document.AddElement(instance);
         }
 
+        /// <summary>
+        /// A tag of the room at the point of the view (the room given, else the one found there).
+        /// </summary>
+        public Autodesk.Revit.DB.Architecture.RoomTag NewRoomTag(LinkElementId roomId, UV point, ElementId viewId)
+        {
+            _document.CheckModifiable();
+            var location = new XYZ(point.U, point.V, 0);
+            var room = roomId != null ? _document.GetElement(roomId.HostElementId) as Autodesk.Revit.DB.Architecture.Room : _document.GetRoomAtPoint(location);
+            var tag = new Autodesk.Revit.DB.Architecture.RoomTag { OwnerViewId = viewId, RoomId = room?.Id ?? ElementId.InvalidElementId, Location = new LocationPoint(location) };
+            return _document.AddElement(tag);
+        }
+
         public ModelCurve NewModelCurve(Curve curve, SketchPlane sketchPlane)
         {
             if (curve == null || sketchPlane == null) throw new System.ArgumentNullException(curve == null ? nameof(curve) : nameof(sketchPlane));

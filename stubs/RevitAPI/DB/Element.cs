@@ -92,7 +92,25 @@ namespace Autodesk.Revit.DB
         {
             if (parameterId == BuiltInParameter.INVALID) return null;
             return _parameters.FirstOrDefault(p => p.Definition is InternalDefinition d && d.BuiltInParameter == parameterId)
-                ?? IdentityParameter(parameterId);
+                ?? IdentityParameter(parameterId) ?? BuiltInFallback(parameterId);
+        }
+
+        /// <summary>
+        /// The built-in parameters a kind of element reads from its own state (a view's sheet
+        /// number, a viewport's view name); null when it has none of that id.
+        /// </summary>
+        internal virtual Parameter BuiltInFallback(BuiltInParameter parameterId) => null;
+
+        /// <summary>
+        /// Refuses a value the element does not take, as Revit does (a sheet number in use).
+        /// </summary>
+        internal virtual void CheckParameterValue(Parameter parameter, object value) { }
+
+        internal Parameter ReadOnlyParameter(BuiltInParameter parameterId, string name, StorageType storage, object value)
+        {
+            var parameter = new Parameter(this, new InternalDefinition(name, parameterId, null, null), storage, true);
+            parameter.InitValue(value);
+            return parameter;
         }
 
         /// <summary>
@@ -129,9 +147,7 @@ namespace Autodesk.Revit.DB
                 default:
                     return null;
             }
-            var parameter = new Parameter(this, new InternalDefinition(parameterId.ToString(), parameterId, null, null), storage, true);
-            parameter.InitValue(value);
-            return parameter;
+            return ReadOnlyParameter(parameterId, parameterId.ToString(), storage, value);
         }
 
         public Parameter get_Parameter(Guid guid) => BoundParameters().FirstOrDefault(p => p.IsShared && p.GUID == guid);
@@ -163,7 +179,7 @@ namespace Autodesk.Revit.DB
             return reference.PlaneNormal == null ? BuildGeometry(new Options()).FirstOrDefault() : null;
         }
 
-        public BoundingBoxXYZ get_BoundingBox(View view)
+        public virtual BoundingBoxXYZ get_BoundingBox(View view)
         {
             List<XYZ> points = BuildGeometry(new Options()).SelectMany(GeometryPoints).ToList();
             if (points.Count == 0) return null;
@@ -207,6 +223,10 @@ namespace Autodesk.Revit.DB
         }
 
         public IList<Guid> GetEntitySchemaGuids() => _entities.Keys.ToList();
+
+        public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
+
+        public bool CanBeHidden(View view) => view != null && !(this is ElementType) && !(this is View);
 
         public ElementId GetTypeId() => _typeId;
 

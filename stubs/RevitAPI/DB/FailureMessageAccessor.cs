@@ -18,6 +18,10 @@ namespace Autodesk.Revit.DB
 
         internal List<ElementId> FailingElementIds { get; }
 
+        internal FailureDefinitionId DefinitionId { get; set; } = new FailureDefinitionId(System.Guid.Empty);
+
+        public FailureDefinitionId GetFailureDefinitionId() => DefinitionId;
+
         public FailureSeverity GetSeverity() => Severity;
 
         public string GetDescriptionText() => Description;

@@ -25,6 +25,11 @@ namespace Autodesk.Revit.DB
             if (failure.Severity == FailureSeverity.Warning) _messages.Remove(failure);
         }
 
+        /// <summary>
+        /// Takes the failure's default resolution: the failure is gone from the transaction.
+        /// </summary>
+        public void ResolveFailure(FailureMessageAccessor failure) => _messages.Remove(failure);
+
         public void DeleteAllWarnings() => _messages.RemoveAll(m => m.Severity == FailureSeverity.Warning);
 
         public FailureSeverity GetSeverity() => _messages.Count == 0 ? FailureSeverity.None : _messages.Max(m => m.Severity);

@@ -6,5 +6,11 @@ namespace Autodesk.Revit.DB
         internal Location() { }
 
         internal Element Owner { get; set; }
+
+        public bool Move(XYZ translation)
+        {
+            ElementTransformUtils.MoveElement(Owner.Document, Owner.Id, translation);
+            return true;
+        }
     }
 }

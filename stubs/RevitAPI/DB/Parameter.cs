@@ -118,6 +118,7 @@ namespace Autodesk.Revit.DB
             Document document = Element?.Document;
             document?.CheckModifiable();
             if (IsReadOnly) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The parameter is read-only.");
+            Element?.CheckParameterValue(this, value);
             object oldValue = _value;
             bool oldHasValue = _hasValue;
             _value = value;

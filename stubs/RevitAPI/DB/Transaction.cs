@@ -49,7 +49,7 @@ namespace Autodesk.Revit.DB
 
         public TransactionStatus Start()
         {
-            if (_status != TransactionStatus.Uninitialized)
+            if (_status == TransactionStatus.Started)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has already been started.");
             if (string.IsNullOrEmpty(_name))
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction does not have a valid name assigned.");
@@ -58,6 +58,7 @@ namespace Autodesk.Revit.DB
             if (_document.IsReadOnly)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is read-only.");
             _mark = _document.UndoMark;
+            _failureHandlingOptions = new FailureHandlingOptions();
             _document.ActiveTransaction = this;
             _status = TransactionStatus.Started;
             return _status;

@@ -1,4 +1,7 @@
 // Stand-in for Revit's Autodesk.Revit.DB.View: a view with its type, scale, level and orientation.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class View : Element
@@ -52,6 +55,84 @@ namespace Autodesk.Revit.DB
 
         public bool CropBoxActive { get; set; }
 
+        public bool CropBoxVisible { get; set; }
+
+        /// <summary>
+        /// The crop region on paper (model extent divided by the scale), around the view origin.
+        /// </summary>
+        public BoundingBoxUV Outline => new BoundingBoxUV(CropBox.Min.X / Scale, CropBox.Min.Y / Scale, CropBox.Max.X / Scale, CropBox.Max.Y / Scale);
+
+        public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
+
+        public virtual ElementId AssociatedAssemblyInstanceId { get; internal set; } = ElementId.InvalidElementId;
+
+        public ViewDetailLevel DetailLevel
+        {
+            get => (ViewDetailLevel)get_Parameter(BuiltInParameter.VIEW_DETAIL_LEVEL).AsInteger();
+            set => get_Parameter(BuiltInParameter.VIEW_DETAIL_LEVEL).Set((int)value);
+        }
+
+        public ViewDiscipline Discipline
+        {
+            get => (ViewDiscipline)get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).AsInteger();
+            set => get_Parameter(BuiltInParameter.VIEW_DISCIPLINE).Set((int)value);
+        }
+
+        internal ElementId PrimaryViewId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetPrimaryViewId() => PrimaryViewId;
+
+        public ICollection<ElementId> GetDependentViewIds() =>
+            Document.AllElements.OfType<View>().Where(v => v.PrimaryViewId == Id).Select(v => v.Id).ToList();
+
+        /// <summary>
+        /// The viewport (or schedule instance) that shows this view on a sheet; null when it is on
+        /// none.
+        /// </summary>
+        internal Element Placement =>
+            Document?.AllElements.FirstOrDefault(e => e is Viewport vp && vp.ViewId == Id || e is ScheduleSheetInstance s && s.ScheduleId == Id);
+
+        internal ViewSheet PlacementSheet => Placement == null ? null : Document.GetElement(Placement.OwnerViewId) as ViewSheet;
+
+        /// <summary>
+        /// The view's own data as Revit's built-in parameters: name, type and where it is placed
+        /// (read-only, "---" when on no sheet); the title on sheet, detail level, discipline and
+        /// style are kept on the view from their first use.
+        /// </summary>
+        internal override Parameter BuiltInFallback(BuiltInParameter parameterId)
+        {
+            ViewSheet sheet = PlacementSheet;
+            switch (parameterId)
+            {
+                case BuiltInParameter.VIEW_NAME:
+                    return ReadOnlyParameter(parameterId, "View Name", StorageType.String, Name);
+                case BuiltInParameter.VIEW_TYPE:
+                    return ReadOnlyParameter(parameterId, "View Type", StorageType.String, ViewType.ToString());
+                case BuiltInParameter.VIEWER_SHEET_NUMBER:
+                case BuiltInParameter.VIEWPORT_SHEET_NUMBER:
+                    return ReadOnlyParameter(parameterId, "Sheet Number", StorageType.String, sheet?.SheetNumber ?? "---");
+                case BuiltInParameter.VIEWER_SHEET_NAME:
+                    return ReadOnlyParameter(parameterId, "Sheet Name", StorageType.String, sheet?.Name ?? "---");
+                case BuiltInParameter.VIEWER_DETAIL_NUMBER:
+                case BuiltInParameter.VIEWPORT_DETAIL_NUMBER:
+                    return ReadOnlyParameter(parameterId, "Detail Number", StorageType.String,
+                        Placement?.get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER)?.AsString() ?? string.Empty);
+                case BuiltInParameter.VIEW_DESCRIPTION:
+                    return Kept(parameterId, "Title on Sheet", StorageType.String, string.Empty);
+                case BuiltInParameter.VIEW_DETAIL_LEVEL:
+                    return Kept(parameterId, "Detail Level", StorageType.Integer, (int)ViewDetailLevel.Coarse);
+                case BuiltInParameter.VIEW_DISCIPLINE:
+                    return Kept(parameterId, "Discipline", StorageType.Integer, (int)ViewDiscipline.Architectural);
+                case BuiltInParameter.MODEL_GRAPHICS_STYLE:
+                    return Kept(parameterId, "Visual Style", StorageType.Integer, 1);
+                default:
+                    return null;
+            }
+        }
+
+        private Parameter Kept(BuiltInParameter parameterId, string name, StorageType storage, object value) =>
+            AddParameter(new InternalDefinition(name, parameterId, null, null), storage, value);
+
         private readonly System.Collections.Generic.HashSet<ElementId> _hidden = new System.Collections.Generic.HashSet<ElementId>();
 
         /// <summary>
@@ -70,7 +151,15 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public bool CanViewBeDuplicated(ViewDuplicateOption option) => !IsTemplate && option != ViewDuplicateOption.AsDependent;
+        /// <summary>
+        /// Plans, sections, elevations and details take dependents; a dependent's dependent copy
+        /// is one more dependent of its primary view. Sheets are not duplicated.
+        /// </summary>
+        public bool CanViewBeDuplicated(ViewDuplicateOption option) =>
+            !IsTemplate && !(this is ViewSheet) && (option != ViewDuplicateOption.AsDependent || DependentTypes.Contains(ViewType));
+
+        private static readonly ViewType[] DependentTypes =
+            { ViewType.FloorPlan, ViewType.CeilingPlan, ViewType.AreaPlan, ViewType.EngineeringPlan, ViewType.Section, ViewType.Elevation, ViewType.Detail };
 
         /// <summary>
         /// A new view with the same settings named "&lt;name&gt; Copy N"; WithDetailing also copies
@@ -85,6 +174,8 @@ namespace Autodesk.Revit.DB
             int n = 1;
             while (System.Linq.Enumerable.Any(Document.AllElements, e => e is View v && v.Name == Name + " Copy " + n)) n++;
             copy.SetNameInternal(Name + " Copy " + n);
+            if (duplicateOption == ViewDuplicateOption.AsDependent)
+                copy.PrimaryViewId = PrimaryViewId != ElementId.InvalidElementId ? PrimaryViewId : Id;
             if (duplicateOption == ViewDuplicateOption.WithDetailing)
                 foreach (Element owned in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Document.AllElements, e => e.OwnerViewId == Id)))
                     ElementTransformUtils.Copy(owned, Document, null, copy.Id);
@@ -124,6 +215,11 @@ namespace Autodesk.Revit.DB
             UpDirection = source.UpDirection;
             RightDirection = source.RightDirection;
             _scale = source._scale;
+            CropBox = source.CropBox;
+            CropBoxActive = source.CropBoxActive;
+            CropBoxVisible = source.CropBoxVisible;
+            ViewTemplateId = source.ViewTemplateId;
+            AssociatedAssemblyInstanceId = source.AssociatedAssemblyInstanceId;
         }
 
         internal virtual bool ShowsElement(Element element) =>

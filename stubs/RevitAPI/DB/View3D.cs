@@ -8,5 +8,7 @@ namespace Autodesk.Revit.DB
             ViewType = ViewType.ThreeD;
             ViewDirection = new XYZ(-1, 1, -1).Normalize();
         }
+
+        public bool IsPerspective { get; internal set; }
     }
 }

@@ -23,7 +23,14 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         protected ToolStripMenuItem miCalculateValue;
         protected ToolStripMenuItem miPaste;
 
-        protected UIApplication uiApp;
+        public UIApplication uiApp;
+
+        /// <summary>
+        /// Parameters with these names get no column.
+        /// </summary>
+        public HashSet<string> HiddenParameters = new HashSet<string>();
+
+        public bool AddBidGoupingParameters = true;
         protected HashSet<ElementInfoCS> selectedElements = new HashSet<ElementInfoCS>();
         protected List<Category> _selectedCategories = new List<Category>();
         protected Dictionary<string, ParameterInfo> allParameters = new Dictionary<string, ParameterInfo>();
@@ -36,6 +43,12 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         protected DataTable _dataTable;
         protected BidBrowserControler controler = new ElementInfoControler();
         protected string parametersFileName;
+
+        public BidBrowserControler Controler
+        {
+            get => controler;
+            set => controler = value;
+        }
 
         public ElementBrowser()
         {
@@ -83,10 +96,34 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
                 return false;
             var table = new ElementsToDataTable(false);
             _dataTable = table.BuildTableBySelectedParametersWithAllParametersExtraction(_allElements, _selectedParametersInfoList, hiddenColumns,
-                new HashSet<string>(), ref allParameters, ref commonParameters, allDocuments, true, true, ref groupingParameters);
+                HiddenParameters, ref allParameters, ref commonParameters, allDocuments, true, true, ref groupingParameters);
             AddSpecialColumns();
+            (controler as Interfaces.IBidBrowserDataProceeder)?.PrepareBidBrowserData(_dataTable, ref allParameters);
             bidBrowser.Init(uiApp, _dataTable, selectedParameters, controler, false);
             return true;
+        }
+
+        /// <summary>
+        /// With no columns chosen, every column of the table but the element's shows.
+        /// </summary>
+        public void ShowAllColumnsIfNoneSelected()
+        {
+            if (selectedParameters.Count > 0 || _dataTable == null)
+                return;
+            List<string> columns = _dataTable.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(n => n != ElementsToDataTable.ElementColumnName).ToList();
+            bidBrowser.Init(uiApp, _dataTable, columns, controler, true);
+        }
+
+        /// <summary>
+        /// Gives the grid's layout a second column, beside the grid, for a tool's own buttons.
+        /// </summary>
+        public void AddSideColumn()
+        {
+            TableLayoutPanel layout = bidBrowser.tableLayoutPanelGrid;
+            layout.ColumnCount = 2;
+            layout.ColumnStyles.Clear();
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
         }
 
         protected virtual bool InitFromEmptySelection(List<Document> allDocuments, ref List<ElementInfoCS> elements)
@@ -116,14 +153,54 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         /// </summary>
         public List<ElementInfoCS> GetCurrentGridViewRows()
         {
-            return bidBrowser.dataGridView.Rows.Cast<DataGridViewRow>()
-                .Where(r => r.Visible)
+            return ElementsOf(bidBrowser.dataGridView.Rows.Cast<DataGridViewRow>().Where(r => r.Visible));
+        }
+
+        private static List<ElementInfoCS> ElementsOf(IEnumerable<DataGridViewRow> rows)
+        {
+            return rows
                 .Select(r => (r.DataBoundItem as DataRowView)?.Row)
                 .Where(r => r != null && r.Table.Columns.Contains(ElementsToDataTable.ElementColumnName))
                 .Select(r => r[ElementsToDataTable.ElementColumnName] as ElementInfoCS)
                 .Where(e => e != null)
                 .ToList();
         }
+
+        /// <summary>
+        /// The visible rows that hold a selected cell, in grid order.
+        /// </summary>
+        public List<DataGridViewRow> GetSelectedRows()
+        {
+            return bidBrowser.dataGridView.SelectedCells.Cast<DataGridViewCell>()
+                .Select(c => c.OwningRow)
+                .Concat(bidBrowser.dataGridView.SelectedRows.Cast<DataGridViewRow>())
+                .Where(r => r.Visible)
+                .Distinct()
+                .OrderBy(r => r.Index)
+                .ToList();
+        }
+
+        /// <summary>
+        /// The columns that hold a selected cell, in display order.
+        /// </summary>
+        public List<DataGridViewColumn> GetSelectedColumns()
+        {
+            return bidBrowser.dataGridView.SelectedCells.Cast<DataGridViewCell>()
+                .Select(c => c.OwningColumn)
+                .Distinct()
+                .OrderBy(c => c.DisplayIndex)
+                .ToList();
+        }
+
+        /// <summary>
+        /// The elements of the selected rows.
+        /// </summary>
+        public List<ElementInfoCS> GetSelectedElementInfoCSList()
+        {
+            return ElementsOf(GetSelectedRows());
+        }
+
+        public HashSet<ElementInfoCS> GetSelectedElementInfoCSs() => new HashSet<ElementInfoCS>(GetSelectedElementInfoCSList());
 
         /// <summary>
         /// Makes sure every selected parameter has a column, even one no element has.

@@ -13,7 +13,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
         /// Opens the form with its top left corner at the mouse pointer, moved back inside the
         /// working area of the screen the pointer is on.
         /// </summary>
-        public static void SetFormLocationByMouse(Form form)
+        public static void SetFormLocationByMouse(this Form form)
         {
             Point mouse = Cursor.Position;
             Rectangle area = Screen.FromPoint(mouse).WorkingArea;

@@ -14,6 +14,18 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
     {
         public DataGridView dataGrid;
         public Label _msg;
+
+        /// <summary>
+        /// The row below the grid holding the count text (column 0) and a tool's own controls.
+        /// </summary>
+        public TableLayoutPanel tableLayoutPanelContainer;
+
+        public TableLayoutPanel TableLayoutPanel1;
+
+        /// <summary>
+        /// The text before the selected row count; with it the count reads "text - n".
+        /// </summary>
+        public string _rowsSelected;
         private readonly Button _buttonOK;
         private readonly Button _buttonCancel;
 
@@ -67,7 +79,9 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
                 SelectionMode = selectionMode, ReadOnly = true, AutoGenerateColumns = true,
             };
             dataGrid.BindingContext = new BindingContext();
-            _msg = new Label { Name = "_msg", Dock = DockStyle.Top, AutoSize = true };
+            _msg = new Label { Name = "_msg", Anchor = AnchorStyles.Left, AutoSize = true };
+            tableLayoutPanelContainer = new TableLayoutPanel { Name = "tableLayoutPanelContainer", Dock = DockStyle.Top, AutoSize = true, ColumnCount = 3, RowCount = 1 };
+            tableLayoutPanelContainer.Controls.Add(_msg, 0, 0);
             _selectionExplanation = new Label
             {
                 Name = "labelSelectionExplanation", Dock = DockStyle.Top, AutoSize = true,
@@ -75,13 +89,13 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
             };
             _buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right };
             _buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(_buttonCancel);
-            buttons.Controls.Add(_buttonOK);
+            TableLayoutPanel1 = new TableLayoutPanel { Name = "TableLayoutPanel1", Dock = DockStyle.Bottom, AutoSize = true, ColumnCount = 2, RowCount = 1 };
+            TableLayoutPanel1.Controls.Add(_buttonOK, 0, 0);
+            TableLayoutPanel1.Controls.Add(_buttonCancel, 1, 0);
             Controls.Add(dataGrid);
-            Controls.Add(_msg);
+            Controls.Add(tableLayoutPanelContainer);
             Controls.Add(_selectionExplanation);
-            Controls.Add(buttons);
+            Controls.Add(TableLayoutPanel1);
             AcceptButton = _buttonOK;
             CancelButton = _buttonCancel;
             dataGrid.DataSource = dataView;
@@ -113,7 +127,9 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
                 SetStatisticsEvent(this, EventArgs.Empty);
                 return;
             }
-            if (ItemsCount > 0 || !string.IsNullOrEmpty(FormatedMessage))
+            if (_rowsSelected != null)
+                _msg.Text = _rowsSelected + " - " + dataGrid.SelectedRows.Count;
+            else if (ItemsCount > 0 || !string.IsNullOrEmpty(FormatedMessage))
                 _msg.Text = string.Format(FormatedMessage ?? "{0} / {1}", dataGrid.SelectedRows.Count, ItemsCount > 0 ? ItemsCount : dataGrid.Rows.Count);
         }
     }
