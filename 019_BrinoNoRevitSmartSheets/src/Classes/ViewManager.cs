@@ -907,10 +907,8 @@ namespace BrinoNo.Revit.SmartSheets.Classes
 
             if (paramNumber != null && paramName != null)
             {
-                // Key example: detail number "3" and name "Plan A" give "3 : Plan A". With an
-                // assembly named "Asm1" it becomes "Asm1 : 3 : Plan A". A view is found only when
-                // the dictionary uses the same key form.
-                viewName = paramViewportSheetNumber.AsString() + " : " + paramName.AsString();
+                // The key is the display name of the viewport's view, as the dictionary is keyed.
+                viewName = GetInfo(GetView1(viewPort)).DisplayName;
 
                 if (paramAssociatedViewSheetAssemblyNumber != null)
                 {

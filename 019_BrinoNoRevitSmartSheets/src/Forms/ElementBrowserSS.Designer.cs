@@ -389,8 +389,6 @@ namespace BrinoNo.Revit.SmartSheets.Forms
             Logger.Init(false, false,false);
             SheetManager.Silent = true;
             SheetManager.Logging = true;
-            var sub = new SubTransaction(uiApp.ActiveUIDocument.Document);
-            sub.Start();
             DialogResult result = System.Windows.Forms.DialogResult.Cancel;
             if (mode == SheetManager.SheetsCreationMode.AllViews)
             {
@@ -406,7 +404,6 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                 Logger.Dispose();                
                 SheetManager.Silent = false;
                 SheetManager.Logging = false;
-                sub.Commit();
                 uiApp.ActiveUIDocument.Document.Regenerate();
                 var form = FindForm() as FormManageSheeets;
                 if (form != null)
@@ -420,7 +417,6 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                 Logger.Dispose();
                 SheetManager.Silent = false;
                 SheetManager.Logging = false;
-                sub.RollBack();
             }
         }
 

@@ -72,8 +72,8 @@ namespace BrinoNo.Revit.SmartSheets.Forms
         public DialogResult ShowDialog(bool refreshDataNeeded) => base.ShowDialog();
 
         /// <summary>
-        /// Fills the browser with the sheets, every column shown when none was chosen, and writes
-        /// each value typed into a parameter column to the sheet.
+        /// Fills the browser with the sheets, every column shown when none was chosen; cells are
+        /// picked one by one and a value typed into a parameter column is written to the sheet.
         /// </summary>
         internal static bool ShowElements(ElementBrowser browser, UIApplication uiApp, List<Document> allDocuments, List<ElementInfoCS> elements, HashSet<ElementInfoCS> selectedElements)
         {
@@ -82,6 +82,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                 return false;
             browser.ShowAllColumnsIfNoneSelected();
             DataGridView grid = browser.bidBrowser.dataGridView;
+            grid.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
             grid.CellValueChanged += (s, e) =>
             {
                 if (e.RowIndex < 0 || e.ColumnIndex < 0)

@@ -165,6 +165,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
             dgMap.Rows[0].ReadOnly = true;
             dgMap.Columns[0].ReadOnly = true;
             dgMap.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            dgMap.BindingContext[_data].Position = 1;
             dgMap.Rows[0].Visible = false;
         }
 
