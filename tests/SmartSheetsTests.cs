@@ -71,6 +71,16 @@ namespace BrinoNo.Tests
                 return sheet;
             }
 
+            public void Change(Action change)
+            {
+                using (var t = new Transaction(Doc, "Change"))
+                {
+                    t.Start();
+                    change();
+                    t.Commit();
+                }
+            }
+
             public List<string> Run(string action, out Result result, params Action<Form>[] answers)
             {
                 SmartSheetsCore.uiApp = UiApp;
@@ -146,6 +156,17 @@ namespace BrinoNo.Tests
             SelectRows(((FormShowData)f).dataGrid, r => names.Contains(((ViewInfo)r.Cells["ViewInfo"].Value).Name));
             Ok(f);
         };
+
+        [Fact]
+        public void LicenceRefusesTheSheetCommandsAndTellsTheUser()
+        {
+            var model = new SheetsModel();
+            List<string> shown = null;
+            string output = CaptureConsole(() => shown = AnswerDialogs(() => new BrinoNo.Revit.SmartSheets.Commands.cManageSheets().Start(model.UiApp)));
+
+            Assert.Empty(shown);
+            Assert.Contains("licence", output);
+        }
 
         [Fact]
         public void NewSheetsFromTheTemplateGetTheChosenViewsWhereTheTemplateHasItsViews()
@@ -252,17 +273,15 @@ namespace BrinoNo.Tests
         public void SheetsAreNamedAfterTheirViewAndTheScaleColumnListsTheViewScales()
         {
             var model = new SheetsModel();
-            ViewSheet single;
-            using (var t = new Transaction(model.Doc, "Sheet"))
+            ViewSheet single = null;
+            model.Change(() =>
             {
-                t.Start();
                 single = model.NewSheet("A103", "Unnamed");
                 Viewport.Create(model.Doc, single.Id, model.Plans[2].Id, new XYZ(1, 1, 0));
                 model.Plans[1].Scale = 50;
                 foreach (ViewSheet sheet in new[] { model.Template, single })
                     sheet.AddParameter(new InternalDefinition("Scales", BuiltInParameter.INVALID, null, null), StorageType.String, string.Empty);
-                t.Commit();
-            }
+            });
             List<string> shown = model.Run("cManageSheets", out Result result,
                 SheetsTool("buttonRenameByView", model.Template, single),
                 f =>
@@ -284,12 +303,7 @@ namespace BrinoNo.Tests
         public void ViewportsArePlacedOnAnExistingSheetAsCopiesOfTheirViews()
         {
             var model = new SheetsModel();
-            using (var t = new Transaction(model.Doc, "Sheet"))
-            {
-                t.Start();
-                model.NewSheet("A105", "Empty");
-                t.Commit();
-            }
+            model.Change(() => model.NewSheet("A105", "Empty"));
             List<string> shown = model.Run("cManageViewports", out Result result,
                 ViewportsTool("buttonPlaceOnExistingSheets", model.Plans[1]),
                 Ok,
@@ -311,12 +325,7 @@ namespace BrinoNo.Tests
         public void NewViewportsGoOnTheSheetChosenForEachView()
         {
             var model = new SheetsModel();
-            using (var t = new Transaction(model.Doc, "Sheet"))
-            {
-                t.Start();
-                model.NewSheet("A105", "Empty");
-                t.Commit();
-            }
+            model.Change(() => model.NewSheet("A105", "Empty"));
             List<string> shown = model.Run("cManageViewports", out Result result,
                 ViewportsTool("buttonPlaceNewViewports", model.Plans[0]),
                 Ok,
@@ -382,12 +391,7 @@ namespace BrinoNo.Tests
         public void ANewSheetTakesTheNextFreeNumberAndAPlacedViewIsDuplicatedForIt()
         {
             var model = new SheetsModel();
-            using (var t = new Transaction(model.Doc, "Sheet"))
-            {
-                t.Start();
-                model.NewSheet("A102", "Sections");
-                t.Commit();
-            }
+            model.Change(() => model.NewSheet("A102", "Sections"));
             List<string> shown = model.Run("cManageSheets", out Result result,
                 SheetsTool("buttonCreateNewSheets", model.Template),
                 f =>

@@ -1,17 +1,7 @@
-using BrinoNo.Global;
-using BrinoNo.Revit.SmartSheets.Commands;
-using BrinoNo.Revit.SmartSheets.Core;
-using BrinoNo.Revit.SmartSheets.Forms;
-using BrinoNo.Revit.SmartSheets.Forms.UserControls;
-using BrinoNo.Utilities;
-using BrinoNo.Utilities.DataGridViewUtils;
 using Ac.AppApi.Controllers.Interfaces;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;
-using Ac.Mui;
-using Ac.Mui.Utils;
 using cL = Ac.Mui.Localization;
 
 namespace BrinoNo.Revit.SmartSheets.Commands
@@ -37,6 +27,6 @@ namespace BrinoNo.Revit.SmartSheets.Commands
             core.actionParam = "";
             core.Start();
             return core.Result;
-        }     
+        }
     }
 }

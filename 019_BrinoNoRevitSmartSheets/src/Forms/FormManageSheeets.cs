@@ -9,6 +9,7 @@ using BrinoNo.ElementExtentions;
 using BrinoNo.ElementUtils;
 using BrinoNo.Global;
 using BrinoNo.Revit.Extentions.Common.Controls;
+using BrinoNo.Revit.Extentions.Common.Forms;
 using Ac.Mui;
 
 namespace BrinoNo.Revit.SmartSheets.Forms
@@ -30,13 +31,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
             Text = Localization.GetString("FormManageSheeets");
             Size = new Size(900, 560);
             StartPosition = FormStartPosition.CenterScreen;
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(buttonCancel);
-            buttons.Controls.Add(buttonOK);
-            Controls.Add(buttons);
-            CancelButton = buttonCancel;
+            DialogButtons.Add(this);
         }
 
         public DialogResult ShowDialog(List<Document> allDocuments, List<ElementInfoCS> elements, HashSet<ElementInfoCS> selectedElements)

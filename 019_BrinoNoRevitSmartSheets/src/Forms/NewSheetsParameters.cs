@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.ElementExtentions;
 using BrinoNo.Revit.Extentions.Common.Controls;
+using BrinoNo.Revit.Extentions.Common.Forms;
 using BrinoNo.Revit.SmartSheets.Classes;
 using Ac.Mui;
 
@@ -26,15 +27,8 @@ namespace BrinoNo.Revit.SmartSheets.Forms
             Size = new Size(800, 420);
             StartPosition = FormStartPosition.CenterScreen;
             elementBrowser = new ElementBrowser { Dock = DockStyle.Fill };
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(buttonCancel);
-            buttons.Controls.Add(buttonOK);
             Controls.Add(elementBrowser);
-            Controls.Add(buttons);
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
+            DialogButtons.Add(this);
         }
 
         public DialogResult ShowDialog(List<Document> allDocuments, List<ElementInfoCS> newSheets, HashSet<ElementInfoCS> selectedSheets)

@@ -28,14 +28,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls
             Size = new Size(900, 520);
             StartPosition = FormStartPosition.CenterScreen;
             elementBrowser = new ElementBrowser { Dock = DockStyle.Fill, Controler = controller };
-            var buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK };
-            var buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(buttonCancel);
-            buttons.Controls.Add(buttonOK);
             Controls.Add(elementBrowser);
-            Controls.Add(buttons);
-            CancelButton = buttonCancel;
+            Forms.DialogButtons.Add(this);
             FormClosing += (s, e) =>
             {
                 if (ExitCode == FormExitCodes.EC_NORMAL)

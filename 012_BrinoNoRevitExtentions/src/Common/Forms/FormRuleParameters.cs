@@ -12,8 +12,6 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
     public class FormRuleParameters : Form
     {
         public DataGridView dgData;
-        private readonly Button _buttonOK;
-        private readonly Button _buttonCancel;
 
         public RuleParameterSet ParameterSet { get; }
 
@@ -45,15 +43,8 @@ namespace BrinoNo.Revit.Extentions.Common.Forms
             }
             if (ParameterSet.CaptionWidth > 10)
                 dgData.Columns["Caption"].Width = ParameterSet.CaptionWidth;
-            _buttonOK = new Button { Name = "buttonOK", Text = "OK", DialogResult = DialogResult.OK };
-            _buttonCancel = new Button { Name = "buttonCancel", Text = "Cancel", DialogResult = DialogResult.Cancel };
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(_buttonCancel);
-            buttons.Controls.Add(_buttonOK);
             Controls.Add(dgData);
-            Controls.Add(buttons);
-            AcceptButton = _buttonOK;
-            CancelButton = _buttonCancel;
+            DialogButtons.Add(this);
             FormClosing += (s, e) =>
             {
                 if (DialogResult == DialogResult.OK)
