@@ -77,15 +77,16 @@ namespace Autodesk.Revit.Creation
         }
 
         /// <summary>
-        /// A tag of the first loaded room tag type at the point, on the room's level; Revit refuses
-        /// without a room tag type.
+        /// A tag of the first loaded room tag type at the point, on the room's level (the room given,
+        /// else the one found at the point); Revit refuses without a room tag type.
         /// </summary>
         public Autodesk.Revit.DB.Architecture.RoomTag NewRoomTag(LinkElementId roomId, UV point, ElementId viewId)
         {
             _document.CheckModifiable();
-            if (roomId == null || point == null || viewId == null)
-                throw new System.ArgumentNullException(roomId == null ? nameof(roomId) : point == null ? nameof(point) : nameof(viewId));
-            if (!(_document.GetElement(roomId.HostElementId) is Autodesk.Revit.DB.Architecture.Room room))
+            if (point == null || viewId == null)
+                throw new System.ArgumentNullException(point == null ? nameof(point) : nameof(viewId));
+            var room = roomId != null ? _document.GetElement(roomId.HostElementId) as Autodesk.Revit.DB.Architecture.Room : _document.GetRoomAtPoint(new XYZ(point.U, point.V, 0));
+            if (room == null)
                 throw new Autodesk.Revit.Exceptions.ArgumentException("roomId is not a room.", nameof(roomId));
             if (!(_document.GetElement(viewId) is View))
                 throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is not a view.", nameof(viewId));

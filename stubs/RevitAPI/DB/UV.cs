@@ -3,6 +3,8 @@ namespace Autodesk.Revit.DB
 {
     public class UV
     {
+        public UV() { }
+
         public UV(double u, double v)
         {
             U = u;
@@ -12,5 +14,7 @@ namespace Autodesk.Revit.DB
         public double U { get; }
 
         public double V { get; }
+
+        public override string ToString() => "(" + U + ", " + V + ")";
     }
 }

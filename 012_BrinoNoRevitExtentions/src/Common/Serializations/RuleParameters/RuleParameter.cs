@@ -31,6 +31,12 @@ namespace BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters
             DataType = Type.GetType(ValueType) ?? typeof(string);
         }
 
+        public void SetDataType(Type type)
+        {
+            ValueType = type.FullName;
+            DataType = type;
+        }
+
         /// <summary>
         /// Replaces the cell with a drop-down that shows the choices and holds their keys.
         /// </summary>
