@@ -224,9 +224,10 @@ namespace BrinoNo.Tests
             var model = new Model();
             InsertElementsControl panel = model.OpenPanel(model.Windows.Take(1), out DataGridView elements);
 
-            string shown = CaptureConsole(() => panel.Controler.Insert2Model(ref elements));
+            var said = new List<string>();
+            CaptureConsole(() => AnswerDialogs(() => panel.Controler.Insert2Model(ref elements), Note(said)));
 
-            Assert.Contains("messageNoElementsSelected", shown);
+            Assert.Contains(said, s => s.Contains("messageNoElementsSelected"));
             Assert.False(model.Doc.IsModifiable);
         }
 
@@ -237,10 +238,11 @@ namespace BrinoNo.Tests
             InsertElementsControl panel = model.OpenPanel(model.Windows.Take(1), out DataGridView elements);
             panel.Controler.AfterSelect(ExpandToType(panel, "Windows"));
 
-            string shown = CaptureConsole(() => panel.Controler.Add1());
+            var said = new List<string>();
+            CaptureConsole(() => AnswerDialogs(panel.Controler.Add1, Note(said)));
 
             Assert.Equal(0, panel.dataGridViewSelectedComponents.Rows.Count);
-            Assert.Contains("labeNoRules", shown);
+            Assert.Contains(said, s => s.Contains("labeNoRules"));
         }
     }
 }

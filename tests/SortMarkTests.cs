@@ -174,17 +174,19 @@ namespace BrinoNo.Tests
             var doors = Model(() => new[] { Door("L1"), Door("L2"), Door("L1") });
             _uiApp.ActiveUIDocument.Selection.SetElementIds(doors.Select(d => d.Id).ToList());
 
-            Assert.Equal(Result.Succeeded, Run("cSortElements", Choose("Comments"), Ok));
+            var said = new List<string>();
+            Assert.Equal(Result.Succeeded, Run("cSortElements", Choose("Comments"), Ok, Note(said)));
 
             Assert.Equal(new[] { "1", "2", "3" }, doors.Select(d => Text(d, "Comments")).ToArray());
-            Assert.Contains("3 elements of category 'Doors' were written to parameter 'Comments'", Shown);
+            Assert.Contains(said, s => s.Contains("3 elements of category 'Doors' were written to parameter 'Comments'"));
         }
 
         [Fact]
         public void RoomsAreNumberedAndAnEmptyCategoryIsRefused()
         {
-            Assert.Equal(Result.Cancelled, Run("cSortRooms"));
-            Assert.Contains("The model has no elements of this category.", Shown);
+            var said = new List<string>();
+            Assert.Equal(Result.Cancelled, Run("cSortRooms", Note(said)));
+            Assert.Contains(said, s => s.Contains("The model has no elements of this category."));
 
             var rooms = Model(() => Enumerable.Range(0, 2).Select(i =>
             {
@@ -331,7 +333,8 @@ namespace BrinoNo.Tests
             Selection.Picks.Enqueue(new[] { doors[2].Id });
             window.StartMarkingCommand.Execute(null);
             Assert.Equal("", Text(doors[1], "Comments"));
-            CaptureConsole(() => _uiApp.RaiseIdling());
+            var said = new List<string>();
+            CaptureConsole(() => AnswerDialogs(_uiApp.RaiseIdling, Note(said)));
 
             Assert.Equal(new[] { "L1-1", "L2-1", "L1-2", "" }, doors.Select(d => Text(d, "Comments")).ToArray());
             Assert.Equal(new[] { "L1-1", "L1-2", "L2-1" }, window.MarkedElements.Select(m => m.Mark).OrderBy(m => m).ToArray());
@@ -341,12 +344,12 @@ namespace BrinoNo.Tests
 
             // A later session goes on from the stored numbers of the group; an element already
             // numbered under that record is passed over, and Esc at the pick ends with nothing marked.
-            CaptureConsole(() => MarkingWindow(doors[3]).StartMarking());
+            CaptureConsole(() => AnswerDialogs(() => MarkingWindow(doors[3]).StartMarking(), Note(said)));
             Assert.Equal("L1-3", Text(doors[3], "Comments"));
-            string shown = CaptureConsole(() => MarkingWindow(doors[1]).StartMarking());
+            string shown = CaptureConsole(() => AnswerDialogs(() => MarkingWindow(doors[1]).StartMarking(), Note(said)));
             Assert.Equal("L2-1", Text(doors[1], "Comments"));
             Assert.Contains("Esc", shown);
-            Assert.Contains("0 elements of category 'Doors' were processed.", shown);
+            Assert.Contains("0 elements of category 'Doors' were processed.", said.Last());
         }
 
         [Fact]
@@ -369,7 +372,7 @@ namespace BrinoNo.Tests
             Assert.True(QrBarcodeDataProvider.ConstructImageParameterFilter().Belongs(doors[0]));
             QrBarcodeManager manager = data.ConvertQrBarcodeConfigToParamInfo(config);
             bool done = false;
-            Model(() => done = manager.GenerateQrBarcodes(data.CachedCategoryAndElements[BuiltInCategory.OST_Doors].Elements));
+            AnswerDialogs(() => Model(() => done = manager.GenerateQrBarcodes(data.CachedCategoryAndElements[BuiltInCategory.OST_Doors].Elements)), Ok);
 
             Assert.True(done);
             var images = doors.Select(d => _doc.GetElement(d.LookupParameter("Code").AsElementId()) as ImageType).ToArray();
