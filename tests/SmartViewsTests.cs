@@ -34,6 +34,21 @@ namespace BrinoNo.Tests
     {
         private readonly string _settings = Path.Combine(Path.GetTempPath(), "BrinoNoTests-" + Guid.NewGuid().ToString("N"));
         private readonly string _xdgConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        /// <summary>
+        /// The settings the tool's start changes for the whole session, restored after each test.
+        /// </summary>
+        private static readonly string[] SessionKeys =
+        {
+            "ApplicationData_ProductDOC2", "ApplicationData_SubProductDOC2", "ApplicationData_SubProductDOC2_HACK", "ApplicationData_ConfigsRootPath",
+            "ApplicationData_ConfigsSmartViewsDimensioningRulePath", "PelreLiaRevitBidExtentionsDOC2.SpecialFolderForUserSpecificFiles",
+            "PelreLiaRevitBidExtentionsDOC2.SpecialFolderForUserSpecificFiles.Window", "PelreLiaRevitBidExtentionsDOC2.ComponentDisplayName",
+            "PelreLiaRevitBidExtentionsDOC2.LibraryPathFull"
+        };
+
+        private readonly Dictionary<string, object> _session = SessionKeys.ToDictionary(x => x, x => AppDomain.CurrentDomain.GetData(x));
+
+        private readonly string _settingFolderName = BrinoNo.Revit.FramingExtensions4D.GLOBAL_STATE.CommonSettingFolderName;
         private readonly Document _doc = new Document("Smart views", "");
         private readonly UIApplication _uiApp;
         private Level _level;
@@ -70,6 +85,8 @@ namespace BrinoNo.Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _xdgConfigHome);
+            foreach (var pair in _session) AppDomain.CurrentDomain.SetData(pair.Key, pair.Value);
+            BrinoNo.Revit.FramingExtensions4D.GLOBAL_STATE.CommonSettingFolderName = _settingFolderName;
             if (Directory.Exists(_settings)) Directory.Delete(_settings, true);
         }
 

@@ -27,6 +27,11 @@ namespace BrinoNo.Geometry
             return along >= -1.0e-9 && along <= line.Length + 1.0e-9;
         }
 
+        public static XYZ GetMiddlePoint(XYZ first, XYZ second)
+        {
+            return (first + second) / 2.0;
+        }
+
         public static bool IsTwoPointsEqualByDoubleComparison(XYZ first, XYZ second, double tolerance)
         {
             return XYZUtils.IsTwoPointsEqualByDoubleComparison(first, second, tolerance);

@@ -16,6 +16,11 @@ namespace BrinoNo.ElementUtils
         public static Parameter GetParameter(this Element element, string parameterName) =>
             ParameterUtilsAc.GetParameter(element, parameterName);
 
+        public static Parameter GetParameter(this Element element, Definition definition) => element?.get_Parameter(definition);
+
+        public static string GetParameterValueString(this Element element, BuiltInParameter builtInParameter) =>
+            ParameterUtilsAc.GetParameterValueString(element, builtInParameter);
+
         public static ParameterSet ParametersSet(this Element element) => ParameterUtilsAc.ParametersSet(element);
 
         public static List<Element> GetElementsByCategory(this Document document, Category category) =>
@@ -33,6 +38,13 @@ namespace BrinoNo.ElementUtils
             if (parameter == null || !parameter.HasValue || parameter.StorageType != StorageType.Integer) return defaultValue;
             return parameter.AsInteger();
         }
+
+        public static Element GetParameterValueAsElement(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameterValueAsElement(element, parameterName);
+
+        public static bool SetParameterValue(this Parameter parameter, object value) => ParameterUtilsAc.SetParameterValue(parameter, value);
+
+        public static List<View> GetViewsOnSheet(this ViewSheet sheet) => ViewUtils.GetViewsOnSheet(sheet);
 
         public static Element GetParameterValueAsElement(this Element element, BuiltInParameter builtInParameter) =>
             ParameterUtilsAc.GetParameterValueAsElement(element, builtInParameter);
@@ -54,9 +66,6 @@ namespace BrinoNo.ElementUtils
 
         public static bool SetParameterValue(this Element element, string parameterName, object value) =>
             ParameterUtilsAc.SetParameterValue(element, parameterName, value);
-
-        public static bool SetParameterValue(this Parameter parameter, object value) =>
-            ParameterUtilsAc.SetParameterValue(parameter, value);
 
         /// <summary>
         /// Converts the value to the given type first (e.g. a grid cell's text to double), then writes it.

@@ -61,6 +61,7 @@ namespace Autodesk.Revit.DB
             if (_document.IsReadOnly)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is read-only.");
             _mark = _document.UndoMark;
+            _failureHandlingOptions = new FailureHandlingOptions();
             _document.ActiveTransaction = this;
             _status = TransactionStatus.Started;
             return _status;

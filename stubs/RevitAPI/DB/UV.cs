@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class UV
     {
-        public UV() : this(0, 0) { }
+        public UV() { }
 
         public UV(double u, double v)
         {
@@ -14,5 +14,7 @@ namespace Autodesk.Revit.DB
         public double U { get; }
 
         public double V { get; }
+
+        public override string ToString() => "(" + U + ", " + V + ")";
     }
 }

@@ -44,5 +44,7 @@ namespace Autodesk.Revit.DB
 
         private static BoundingBoxXYZ Copy(BoundingBoxXYZ box) =>
             new BoundingBoxXYZ { Min = box.Min, Max = box.Max, Transform = box.Transform, Enabled = box.Enabled };
+
+        public bool IsPerspective { get; internal set; }
     }
 }

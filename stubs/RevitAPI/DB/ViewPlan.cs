@@ -10,18 +10,23 @@ namespace Autodesk.Revit.DB
         public PlanViewRange GetViewRange() => new PlanViewRange(LevelId);
 
         /// <summary>
-        /// A plan of the level, looking down, named after the level (with a number when taken).
+        /// A new plan of the type's family (floor, ceiling, area or structural) cut at the level,
+        /// named after it.
         /// </summary>
         public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
         {
-            CheckType(document, viewFamilyTypeId, ViewFamily.FloorPlan, ViewFamily.CeilingPlan, ViewFamily.StructuralPlan);
-            if (!(document.GetElement(levelId) is Level level))
-                throw new Autodesk.Revit.Exceptions.ArgumentException("The id is not a level.", nameof(levelId));
-            var view = new ViewPlan { LevelId = levelId };
-            view.SetTypeIdInternal(viewFamilyTypeId);
-            view.Orient(new XYZ(0, 0, level.ProjectElevation), XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ);
-            view.SetNameInternal(NextName(document, level.Name));
-            return document.AddElement(view);
+            document.CheckModifiable();
+            if (!(document.GetElement(viewFamilyTypeId) is ViewFamilyType type) || !(document.GetElement(levelId) is Level level))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("A plan needs a view family type and a level.", nameof(viewFamilyTypeId));
+            var plan = new ViewPlan { LevelId = levelId };
+            plan.ViewType = type.ViewFamily == ViewFamily.CeilingPlan ? ViewType.CeilingPlan
+                : type.ViewFamily == ViewFamily.AreaPlan ? ViewType.AreaPlan
+                : type.ViewFamily == ViewFamily.StructuralPlan ? ViewType.EngineeringPlan : ViewType.FloorPlan;
+            plan.SetTypeIdInternal(viewFamilyTypeId);
+            string name = level.Name;
+            for (int n = 1; System.Linq.Enumerable.Any(document.AllElements, e => e is View v && v.Name == name); n++) name = level.Name + " (" + n + ")";
+            plan.SetNameInternal(name);
+            return document.AddElement(plan);
         }
     }
 }

@@ -1,94 +1,94 @@
-// Stand-in for Revit's Autodesk.Revit.DB.ViewSheet: a sheet with its number, its title block and the viewports placed on it.
-using System.Collections.Generic;
+// Stand-in for Revit's Autodesk.Revit.DB.ViewSheet: a drawing sheet with its number, name and title block.
+using System;
 using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
     public class ViewSheet : View
     {
-        private string _sheetNumber = string.Empty;
+        /// <summary>
+        /// The sheet's assembly, as Revit shows it among the sheet's parameters.
+        /// </summary>
+        internal const string AssemblyParameterName = "Associated Assembly Instance";
 
         internal ViewSheet()
         {
-            ViewType = ViewType.DrawingSheet;
             SetCategoryInternal(BuiltInCategory.OST_Sheets);
-        }
-
-        public bool IsPlaceholder { get; internal set; }
-
-        /// <summary>
-        /// Sheets, unlike other views, may share a name.
-        /// </summary>
-        public override string Name
-        {
-            get => base.Name;
-            set
-            {
-                if (string.IsNullOrWhiteSpace(value))
-                    throw new Autodesk.Revit.Exceptions.ArgumentException("The sheet name is empty.", nameof(value));
-                Document?.CheckModifiable();
-                string old = base.Name;
-                SetNameInternal(value);
-                Document?.RecordUndo(() => SetNameInternal(old));
-            }
+            ViewType = ViewType.DrawingSheet;
+            AddParameter(BuiltInParameter.SHEET_NUMBER, "Sheet Number", StorageType.String, string.Empty);
+            AddParameter(BuiltInParameter.SHEET_NAME, "Sheet Name", StorageType.String, "Unnamed");
+            AddParameter(new InternalDefinition(AssemblyParameterName, BuiltInParameter.INVALID, null, null), StorageType.ElementId, ElementId.InvalidElementId);
         }
 
         /// <summary>
-        /// Sheet numbers are unique in a project, as in Revit: a taken number is refused.
+        /// Unique in the project, whatever the letter case: a number in use is refused.
         /// </summary>
         public string SheetNumber
         {
-            get => _sheetNumber;
-            set
-            {
-                Document?.CheckModifiable();
-                if (string.IsNullOrWhiteSpace(value))
-                    throw new Autodesk.Revit.Exceptions.ArgumentException("The sheet number is empty.", nameof(value));
-                if (Document != null && Document.AllElements.OfType<ViewSheet>().Any(s => s != this && s.SheetNumber == value))
-                    throw new Autodesk.Revit.Exceptions.ArgumentException("The sheet number \"" + value + "\" is already in use.", nameof(value));
-                string old = _sheetNumber;
-                _sheetNumber = value;
-                Document?.RecordUndo(() => _sheetNumber = old);
-            }
+            get => get_Parameter(BuiltInParameter.SHEET_NUMBER).AsString();
+            set => get_Parameter(BuiltInParameter.SHEET_NUMBER).Set(value);
         }
 
-        /// <summary>
-        /// A new sheet numbered after the highest number, with an instance of the title block type
-        /// at its origin (none for an invalid id).
-        /// </summary>
-        public static ViewSheet Create(Document document, ElementId titleBlockTypeId)
+        public override string Name
         {
-            FamilySymbol titleBlock = null;
-            if (titleBlockTypeId != null && titleBlockTypeId != ElementId.InvalidElementId)
-            {
-                titleBlock = document.GetElement(titleBlockTypeId) as FamilySymbol;
-                if (titleBlock?.Category == null || titleBlock.Category.Id.IntegerValue != (int)BuiltInCategory.OST_TitleBlocks)
-                    throw new Autodesk.Revit.Exceptions.ArgumentException("The type is not a title block type.", nameof(titleBlockTypeId));
-            }
-            var sheet = new ViewSheet();
-            int n = 1;
-            while (document.AllElements.OfType<ViewSheet>().Any(s => s.SheetNumber == "S" + n)) n++;
-            sheet._sheetNumber = "S" + n;
-            sheet.SetNameInternal("Unnamed");
-            document.AddElement(sheet);
-            if (titleBlock != null)
-            {
-                var instance = new FamilyInstance { Location = new LocationPoint(XYZ.Zero), OwnerViewId = sheet.Id };
-                instance.SetCategoryInternal(BuiltInCategory.OST_TitleBlocks);
-                instance.SetTypeIdInternal(titleBlock.Id);
-                document.AddElement(instance);
-            }
-            return sheet;
+            get => get_Parameter(BuiltInParameter.SHEET_NAME)?.AsString() ?? base.Name;
+            set => get_Parameter(BuiltInParameter.SHEET_NAME).Set(value);
         }
 
-        public ISet<ElementId> GetAllViewports() =>
-            new HashSet<ElementId>(Document.AllElements.OfType<Viewport>().Where(v => v.SheetId == Id).Select(v => v.Id));
+        public bool IsPlaceholder { get; internal set; }
 
         public void DeleteViewport(Viewport viewport)
         {
             if (viewport == null || viewport.SheetId != Id)
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The viewport is not on this sheet.", nameof(viewport));
             Document.Delete(viewport.Id);
+        }
+
+        public override ElementId AssociatedAssemblyInstanceId => LookupParameter(AssemblyParameterName)?.AsElementId() ?? ElementId.InvalidElementId;
+
+        /// <summary>
+        /// A new sheet numbered after the last sheet made, with an instance of the title block
+        /// type at its origin (none for an invalid id).
+        /// </summary>
+        public static ViewSheet Create(Document document, ElementId titleBlockTypeId)
+        {
+            document.CheckModifiable();
+            ViewSheet last = document.AllElements.OfType<ViewSheet>().OrderBy(s => s.Id.IntegerValue).LastOrDefault();
+            var sheet = document.AddElement(new ViewSheet());
+            sheet.get_Parameter(BuiltInParameter.SHEET_NUMBER).InitValue(NextNumber(document, last?.SheetNumber ?? "A100"));
+            if (titleBlockTypeId != null && titleBlockTypeId != ElementId.InvalidElementId)
+            {
+                var block = new FamilyInstance { OwnerViewId = sheet.Id };
+                block.SetCategoryInternal(BuiltInCategory.OST_TitleBlocks);
+                block.SetTypeIdInternal(titleBlockTypeId);
+                block.Location = new LocationPoint(XYZ.Zero);
+                document.AddElement(block);
+            }
+            return sheet;
+        }
+
+        private static string NextNumber(Document document, string number)
+        {
+            int end = number.Length;
+            while (end > 0 && char.IsDigit(number[end - 1])) end--;
+            long value = end < number.Length ? long.Parse(number.Substring(end)) : 0;
+            string next;
+            do next = number.Substring(0, end) + (++value).ToString().PadLeft(number.Length - end, '0');
+            while (document.AllElements.OfType<ViewSheet>().Any(s => string.Equals(s.SheetNumber, next, StringComparison.OrdinalIgnoreCase)));
+            return next;
+        }
+
+        /// <summary>
+        /// A sheet shows only what is drawn on it: title blocks, viewports, schedules, annotations.
+        /// </summary>
+        internal override bool ShowsElement(Element element) => element.OwnerViewId == Id && base.ShowsElement(element);
+
+        internal override void CheckParameterValue(Parameter parameter, object value)
+        {
+            if (parameter.Definition is InternalDefinition d && d.BuiltInParameter == BuiltInParameter.SHEET_NUMBER
+                && (string.IsNullOrWhiteSpace(value as string)
+                    || Document.AllElements.OfType<ViewSheet>().Any(s => s != this && string.Equals(s.SheetNumber, (string)value, StringComparison.OrdinalIgnoreCase))))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("Sheet number is already in use or empty.", "SheetNumber");
         }
     }
 }

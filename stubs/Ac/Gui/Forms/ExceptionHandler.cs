@@ -1,6 +1,5 @@
-// Stand-in for the maker's Ac.Gui.Forms.ExceptionHandler: tells the user about an exception a tool did not handle.
+// Stand-in for the maker's Ac.Gui.Forms.ExceptionHandler: the error report is printed as one dialog line and closes at once.
 using System;
-using System.Windows.Forms;
 
 namespace Ac.Gui.Forms
 {
@@ -8,7 +7,7 @@ namespace Ac.Gui.Forms
     {
         public static void Show(Exception exception)
         {
-            MessageBox.Show(exception.Message, exception.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            Console.WriteLine("Dialog [Error] {0}: {1}", exception?.GetType().Name, exception?.Message);
         }
     }
 }

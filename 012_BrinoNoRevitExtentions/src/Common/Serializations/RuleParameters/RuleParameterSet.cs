@@ -5,22 +5,54 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using BrinoNo.ElementExtentions.StorageClasses;
+using BrinoNo.Utilities.AppDomainUtils;
 
 namespace BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters
 {
     /// <summary>
     /// The settings of one insert rule (elevation, offsets, layout...), in the order they are
-    /// shown; numbers are kept in invariant text.
+    /// shown; numbers are kept in invariant text. A set may be kept by name in the application
+    /// data folder.
     /// </summary>
     [Serializable]
     public class RuleParameterSet
     {
+        public string SerializationName { get; set; }
         public List<RuleParameter> RuleParameters { get; set; } = new List<RuleParameter>();
         public int CaptionWidth { get; set; }
         public int ValueWidth { get; set; }
 
         [XmlIgnore]
         public RuleParameterSetResourceManager Resource { get; set; }
+
+        /// <summary>
+        /// The set saved under the name; null when none is saved or it cannot be read.
+        /// </summary>
+        public static RuleParameterSet Init(string serializationName)
+        {
+            var set = ApplicationData.DeserializeXml(typeof(RuleParameterSet), FileName(serializationName), true) as RuleParameterSet;
+            if (set != null)
+                set.SerializationName = serializationName;
+            return set;
+        }
+
+        /// <summary>
+        /// Saves the named parameters of the set (all of them for no names) under the name.
+        /// </summary>
+        public static void Serialize(string serializationName, RuleParameterSet set, string[] parameterNames)
+        {
+            if (set == null)
+                return;
+            var saved = new RuleParameterSet
+            {
+                SerializationName = serializationName,
+                CaptionWidth = set.CaptionWidth,
+                RuleParameters = set.RuleParameters.Where(p => parameterNames == null || parameterNames.Contains(p.Name)).ToList(),
+            };
+            ApplicationData.SerializeXml(saved, FileName(serializationName));
+        }
+
+        private static string FileName(string serializationName) => "RuleParameters_" + serializationName + ".xml";
 
         public RuleParameter GetRuleParameter(string name)
         {
@@ -30,6 +62,16 @@ namespace BrinoNo.Revit.Extentions.Common.Serializations.RuleParameters
         public string GetValueString(string name)
         {
             return GetRuleParameter(name)?.ValueString;
+        }
+
+        public bool GetValueBoolean(string name)
+        {
+            return bool.TryParse(GetValueString(name), out bool value) && value;
+        }
+
+        public int GetValueInteger(string name, int defaultValue)
+        {
+            return int.TryParse(GetValueString(name), out int value) ? value : defaultValue;
         }
 
         public double GetValueDouble(string name, double defaultValue = 0)
