@@ -230,6 +230,17 @@ namespace Autodesk.Revit.DB
 
         public bool IsElementHidden(ElementId elementId) => _hidden.Contains(elementId);
 
+        private readonly System.Collections.Generic.HashSet<ElementId> _hiddenCategories = new System.Collections.Generic.HashSet<ElementId>();
+
+        public bool GetCategoryHidden(ElementId categoryId) => _hiddenCategories.Contains(categoryId);
+
+        public void SetCategoryHidden(ElementId categoryId, bool hide)
+        {
+            Document.CheckModifiable();
+            if (hide ? !_hiddenCategories.Add(categoryId) : !_hiddenCategories.Remove(categoryId)) return;
+            Document.RecordUndo(() => { if (hide) _hiddenCategories.Remove(categoryId); else _hiddenCategories.Add(categoryId); });
+        }
+
         internal void CopyViewFrom(View source)
         {
             ViewType = source.ViewType;
@@ -249,6 +260,6 @@ namespace Autodesk.Revit.DB
         internal virtual bool ShowsElement(Element element) =>
             !(element is ElementType) && !(element is View) && !(element is Family)
             && (element.OwnerViewId == ElementId.InvalidElementId ? ViewType != ViewType.Legend : element.OwnerViewId == Id)
-            && !_hidden.Contains(element.Id);
+            && !_hidden.Contains(element.Id) && (element.Category == null || !_hiddenCategories.Contains(element.Category.Id));
     }
 }

@@ -26,19 +26,11 @@ namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
 
         public Result Start(UIApplication uiApp)
         {
-            var panel = new StackPanel();
-            foreach (var taskAction in _viewModel.CreateTaskActions())
-            {
-                var button = new Button { Content = taskAction.Name, ToolTip = taskAction.CustomTooltip };
-                button.Click += (sender, args) => taskAction.Action(uiApp);
-                panel.Children.Add(button);
-            }
-
             var window = new Window
             {
                 Title = _viewModel.Title,
                 Icon = _titleImg,
-                Content = panel,
+                Content = CreateActionButtons(uiApp, _viewModel),
                 SizeToContent = SizeToContent.WidthAndHeight,
                 Topmost = true
             };
@@ -50,6 +42,21 @@ namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
                 window.Show();
 
             return Result.Succeeded;
+        }
+
+        /// <summary>
+        /// A button for each action of the view model, running it on the application.
+        /// </summary>
+        internal static StackPanel CreateActionButtons(UIApplication uiApp, IMovableMenuViewMainVM viewModel)
+        {
+            var panel = new StackPanel();
+            foreach (var taskAction in viewModel.CreateTaskActions())
+            {
+                var button = new Button { Content = taskAction.Name, ToolTip = taskAction.CustomTooltip };
+                button.Click += (sender, args) => taskAction.Action(uiApp);
+                panel.Children.Add(button);
+            }
+            return panel;
         }
     }
 }

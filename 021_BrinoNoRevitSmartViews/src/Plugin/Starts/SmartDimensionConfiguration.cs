@@ -1,11 +1,5 @@
-using System;
-using System.Linq;
 using System.Windows.Media.Imaging;
 using Autodesk.Revit.UI;
-using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Application;
-using BrinoNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
-using BrinoNo.Revit.FramingDimensioning.Plugin.Providers;
-using BrinoNo.Revit.FramingExtensions4D.Classes.Dimensions;
 using BrinoNo.Revit.SmartViews.Starts;
 
 namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
@@ -25,18 +19,7 @@ namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
 
         public Result Start(UIApplication uiApp)
         {
-            var path = SmartViewsGenerate.GetSmartDimensionsAppSettingsPath(false);
-            var itemsProvider = new ItemsProvider(uiApp, path, path, true);
-            FramingAssemblyDimensionConfigurationsShower.GetDimensioningViewModel = () => new MainTreeViewModelProvider(itemsProvider, null, _titleImg, true, true);
-            var appSettingsRepository = new ConfigurationFileRepository<AppSettings>(path);
-            var lastUsed = appSettingsRepository.Get().FirstOrDefault()?.LastUsedConfigurationName;
-            var result = new FramingAssemblyDimensionConfigurationsShower().ShowDimensioningConfigWindow(false, lastUsed, out string chosen, _titleImg);
-            if (result != true)
-            {
-                return Result.Cancelled;
-            }
-            appSettingsRepository.Save(new AppSettings { Name = "AppSettings", LastUsedConfiguration = Guid.Empty, LastUsedConfigurationName = chosen });
-            return Result.Succeeded;
+            return new OpenElementConfiguration(_titleImg, SmartViewsGenerate.GetSmartDimensionsAppSettingsPath(false)).Start(uiApp);
         }
     }
 }
