@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace BrinoNo.Revit.FramingExtensions4D.Classes.Validation.FrameHost.View
+{
+    public partial class ValidationRowView : UserControl
+    {
+        public ValidationRowView()
+        {
+            InitializeComponent();
+        }
+    }
+}
