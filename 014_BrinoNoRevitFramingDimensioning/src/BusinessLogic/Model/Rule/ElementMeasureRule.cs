@@ -6,7 +6,7 @@ namespace BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// A dimensioning configuration: which dimensions an element gets in a view, and how far from
     /// the element their lines run.
     /// </summary>
-    public class ElementMeasureRule
+    public class ElementMeasureRule : MeasureRule
     {
         public Guid ID { get; set; } = Guid.NewGuid();
 

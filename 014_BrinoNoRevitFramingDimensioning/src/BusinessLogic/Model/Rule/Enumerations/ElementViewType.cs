@@ -9,6 +9,7 @@ namespace BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumeration
         Undefined = -1,
         Plan,
         Section,
+        SectionView = Section,
         Elevation
     }
 }
