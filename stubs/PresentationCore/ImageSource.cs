@@ -1,5 +1,5 @@
 // Stand-in for WPF's PresentationCore assembly at run time under Mono, which has no WPF: only the image
-// types that code holding or passing images uses; an image keeps the stream or address it was made from,
+// types that code holding or passing images uses (and Visibility); an image keeps the stream or address it was made from,
 // nothing is decoded or drawn.
 using System.Reflection;
 
