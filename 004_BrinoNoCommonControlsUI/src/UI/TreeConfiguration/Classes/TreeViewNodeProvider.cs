@@ -8,18 +8,22 @@ namespace BrinoNo.CommonControls.UI.TreeConfiguration.Classes
     /// </summary>
     public class TreeViewNodeProvider
     {
-        public TreeViewNodeProvider(string name, ObservableCollectionEx<ITreeViewTabProvider> tabs, string imageResourceName)
+        public TreeViewNodeProvider(string name, ObservableCollectionEx<ITreeViewTabProvider> tabs, string tag)
         {
             Name = name;
             TabsProvider = tabs;
-            ImageResourceName = imageResourceName;
+            Tag = tag;
         }
 
         public string Name { get; }
 
         public ObservableCollectionEx<ITreeViewTabProvider> TabsProvider { get; }
 
-        public string ImageResourceName { get; }
+        public string Tag { get; }
+
+        public string ImageResourceName { get; set; }
+
+        public bool IsVisible { get; set; } = true;
 
         public object Data { get; set; }
     }

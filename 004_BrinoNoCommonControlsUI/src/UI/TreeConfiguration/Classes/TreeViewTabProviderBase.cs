@@ -17,6 +17,10 @@ namespace BrinoNo.CommonControls.UI.TreeConfiguration.Classes
 
         public object Data { get; set; }
 
+        public bool IsVisible { get; set; } = true;
+
+        public string GroupBoxDisplayName { get; set; }
+
         public string TabInnerImage { get => _tabInnerImage; set => SetProperty(ref _tabInnerImage, value); }
 
         public string TabOutterImage { get => _tabOutterImage; set => SetProperty(ref _tabOutterImage, value); }
