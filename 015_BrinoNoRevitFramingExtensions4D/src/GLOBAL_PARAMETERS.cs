@@ -23,5 +23,21 @@ namespace BrinoNo.Revit.FramingExtensions4D
         {
             return ConfigAppDomain.GetValue("ApplicationData_ConfigsRootPath", ApplicationData.GetApplicationDataAndToolFolder());
         }
+
+        /// <summary>
+        /// The folder of the part split configurations.
+        /// </summary>
+        public static string GetSplitPartsConfigPath()
+        {
+            return System.IO.Path.Combine(GetRootFolderOfWorkshopAndDimensioning(), "Parts", CONF_PREFIX);
+        }
+
+        /// <summary>
+        /// The folder of the sheathing split configurations.
+        /// </summary>
+        public static string GetSplitSheathingPartsConfigPath()
+        {
+            return System.IO.Path.Combine(GetRootFolderOfWorkshopAndDimensioning(), "Sheathing", CONF_PREFIX);
+        }
     }
 }

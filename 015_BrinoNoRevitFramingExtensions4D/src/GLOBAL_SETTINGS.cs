@@ -14,5 +14,10 @@ namespace BrinoNo.Revit.FramingExtensions4D
         /// in the smart assemblies cache.
         /// </summary>
         public static bool UseFramingDimensioningSystem { get; set; }
+
+        /// <summary>
+        /// Every node and tab of the configuration trees is shown, whatever the host.
+        /// </summary>
+        public static bool OPEN_ALL_TREE { get; set; }
     }
 }

@@ -26,6 +26,7 @@ namespace Autodesk.Revit.DB
         OST_Assemblies = -2000267,
         OST_AssemblyTags = -2000268,
         OST_Parts = -2000269,
+        OST_DivisionProfile = -2000272,
         OST_PartTags = -2000270,
         OST_Views = -2000279,
         OST_TitleBlocks = -2000280,

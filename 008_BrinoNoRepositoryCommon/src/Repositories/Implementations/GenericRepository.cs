@@ -87,5 +87,13 @@ namespace BrinoNo.Repository.Repositories.Implementations
             _configurations.Add(new DeserializedObjectFromFile<T>(newConfig, Path.Combine(GetPath(), newConfig.ConfigurationName + ".xml")));
             return true;
         }
+
+        /// <summary>
+        /// Saves the configuration as its own file.
+        /// </summary>
+        public virtual bool SaveConfigurationWithInstanceLogic(T config, bool plsOnlyInstances = false)
+        {
+            return config.Persist("");
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace BrinoNo.SplitExtentions
+{
+    /// <summary>
+    /// How a part is split into pieces.
+    /// </summary>
+    public class SplitSettings
+    {
+    }
+}
