@@ -2,15 +2,20 @@ using System;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using BrinoNo.CommonControls.UI.TreeConfiguration.Classes;
 using BrinoNo.Revit.FramingExtensions4D;
 using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Mark;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Parts.PartConfiguration.VM.Repository;
 using BrinoNo.Revit.FramingExtensions4D.Forms;
 using BrinoNo.Revit.FramingExtensions4D.Forms.PartConfiguration;
 using BrinoNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using BrinoNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.PartConfiguration;
 using BrinoNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
+using BrinoNo.Revit.FramingExtensions4D.Forms.RP;
+using BrinoNo.Revit.WPFStyles.ObservableCollections;
 using BrinoNo.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using BrinoNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 using BrinoNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority;
@@ -142,6 +147,42 @@ namespace BrinoNo.Tests
             var fromDisk = new PartOrSheathingConfigurationVmRepository<SheathingConfigurationVM>().GetConfiguration("OSB");
             Assert.Equal(1.25, fromDisk.SheatingDimensionSettings.Vertical.Width);
             Assert.Equal(2, fromDisk.AvailableDivisionProfiles.Count);
+        }
+    
+        [Fact]
+        public void FramingTreeNodesFollowTheHostAndTheKindOfFraming()
+        {
+            GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.FloorFrame;
+            var floor = new TreeNodesInfoVM(FrameHostType.FloorFrame);
+            Assert.Equal("FloorOpeningFrame", floor.WallFraming.PreviewResourceImage);
+            Assert.Equal("Bridging", floor.Nogging2.PreviewResourceImage);
+            Assert.EndsWith("\\Tree\\FloorFrame\\ContinuousNoging.png", floor.Nogging2.ResourceImage);
+            Assert.False(floor.LConnection.IsVisible);
+            Assert.Equal("FloorWindowFraming_Sill", floor.GetPreviewImage("DoorFraming", StudType.SillStud));
+
+            var batten = TreeNodesInfoVM.GetBattenInfo(FrameHostType.FloorFrame);
+            Assert.Equal("BattenWindowFraming_King_Studs", batten.GetPreviewImage("OpeningFraming", StudType.KingStud));
+            Assert.Equal("BattenNogging", batten.GetPreviewImage("Nogging", StudType.NoggingStud));
+            Assert.Equal("BattenWallFraming_Bottom_Plate_Cut", batten.GetPreviewImage("Bottom_Plate_Cut", StudType.BottomStud));
+            Assert.Equal("BattenFreeEnd", batten.LConnection.PreviewResourceImage);
+            Assert.Equal("Batten", batten.Nogging.DisplayName);
+            Assert.False(batten.Nogging2.IsVisible);
+
+            var rows = new NoggingInfoVM { TAG = "Row", GroupName = "Nogging", Index = 1 };
+            var named = new NoggingInfoVM { TAG = RuleParameterExtended.CustomDisplayName, DisplayName = "Mine" };
+            var tabs = new ObservableCollectionEx<NameIRuleParameterProviderExtended>
+            {
+                new NameIRuleParameterProviderExtended { TAG = "Nogging2", IsVisible = true, RuleParamProvider = { rows, named } },
+                new NameIRuleParameterProviderExtended { TAG = "Bridging", IsVisible = false }
+            };
+            batten.SetTo(tabs);
+            Assert.False(tabs[0].IsVisible);
+            Assert.True(tabs[1].IsVisible);
+            Assert.Equal(batten.Nogging.ResourceImage, tabs[1].ImageResourceName);
+
+            batten.SetTabNames(tabs, StructuralMaterialType.Wood);
+            Assert.Equal("Nogging II", rows.DisplayName);
+            Assert.Equal("Mine", named.DisplayName);
         }
     }
 }

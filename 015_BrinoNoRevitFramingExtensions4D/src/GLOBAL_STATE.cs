@@ -23,5 +23,29 @@ namespace BrinoNo.Revit.FramingExtensions4D
             return CommonSettingFolderName.IndexOf("Steel", StringComparison.OrdinalIgnoreCase) >= 0
                 || CommonSettingFolderName.IndexOf("Metal", StringComparison.OrdinalIgnoreCase) >= 0;
         }
+
+        /// <summary>
+        /// Whether the running tool frames roofs.
+        /// </summary>
+        public static bool IsRoof()
+        {
+            return CommonSettingFolderName.IndexOf("Roof", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// Whether the running tool places concrete elements.
+        /// </summary>
+        public static bool IsConcreteTool()
+        {
+            return CommonSettingFolderName.IndexOf("Concrete", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// The name of the host the running tool frames: "Wall", "Floor" or "Roof".
+        /// </summary>
+        public static string GetFrameHostString()
+        {
+            return IsRoof() ? "Roof" : FRAME_HOST_TYPE == FrameHostType.WallFrame ? "Wall" : "Floor";
+        }
     }
 }

@@ -9,3 +9,4 @@ namespace Ac.Revit.FramingIntegration { }
 namespace BrinoNo.Revit.FramingExtensions4D.Framing.Wall { }
 namespace BrinoNo.Revit.FramingExtensions4D.Forms.Common.ViewModel { }
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.CNC.OperationProfileInfo { }
+namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Settings { }
