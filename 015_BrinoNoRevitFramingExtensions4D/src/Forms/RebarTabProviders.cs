@@ -2,47 +2,45 @@ using BrinoNo.CommonControls.UI.TreeConfiguration.Classes;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Forms
 {
-    public class RebarParallelAndPerpendicularTabProvider : TreeViewTabProviderBase
+    /// <summary>
+    /// A rebar tab whose pictures are named by its TAG.
+    /// </summary>
+    public class RebarTabProviderBase : TreeViewTabProviderBase
     {
-        public RebarParallelAndPerpendicularTabProvider()
+        public RebarTabProviderBase(string tag, string displayName)
         {
-            TAG = "DimRebarsParallelAndPerpendicular";
-            DisplayName = "Parallel and Perpendicular to View";
+            TAG = tag;
+            DisplayName = displayName;
             TabOutterImage = "pack://application:,,,/BrinoNo.Revit.FramingExtensions4D;component\\Forms\\Resources\\Images\\SM\\TabSide\\" + TAG + "Side.png";
             TabInnerImage = "..\\Resources\\Images\\SM\\Tabs\\" + TAG + ".png";
         }
     }
 
-    public class RebarDimRulesTabProvider : TreeViewTabProviderBase
+    public class RebarParallelAndPerpendicularTabProvider : RebarTabProviderBase
     {
-        public RebarDimRulesTabProvider()
+        public RebarParallelAndPerpendicularTabProvider() : base("DimRebarsParallelAndPerpendicular", "Parallel and Perpendicular to View")
         {
-            TAG = "DimRebarsDimensioningRules";
-            DisplayName = "Dimensioning Rules";
-            TabOutterImage = "pack://application:,,,/BrinoNo.Revit.FramingExtensions4D;component\\Forms\\Resources\\Images\\SM\\TabSide\\" + TAG + "Side.png";
-            TabInnerImage = "..\\Resources\\Images\\SM\\Tabs\\" + TAG + ".png";
         }
     }
 
-    public class RebarParallelBarSetsInViewTabProvider : TreeViewTabProviderBase
+    public class RebarDimRulesTabProvider : RebarTabProviderBase
     {
-        public RebarParallelBarSetsInViewTabProvider()
+        public RebarDimRulesTabProvider() : base("DimRebarsDimensioningRules", "Dimensioning Rules")
         {
-            TAG = "DimRebarsParallelBarSetsInView";
-            DisplayName = "Parallel Bar Sets in View";
-            TabOutterImage = "pack://application:,,,/BrinoNo.Revit.FramingExtensions4D;component\\Forms\\Resources\\Images\\SM\\TabSide\\" + TAG + "Side.png";
-            TabInnerImage = "..\\Resources\\Images\\SM\\Tabs\\" + TAG + ".png";
         }
     }
 
-    public class RebarSingleBarInViewTabProvider : TreeViewTabProviderBase
+    public class RebarParallelBarSetsInViewTabProvider : RebarTabProviderBase
     {
-        public RebarSingleBarInViewTabProvider()
+        public RebarParallelBarSetsInViewTabProvider() : base("DimRebarsParallelBarSetsInView", "Parallel Bar Sets in View")
         {
-            TAG = "DimRebarsSingleBarInView";
-            DisplayName = "Single Bar in View";
-            TabOutterImage = "pack://application:,,,/BrinoNo.Revit.FramingExtensions4D;component\\Forms\\Resources\\Images\\SM\\TabSide\\" + TAG + "Side.png";
-            TabInnerImage = "..\\Resources\\Images\\SM\\Tabs\\" + TAG + ".png";
+        }
+    }
+
+    public class RebarSingleBarInViewTabProvider : RebarTabProviderBase
+    {
+        public RebarSingleBarInViewTabProvider() : base("DimRebarsSingleBarInView", "Single Bar in View")
+        {
         }
     }
 }

@@ -66,8 +66,8 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.SpliSingl
                 modelessSplitForm = new SpliSinglePartForm();
                 modelessSplitForm.DataContext = this;
                 modelessSplitForm.Title = Localization.GetString("globalMessageSelectPartToSplit");
-                Common.UI.RevitOwnerWindowHandler.SetOwner(modelessSplitForm);
-                Common.UI.ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(modelessSplitForm, "SplitSingleWindowSettings.xml");
+                BrinoNo.Common.UI.RevitOwnerWindowHandler.SetOwner(modelessSplitForm);
+                BrinoNo.Common.UI.ConfigurabelWindowSettingsAutomatic.BindWindowSettingsToFile(modelessSplitForm, "SplitSingleWindowSettings.xml");
                 modelessSplitForm.Closing += FormClosing;
                 // The window stays on top but does not take focus, so the user can keep picking in
                 // the Revit view while it is open.
