@@ -6,7 +6,6 @@ using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewMo
 using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Settings;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils;
-using BrinoNo.Revit.FramingExtensions4D.Forms.Common.ViewModel;
 using BrinoNo.Revit.FramingExtensions4D.Forms.RP;
 using BrinoNo.Revit.WPFStyles.ObservableCollections;
 using System;

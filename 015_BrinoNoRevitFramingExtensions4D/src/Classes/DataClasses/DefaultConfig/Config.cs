@@ -21,5 +21,17 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
             ElementInCenter,
             SpacingInCenter
         }
+
+        /// <summary>
+        /// The kind of framing a configuration makes.
+        /// </summary>
+        public enum ConfigurationType
+        {
+            Wood,
+            WoodLog,
+            Siding,
+            VerticalSiding,
+            Batting
+        }
     }
 }
