@@ -64,6 +64,14 @@ namespace BrinoNo.ElementExtentions
         public void ReadNamesFromElement() => ReadNames();
 
         /// <summary>
+        /// The element a family instance is placed in or on; null for other elements.
+        /// </summary>
+        public static Element GetHostElement(Element element)
+        {
+            return ElementUtils.HostUtils.GetHost(element);
+        }
+
+        /// <summary>
         /// Adds the placed elements (not types) of the category in every given document.
         /// </summary>
         public static void GetCategoryElementInfoCS(List<Document> documents, Category category, ref List<ElementInfoCS> elements)

@@ -10,6 +10,14 @@ namespace BrinoNo.Geometry
         }
 
         /// <summary>
+        /// A copy of the box, with a copy of its transform.
+        /// </summary>
+        public static BoundingBoxXYZ Clone(this BoundingBoxXYZ boundingBox)
+        {
+            return new BoundingBoxXYZ { Min = boundingBox.Min, Max = boundingBox.Max, Transform = new Transform(boundingBox.Transform), Enabled = boundingBox.Enabled };
+        }
+
+        /// <summary>
         /// The box's outline in model coordinates; null for no box.
         /// </summary>
         public static Outline GetOutline(this BoundingBoxXYZ boundingBox)

@@ -17,6 +17,14 @@ namespace BrinoNo.Geometry
             return GetLocationCurveCurve(e) as Line;
         }
 
+        /// <summary>
+        /// The start of the location curve; null when the element has none.
+        /// </summary>
+        public static XYZ GetLocationCurvesStartPoint(Element e)
+        {
+            return GetLocationCurveCurve(e)?.GetEndPoint(0);
+        }
+
         public static XYZ GetLocationPointPoint(this Element e)
         {
             return (e?.Location as LocationPoint)?.Point;

@@ -27,7 +27,7 @@ namespace BrinoNo.Geometry
             return along >= -1.0e-9 && along <= line.Length + 1.0e-9;
         }
 
-        public static XYZ GetMiddlePoint(XYZ first, XYZ second)
+        public static XYZ GetMiddlePoint(this XYZ first, XYZ second)
         {
             return (first + second) / 2.0;
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.WorkshopDrawings.Model
@@ -28,5 +29,25 @@ namespace BrinoNo.WorkshopDrawings.Model
         public Plane Top { get; }
 
         public Plane Bottom { get; }
+
+        /// <summary>
+        /// The faces of the box of the assembly's members, facing outwards; null for an assembly
+        /// without a box.
+        /// </summary>
+        public static SixBoundingPlanes GetBoundingPlanesOfAssemblie(AssemblyInstance assembly)
+        {
+            BoundingBoxXYZ box = assembly?.get_BoundingBox(null);
+            if (box == null)
+                return null;
+            XYZ min = box.Transform.OfPoint(box.Min), max = box.Transform.OfPoint(box.Max);
+            return new SixBoundingPlanes(Plane.CreateByNormalAndOrigin(XYZ.BasisY.Negate(), min), Plane.CreateByNormalAndOrigin(XYZ.BasisY, max),
+                Plane.CreateByNormalAndOrigin(XYZ.BasisX.Negate(), min), Plane.CreateByNormalAndOrigin(XYZ.BasisX, max),
+                Plane.CreateByNormalAndOrigin(XYZ.BasisZ, max), Plane.CreateByNormalAndOrigin(XYZ.BasisZ.Negate(), min));
+        }
+
+        public List<Plane> GetAllPlanes()
+        {
+            return new List<Plane> { Front, Back, Left, Right, Top, Bottom };
+        }
     }
 }

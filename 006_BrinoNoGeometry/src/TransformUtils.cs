@@ -16,5 +16,27 @@ namespace BrinoNo.Geometry
         {
             return GetInstanceTransform(element).Origin;
         }
+
+        /// <summary>
+        /// Whether the two face the same way: equal bases, wherever their origins are.
+        /// </summary>
+        public static bool IsTwoTransformsEqual(Transform first, Transform second)
+        {
+            return first.BasisX.IsVectorsEqual(second.BasisX) && first.BasisY.IsVectorsEqual(second.BasisY) && first.BasisZ.IsVectorsEqual(second.BasisZ);
+        }
+
+        /// <summary>
+        /// The transform carried by the other: the first applied, then the second.
+        /// </summary>
+        public static Transform TransformTransform(Transform transform, Transform by)
+        {
+            return new Transform(by)
+            {
+                Origin = by.OfPoint(transform.Origin),
+                BasisX = by.OfVector(transform.BasisX),
+                BasisY = by.OfVector(transform.BasisY),
+                BasisZ = by.OfVector(transform.BasisZ)
+            };
+        }
     }
 }

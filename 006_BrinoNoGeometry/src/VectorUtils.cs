@@ -30,6 +30,11 @@ namespace BrinoNo.Geometry
             return vector.DotProduct(side) > tolerance;
         }
 
+        public static bool IsVectorPointingToSide(this XYZ vector, XYZ side)
+        {
+            return IsVectorPointingToSide(vector, side, Tolerance);
+        }
+
         public static bool IsVectorsEqualAnySide(this XYZ first, XYZ second)
         {
             XYZ a = first.Normalize();

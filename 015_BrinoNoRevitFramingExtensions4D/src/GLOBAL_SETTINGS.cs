@@ -14,5 +14,10 @@ namespace BrinoNo.Revit.FramingExtensions4D
         /// in the smart assemblies cache.
         /// </summary>
         public static bool UseFramingDimensioningSystem { get; set; }
+
+        /// <summary>
+        /// The running tool is the smart assemblies tool, whose views are kept turned as configured.
+        /// </summary>
+        public static bool IsSmartAssemblies { get; set; }
     }
 }

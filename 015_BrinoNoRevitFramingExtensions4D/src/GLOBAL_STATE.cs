@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
 using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace BrinoNo.Revit.FramingExtensions4D
@@ -22,6 +24,41 @@ namespace BrinoNo.Revit.FramingExtensions4D
         {
             return CommonSettingFolderName.IndexOf("Steel", StringComparison.OrdinalIgnoreCase) >= 0
                 || CommonSettingFolderName.IndexOf("Metal", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+
+        /// <summary>
+        /// Roofs are framed by the floor tools whose settings are the roof's.
+        /// </summary>
+        public static bool IsRoof()
+        {
+            return FRAME_HOST_TYPE == FrameHostType.FloorFrame
+                && CommonSettingFolderName.IndexOf("Roof", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        public static bool IsFloor()
+        {
+            return FRAME_HOST_TYPE == FrameHostType.FloorFrame && !IsRoof();
+        }
+
+        /// <summary>
+        /// The category of the hosts the running tool frames: walls unless it frames floors or roofs.
+        /// </summary>
+        public static BuiltInCategory GetBuiltinCategoryOfTool()
+        {
+            return IsRoof() ? BuiltInCategory.OST_Roofs : IsFloor() ? BuiltInCategory.OST_Floors : BuiltInCategory.OST_Walls;
+        }
+
+        /// <summary>
+        /// The host category of the running tool, with parts, which frame members may stand on,
+        /// when includeParts is set.
+        /// </summary>
+        public static List<BuiltInCategory> GetBuiltinCategoriesOfTool(bool includeParts)
+        {
+            var result = new List<BuiltInCategory> { GetBuiltinCategoryOfTool() };
+            if (includeParts)
+                result.Add(BuiltInCategory.OST_Parts);
+            return result;
         }
     }
 }

@@ -9,6 +9,11 @@ namespace BrinoNo.ElementUtils
             return document.Settings.Categories.get_Item(category);
         }
 
+        public static bool IsElementOfCategory(this Element element, BuiltInCategory category)
+        {
+            return element?.Category != null && element.Category.Id.IntegerValue == (int)category;
+        }
+
         /// <summary>
         /// The built-in category of the category; INVALID for null and for user-made categories.
         /// </summary>

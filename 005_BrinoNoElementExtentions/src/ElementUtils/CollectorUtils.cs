@@ -24,6 +24,16 @@ namespace BrinoNo.ElementUtils
             try { return document.GetElement(uniqueId); } catch { return null; }
         }
 
+        /// <summary>
+        /// The views the assembly owns, its assembly views.
+        /// </summary>
+        public static List<View> GetAllAssemblyViews(AssemblyInstance assembly)
+        {
+            if (assembly?.Document == null) return new List<View>();
+            return new FilteredElementCollector(assembly.Document).OfClass(typeof(View)).Cast<View>()
+                .Where(v => v.AssociatedAssemblyInstanceId == assembly.Id).ToList();
+        }
+
         public static List<Element> GetElementsOfClass(Document document, Type elementClass)
         {
             if (document == null || elementClass == null) return new List<Element>();

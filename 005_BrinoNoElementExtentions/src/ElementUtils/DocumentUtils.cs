@@ -22,6 +22,9 @@ namespace BrinoNo.ElementUtils
             return document.Delete(element.Id);
         }
 
+        public static ICollection<ElementId> DeleteElement(Document document, string uniqueId) =>
+            DeleteElement(document, CollectorUtils.GetElement(document, uniqueId));
+
         public static ICollection<ElementId> DeleteElement(Document document, ElementSet elements)
         {
             if (document == null || elements == null || elements.IsEmpty) return new List<ElementId>();

@@ -19,6 +19,16 @@ namespace BrinoNo.ElementUtils
             return type;
         }
 
+        /// <summary>
+        /// "Family: Type" for a type (or the element's type); the name alone without a family.
+        /// </summary>
+        public static string GetFamilyAndTypeName(Element element)
+        {
+            ElementType type = element as ElementType ?? GetObjectTypeAsElementType(element);
+            if (type == null) return element?.Name;
+            return string.IsNullOrEmpty(type.FamilyName) ? type.Name : type.FamilyName + ": " + type.Name;
+        }
+
         public static ElementType GetObjectTypeAsElementType(Element element) =>
             GetObjectTypeAsElement(element, typeof(ElementType)) as ElementType;
 

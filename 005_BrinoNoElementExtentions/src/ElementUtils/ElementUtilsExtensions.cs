@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementUtils
@@ -10,6 +11,12 @@ namespace BrinoNo.ElementUtils
     /// </summary>
     public static class ElementUtilsExtensions
     {
+        /// <summary>
+        /// Whether the element's solids hold any volume.
+        /// </summary>
+        public static bool IsNonZeroVolume(this Element element) =>
+            element.get_Geometry(new Options()).OfType<Solid>().Any(x => x.Volume > 1.0e-9);
+
         public static Parameter GetParameter(this Element element, BuiltInParameter builtInParameter) =>
             ParameterUtilsAc.GetParameter(element, builtInParameter);
 
@@ -60,6 +67,13 @@ namespace BrinoNo.ElementUtils
 
         public static double GetParameterValueAsDoubleNotNullable(this Element element, BuiltInParameter builtInParameter) =>
             ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(element, builtInParameter);
+
+        /// <summary>
+        /// Whether the Yes/No parameter of the name, the instance's or else the type's, is set; false
+        /// when neither has it.
+        /// </summary>
+        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(this Element element, string parameterName) =>
+            ParameterUtilsAc.GetParameterValueInstaceOrTypeDoubleNotNulable(element, parameterName) != 0;
 
         public static bool SetParameterValue(this Element element, BuiltInParameter builtInParameter, object value) =>
             ParameterUtilsAc.SetParameterValue(element, builtInParameter, value);

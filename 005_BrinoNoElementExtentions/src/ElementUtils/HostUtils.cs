@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.ElementUtils
@@ -10,6 +12,15 @@ namespace BrinoNo.ElementUtils
         public static Element GetHost(Element element)
         {
             return (element as FamilyInstance)?.Host;
+        }
+
+        /// <summary>
+        /// The family instances placed in or on the instance.
+        /// </summary>
+        public static List<Element> GetInsertedElements(this FamilyInstance familyInstance)
+        {
+            return new FilteredElementCollector(familyInstance.Document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .Where(x => x.Host?.Id == familyInstance.Id).Cast<Element>().ToList();
         }
 
         /// <summary>

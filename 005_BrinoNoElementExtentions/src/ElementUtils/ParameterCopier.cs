@@ -6,12 +6,13 @@ namespace BrinoNo.ElementUtils
     {
         /// <summary>
         /// Gives the inserted element the values of the source's parameters of the group, to its
-        /// writable parameters of the same name; with type also those of the source's type, and
-        /// overwrite also where the inserted element already has a value.
+        /// writable parameters of the same name (with useParameterNameMapper; else of the same
+        /// definition); with copyAll also those of the source's type, and also where the inserted
+        /// element already has a value.
         /// </summary>
-        public static void CopyParametersFromConnectsToInsertedElement(Element source, Element inserted, ForgeTypeId groupTypeId, bool type, bool overwrite)
+        public static void CopyParametersFromConnectsToInsertedElement(Element source, Element inserted, ForgeTypeId groupTypeId, bool copyAll, bool useParameterNameMapper)
         {
-            Element sourceType = type ? ElementInfoUtils.GetObjectTypeAsElement(source, null) : null;
+            Element sourceType = copyAll ? ElementInfoUtils.GetObjectTypeAsElement(source, null) : null;
             foreach (Element from in new[] { source, sourceType })
             {
                 if (from == null)
@@ -20,8 +21,8 @@ namespace BrinoNo.ElementUtils
                 }
                 foreach (Parameter parameter in from.Parameters)
                 {
-                    Parameter target = inserted.LookupParameter(parameter.Definition.Name);
-                    if (parameter.Definition.GetGroupTypeId() == groupTypeId && parameter.HasValue && target != null && !target.IsReadOnly && (overwrite || !target.HasValue))
+                    Parameter target = useParameterNameMapper ? inserted.LookupParameter(parameter.Definition.Name) : inserted.get_Parameter(parameter.Definition);
+                    if (parameter.Definition.GetGroupTypeId() == groupTypeId && parameter.HasValue && target != null && !target.IsReadOnly && (copyAll || !target.HasValue))
                     {
                         ParameterUtilsAc.SetParameterValue(target, ParameterUtilsAc.GetParameterValue(parameter));
                     }

@@ -272,7 +272,7 @@ namespace BrinoNo.ElementUtils
         /// <summary>
         /// The element's mark; empty when it has none.
         /// </summary>
-        public static string GetMark(Element element)
+        public static string GetMark(this Element element)
         {
             return GetParameterValueString(element, BuiltInParameter.ALL_MODEL_MARK) ?? string.Empty;
         }

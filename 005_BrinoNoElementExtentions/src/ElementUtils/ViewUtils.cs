@@ -73,6 +73,14 @@ namespace BrinoNo.ElementUtils
         }
 
         /// <summary>
+        /// The viewer Revit draws for the view, such as a section's marker; null for a view without one.
+        /// </summary>
+        public static Element GetViewer(this View view)
+        {
+            return view.GetDependentElements(new ElementCategoryFilter(BuiltInCategory.OST_Viewers)).Select(view.Document.GetElement).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The viewport types of the document: element types of the Viewport family.
         /// </summary>
         public static IEnumerable<Element> GetViewPortTypes(Document doc)

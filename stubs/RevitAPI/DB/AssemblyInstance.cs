@@ -10,6 +10,24 @@ namespace Autodesk.Revit.DB
 
         public ElementId NamingCategoryId { get; internal set; } = ElementId.InvalidElementId;
 
+        /// <summary>
+        /// The name of the assembly type; instances of one type share it.
+        /// </summary>
+        public string AssemblyTypeName { get; set; } = string.Empty;
+
+        private Transform _transform = Transform.Identity;
+
+        /// <summary>
+        /// The assembly's own coordinate system, which its assembly views are oriented by.
+        /// </summary>
+        public Transform GetTransform() => new Transform(_transform);
+
+        public void SetTransform(Transform transform)
+        {
+            Document?.CheckModifiable();
+            _transform = new Transform(transform);
+        }
+
         public ICollection<ElementId> GetMemberIds() =>
             Document == null ? new List<ElementId>() : Document.AllElements.Where(e => e.AssemblyInstanceId == Id).Select(e => e.Id).ToList();
 

@@ -27,6 +27,7 @@ namespace Autodesk.Revit.DB
         OST_AssemblyTags = -2000268,
         OST_Parts = -2000269,
         OST_PartTags = -2000270,
+        OST_Viewers = -2000278,
         OST_Views = -2000279,
         OST_TitleBlocks = -2000280,
         OST_TextNotes = -2000300,

@@ -15,5 +15,10 @@ namespace Autodesk.Revit.DB
         public MaterialFunctionAssignment Function { get; set; }
 
         public ElementId MaterialId { get; set; }
+
+        /// <summary>
+        /// The layer's place in its structure, given by the structure; -1 for a layer in none.
+        /// </summary>
+        public int LayerId { get; internal set; } = -1;
     }
 }

@@ -13,6 +13,8 @@ namespace Autodesk.Revit.DB
                 ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementToMove));
             if (element is Dimension dimension)
                 dimension.Move(translation);
+            else if (element is SectionViewer viewer)
+                viewer.View.Move(translation);
             else if (element.Location is LocationPoint point)
                 point.Point = point.Point + translation;
             else if (element.Location is LocationCurve curve && curve.Curve is Line line)
@@ -31,6 +33,11 @@ namespace Autodesk.Revit.DB
             document.CheckModifiable();
             Element element = document.GetElement(elementId)
                 ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementId));
+            if (element is SectionViewer viewer)
+            {
+                viewer.View.Rotate(axis, angle);
+                return;
+            }
             if (!(element.Location is LocationPoint location))
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The element cannot be rotated.", nameof(elementId));
             XYZ origin = axis.IsBound ? axis.GetEndPoint(0) : axis.Origin;

@@ -29,6 +29,9 @@ namespace Autodesk.Revit.DB
 
         internal ElementId SuperComponentId { get; set; } = ElementId.InvalidElementId;
 
+        public ICollection<ElementId> GetSubComponentIds() =>
+            Document.AllElements.OfType<FamilyInstance>().Where(e => e.SuperComponentId == Id).Select(e => e.Id).ToList();
+
         public bool flipFacing() => Flip(() => FacingFlipped = !FacingFlipped);
 
         public bool flipHand() => Flip(() => HandFlipped = !HandFlipped);

@@ -8,13 +8,13 @@ namespace Autodesk.Revit.DB
         internal HostObjAttributes() { }
 
         public CompoundStructure GetCompoundStructure() =>
-            _compoundStructure == null ? null : CompoundStructure.CreateSimpleCompoundStructure(_compoundStructure.GetLayers());
+            _compoundStructure?.Copy();
 
         public void SetCompoundStructure(CompoundStructure structure)
         {
             Document?.CheckModifiable();
             CompoundStructure old = _compoundStructure;
-            _compoundStructure = structure == null ? null : CompoundStructure.CreateSimpleCompoundStructure(structure.GetLayers());
+            _compoundStructure = structure?.Copy();
             Document?.RecordUndo(() => _compoundStructure = old);
         }
     }

@@ -10,5 +10,12 @@ namespace Autodesk.Revit.DB
         /// </summary>
         public static bool HasAssociatedParts(Document document, ElementId elementId) =>
             document.AllElements.OfType<Part>().Any(p => p.SourceElementId == elementId);
+
+        /// <summary>
+        /// The parts made from the element (parts are not divided further here, so the flags change nothing).
+        /// </summary>
+        public static System.Collections.Generic.ICollection<ElementId> GetAssociatedParts(Document document, ElementId elementId,
+            bool includePartsWithAssociatedParts, bool includeAllChildren) =>
+            document.AllElements.OfType<Part>().Where(p => p.SourceElementId == elementId).Select(p => p.Id).ToList();
     }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses
     /// </summary>
     public class TotalFrame
     {
+        public List<FrameOpening> FrameOpenings { get; set; } = new List<FrameOpening>();
     }
 }

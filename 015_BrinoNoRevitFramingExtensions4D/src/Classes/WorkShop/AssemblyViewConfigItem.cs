@@ -39,6 +39,11 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
 
         public ViewSectionRotation ViewSectionRotationType { get; set; }
 
+        /// <summary>
+        /// The view is shown: placed and dimensioned; a hidden one is made but left aside.
+        /// </summary>
+        public bool ViewsAreVisible { get; set; } = true;
+
         public ViewTemplateConfigItem ViewTemplate { get; set; } = new ViewTemplateConfigItem();
 
         public ViewTypeConfigItem ViewTypeTemplate { get; set; } = new ViewTypeConfigItem();

@@ -1,7 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
 using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using BrinoNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
+using BrinoNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
+using BrinoNo.Utilities.AppDomainUtils;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
 {
@@ -17,6 +22,19 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
         {
             _keys.Add(KeyPrefix + path);
             return CacheManager.Get(KeyPrefix + path, () => new ConfigurationFileRepository<ElementMeasureRule>(path).Get());
+        }
+
+        /// <summary>
+        /// The smart assembly dimensioning settings kept in the folder of dimensioning
+        /// configurations.
+        /// </summary>
+        public static List<SmartAssembliesSettingsVM> GetAllDimensioningConfigsFull(Document doc)
+        {
+            var path = Path.Combine(GLOBAL_PARAMETERS.GetRootFolderOfWorkshopAndDimensioning(), GLOBAL_PARAMETERS.SDIM_CONFS_FOLDER_NAME, GLOBAL_PARAMETERS.CONF_PREFIX);
+            _keys.Add(KeyPrefix + "Full:" + path);
+            return CacheManager.Get(KeyPrefix + "Full:" + path, () => !Directory.Exists(path) ? new List<SmartAssembliesSettingsVM>()
+                : Directory.GetFiles(path, "*.xml").Select(x => ApplicationData.DeserializeXmlFromPath(typeof(SmartAssembliesSettingsVM), x, true) as SmartAssembliesSettingsVM)
+                    .Where(x => x != null).ToList());
         }
 
         public static void RefreshDimensioningConfigsCache()

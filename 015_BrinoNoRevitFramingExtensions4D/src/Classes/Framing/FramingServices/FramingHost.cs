@@ -11,14 +11,17 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
         public FramingHost(Element element)
         {
             DirectFrameHost = element;
+            ParentHost = element;
         }
 
         public Element DirectFrameHost { get; }
 
         /// <summary>
-        /// The frame host this one belongs to; null for an element that stands on its own.
+        /// The element whose frame this is: the host itself unless it is set to the host it belongs to.
         /// </summary>
-        public FramingHost ParentHost { get; set; }
+        public Element ParentHost { get; set; }
+
+        public Document Document => DirectFrameHost?.Document;
 
         public FrameVectors Fv { get; set; }
     }

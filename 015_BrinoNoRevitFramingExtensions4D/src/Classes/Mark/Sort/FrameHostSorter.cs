@@ -6,7 +6,7 @@ using BrinoNo.ElementExtentions;
 using BrinoNo.Revit.Extentions;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
-using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers.SMNumbering;
+using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.MultiConfig;
 using BrinoNo.Revit.Extentions.Utilities;
 using BrinoNo.Revit.FramingDimensioning.AbBeamSupportsCopes;

@@ -193,7 +193,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
         /// Right, up and view direction (towards the viewer) of a view of the kind: elevations look
         /// at the front, back, sides, top or bottom of the host; a section cuts across its length.
         /// </summary>
-        private static XYZ[] GetOrientation(RevitAssemblyViewType viewType, FrameVectors v)
+        public static XYZ[] GetOrientation(RevitAssemblyViewType viewType, FrameVectors v)
         {
             if (viewType == RevitAssemblyViewType.ElevationTop || AssemblyViewConfigItem.GetRevitViewType(viewType) == ViewType.FloorPlan)
             {

@@ -7,6 +7,9 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rota
     public enum ViewSectionRotation
     {
         None,
-        NoRotate
+        NoRotate,
+        Rotate90Clockwise,
+        Rotate90CounterClockwise,
+        Rotate180
     }
 }

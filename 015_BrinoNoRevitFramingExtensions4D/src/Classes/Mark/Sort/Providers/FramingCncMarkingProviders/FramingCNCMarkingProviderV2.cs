@@ -2,7 +2,7 @@ using BrinoNo.Common.ValueProviders.Interfaces;
 using BrinoNo.ElementExtentions;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.MarkingInfoCollectors;
-using BrinoNo.Revit.Extentions.InsertElements.ByCategory.RulesConfiguration;
+using BrinoNo.Revit.Extentions.InsertElements.ByCategory;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations.IntersectingBeamsCollectors;
 using Autodesk.Revit.DB;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers;

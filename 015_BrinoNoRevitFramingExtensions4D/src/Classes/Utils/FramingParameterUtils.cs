@@ -1,0 +1,17 @@
+using BrinoNo.ElementUtils;
+using Autodesk.Revit.DB;
+
+namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils
+{
+    public static class FramingParameterUtils
+    {
+        /// <summary>
+        /// The value of the element's parameter of the name as text, the type's when the instance
+        /// has none; empty when neither has it.
+        /// </summary>
+        public static string GetParameterValueAsString(Element element, string parameterName)
+        {
+            return ParameterUtilsAc.GetParameterValueString(ParameterUtilsAc.GetParameter_InstanceOrType(element, parameterName), false) ?? string.Empty;
+        }
+    }
+}
