@@ -15,7 +15,7 @@ namespace BrinoNo.ElementUtils
         /// Whether the element's solids hold any volume.
         /// </summary>
         public static bool IsNonZeroVolume(this Element element) =>
-            element.get_Geometry(new Options()).OfType<Solid>().Any(x => x.Volume > 1.0e-9);
+            element.get_Geometry(new Options())?.OfType<Solid>().Any(x => x.Volume > 1.0e-9) == true;
 
         public static Parameter GetParameter(this Element element, BuiltInParameter builtInParameter) =>
             ParameterUtilsAc.GetParameter(element, builtInParameter);

@@ -17,7 +17,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices.Mark
         public static void SetSortMarkCutAndVolumeForFrameElement(Element element)
         {
             double length = element.GetLocationCurveCurve()?.Length ?? 0;
-            double volume = element.get_Geometry(new Options()).OfType<Solid>().Sum(x => x.Volume);
+            double volume = element.get_Geometry(new Options())?.OfType<Solid>().Sum(x => x.Volume) ?? 0;
             element.SetParameterValue(CutAndVolumeParameterName, string.Format(CultureInfo.InvariantCulture, "{0:0.###};{1:0.###}", length, volume));
         }
     }

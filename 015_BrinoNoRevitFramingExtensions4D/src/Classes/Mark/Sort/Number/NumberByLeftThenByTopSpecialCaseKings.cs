@@ -59,14 +59,11 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
                     {
                         for (int i = 1; i < kings.Count; i++)
                         {
-                            // Example: kings numbered 4 and 7. Every number above 4 goes up by
-                            // one, giving 8, and the second king is then set to 5, so 5 is taken
-                            // by the king and 6 is left unused.
+                            // Example: kings numbered 4 and 7. The members numbered 5 and 6 go
+                            // up by one to 6 and 7, and the second king is then set to 5.
                             if (kings[i - 1].NumberInt + 1 != kings[i].NumberInt)
                             {
-                                // Runs before the king is reassigned, so the king's own number
-                                // also moves up before it is overwritten.
-                                IncrementNumberByOneFromNumber(numeratedElements, kings[i - 1].NumberInt);
+                                IncrementNumberByOneFromNumber(numeratedElements, kings[i - 1].NumberInt, kings[i].NumberInt);
                                 kings[i].NumberInt = kings[i - 1].NumberInt + 1;
                                 kings[i].Number = kings[i].NumberInt.ToString();
                             }
@@ -80,14 +77,14 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number
         }
 
         /// <summary>
-        /// Moves every element numbered above the given number up by one, keeping both the int and
-        /// its string form in step.
+        /// Moves every element numbered above the given number and below upTo up by one, keeping
+        /// both the int and its string form in step.
         /// </summary>
-        private void IncrementNumberByOneFromNumber(List<ElementAndNumber> numberedElements, int number)
+        private void IncrementNumberByOneFromNumber(List<ElementAndNumber> numberedElements, int number, int upTo)
         {
             foreach (var element in numberedElements)
             {
-                if (element.NumberInt > number)
+                if (element.NumberInt > number && element.NumberInt < upTo)
                 {
                     element.NumberInt++;
                     element.Number = element.NumberInt.ToString();

@@ -22,10 +22,9 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rota
         /// </summary>
         public void RotateViewSection(View view, AssemblyViewConfig config, AssemblyData assemblyData, bool isUpdate,bool isMakeshifAssembly)
         {
-            // Reads config before its null check below, so a null config throws here.
-            var rotationType = PickRotationType(_viewConfig, config);
             if (config != null && !isMakeshifAssembly)
             {
+                var rotationType = PickRotationType(_viewConfig, config);
                 if ((view is ViewSection) && assemblyData != null)
                
                {
