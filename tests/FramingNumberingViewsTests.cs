@@ -21,6 +21,7 @@ using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Providers.FramingCncMarkingProviders;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.SortMarkers;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Utils.ElementFiltering;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.SmartAssemblies;
@@ -608,6 +609,32 @@ namespace BrinoNo.Tests
             Assert.IsType<ConnectedParsedBeamsCollectorByLocationLineIntersectionsAtEnds>(roof.ConnectedBeamsCollector);
             Assert.IsType<ConnectedParsedBeamsCollectorByLocationCurveAndBoundingPlanes>(wall.ConnectedBeamsCollector);
             Assert.Same(_doc, wall.UiDoc.Document);
+        }
+
+        [Fact]
+        public void TheFiltersOfferedForCncMembersAreTheParametersOfTheWoodMembersOnly()
+        {
+            var wood = AddBeam(0, 0, 10);
+            var steel = AddBeam(0, 5, 10);
+            Change(() =>
+            {
+                var pine = (Material)_doc.GetElement(Material.Create(_doc, "Pine"));
+                pine.MaterialClass = "Wood";
+                var s235 = Material.Create(_doc, "S235");
+                wood.AddParameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM, "Structural Material", StorageType.ElementId, pine.Id);
+                steel.AddParameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM, "Structural Material", StorageType.ElementId, s235);
+                Text(wood, "Grade", "C24");
+                Text(steel, "Coating", "Zinc");
+                return 0;
+            });
+
+            var filters = FramingAvailableFiltersCollector.CollectFrameElementAvailableFilters(new BrinoNo.ElementExtentions.DocumentContainer(_uiApp), false).Select(x => x.Name).ToList();
+
+            Assert.Contains("Grade", filters);
+            Assert.Contains("Depth", filters);
+            Assert.DoesNotContain("Coating", filters);
+            var distinct = FramingAvailableFiltersCollector.ConstructCncWoodBeamsFilter(true);
+            Assert.Equal(new[] { true, false, false }, new Element[] { wood, wood, steel }.Select(distinct.Belongs));
         }
     }
 }

@@ -7,6 +7,11 @@ namespace Autodesk.Revit.DB
     {
         internal Material() { SetCategoryInternal(BuiltInCategory.OST_Materials); }
 
+        /// <summary>
+        /// The class the material is listed under, such as "Wood" or "Metal".
+        /// </summary>
+        public string MaterialClass { get; set; } = string.Empty;
+
         public static ElementId Create(Document document, string name)
         {
             if (string.IsNullOrEmpty(name) || document.AllElements.OfType<Material>().Any(m => m.Name == name))
