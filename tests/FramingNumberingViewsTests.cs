@@ -238,6 +238,19 @@ namespace BrinoNo.Tests
             // finds the configuration by the name the main instance keeps.
             Change(() => _doc.Delete(Views().Single(x => x.Name == "W1 - Section").Id));
             var stray = DetailView(second);
+            var owned = Change(() =>
+            {
+                var view = ViewSection.CreateSection(_doc, new FilteredElementCollector(_doc).OfClass(typeof(ViewFamilyType)).FirstElementId(), new BoundingBoxXYZ());
+                view.AssociatedAssemblyInstanceId = first.Id;
+                var family = _doc.AddElement(new Family());
+                family.SetNameInternal("Title Block");
+                family.SetCategoryInternal(BuiltInCategory.OST_TitleBlocks);
+                var titleBlock = _doc.AddElement(new FamilySymbol { FamilyId = family.Id });
+                titleBlock.SetNameInternal("A3");
+                titleBlock.SetCategoryInternal(BuiltInCategory.OST_TitleBlocks);
+                return view;
+            });
+            configuration.AssemblySheetConfig.TitleBlockName = "Title Block: A3";
             AssemblyViewConfigRepository.GetRepository(_doc).Save(configuration);
             Change(() =>
             {
@@ -257,8 +270,12 @@ namespace BrinoNo.Tests
 
             Assert.Equal(Result.Succeeded, result);
             Assert.False(stray.IsValidObject);
-            Assert.Equal(new[] { "W1 - Front", "W1 - Section" }, Names(Views()));
-            Assert.All(Views(), x => Assert.Equal(first.UniqueId, DetailViewMakeshiftAssemblyUtils.GetHostUniqueId(x)));
+            // The assembly's own view is placed on the sheet of its type, made with the title block.
+            var sheet = new FilteredElementCollector(_doc).OfClass(typeof(ViewSheet)).Cast<ViewSheet>().Single();
+            Assert.Equal("W1", sheet.Name);
+            Assert.Equal(new[] { owned.Id }, new FilteredElementCollector(_doc).OfClass(typeof(Viewport)).Cast<Viewport>().Where(x => x.SheetId == sheet.Id).Select(x => x.ViewId));
+            Assert.Equal(new[] { "W1 - Front", "W1 - Section" }, Names(Views().Where(x => x.Id != owned.Id)));
+            Assert.All(Views().Where(x => x.Id != owned.Id), x => Assert.Equal(first.UniqueId, DetailViewMakeshiftAssemblyUtils.GetHostUniqueId(x)));
             Assert.False(Ac.ProgressBar.Progress.IsShown);
         }
 

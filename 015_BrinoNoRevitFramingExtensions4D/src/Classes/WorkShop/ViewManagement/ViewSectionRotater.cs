@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Autodesk.Revit.DB;
 using BrinoNo.ElementUtils;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rotate;
