@@ -19,5 +19,10 @@ namespace BrinoNo.Revit.FramingExtensions4D
         /// Every node and tab of the configuration trees is shown, whatever the host.
         /// </summary>
         public static bool OPEN_ALL_TREE { get; set; }
+
+        /// <summary>
+        /// The running tool is the smart assemblies tool, whose views are kept turned as configured.
+        /// </summary>
+        public static bool IsSmartAssemblies { get; set; }
     }
 }

@@ -28,6 +28,7 @@ namespace Autodesk.Revit.DB
         OST_Parts = -2000269,
         OST_DivisionProfile = -2000272,
         OST_PartTags = -2000270,
+        OST_Viewers = -2000278,
         OST_Views = -2000279,
         OST_TitleBlocks = -2000280,
         OST_TextNotes = -2000300,
