@@ -11,7 +11,7 @@ namespace BrinoNo.Geometry
             return curve.GetEndPoint(index);
         }
 
-        public static XYZ GetMiddlePointOfCurve(Curve curve)
+        public static XYZ GetMiddlePointOfCurve(this Curve curve)
         {
             return curve.Evaluate(0.5, true);
         }

@@ -17,6 +17,11 @@ namespace BrinoNo.Geometry
             return faces.SelectMany(GetEdges).SelectMany(e => new[] { e.AsCurve().GetEndPoint(0), e.AsCurve().GetEndPoint(1) });
         }
 
+        public static Plane GetPlane(this PlanarFace face)
+        {
+            return Plane.CreateByNormalAndOrigin(face.FaceNormal, face.Origin);
+        }
+
         public static List<Edge> GetEdges(this Face face)
         {
             var edges = new List<Edge>();

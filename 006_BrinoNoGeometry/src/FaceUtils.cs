@@ -6,6 +6,14 @@ namespace BrinoNo.Geometry
     public static class FaceUtils
     {
         /// <summary>
+        /// The direction the instance's front faces.
+        /// </summary>
+        public static XYZ GetFacingOrientation(FamilyInstance instance)
+        {
+            return instance.FacingOrientation;
+        }
+
+        /// <summary>
         /// Of the element's planar faces across the direction that look towards the reference
         /// point, the one nearest the point; point is moved onto it.
         /// </summary>

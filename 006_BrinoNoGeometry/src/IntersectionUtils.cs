@@ -95,6 +95,26 @@ namespace BrinoNo.Geometry
 
         public static XYZ LinePlaneIntersection(this Plane plane, Line line) => LinePlaneIntersectionRealNotProjection(plane, line);
 
+        /// <summary>
+        /// Where a line meets the plane (within its bounds when bound); null for other curves and
+        /// when they do not meet.
+        /// </summary>
+        public static XYZ CurvePlaneIntersection(Curve curve, Plane plane)
+        {
+            if (!(curve is Line line))
+                return null;
+            XYZ point = LinePlaneIntersectionRealNotProjection(plane, line);
+            if (point == null || !line.IsBound)
+                return point;
+            double along = (point - line.GetEndPoint(0)).DotProduct(line.Direction);
+            return along >= -1.0e-9 && along <= line.Length + 1.0e-9 ? point : null;
+        }
+
+        /// <summary>
+        /// The unbound line where two planes meet; null for parallel planes.
+        /// </summary>
+        public static Line PlanePlaneIntersection(Plane plane1, Plane plane2) => Extensions.PlaneExtensions.Intersect(plane1, plane2);
+
         internal static IEnumerable<Solid> GetSolids(GeometryElement geometryElement)
         {
             if (geometryElement == null)

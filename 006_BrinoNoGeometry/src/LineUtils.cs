@@ -30,6 +30,41 @@ namespace BrinoNo.Geometry
             return Line.CreateUnbound(origin, direction);
         }
 
+        public static Line MakeLineUnbound(Line line)
+        {
+            return Line.CreateUnbound(line.IsBound ? line.GetEndPoint(0) : line.Origin, line.Direction);
+        }
+
+        /// <summary>
+        /// The line with the end nearer the clicked point moved to the point (endIndex 0 for the
+        /// start, 1 for the end); null when the line would be shorter than Revit's shortest curve.
+        /// </summary>
+        public static Line ExtendLineToPoint(Line line, XYZ point, XYZ clickedPoint, out int endIndex)
+        {
+            XYZ start = line.GetEndPoint(0);
+            XYZ end = line.GetEndPoint(1);
+            endIndex = clickedPoint.DistanceTo(start) <= clickedPoint.DistanceTo(end) ? 0 : 1;
+            return endIndex == 0 ? NewLineBound(point, end) : NewLineBound(start, point);
+        }
+
+        /// <summary>
+        /// The line cut back to the plane, keeping the part on the side the plane's normal points
+        /// to (or the other side when keepNormalSide is false); the line as it is when it does not
+        /// cross the plane.
+        /// </summary>
+        public static Line TrimLineToPlane(Line line, Plane plane, bool keepNormalSide)
+        {
+            XYZ start = line.GetEndPoint(0);
+            XYZ end = line.GetEndPoint(1);
+            double sign = keepNormalSide ? 1 : -1;
+            double startSide = (start - plane.Origin).DotProduct(plane.Normal) * sign;
+            double endSide = (end - plane.Origin).DotProduct(plane.Normal) * sign;
+            if (startSide >= 0 && endSide >= 0 || startSide < 0 && endSide < 0)
+                return line;
+            XYZ cut = start + (end - start) * (startSide / (startSide - endSide));
+            return (startSide >= 0 ? NewLineBound(start, cut) : NewLineBound(cut, end)) ?? line;
+        }
+
         /// <summary>
         /// The line lengthened by the given lengths before its start and after its end.
         /// </summary>

@@ -25,6 +25,25 @@ namespace BrinoNo.Geometry
             return GetLocationCurveCurve(e)?.GetEndPoint(0);
         }
 
+        /// <summary>
+        /// A copy of the location line, so changing it leaves the element as it is.
+        /// </summary>
+        public static Line GetLocationCurveLineAsCopy(this Element e)
+        {
+            return GetLocationCurveLine(e)?.Clone() as Line;
+        }
+
+        /// <summary>
+        /// Moves the element's location curve onto the curve; false when the element has none.
+        /// </summary>
+        public static bool SetLocationCurveCurve(Element e, Curve curve)
+        {
+            if (!(e?.Location is LocationCurve location) || curve == null)
+                return false;
+            location.Curve = curve;
+            return true;
+        }
+
         public static XYZ GetLocationPointPoint(this Element e)
         {
             return (e?.Location as LocationPoint)?.Point;

@@ -13,7 +13,7 @@ namespace BrinoNo.Geometry
         /// How far the second point lies from the first along the direction; negative when it lies
         /// behind.
         /// </summary>
-        public static double GetDistanceInVerctorWithSign(XYZ from, XYZ to, XYZ direction)
+        public static double GetDistanceInVerctorWithSign(this XYZ from, XYZ to, XYZ direction)
         {
             return (to - from).DotProduct(direction.Normalize());
         }

@@ -35,6 +35,24 @@ namespace BrinoNo.Geometry
             return IsVectorPointingToSide(vector, side, Tolerance);
         }
 
+        /// <summary>
+        /// The angle (radians, -pi/2 to pi/2) by which a cut square to the vector must turn about
+        /// the axis to lie on a plane of the given normal; 0 when the plane is square to the vector.
+        /// </summary>
+        public static double GetMinSlopeWithSignOnPlaneXXX(this XYZ vector, XYZ planeNormal, XYZ axis)
+        {
+            XYZ a = axis.Normalize();
+            XYZ v = (vector - a * vector.DotProduct(a)).Normalize();
+            XYZ n = planeNormal - a * planeNormal.DotProduct(a);
+            if (n.GetLength() < 1.0e-9)
+                return 0;
+            n = n.Normalize();
+            double angle = System.Math.Atan2(v.CrossProduct(n).DotProduct(a), v.DotProduct(n));
+            if (angle > System.Math.PI / 2) angle -= System.Math.PI;
+            if (angle < -System.Math.PI / 2) angle += System.Math.PI;
+            return angle;
+        }
+
         public static bool IsVectorsEqualAnySide(this XYZ first, XYZ second)
         {
             XYZ a = first.Normalize();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
+using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel;
 
 namespace BrinoNo.Revit.FramingExtensions4D
 {
@@ -26,6 +27,23 @@ namespace BrinoNo.Revit.FramingExtensions4D
                 || CommonSettingFolderName.IndexOf("Metal", StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
+        /// <summary>
+        /// Whether the running tool frames in concrete.
+        /// </summary>
+        public static bool IsConcreteTool()
+        {
+            return CommonSettingFolderName.IndexOf("Concrete", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        public static bool IsWoodTool()
+        {
+            return !IsSteelTool() && !IsConcreteTool();
+        }
+
+        public static bool IsWall()
+        {
+            return FRAME_HOST_TYPE == FrameHostType.WallFrame;
+        }
 
         /// <summary>
         /// Roofs are framed by the floor tools whose settings are the roof's.
@@ -60,5 +78,32 @@ namespace BrinoNo.Revit.FramingExtensions4D
                 result.Add(BuiltInCategory.OST_Parts);
             return result;
         }
+
+        public static bool IsFloorConcrete()
+        {
+            return FRAME_HOST_TYPE == FrameHostType.FloorFrame && IsConcreteTool();
+        }
+
+        /// <summary>
+        /// Tells whether an element is a host the running tool frames.
+        /// </summary>
+        public static Func<Element, bool> IsValidFrameHostPredicate()
+        {
+            switch (FRAME_HOST_TYPE)
+            {
+                case FrameHostType.WallFrame:
+                    return e => e is Wall;
+                case FrameHostType.FloorFrame:
+                    return IsRoof() ? (Func<Element, bool>)(e => e is RoofBase) : e => e is Floor;
+                default:
+                    return e => e is HostObject;
+            }
+        }
+
+        /// <summary>
+        /// Settings of the framing assemblies that the running tool applies over the tool settings;
+        /// null when it has none.
+        /// </summary>
+        public static IFramingAssembliesDynamicSettings FRAMING_ASSEMBLIES_DYNAMIC_SETTINGS { get; set; }
     }
 }

@@ -21,6 +21,8 @@ namespace BrinoNo.Utilities
             return x > y || IsDoublesEqual(x, y);
         }
 
+        public static bool IsZero(this double x) => IsDoublesEqual(x, 0);
+
         public static bool IsMoreAndNotEqual(this double x, double y)
         {
             return x > y && !IsDoublesEqual(x, y);

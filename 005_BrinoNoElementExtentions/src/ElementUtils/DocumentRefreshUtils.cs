@@ -9,7 +9,7 @@ namespace BrinoNo.ElementUtils
         /// Regenerates the model when it is open for changes; outside a transaction there is
         /// nothing to regenerate.
         /// </summary>
-        public static void RegenerateDocument(Document document)
+        public static void RegenerateDocument(this Document document)
         {
             if (document != null && document.IsModifiable) document.Regenerate();
         }
@@ -23,5 +23,7 @@ namespace BrinoNo.ElementUtils
         {
             RegenerateDocument(document);
         }
+
+        public static void RegenerateWithRefreshActiveView(this UIDocument uiDoc) => RegenerateWithRefreshActiveView(uiDoc?.Document);
     }
 }

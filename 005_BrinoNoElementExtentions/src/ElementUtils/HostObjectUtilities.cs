@@ -7,6 +7,11 @@ namespace BrinoNo.ElementUtils
     public static class HostObjectUtilities
     {
         /// <summary>
+        /// A host's bottom face may give its framing directions.
+        /// </summary>
+        public static bool Is_BottomFaceAllowedInVectorCalculations;
+
+        /// <summary>
         /// The doors, windows and openings cut into the host, in id order.
         /// </summary>
         public static List<Element> GetHostOpenings(HostObject host)

@@ -30,6 +30,8 @@ namespace BrinoNo.ElementUtils
             try { return familyManager.get_Parameter(parameterName); } catch { return null; }
         }
 
+        public static bool HasParameter(this Element element, string parameterName) => GetParameter(element, parameterName) != null;
+
         public static Parameter GetParameter_InstanceOrType(this Element element, string parameterName)
         {
             Parameter parameter = GetParameter(element, parameterName);

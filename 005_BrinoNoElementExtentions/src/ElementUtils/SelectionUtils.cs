@@ -17,7 +17,7 @@ namespace BrinoNo.ElementUtils
             return uiDoc.Selection.GetElementIds().Select(id => uiDoc.Document.GetElement(id)).Where(e => e != null).ToList();
         }
 
-        public static void ClearSelection(UIDocument uiDoc)
+        public static void ClearSelection(this UIDocument uiDoc)
         {
             uiDoc.Selection.SetElementIds(new List<ElementId>());
         }
@@ -93,6 +93,41 @@ namespace BrinoNo.ElementUtils
                 Reference reference = uiDoc.Selection.PickObject(ObjectType.Element);
                 uiDoc.Selection.SetElementIds(new List<ElementId> { reference.ElementId });
                 return uiDoc.Document.GetElement(reference.ElementId);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// As PromptUserToSelectInModel; clickedPoint is where the element was clicked (null when
+        /// the pick was cancelled).
+        /// </summary>
+        public static Element PromptUserToSelectInModel(UIDocument uiDoc, ObjectType objectType, ISelectionFilter filter, string prompt, out XYZ clickedPoint)
+        {
+            clickedPoint = null;
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(objectType, filter, prompt);
+                clickedPoint = reference?.GlobalPoint;
+                return reference == null ? null : uiDoc.Document.GetElement(reference.ElementId);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The planar face the user picks; null when the pick is cancelled or the face is curved.
+        /// </summary>
+        public static PlanarFace PromptToSelectPlanarFace(UIDocument uiDoc, string prompt)
+        {
+            try
+            {
+                Reference reference = uiDoc.Selection.PickObject(ObjectType.Face, prompt);
+                return uiDoc.Document.GetElement(reference)?.GetGeometryObjectFromReference(reference) as PlanarFace;
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {

@@ -12,6 +12,11 @@ namespace Autodesk.Revit.ApplicationServices
 
         public double ShortCurveTolerance => Line.ShortCurveTolerance;
 
+        /// <summary>
+        /// The add-in whose code runs (one id for the session here).
+        /// </summary>
+        public AddInId ActiveAddInId { get; internal set; } = new AddInId(new System.Guid("5E2F7A10-3C4B-4D6E-8F90-A1B2C3D4E5F6"));
+
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
 
         internal IList<Document> OpenDocuments => _documents;

@@ -110,8 +110,20 @@ namespace Autodesk.Revit.DB
             return references;
         }
 
+        /// <summary>
+        /// A member along a line is a box Depth wide and Height tall along it (standing on a
+        /// vertical line, a Depth by Height box up it); a point-based instance is a box around its
+        /// point.
+        /// </summary>
         internal override IList<GeometryObject> BuildGeometry(Options options)
         {
+            if (Location is LocationCurve upright && upright.Curve is Line column && column.Direction.CrossProduct(XYZ.BasisZ).IsZeroLength())
+            {
+                XYZ bottom = column.GetEndPoint(column.Direction.Z > 0 ? 0 : 1);
+                Solid box = Solid.CreatePrism(bottom - XYZ.BasisX * (Depth / 2) - XYZ.BasisY * (Height / 2), XYZ.BasisX, XYZ.BasisY, Depth, Height, column.Length);
+                box.SetReferences(this);
+                return new List<GeometryObject> { box };
+            }
             if (Location is LocationCurve curve && curve.Curve is Line line)
             {
                 XYZ across = XYZ.BasisZ.CrossProduct(line.Direction).Normalize();

@@ -7,6 +7,16 @@ namespace BrinoNo.CompoundStructureExtensions.Utilities
     public static class HostObjectProfileUtilities
     {
         /// <summary>
+        /// A virtual layer is added outside the external side of exterior walls.
+        /// </summary>
+        public static bool AddVirtualExternalLayerToExternalWalls;
+
+        /// <summary>
+        /// Virtual layers are added on both sides of interior walls.
+        /// </summary>
+        public static bool AddBothVirtualLayersForInternalWalls;
+
+        /// <summary>
         /// The layers of the host's type from its interior face to its exterior face, each with its
         /// centre line; none when the type has no compound structure.
         /// </summary>

@@ -12,6 +12,11 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Profile
     /// </summary>
     public class HostObjectProfileInLayer
     {
+        /// <summary>
+        /// Members stand with their tops on the layer's profile.
+        /// </summary>
+        public static bool IS_TOP_JUSTIFICATION;
+
         private readonly CompoundStructureLayerInfo _layer;
 
         public HostObjectProfileInLayer(HostObject host, CompoundStructureLayerInfo layer)

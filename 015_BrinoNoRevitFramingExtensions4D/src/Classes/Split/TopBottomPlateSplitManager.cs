@@ -14,6 +14,7 @@ using BrinoNo.Revit.FramingExtensions4D.Classes.Framing.StudPlateRules.Portal;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Framing.Update;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Framing.Update.TopBottomPlates.CreateUpdate.Common;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Profile;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Selection;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Services.Search;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Split.NoggingSplit;
@@ -245,12 +246,10 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Split
                                 // that frame's update.
                                 FramingUpdater.StartProgress(true, "", true);
                                 bool wasSuccess = framingUpdater.UpdateFrame(frame, true);
-                                if (wasSuccess)
+                                if (!wasSuccess)
                                 {
-                                    // The method returns after the first frame whose update
-                                    // succeeds, with Cancelled, so later frames and walls are not
-                                    // processed. Succeeded is returned only when no update
-                                    // succeeded.
+                                    // The method returns, with Cancelled, at the first frame whose
+                                    // update fails, so later frames and walls are not processed.
                                     return Result.Cancelled;
                                 }
                             }

@@ -13,5 +13,18 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils
         {
             return ParameterUtilsAc.GetParameterValueString(ParameterUtilsAc.GetParameter_InstanceOrType(element, parameterName), false) ?? string.Empty;
         }
+
+        /// <summary>
+        /// Writes the member's parameter; false when it has none or the value does not fit.
+        /// </summary>
+        public static bool SetParameterValue(Element element, string parameterName, object value)
+        {
+            return ParameterUtilsAc.SetParameterValue(element, parameterName, value);
+        }
+
+        public static bool SetParameterValue(Element element, BuiltInParameter parameter, object value)
+        {
+            return ParameterUtilsAc.SetParameterValue(element, parameter, value);
+        }
     }
 }

@@ -20,7 +20,8 @@ namespace Autodesk.Revit.UI.Selection
 
         /// <summary>
         /// The user's next clicks, in order: an ElementId[] (the elements clicked, or framed by a
-        /// rectangle), an XYZ (a point), or null (Esc).
+        /// rectangle), a Tuple of an ElementId and an XYZ (one element clicked at that point, on
+        /// the face nearest it when a face is asked for), an XYZ (a point), or null (Esc).
         /// </summary>
         internal static Queue<object> Picks { get; } = new Queue<object>();
 
@@ -53,10 +54,11 @@ namespace Autodesk.Revit.UI.Selection
         {
             while (true)
             {
+                XYZ at = Picks.Count > 0 && Picks.Peek() is Tuple<ElementId, XYZ> click ? click.Item2 : null;
                 ElementId[] clicked = NextElements(statusPrompt, "PickObject");
                 if (clicked.Length != 1)
                     throw new Autodesk.Revit.Exceptions.InvalidOperationException("PickObject takes one element per click, the queued pick holds " + clicked.Length + ".");
-                Reference reference = Accept(clicked[0], objectType, selectionFilter, statusPrompt);
+                Reference reference = Accept(clicked[0], objectType, selectionFilter, statusPrompt, at);
                 if (reference != null) return reference;
             }
         }
@@ -117,12 +119,13 @@ namespace Autodesk.Revit.UI.Selection
         private ElementId[] NextElements(string statusPrompt, string operation)
         {
             object answer = Next(statusPrompt);
+            if (answer is Tuple<ElementId, XYZ> click) return new[] { click.Item1 };
             if (!(answer is ElementId[] ids))
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException(operation + " asks for elements, the queued pick is a point.");
             return ids;
         }
 
-        private Reference Accept(ElementId id, ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
+        private Reference Accept(ElementId id, ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt, XYZ at = null)
         {
             Element element = Document.GetElement(id);
             if (element == null || Document.ActiveView == null || !Document.ActiveView.ShowsElement(element))
@@ -130,13 +133,20 @@ namespace Autodesk.Revit.UI.Selection
                 Console.WriteLine("Pick ({0}): element {1} cannot be picked in the active view", statusPrompt, id);
                 return null;
             }
-            var reference = new Reference(element) { GlobalPoint = PointOn(element) };
+            var reference = objectType == ObjectType.Face && at != null && NearestFace(element, at) is Face face
+                ? new Reference(element, face) { GlobalPoint = at }
+                : new Reference(element) { GlobalPoint = at ?? PointOn(element) };
             bool allowed = selectionFilter == null
                 || (selectionFilter.AllowElement(element)
                     && (objectType == ObjectType.Element || selectionFilter.AllowReference(reference, PointOn(element))));
             Console.WriteLine(allowed ? "Pick ({0}): element {1}" : "Pick ({0}): element {1} refused by the selection filter", statusPrompt, id);
             return allowed ? reference : null;
         }
+
+        private static Face NearestFace(Element element, XYZ point) =>
+            element.get_Geometry(new Options()).OfType<Solid>().SelectMany(s => s.Faces.Cast<Face>())
+                .Select(f => new { Face = f, Hit = f.Project(point) }).Where(x => x.Hit != null)
+                .OrderBy(x => x.Hit.Distance).Select(x => x.Face).FirstOrDefault();
 
         private static XYZ PointOn(Element element) =>
             element.Location is LocationCurve location && location.Curve != null ? location.Curve.Evaluate(0.5, true) : XYZ.Zero;

@@ -8,7 +8,7 @@ using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Services.GetFrameElement.FetchSettings;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils;
 using BrinoNo.Utilities;
-using static BrinoNo.Revit.FramingExtensions4D.Frame;
+using BrinoNo.Revit.FramingExtensions4D.Frame;
 using static BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark;
 

@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
 {
@@ -24,5 +25,25 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices
         public Document Document => DirectFrameHost?.Document;
 
         public FrameVectors Fv { get; set; }
+
+        public bool IsWall()
+        {
+            return ParentHost is Wall;
+        }
+
+        public bool IsFloorRoof()
+        {
+            return ParentHost is Floor || ParentHost is RoofBase;
+        }
+
+        /// <summary>
+        /// The host's layers changed: its frames whose layer is gone are dropped, to be framed again.
+        /// </summary>
+        public void FrameHostStructureChanged()
+        {
+            var frames = FramePersistance.GetFrames(ParentHost);
+            frames.RemoveAll(x => x.LayerInfo?.MainLayer == null);
+            FramePersistance.Save(ParentHost, frames);
+        }
     }
 }

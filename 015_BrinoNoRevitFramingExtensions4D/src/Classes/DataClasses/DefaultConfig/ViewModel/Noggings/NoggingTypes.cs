@@ -1,0 +1,18 @@
+namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings
+{
+    /// <summary>
+    /// Which members a bridging or brace cuts, or is cut by.
+    /// </summary>
+    public enum BridgingCutType
+    {
+        None,
+        BridgingElementCutsOtherElements
+    }
+
+    /// <summary>
+    /// Settings that offer their values to the rules members are named and numbered by.
+    /// </summary>
+    public interface IRuleParameterExtendedProvider
+    {
+    }
+}

@@ -1,0 +1,56 @@
+namespace BrinoNo.Revit.FramingExtensions4D.Classes.Mark
+{
+    /// <summary>
+    /// The role of a framing member in its frame. TopStud and BottomStud are the top and bottom
+    /// plates, TopCover and BottomPad the members laid over and under them.
+    /// </summary>
+    public enum StudType
+    {
+        INVALID,
+        VerticalStud,
+        WallEndStud,
+        TopStud,
+        BottomStud,
+        TopCover,
+        BottomPad,
+        NoggingStud,
+        VerticalNoggingStud,
+        KingStud,
+        TrimmerStud,
+        TopTrimmerStud,
+        BottomTrimmerStud,
+        TopCrippleStud,
+        BottomCripleStud,
+        HeaderStud,
+        TopSupportHeaderStud,
+        SillStud,
+        BracingStud,
+        HorizontalAdditional
+    }
+
+    public static class StudTypeUtilities
+    {
+        public static bool IsTopOrBottomPlate(StudType studType)
+        {
+            return studType == StudType.TopStud || studType == StudType.BottomStud;
+        }
+
+        public static bool IsTopCoverOrBottomPad(this StudType studType)
+        {
+            return studType == StudType.TopCover || studType == StudType.BottomPad;
+        }
+
+        /// <summary>
+        /// The plate a cover or pad lies on; other types as they are.
+        /// </summary>
+        public static StudType GetTopBottomPlateFromPadCover(StudType studType)
+        {
+            switch (studType)
+            {
+                case StudType.TopCover: return StudType.TopStud;
+                case StudType.BottomPad: return StudType.BottomStud;
+                default: return studType;
+            }
+        }
+    }
+}
