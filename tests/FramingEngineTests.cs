@@ -203,7 +203,7 @@ namespace BrinoNo.Tests
             _uiDoc.Selection.SetElementIds(new[] { wall.Id });
             Result unsplit = Change(() => BrinoNo.Revit.FramingExtensions4D.Classes.Split.TopBottomPlateSplitManager.PromtToDeleteSplits(_uiDoc));
 
-            Assert.NotEqual(Result.Failed, unsplit);
+            Assert.Equal(Result.Succeeded, unsplit);
             Assert.Null(_doc.GetElement(pieces[1].Id));
             Assert.Equal(10.0, X(plate, 1), 6);
             Assert.Empty(FramePersistance.GetFrames(wall).Single().SplitsOfFrame.Splits);
@@ -298,27 +298,36 @@ namespace BrinoNo.Tests
         [Fact]
         public void ToolSettingsAreKeptInTheirFileAndPushedIntoTheStaticsAndTheProject()
         {
-            var defaults = ToolSettings.GetConfig();
-            Assert.Equal(19.6850394, defaults.MaximumLegthOfTimber.Value, 6);
-            Assert.Equal(defaults.MinimalCripleCutLength, defaults.MinimalStudCutLength);
-            defaults.MaximumLegthOfTimber = 12;
-            defaults.CutFacesFroSolidSolidCut = true;
-            defaults.AddVirtualExternalLayerToFrameHostLink = true;
-            defaults.Persist();
+            bool layerJoinerSetting = BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.IConnectingLayerInfoFactory.UseNewLayerByPriorityDetection;
+            try
+            {
+                var defaults = ToolSettings.GetConfig();
+                Assert.Equal(19.6850394, defaults.MaximumLegthOfTimber.Value, 6);
+                Assert.Equal(defaults.MinimalCripleCutLength, defaults.MinimalStudCutLength);
+                defaults.MaximumLegthOfTimber = 12;
+                defaults.CutFacesFroSolidSolidCut = true;
+                defaults.AddVirtualExternalLayerToFrameHostLink = true;
+                defaults.Persist();
 
-            var read = ToolSettings.GetConfig();
-            Assert.Equal(12, read.MaximumLegthOfTimber.Value, 6);
-            Change(() => { read.SetSettingsToStaticFields(_doc); return 0; });
+                var read = ToolSettings.GetConfig();
+                Assert.Equal(12, read.MaximumLegthOfTimber.Value, 6);
+                Change(() => { read.SetSettingsToStaticFields(_doc); return 0; });
 
-            Assert.True(BrinoNo.ElementUtils.CutUtils.CutUtils.CUT_SPLIT_FACES);
-            Assert.Equal(read.UseShortUpdateWerePossible, GLOBAL_SETTINGS.UseShortUpdateWerePossible);
-            Assert.True(UpdaterRegistry.IsUpdaterRegistered(new BrinoNo.Revit.FramingExtensions4D.Classes.Analysis.FrameCopy.FrameCopyTriggerUpdater(_doc.Application.ActiveAddInId).GetUpdaterId()));
-            Assert.True(BrinoNo.CompoundStructureExtensions.Utilities.HostObjectProfileUtilities.AddVirtualExternalLayerToExternalWalls);
+                Assert.True(BrinoNo.ElementUtils.CutUtils.CutUtils.CUT_SPLIT_FACES);
+                Assert.False(BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.IConnectingLayerInfoFactory.UseNewLayerByPriorityDetection);
+                Assert.Equal(read.UseShortUpdateWerePossible, GLOBAL_SETTINGS.UseShortUpdateWerePossible);
+                Assert.True(UpdaterRegistry.IsUpdaterRegistered(new BrinoNo.Revit.FramingExtensions4D.Classes.Analysis.FrameCopy.FrameCopyTriggerUpdater(_doc.Application.ActiveAddInId).GetUpdaterId()));
+                Assert.True(BrinoNo.CompoundStructureExtensions.Utilities.HostObjectProfileUtilities.AddVirtualExternalLayerToExternalWalls);
 
-            var other = new ToolSettings(true) { AddVirtualExternalLayerToFrameHostLink = false };
-            Change(() => { other.SetSettingsToStaticFields(_doc); return 0; });
-            Assert.True(other.AddVirtualExternalLayerToFrameHostLink);
-            Assert.True(new ProjectVirtualLayerSettingsManager(_doc).Get(other).AddVirtualExternalLayerToExternalWalls);
+                var other = new ToolSettings(true) { AddVirtualExternalLayerToFrameHostLink = false };
+                Change(() => { other.SetSettingsToStaticFields(_doc); return 0; });
+                Assert.True(other.AddVirtualExternalLayerToFrameHostLink);
+                Assert.True(new ProjectVirtualLayerSettingsManager(_doc).Get(other).AddVirtualExternalLayerToExternalWalls);
+            }
+            finally
+            {
+                BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.IConnectingLayerInfoFactory.UseNewLayerByPriorityDetection = layerJoinerSetting;
+            }
         }
 
         [Fact]
