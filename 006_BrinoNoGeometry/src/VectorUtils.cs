@@ -32,7 +32,7 @@ namespace BrinoNo.Geometry
 
         public static bool IsVectorPointingToSide(this XYZ vector, XYZ side)
         {
-            return IsVectorPointingToSide(vector, side, 1.0e-9);
+            return IsVectorPointingToSide(vector, side, Tolerance);
         }
 
         /// <summary>
