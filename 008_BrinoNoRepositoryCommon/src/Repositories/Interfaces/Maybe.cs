@@ -1,25 +1,21 @@
 namespace BrinoNo.Repository.Repositories.Interfaces
 {
     /// <summary>
-    /// A value that may be missing: Some holds one, None holds none.
+    /// A value that may be absent.
     /// </summary>
-    public struct Maybe<T>
+    public class Maybe<T>
     {
         private Maybe(T value)
         {
             Value = value;
-            HasValue = true;
         }
 
         public T Value { get; }
 
-        public bool HasValue { get; }
+        public bool HasValue => Value != null;
 
-        public static Maybe<T> None => default(Maybe<T>);
+        public static Maybe<T> Some(T value) => new Maybe<T>(value);
 
-        public static Maybe<T> Some(T value)
-        {
-            return new Maybe<T>(value);
-        }
+        public static Maybe<T> None => new Maybe<T>(default(T));
     }
 }

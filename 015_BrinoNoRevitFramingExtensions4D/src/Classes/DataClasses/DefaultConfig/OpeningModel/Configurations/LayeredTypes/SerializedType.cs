@@ -23,5 +23,9 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Op
         public string TypeFamilyName { get; set; }
 
         public string TypeUID { get; set; }
+
+        public double Width { get; set; }
+
+        public double Depth { get; set; }
     }
 }
