@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -9,7 +10,7 @@ namespace BrinoNo.Common.UI
     /// Closes a modeless window once the user turns to another document than the one it was opened
     /// on, since its data belongs to that document.
     /// </summary>
-    public class ModlessWindowDocumentChangingHelper
+    public class ModlessWindowDocumentChangingHelper : IDisposable
     {
         private readonly UIApplication _uiApp;
         private Window _window;
@@ -31,6 +32,11 @@ namespace BrinoNo.Common.UI
             _window = window;
             _document = _uiApp.ActiveUIDocument?.Document;
             if (_window != null) _window.Closed += (s, e) => { if (_window == s) _window = null; };
+        }
+
+        public void Dispose()
+        {
+            _uiApp.Idling -= OnIdling;
         }
 
         private void OnIdling(object sender, IdlingEventArgs e)

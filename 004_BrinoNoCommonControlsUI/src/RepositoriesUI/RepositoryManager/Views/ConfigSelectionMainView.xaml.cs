@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Views
 {
@@ -11,6 +12,12 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.Views
         public ConfigSelectionMainView()
         {
             InitializeComponent();
+            if (WindowIcon != null) { Icon = WindowIcon; }
         }
+
+        /// <summary>
+        /// Shared by all instances and applied only in the constructor.
+        /// </summary>
+        public static ImageSource WindowIcon { get; set; }
     }
 }

@@ -1,0 +1,6 @@
+// Namespaces the documentation add-in imports that hold none of the types it uses.
+namespace Ac.Mui.Navigator { }
+namespace BrinoNo.FileSystem.Package { }
+namespace BrinoNo.Revit.Documentation.UI.Views { }
+namespace BrinoNo.Revit.FramingDimensioning.Views.Update { }
+namespace BrinoNo.Revit.FramingDimensioning.Forms.FramingDimensioning.UIProviders { }
