@@ -38,9 +38,9 @@ namespace BrinoNo.Revit.Documentation.Commands
     public Result Start(UIApplication uiApp)
     {
       BitmapImage docIcon = ImageUtils.ToBitmapImage(Resources.docx16);
-      // When the view model reports Disposed, the command closes the previous view if one is
-      // recorded and returns Failed instead of opening a new view.
-      if (!LegendsAndDataViewModel.Disposed)
+      // While the view model is live, the command closes the previous view if one is recorded and
+      // returns Failed instead of opening a new view.
+      if (LegendsAndDataViewModel.Disposed)
       {
         IMovableMenuViewMainVM mainViewViewModel = new LegendsAndDataViewModel(uiApp, FramingSettingsPathsInjectorCLT);
         OpenAsyncCollapsableSubView subView = new OpenAsyncCollapsableSubView((uiApp), false, docIcon, mainViewViewModel);

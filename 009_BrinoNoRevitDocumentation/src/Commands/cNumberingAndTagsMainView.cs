@@ -37,9 +37,9 @@ namespace BrinoNo.Revit.Documentation.Commands
     public Result Start(UIApplication uiApp)
     {
       BitmapImage docIcon = ImageUtils.ToBitmapImage(Resources.docx16);
-      // When the view model reports Disposed, the command only closes the last recorded view and
-      // returns Failed; otherwise it opens a new view and remembers how to close it.
-      if (!NumberingAndTagsViewModel.Disposed)
+      // When the view model reports Disposed, the command opens a new view and remembers how to
+      // close it; otherwise it only closes the last recorded view and returns Failed.
+      if (NumberingAndTagsViewModel.Disposed)
       {
         IMovableMenuViewMainVM mainViewViewModel = new NumberingAndTagsViewModel(uiApp, FramingSettingsPathsInjectorCLT);
         OpenAsyncCollapsableSubView subView = new OpenAsyncCollapsableSubView((uiApp), false, docIcon, mainViewViewModel);

@@ -39,9 +39,9 @@ namespace BrinoNo.Revit.Documentation.Commands
     public Result Start(UIApplication uiApp)
     {
       BitmapImage docIcon = ImageUtils.ToBitmapImage(Resources.docx16);
-      // The button acts as a toggle. If the view model reports Disposed, the command closes the
-      // last opened view instead of opening a new one, and it returns Failed in that case.
-      if (!SheetsViewModel.Disposed)
+      // The button acts as a toggle. Unless the view model reports Disposed, the command closes
+      // the last opened view instead of opening a new one, and it returns Failed in that case.
+      if (SheetsViewModel.Disposed)
       {
         IMovableMenuViewMainVM mainViewViewModel = new SheetsViewModel(FramingSettingsPathsInjectorCLT);
         OpenAsyncCollapsableSubView subView = new OpenAsyncCollapsableSubView((uiApp), false, docIcon, mainViewViewModel);

@@ -12,6 +12,16 @@ namespace Autodesk.Revit.UI
         private static readonly ConditionalWeakTable<Autodesk.Revit.ApplicationServices.Application, List<EventHandler<IdlingEventArgs>>> IdlingHandlers =
             new ConditionalWeakTable<Autodesk.Revit.ApplicationServices.Application, List<EventHandler<IdlingEventArgs>>>();
 
+        /// <summary>
+        /// Revit runs WPF, so the add-ins' pack URIs (pack://application:,,,/...) are known in its
+        /// session.
+        /// </summary>
+        static UIApplication()
+        {
+            if (!UriParser.IsKnownScheme("pack"))
+                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
+        }
+
         public UIApplication(Autodesk.Revit.ApplicationServices.Application application)
         {
             Application = application ?? throw new ArgumentNullException(nameof(application));

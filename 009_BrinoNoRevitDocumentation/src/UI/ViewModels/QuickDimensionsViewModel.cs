@@ -12,7 +12,7 @@ using BrinoNo.Revit.Documentation.Core;
 namespace BrinoNo.Revit.Documentation.UI.ViewModels
 {
     /// <summary>
-    /// Menu panel for the quick-dimensioning commands. Each entry sets the sheets-tool settings
+    /// Menu panel for the quick-dimensioning commands. Each entry sets the dimensions-tool settings
     /// path before starting its command.
     /// </summary>
     internal class QuickDimensionsViewModel : IMovableMenuViewMainVM, IDisposable
@@ -109,47 +109,47 @@ namespace BrinoNo.Revit.Documentation.UI.ViewModels
        /// </summary>
        private void InsertDimensions(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.InsertDimension().Start(uiApp);
        }
        private void QuickDimensioningConfiguration(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.SmartDimensions().Start(uiApp);
        }
        private void DimensionLevels(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.DimensionLevels().Start(uiApp);
        }
        private void PreselectedWallDimensioning(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.PreselectedWallsDimensioning().Start(uiApp);
        }
        private void WallDimensionConfiguration(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.CommandPreselectedWallsDimensioningConfiguration().Start(uiApp);
        }
        private void AutoSelectWallsUsingConfigurationParameters(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.CommandSameOrientationDimensioning().Start(uiApp);
        }
        private void JoinDimensions(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.CommandJoinDimensions().Start(uiApp);
        }
        private void ChangeDimensionOffsetFromWall(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.CommandChangeDimensionOffset().Start(uiApp);
        }
        private void ChangeDimensionOffsetFromDimension(UIApplication uiApp)
        {
-           _framingSettingsPathsInjectorCLT.SetSmartSheetsToolSettingsPath();
+           _framingSettingsPathsInjectorCLT.SetSmartDimensionsToolSettingsPath();
            var result = new SmartDimensions.Commands.ChangeDimensionOffsetFromDimension().Start(uiApp);
        }
     }

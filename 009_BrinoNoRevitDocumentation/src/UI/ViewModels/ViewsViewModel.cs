@@ -69,6 +69,8 @@ namespace BrinoNo.Revit.Documentation.UI.ViewModels
             string header = Localization.GetString("DeleteSingleElementViews");
             string tooltip = Localization.GetString("DeleteSingleElementViewsTooltip");
             yield return new TaskAction(DeleteSingleElementViews, Localization.GetString("DeleteSingleElementViews"), "0", new CustomTooltip(header, tooltip), "pack://application:,,,/BrinoNo.Revit.Documentation;component/Resources/Icons/1Views/6._Delete_Single-Element_Views16.png", "16");
+
+            yield return new TaskAction(DeleteMultiElementViews, Localization.GetString("DeleteMultiElementViews"), "0", new CustomTooltip(Localization.GetString("DeleteMultiElementViews"), Localization.GetString("DeleteMultiElementViewsTooltip")), "pack://application:,,,/BrinoNo.Revit.Documentation;component/Resources/Icons/1Views/7._Delete_Multi-Element_Views16.png", "16");
         }
 
         private void CreateSingleElementViews(UIApplication uiApp)

@@ -6,9 +6,9 @@ namespace BrinoNo.Revit.FramingDimensioning.Common.Executors
 {
     /// <summary>
     /// One entry of a movable menu: the action it runs, its caption, the group it is listed in,
-    /// its tooltip and its icon (a pack URI and its size).
+    /// its tooltip and its icon (a pack URI and its size). Revit runs it as an external event.
     /// </summary>
-    public class TaskAction
+    public class TaskAction : IExternalEventHandler
     {
         public TaskAction(Action<UIApplication> action, string name, string group, CustomTooltip customTooltip,
             string imagePath = null, string imageSize = null)
@@ -32,5 +32,15 @@ namespace BrinoNo.Revit.FramingDimensioning.Common.Executors
         public string ImagePath { get; }
 
         public string ImageSize { get; }
+
+        public void Execute(UIApplication app)
+        {
+            Action(app);
+        }
+
+        public string GetName()
+        {
+            return Name;
+        }
     }
 }

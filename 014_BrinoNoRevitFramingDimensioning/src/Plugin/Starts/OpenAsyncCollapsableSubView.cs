@@ -48,7 +48,7 @@ namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
                 _window.Closed += (sender, args) => _started.ForEach(x => (x as IDisposable)?.Dispose());
             }
             _started.Add(viewModel);
-            _sections.Children.Add(new Expander { Header = viewModel.Title, IsExpanded = true, Content = OpenAsyncView.CreateActionButtons(uiApp, viewModel) });
+            _sections.Children.Add(new Expander { Header = viewModel.Title, IsExpanded = true, Content = OpenAsyncView.CreateActionButtons(viewModel) });
 
             if (!isMainView)
                 _window.Activate();

@@ -8,8 +8,8 @@ using System.Windows.Media.Imaging;
 namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
 {
     /// <summary>
-    /// Shows a menu window with a button for each action of the view model; a button runs its
-    /// action on the application. Closing the window disposes the view model.
+    /// Shows a menu window with a button for each action of the view model; a button has Revit run
+    /// its action. Closing the window disposes the view model.
     /// </summary>
     public class OpenAsyncView : ICommandStart
     {
@@ -30,7 +30,7 @@ namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
             {
                 Title = _viewModel.Title,
                 Icon = _titleImg,
-                Content = CreateActionButtons(uiApp, _viewModel),
+                Content = CreateActionButtons(_viewModel),
                 SizeToContent = SizeToContent.WidthAndHeight,
                 Topmost = true
             };
@@ -45,15 +45,17 @@ namespace BrinoNo.Revit.FramingDimensioning.Plugin.Starts
         }
 
         /// <summary>
-        /// A button for each action of the view model, running it on the application.
+        /// A button for each action of the view model; a click asks Revit to run the action when it
+        /// can take changes, through an external event, since the window may be modeless.
         /// </summary>
-        internal static StackPanel CreateActionButtons(UIApplication uiApp, IMovableMenuViewMainVM viewModel)
+        internal static StackPanel CreateActionButtons(IMovableMenuViewMainVM viewModel)
         {
             var panel = new StackPanel();
             foreach (var taskAction in viewModel.CreateTaskActions())
             {
+                var externalEvent = ExternalEvent.Create(taskAction);
                 var button = new Button { Content = taskAction.Name, ToolTip = taskAction.CustomTooltip };
-                button.Click += (sender, args) => taskAction.Action(uiApp);
+                button.Click += (sender, args) => externalEvent.Raise();
                 panel.Children.Add(button);
             }
             return panel;
