@@ -2,5 +2,6 @@
 namespace Ac.Mui.Navigator { }
 namespace BrinoNo.FileSystem.Package { }
 namespace BrinoNo.Revit.Documentation.UI.Views { }
+namespace BrinoNo.Revit.FramingDimensioning.Plugin.Managers.Menu { }
 namespace BrinoNo.Revit.FramingDimensioning.Views.Update { }
 namespace BrinoNo.Revit.FramingDimensioning.Forms.FramingDimensioning.UIProviders { }
