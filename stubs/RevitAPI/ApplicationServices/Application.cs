@@ -30,6 +30,16 @@ namespace Autodesk.Revit.ApplicationServices
         /// </summary>
         public DefinitionFile OpenSharedParameterFile() => DefinitionFile.Open(SharedParametersFilename);
 
+        /// <summary>
+        /// Opens the project file (see ModelXml) in the session, beside the active document.
+        /// </summary>
+        public Document OpenDocumentFile(string modelPath)
+        {
+            Document document = ModelXml.Load(modelPath, this);
+            _documents.Add(document);
+            return document;
+        }
+
         internal Document ActiveDocument { get; private set; }
 
         internal void Activate(Document document)

@@ -28,6 +28,55 @@ namespace Autodesk.Revit.DB
             _transform = new Transform(transform);
         }
 
+        /// <summary>
+        /// Whether the elements can form one assembly: each a placed model element in no assembly
+        /// yet, and the naming category the category of one of them.
+        /// </summary>
+        public static bool AreElementsValidForAssembly(Document document, ICollection<ElementId> assemblyMemberIds, ElementId namingCategoryId)
+        {
+            var members = assemblyMemberIds?.Select(document.GetElement).ToList();
+            return members != null && members.Count > 0 && members.All(e => e != null && !(e is ElementType) && !(e is View)
+                    && e.Category?.CategoryType == CategoryType.Model && e.AssemblyInstanceId == ElementId.InvalidElementId)
+                && members.Any(e => e.Category.Id == namingCategoryId);
+        }
+
+        /// <summary>
+        /// A new assembly of the elements, of a new type named after the naming category.
+        /// </summary>
+        public static AssemblyInstance Create(Document document, ICollection<ElementId> assemblyMemberIds, ElementId namingCategoryId)
+        {
+            document.CheckModifiable();
+            if (!AreElementsValidForAssembly(document, assemblyMemberIds, namingCategoryId))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("The elements cannot be assembled.", nameof(assemblyMemberIds));
+            var assembly = document.AddElement(new AssemblyInstance { NamingCategoryId = namingCategoryId });
+            var name = Category.GetCategory(document, namingCategoryId).Name;
+            var taken = document.AllElements.OfType<AssemblyInstance>().Select(x => x.AssemblyTypeName).ToList();
+            var number = 1;
+            while (taken.Contains(name + " " + number.ToString("000"))) number++;
+            assembly.AssemblyTypeName = name + " " + number.ToString("000");
+            foreach (var member in assemblyMemberIds.Select(document.GetElement)) SetAssembly(member, assembly.Id);
+            return assembly;
+        }
+
+        /// <summary>
+        /// Deletes the assembly and frees its members, which are returned.
+        /// </summary>
+        public ICollection<ElementId> Disassemble()
+        {
+            Document.CheckModifiable();
+            var members = GetMemberIds();
+            foreach (var member in members.Select(Document.GetElement)) SetAssembly(member, ElementId.InvalidElementId);
+            Document.Delete(Id);
+            return members;
+        }
+
+        private static void SetAssembly(Element member, ElementId assemblyId)
+        {
+            var previous = member.AssemblyInstanceId;
+            member.AssemblyInstanceId = assemblyId;
+            member.Document.RecordUndo(() => member.AssemblyInstanceId = previous);
+        }
+
         public ICollection<ElementId> GetMemberIds() =>
             Document == null ? new List<ElementId>() : Document.AllElements.Where(e => e.AssemblyInstanceId == Id).Select(e => e.Id).ToList();
 

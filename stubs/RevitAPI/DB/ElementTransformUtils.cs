@@ -1,6 +1,7 @@
-// Stand-in for Revit's Autodesk.Revit.DB.ElementTransformUtils: moves and copies elements by a vector.
+// Stand-in for Revit's Autodesk.Revit.DB.ElementTransformUtils: moves and copies elements by a vector, and copies elements between documents.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -70,6 +71,33 @@ namespace Autodesk.Revit.DB
                 Element source = document.GetElement(id)
                     ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementIds));
                 copies.Add(Copy(source, document, translation, null).Id);
+            }
+            return copies;
+        }
+
+        /// <summary>
+        /// Copies elements of one document into another, each type with its class data, name and
+        /// parameters; a family type brings its family along unless the target has a family of
+        /// that name.
+        /// </summary>
+        public static ICollection<ElementId> CopyElements(Document sourceDocument, ICollection<ElementId> elementsToCopy, Document destinationDocument, Transform transform, CopyPasteOptions options)
+        {
+            destinationDocument.CheckModifiable();
+            var copies = new List<ElementId>();
+            foreach (ElementId id in elementsToCopy)
+            {
+                Element source = sourceDocument.GetElement(id)
+                    ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the source document.", nameof(elementsToCopy));
+                if (!(source is ElementType type))
+                {
+                    copies.Add(Copy(source, destinationDocument, transform?.Origin, null).Id);
+                    continue;
+                }
+                ElementType copy = type.CopyAs(type.Name);
+                if (copy is FamilySymbol symbol && type is FamilySymbol original && original.Family != null)
+                    symbol.FamilyId = (destinationDocument.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == original.Family.Name)
+                        ?? Copy(original.Family, destinationDocument, null, null)).Id;
+                copies.Add(destinationDocument.AddElement(copy).Id);
             }
             return copies;
         }

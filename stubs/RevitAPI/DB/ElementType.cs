@@ -30,13 +30,21 @@ namespace Autodesk.Revit.DB
             bool taken = Document.AllElements.OfType<ElementType>()
                 .Any(t => t.GetType() == GetType() && t.FamilyName == FamilyName && t.Name == name);
             if (taken) throw new Autodesk.Revit.Exceptions.ArgumentException("The name is already in use for this element type.", nameof(name));
+            return Document.AddElement(CopyAs(name));
+        }
+
+        /// <summary>
+        /// A type of the same class, family, category and parameters, named so, in no document yet.
+        /// </summary>
+        internal ElementType CopyAs(string name)
+        {
             ElementType copy = CreateCopy();
             copy.SetNameInternal(name);
             copy.FamilyName = FamilyName;
             copy.SetCategoryInternal(Category?.Id);
             foreach (Parameter p in Parameters)
                 copy.AddParameter(p.Definition, p.StorageType, p.RawValue, p.IsReadOnly, p.Id);
-            return Document.AddElement(copy);
+            return copy;
         }
 
         internal virtual ElementType CreateCopy() => (ElementType)System.Activator.CreateInstance(GetType(), true);

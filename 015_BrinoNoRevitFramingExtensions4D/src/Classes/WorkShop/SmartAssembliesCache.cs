@@ -30,11 +30,19 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
         /// </summary>
         public static List<SmartAssembliesSettingsVM> GetAllDimensioningConfigsFull(Document doc)
         {
-            var path = Path.Combine(GLOBAL_PARAMETERS.GetRootFolderOfWorkshopAndDimensioning(), GLOBAL_PARAMETERS.SDIM_CONFS_FOLDER_NAME, GLOBAL_PARAMETERS.CONF_PREFIX);
+            var path = GetDimensioningConfigsPath();
             _keys.Add(KeyPrefix + "Full:" + path);
             return CacheManager.Get(KeyPrefix + "Full:" + path, () => !Directory.Exists(path) ? new List<SmartAssembliesSettingsVM>()
                 : Directory.GetFiles(path, "*.xml").Select(x => ApplicationData.DeserializeXmlFromPath(typeof(SmartAssembliesSettingsVM), x, true) as SmartAssembliesSettingsVM)
                     .Where(x => x != null).ToList());
+        }
+
+        /// <summary>
+        /// The folder of the dimensioning configurations of the unit system in use.
+        /// </summary>
+        public static string GetDimensioningConfigsPath()
+        {
+            return Path.Combine(GLOBAL_PARAMETERS.GetRootFolderOfWorkshopAndDimensioning(), GLOBAL_PARAMETERS.SDIM_CONFS_FOLDER_NAME, GLOBAL_PARAMETERS.CONF_PREFIX);
         }
 
         public static void RefreshDimensioningConfigsCache()

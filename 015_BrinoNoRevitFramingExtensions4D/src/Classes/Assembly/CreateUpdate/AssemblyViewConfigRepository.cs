@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
+using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Application;
+using BrinoNo.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using BrinoNo.Utilities.AppDomainUtils;
 
@@ -30,6 +34,31 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         {
             var file = Path.Combine(GetPath(), name + ".xml");
             return File.Exists(file) ? ApplicationData.DeserializeXmlFromPath(typeof(DefaultWorkShopmanager), file) as DefaultWorkShopmanager : null;
+        }
+
+        /// <summary>
+        /// The configurations of the folder, by name.
+        /// </summary>
+        public List<DefaultWorkShopmanager> GetConfigurations()
+        {
+            return !Directory.Exists(GetPath()) ? new List<DefaultWorkShopmanager>()
+                : Directory.GetFiles(GetPath(), "*.xml").Select(x => ApplicationData.DeserializeXmlFromPath(typeof(DefaultWorkShopmanager), x, true) as DefaultWorkShopmanager)
+                    .Where(x => !string.IsNullOrEmpty(x?.ConfigurationName)).OrderBy(x => x.ConfigurationName).ToList();
+        }
+
+        /// <summary>
+        /// The configuration chosen last, else the first one; null when there is none.
+        /// </summary>
+        public DefaultWorkShopmanager GetDefaultConfiguration()
+        {
+            var chosen = new ConfigurationFileRepository<AppSettings>(GetPath()).Get().FirstOrDefault()?.LastUsedConfigurationName;
+            var configurations = GetConfigurations();
+            return configurations.FirstOrDefault(x => x.ConfigurationName == chosen) ?? configurations.FirstOrDefault();
+        }
+
+        public void SetDefaultConfiguration(string name)
+        {
+            new ConfigurationFileRepository<AppSettings>(GetPath()).Save(new AppSettings { Name = "AppSettings", LastUsedConfigurationName = name });
         }
 
         public void Save(DefaultWorkShopmanager configuration)

@@ -9,6 +9,7 @@ using BrinoNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement;
+using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rotate;
 using BrinoNo.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
@@ -54,9 +55,18 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                 var isUpdate = views.Any();
                 var members = assembly.GetMemberIds().Select(assembly.Document.GetElement).Where(x => x != null).ToList();
                 var orientation = new FramingHost(assembly) { Fv = AssemblyViewTypeUtiltes.GetAssemblyVectors(assembly.GetTransform()) };
+                var existing = views.Select(x => x.Id).ToList();
                 new DetailViewMakeshiftAssemblyUpdater(_uiDoc, _configuration, created => created.ForEach(x => DetailViewMakeshiftAssemblyUtils.LinkViewToHost(x, main)))
                     .CreateSmartViews(ref views, _configuration.AssemblyViewsConfig, members.Select(x => new FramingHost(x)).ToList(),
                         new Dictionary<FrameLayerType, List<TotalFrame>>(), false, assembly.AssemblyTypeName, orientation, null);
+                foreach (var view in views)
+                {
+                    var item = _configuration.AssemblyViewsConfig.GetViewParameters(view);
+                    if (item != null)
+                    {
+                        new AssemblyViewRotater(item.AssemblieViewType, item).RotateViewSection(view, _configuration.AssemblyViewsConfig, new AssemblyData(assembly), existing.Contains(view.Id), false);
+                    }
+                }
                 _createDimensionsCallBack?.Invoke(_configuration, members, main, views, assembly, isUpdate,
                     _configuration.AssemblyViewsConfig.CreateDetailViewsOnlyForPrimaryAssembly);
                 if (Ac.ProgressBar.Progress.IsShown && Ac.ProgressBar.Progress.WasTerminatedByUser)

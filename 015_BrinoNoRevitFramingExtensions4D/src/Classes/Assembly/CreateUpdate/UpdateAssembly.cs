@@ -24,7 +24,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
             var titleBlockId = config?.AssemblySheetConfig?.GetTitleBlockId(doc);
             if (titleBlockId == null || titleBlockId == ElementId.InvalidElementId || views == null)
                 return;
-            var sheet = new FilteredElementCollector(doc).OfClass(typeof(ViewSheet)).Cast<ViewSheet>().FirstOrDefault(x => x.Name == assembly.AssemblyTypeName);
+            var sheet = GetAssemblySheet(assembly);
             if (sheet == null)
             {
                 if (!createSheet)
@@ -43,6 +43,14 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
             {
                 Viewport.Create(doc, sheet.Id, view.Id, new XYZ(ViewSpacing * (position++ + 1), ViewSpacing, 0));
             }
+        }
+
+        /// <summary>
+        /// The sheet of the assembly's type, named after it; null when there is none.
+        /// </summary>
+        public static ViewSheet GetAssemblySheet(AssemblyInstance assembly)
+        {
+            return new FilteredElementCollector(assembly.Document).OfClass(typeof(ViewSheet)).Cast<ViewSheet>().FirstOrDefault(x => x.Name == assembly.AssemblyTypeName);
         }
     }
 }

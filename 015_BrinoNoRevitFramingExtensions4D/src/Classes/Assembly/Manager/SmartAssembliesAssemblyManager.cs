@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Dimensions;
+using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using BrinoNo.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
@@ -24,8 +24,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
             {
                 if (config?.AssemblyViewsConfig == null || views == null)
                     return;
-                var path = Path.Combine(GLOBAL_PARAMETERS.GetRootFolderOfWorkshopAndDimensioning(), GLOBAL_PARAMETERS.SDIM_CONFS_FOLDER_NAME, GLOBAL_PARAMETERS.CONF_PREFIX);
-                new FramingAssemblyDimensionManager<View>(new UIDocument(doc), views, elements, config.AssemblyViewsConfig, null).CreateDimensions(path);
+                new FramingAssemblyDimensionManager<View>(new UIDocument(doc), views, elements, config.AssemblyViewsConfig, null).CreateDimensions(SmartAssembliesCache.GetDimensioningConfigsPath());
             };
         }
     }
