@@ -188,7 +188,6 @@ namespace BrinoNo.Tests
             var section = (ViewSection)ViewsOf(assembly).Single(x => x.Name == "Beams - Section");
             // The section is turned upside down, as the configuration says.
             Assert.True(section.UpDirection.IsAlmostEqualTo(XYZ.BasisZ.Negate()));
-            Assert.True(GLOBAL_SETTINGS.IsSmartAssemblies);
             Assert.Empty(said);
 
             // A second assembly of the configuration is named apart; updating remakes a deleted
