@@ -6,6 +6,7 @@ using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.Revit.Documentation.Commands;
+using BrinoNo.Revit.Documentation.Commands.AddModifyElements;
 using BrinoNo.Revit.Documentation.UI.ViewModels;
 using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Application;
 using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
@@ -119,19 +120,33 @@ namespace BrinoNo.Tests
         }
 
         /// <summary>
-        /// Opens the panel's view model with the Core as its settings injector, and has Revit run
-        /// the task of that title the way the panel's button does.
+        /// Opens the panel's view model as its ribbon command does behind the licence check, with the
+        /// Core as its settings injector.
         /// </summary>
-        private void RunTask(Func<Core, IMovableMenuViewMainVM> panel, string title, params Action<System.Windows.Forms.Form>[] answers)
+        private IMovableMenuViewMainVM Open(Func<Core, IMovableMenuViewMainVM> panel)
         {
             IMovableMenuViewMainVM viewModel = null;
             Core core = null;
             core = new Core(_uiApp, new Job(uiApp => { viewModel = panel(core); return Result.Succeeded; }));
             CaptureConsole(() => AnswerDialogs(core.StartWithProtection));
+            return viewModel;
+        }
+
+        /// <summary>
+        /// Has Revit run the panel's task of that title the way the panel's button does.
+        /// </summary>
+        private void Run(IMovableMenuViewMainVM viewModel, string title, params Action<System.Windows.Forms.Form>[] answers)
+        {
+            ExternalEvent.Create(viewModel.CreateTaskActions().Single(x => x.Name == title)).Raise();
+            CaptureConsole(() => AnswerDialogs(_uiApp.RaiseIdling, answers));
+        }
+
+        private void RunTask(Func<Core, IMovableMenuViewMainVM> panel, string title, params Action<System.Windows.Forms.Form>[] answers)
+        {
+            IMovableMenuViewMainVM viewModel = Open(panel);
             try
             {
-                ExternalEvent.Create(viewModel.CreateTaskActions().Single(x => x.Name == title)).Raise();
-                CaptureConsole(() => AnswerDialogs(_uiApp.RaiseIdling, answers));
+                Run(viewModel, title, answers);
             }
             finally
             {
@@ -152,6 +167,25 @@ namespace BrinoNo.Tests
         }));
 
         private List<Dimension> Dimensions() => new FilteredElementCollector(_doc).OfClass(typeof(Dimension)).Cast<Dimension>().ToList();
+
+        [Fact]
+        public void StartUpBuildsThePanelButtonsAndTheDeleteConfigsAndSettingsPulldownsOnTheDocumentationTab()
+        {
+            var application = new UIControlledApplication(new Autodesk.Revit.ApplicationServices.ControlledApplication());
+
+            Result result = new BrinoNo.Revit.Documentation.Applications.StartUp().OnStartup(application);
+
+            Assert.Equal(Result.Succeeded, result);
+            IList<RibbonItem> items = application.GetRibbonPanels("T4R Document").Single(x => x.Name == "Smart Documentation").GetItems();
+            Assert.Equal(new[] { "cViewsMainView", "cAssemblyViewsMainView", "cPredefinedDimensionsMainView", "cQuickDimensionsMainView",
+                "cNumberingAndTagsMainView", "cImagesMainView", "cLegendsAndDataMainView", "cSheetsMainView" }, items.OfType<PushButton>().Select(x => x.ClassName.Split('.').Last()));
+            Assert.Equal(new[]
+            {
+                "Delete: cDeleteViews cDisassemble cDeleteDimensionsInView cDeleteDimensions cDeleteTagsInView",
+                "Configs: cViewsConfiguration cAssembliesConfiguration cDimensionElementsConfiguration cTagsConfiguration cRebarImageConfiguration cDistributeViewsOnSheetConfiguration",
+                "Settings: cConfigurationFilesLocation cEHelp"
+            }, items.OfType<PulldownButton>().Select(x => x.Name + ": " + string.Join(" ", x.GetItems().Select(b => b.ClassName.Split('.').Last()))));
+        }
 
         [Fact]
         public void TheCoreRunsItsCommandOnlyBehindTheLicenceAndPointsEachToolAtItsFolderUnderTheConfigurationsRoot()
@@ -203,6 +237,23 @@ namespace BrinoNo.Tests
             RunTask(core => new ViewsViewModel(), "Delete Multi-Element Views", Note(said));
 
             Assert.All(views, x => Assert.Null(_doc.GetElement(x.Id)));
+        }
+
+        [Fact]
+        public void TheAssembliesManagerIsolatesTheSelectedAssemblyInTheViewUntilItIsClosed()
+        {
+            var first = AddBeam(0, 10);
+            var other = AddBeam(20, 10);
+            var assembly = Change(() => AssemblyInstance.Create(_doc, new List<ElementId> { first.Id }, new ElementId(BuiltInCategory.OST_StructuralFraming)));
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { assembly.Id });
+            IMovableMenuViewMainVM manager = Open(core => new ManageAssembliesAsyncVM(null, _uiApp));
+
+            Run(manager, "Isolate Selected Assemblies");
+            Assert.True(other.IsHidden(_plan));
+            Assert.False(first.IsHidden(_plan) || assembly.IsHidden(_plan));
+
+            ((IDisposable)manager).Dispose();
+            Assert.False(other.IsHidden(_plan));
         }
 
         [Fact]

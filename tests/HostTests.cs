@@ -15,6 +15,7 @@ namespace BrinoNo.Tests
         }
 
         [Theory]
+        [InlineData("009_BrinoNoRevitDocumentation", "BrinoNo.Revit.Documentation", "Sheets")]
         [InlineData("010_BrinoNoRevitDynamicLegend", "BrinoNo.Revit.DynamicLegend", "Load Example Tags")]
         [InlineData("011_BrinoNoRevitExcel2R", "BrinoNo.Revit.Excel2R", "Create Tables from Excel")]
         [InlineData("018_BrinoNoRevitSmartDimensions", "BrinoNo.Revit.SmartDimensions", "Insert Dimensions (Default Settings)")]

@@ -19,7 +19,7 @@ namespace BrinoNo.Utilities
         /// <summary>
         /// The bitmap as PNG in a BitmapImage; null for no bitmap.
         /// </summary>
-        public static BitmapImage ToBitmapImage(Bitmap bitmap)
+        public static BitmapImage ToBitmapImage(this Bitmap bitmap)
         {
             if (bitmap == null)
             {

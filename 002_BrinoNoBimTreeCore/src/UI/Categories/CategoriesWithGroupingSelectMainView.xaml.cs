@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Media;
 
 namespace BrinoNo.BimTreeCore.UI.Categories
 {
@@ -11,6 +12,7 @@ namespace BrinoNo.BimTreeCore.UI.Categories
         public CategoriesWithGroupingSelectMainView(CategoriesSelectionWithGroupingViewModel vm)
         {
             InitializeComponent();
+            if (WindowIcon != null) { Icon = WindowIcon; }
             DataContext = vm;
             if (vm != null)
                 vm.Close += OnClose;
@@ -20,6 +22,11 @@ namespace BrinoNo.BimTreeCore.UI.Categories
                     vm.Close -= OnClose;
             };
         }
+
+        /// <summary>
+        /// Shared by all instances and applied only in the constructor.
+        /// </summary>
+        public static ImageSource WindowIcon { get; set; }
 
         private void OnClose(bool result)
         {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows.Media;
 using Autodesk.Revit.DB;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
@@ -27,6 +28,11 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
     public static class AssemblyErrorLoger
     {
         public static List<AssemblyErrorLogItem> Items { get; } = new List<AssemblyErrorLogItem>();
+
+        /// <summary>
+        /// The icon of the report.
+        /// </summary>
+        public static ImageSource Icon { get; set; }
 
         public static void Log(ReportItemType type, Element element, string message)
         {
