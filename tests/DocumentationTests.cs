@@ -232,9 +232,8 @@ namespace BrinoNo.Tests
                 return 0;
             });
             _uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { first.Id });
-            var said = new List<string>();
 
-            RunTask(core => new ViewsViewModel(), "Delete Multi-Element Views", Note(said));
+            RunTask(core => new ViewsViewModel(), "Delete Multi-Element Views", Note(new List<string>()));
 
             Assert.All(views, x => Assert.Null(_doc.GetElement(x.Id)));
         }
