@@ -2,7 +2,6 @@
 namespace Ac.Mui.Navigator { }
 namespace BrinoNo.Common.Models.BIM_Models { }
 namespace BrinoNo.FileSystem.Package { }
-namespace BrinoNo.Revit.Documentation.UI.Views { }
 namespace BrinoNo.Revit.FramingDimensioning.Common.Models { }
 namespace BrinoNo.Revit.FramingDimensioning.Plugin.Managers.Menu { }
 namespace BrinoNo.Revit.FramingDimensioning.Views.Update { }

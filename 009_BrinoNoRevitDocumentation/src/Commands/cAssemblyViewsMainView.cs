@@ -6,7 +6,6 @@ using Autodesk.Revit.UI;
 using ICommandStart = BrinoNo.Revit.FramingDimensioning.Plugin.Starts.ICommandStart;
 using System;
 using BrinoNo.Revit.Documentation.Core;
-using BrinoNo.Revit.Documentation.UI.Views;
 using BrinoNo.Revit.Documentation.UI.ViewModels;
 using System.Windows;
 using BrinoNo.Utilities;

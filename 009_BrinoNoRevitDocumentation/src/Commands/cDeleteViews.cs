@@ -8,7 +8,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Starts;
-using BrinoNo.Revit.Documentation.UI.Views;
 
 namespace BrinoNo.Revit.Documentation.Commands
 {

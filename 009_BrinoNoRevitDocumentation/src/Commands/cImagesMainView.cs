@@ -2,7 +2,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using BrinoNo.Revit.Documentation.Core;
-using BrinoNo.Revit.Documentation.UI.Views;
 using BrinoNo.Revit.Documentation.UI.ViewModels;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Providers;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Starts;
