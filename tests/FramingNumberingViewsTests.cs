@@ -14,12 +14,16 @@ using BrinoNo.Revit.FramingExtensions4D;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate;
 using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses;
 using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
+using BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Framing;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Numbering;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Number;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.Providers.FramingCncMarkingProviders;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort.SortMarkers;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Profile;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils.ElementFiltering;
 using BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis;
@@ -588,6 +592,59 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "W1-2", "W1-1", "W2-1", "" }, details.Select(Mark));
             Assert.Equal(new[] { "C24", "C24", "C24", "" }, details.Select(x => x.LookupParameter("Grade").AsString()));
             Assert.Equal(details.Take(3), collected.OrderBy(x => x.Id.IntegerValue));
+        }
+
+        /// <summary>
+        /// A frame of the members kept on the wall; every member knows its frame.
+        /// </summary>
+        private TotalFrame FrameOf(Wall wall, params FamilyInstance[] members) => Change(() =>
+        {
+            var frame = new TotalFrame();
+            frame.TopSegments.Add(new ProfileSegment { ProfileCurve = new ProfileCurve(Line.CreateBound(XYZ.Zero, XYZ.BasisX))
+            {
+                FramingBeamsMngr = { FramingBeams = members.Select(x => new FramingBeam { BeamUID = x.UniqueId }).ToList() }
+            } });
+            foreach (var member in members)
+                new StudInfo { FrameHostUID = wall.UniqueId, FrameUID = frame.UID }.PersistOn(member);
+            FramePersistance.Save(wall, frame);
+            return frame;
+        });
+
+        [Fact]
+        public void TheNumberingSetupFindsTheFramesMembersPartsAndDetailsByTheirWallsOrOfOneFrameOnly()
+        {
+            var walls = Enumerable.Range(0, 3).Select(i => AddWall(_wallType, 0, 10 * i, 10, 10 * i)).ToList();
+            var members = new[] { AddBeam(0, 0, 10, walls[0]), AddBeam(0, 1, 10), AddBeam(0, 10, 10) };
+            var frames = new[] { FrameOf(walls[0], members[0], members[1]), FrameOf(walls[1], members[2]) };
+            var part = Change(() => _doc.AddElement(new Part { SourceElementId = walls[1].Id }));
+            var detail = Change(() =>
+            {
+                var hanger = _doc.AddElement(new FamilyInstance { HostId = members[2].Id });
+                hanger.SetCategoryInternal(BuiltInCategory.OST_StructConnections);
+                return hanger;
+            });
+            string ByHost<T>(Tuple<FramingHost, List<T>> x) where T : Element => x.Item1.ParentHost.Id.IntegerValue + ":" + string.Join(",", x.Item2.Select(e => e.Id.IntegerValue));
+            string Ids(params Element[] elements) => string.Join(",", elements.Select(e => e.Id.IntegerValue));
+
+            var cache = new NumberingSetupFramesCache(_doc);
+            CaptureConsole(() => cache.AllFramesPartsByHost.ToList());
+
+            Assert.Equal(new[] { Ids(walls[0]) + ":" + frames[0].UID, Ids(walls[1]) + ":" + frames[1].UID },
+                cache.AllFramesByHost.Select(x => Ids(x.FrameHost.ParentHost) + ":" + string.Join(",", x.Frames.Select(f => f.UID))));
+            Assert.Equal(frames.Select(x => x.UID), cache.AllFramesInProject.Select(x => x.UID));
+            Assert.Equal(Ids(walls.ToArray()), Ids(cache.AllFrameHostsInProjectEvenNotFramed.ToArray()));
+            Assert.Equal(new[] { Ids(walls[0]) + ":" + Ids(members[0], members[1]), Ids(walls[1]) + ":" + Ids(members[2]) }, cache.AllFramesElementsByHost.Select(ByHost));
+            Assert.Equal(Ids(members), Ids(cache.AllFrameElementsInProject.ToArray()));
+            Assert.Equal(new[] { Ids(walls[1]) + ":" + Ids(part) }, cache.AllFramesPartsByHost.Select(ByHost));
+            Assert.Equal(Ids(detail), Ids(cache.AllProjectDetails.ToArray()));
+
+            var single = new NumberingSetupSingleFrame(new WallFramingManager(cache.AllFramesByHost[0].FrameHost, frames[0]));
+            CaptureConsole(() => single.AllFramesPartsByHost.ToList());
+
+            Assert.Equal(frames[0].UID, single.AllFramesByHost.Single().Frames.Single().UID);
+            Assert.Equal(Ids(walls[0]), Ids(single.AllFrameHostsInProjectEvenNotFramed.ToArray()));
+            Assert.Equal(Ids(members[0], members[1]), Ids(single.AllFrameElementsInProject.ToArray()));
+            Assert.Empty(single.AllFramesPartsByHost);
         }
 
         [Fact]

@@ -78,6 +78,24 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses
             Frames = frames;
         }
 
+        /// <summary>
+        /// The host with the frames kept on it, and the directions of its first frame.
+        /// </summary>
+        public static WallAndFrames Get(Element host)
+        {
+            var frames = FramePersistance.GetFrames(host);
+            var fv = frames.FirstOrDefault()?.CommonWallFrameInfo.FrameV;
+            return new WallAndFrames(new Framing.FramingServices.FramingHost(host) { ParentHost = host, Fv = fv == null ? null : new Framing.FramingServices.FrameVectors(fv) }, frames);
+        }
+
+        /// <summary>
+        /// The manager's host with the manager's frame alone.
+        /// </summary>
+        public static WallAndFrames Get(Framing.WallFramingManager frameManager)
+        {
+            return new WallAndFrames(frameManager.FrameHost, new List<TotalFrame> { frameManager.Frame });
+        }
+
         public Framing.FramingServices.FramingHost FrameHost { get; }
 
         public List<TotalFrame> Frames { get; }

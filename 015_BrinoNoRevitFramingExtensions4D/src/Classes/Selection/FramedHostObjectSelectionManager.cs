@@ -48,10 +48,8 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Selection
                 {
                     continue;
                 }
-                var frames = FramePersistance.GetFrames(host);
-                var fv = frames.FirstOrDefault()?.CommonWallFrameInfo.FrameV;
-                var hostAndFrames = new WallAndFrames(new FramingHost(host) { ParentHost = host, Fv = fv == null ? null : new FrameVectors(fv) }, frames);
-                if ((includeNotFramedHosts || frames.Count > 0) && (includeArcHosts || !hostAndFrames.IsArc()))
+                var hostAndFrames = WallAndFrames.Get(host);
+                if ((includeNotFramedHosts || hostAndFrames.Frames.Count > 0) && (includeArcHosts || !hostAndFrames.IsArc()))
                 {
                     result.Add(hostAndFrames);
                 }
