@@ -20,11 +20,7 @@ namespace GongSolutions.Wpf.DragDrop
 
         public static void SetIsDragSource(UIElement element, bool value) => element.SetValue(IsDragSourceProperty, value);
 
-        public static bool GetIsDragSource(UIElement element) => (bool)element.GetValue(IsDragSourceProperty);
-
         public static void SetIsDropTarget(UIElement element, bool value) => element.SetValue(IsDropTargetProperty, value);
-
-        public static bool GetIsDropTarget(UIElement element) => (bool)element.GetValue(IsDropTargetProperty);
 
         private static void IsDragSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

@@ -11,7 +11,6 @@ namespace System.Windows.Media.Imaging
     public enum BitmapCacheOption
     {
         Default,
-        OnDemand,
         OnLoad,
         None
     }

@@ -19,8 +19,6 @@ namespace Autodesk.Revit.ApplicationServices
 
         public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
 
-        internal IList<Document> OpenDocuments => _documents;
-
         public string SharedParametersFilename { get; set; } = string.Empty;
 
         public ProductType Product { get; internal set; } = ProductType.Revit;

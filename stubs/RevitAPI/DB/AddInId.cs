@@ -9,8 +9,6 @@ namespace Autodesk.Revit.DB
 
         public AddInId(Guid val) { _guid = val; }
 
-        public Guid GetGUID() => _guid;
-
         public override bool Equals(object obj) => obj is AddInId other && other._guid == _guid;
 
         public override int GetHashCode() => _guid.GetHashCode();

@@ -22,12 +22,6 @@ namespace Autodesk.Revit.DB
         /// </summary>
         public Transform GetTransform() => new Transform(_transform);
 
-        public void SetTransform(Transform transform)
-        {
-            Document?.CheckModifiable();
-            _transform = new Transform(transform);
-        }
-
         /// <summary>
         /// Whether the elements can form one assembly: each a placed model element in no assembly
         /// yet, and the naming category the category of one of them.

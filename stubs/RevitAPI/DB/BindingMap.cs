@@ -38,8 +38,6 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public bool ReInsert(Definition key, Binding item) => ReInsert(key, item, null);
-
         public bool ReInsert(Definition key, Binding item, ForgeTypeId groupTypeId)
         {
             if (key == null || !(item is ElementBinding)) return false;

@@ -5,8 +5,6 @@ namespace Autodesk.Revit.DB
     {
         public BoundingBoxIntersectsFilter(Outline outline) : this(outline, 0d, false) { }
 
-        public BoundingBoxIntersectsFilter(Outline outline, bool inverted) : this(outline, 0d, inverted) { }
-
         public BoundingBoxIntersectsFilter(Outline outline, double tolerance) : this(outline, tolerance, false) { }
 
         public BoundingBoxIntersectsFilter(Outline outline, double tolerance, bool inverted) : base(inverted)

@@ -43,8 +43,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsTagCategory => BuiltInCategory.ToString().EndsWith("Tags", StringComparison.Ordinal);
 
-        public bool CanAddSubcategory => Parent == null;
-
         public bool IsValid => true;
 
         private Color _lineColor = new Color(0, 0, 0);
@@ -63,9 +61,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public int? GetLineWeight(GraphicsStyleType graphicsStyleType) =>
-            _lineWeights.TryGetValue(graphicsStyleType, out int weight) ? weight : (int?)1;
-
         public void SetLineWeight(int lineWeight, GraphicsStyleType graphicsStyleType)
         {
             _document?.CheckModifiable();
@@ -74,9 +69,6 @@ namespace Autodesk.Revit.DB
             _lineWeights[graphicsStyleType] = lineWeight;
             _document?.RecordUndo(() => { if (had) _lineWeights[graphicsStyleType] = old; else _lineWeights.Remove(graphicsStyleType); });
         }
-
-        public ElementId GetLinePatternId(GraphicsStyleType graphicsStyleType) =>
-            _linePatterns.TryGetValue(graphicsStyleType, out ElementId id) ? id : LinePatternElement.GetSolidPatternId();
 
         public void SetLinePatternId(ElementId linePatternId, GraphicsStyleType graphicsStyleType)
         {

@@ -35,12 +35,6 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public int Erase(string key)
-        {
-            Category category = Find(key);
-            return category != null && Items.Remove(category) ? 1 : 0;
-        }
-
         public void Clear() => Items.Clear();
 
         public IEnumerator<Category> GetEnumerator() => Items.GetEnumerator();

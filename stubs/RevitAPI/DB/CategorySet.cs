@@ -21,8 +21,6 @@ namespace Autodesk.Revit.DB
 
         public bool Contains(Category item) => item != null && _categories.Exists(c => c.Id == item.Id);
 
-        public int Erase(Category item) => _categories.RemoveAll(c => item != null && c.Id == item.Id);
-
         public void Clear() { _categories.Clear(); }
 
         public IEnumerator GetEnumerator() => _categories.GetEnumerator();

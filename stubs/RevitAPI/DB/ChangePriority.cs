@@ -8,13 +8,6 @@ namespace Autodesk.Revit.DB
         Views = 2,
         FloorsRoofsStructuralWalls = 3,
         Structure = 4,
-        DoorsOpeningsWindows = 5,
-        InteriorWalls = 6,
-        MEPAccessoriesFittingsSegmentsWires = 7,
-        MEPCalculations = 8,
-        MEPFixtures = 9,
-        MEPSystems = 10,
         Rebar = 11,
-        RoomsSpacesZones = 12
     }
 }

@@ -6,7 +6,5 @@ namespace Autodesk.Revit.DB
         internal ChangeType(string kind) { Kind = kind; }
 
         internal string Kind { get; }
-
-        public static ChangeType ConcatenateChangeTypes(ChangeType first, ChangeType second) => new ChangeType(first.Kind + "|" + second.Kind);
     }
 }

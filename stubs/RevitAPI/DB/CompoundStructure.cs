@@ -15,8 +15,6 @@ namespace Autodesk.Revit.DB
 
         private readonly int[] _shellLayers = new int[2];
 
-        public int LayerCount => _layers.Count;
-
         public static CompoundStructure CreateSimpleCompoundStructure(IList<CompoundStructureLayer> layers)
         {
             if (layers == null) throw new System.ArgumentNullException(nameof(layers));
@@ -36,8 +34,6 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The core must keep at least one layer.", nameof(numLayers));
             _shellLayers[(int)shellLayerType] = numLayers;
         }
-
-        public int GetNumberOfShellLayers(ShellLayerType shellLayerType) => _shellLayers[(int)shellLayerType];
 
         public int GetFirstCoreLayerIndex() => _shellLayers[(int)ShellLayerType.Exterior];
 

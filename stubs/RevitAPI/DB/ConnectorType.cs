@@ -6,6 +6,5 @@ namespace Autodesk.Revit.DB
         Invalid = 0,
         End = 1,
         Curve = 2,
-        Physical = 19
     }
 }

@@ -11,8 +11,6 @@ namespace Autodesk.Revit.DB
 
         public virtual bool IsCyclic => false;
 
-        public SetComparisonResult Intersect(Curve curve) => Intersect(curve, out IntersectionResultArray _);
-
         /// <summary>
         /// Where two lines meet (Overlap with the point), or whether they coincide (Equal,
         /// Subset, Superset); the stand-in intersects lines only.

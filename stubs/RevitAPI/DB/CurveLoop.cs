@@ -21,8 +21,6 @@ namespace Autodesk.Revit.DB
         public bool IsOpen() =>
             _curves.Count == 0 || !_curves[_curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(_curves[0].GetEndPoint(0));
 
-        public IEnumerator<Curve> GetCurveLoopIterator() => _curves.GetEnumerator();
-
         public IEnumerator<Curve> GetEnumerator() => _curves.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => _curves.GetEnumerator();

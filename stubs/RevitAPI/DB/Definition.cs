@@ -19,8 +19,6 @@ namespace Autodesk.Revit.DB
 
         public ForgeTypeId GetGroupTypeId() => _groupTypeId;
 
-        internal void SetDataTypeInternal(ForgeTypeId dataType) { _dataType = dataType ?? new ForgeTypeId(); }
-
         internal void SetGroupTypeIdInternal(ForgeTypeId groupTypeId) { _groupTypeId = groupTypeId ?? new ForgeTypeId(); }
     }
 }

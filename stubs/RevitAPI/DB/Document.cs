@@ -69,8 +69,6 @@ namespace Autodesk.Revit.DB
 
         public Units GetUnits() => new Units(DisplayUnitSystem == DisplayUnit.IMPERIAL ? UnitSystem.Imperial : UnitSystem.Metric);
 
-        public bool LoadFamily(string filename) => LoadFamily(filename, out Family _);
-
         /// <summary>
         /// Reads the family file (see FamilyXml) into the document. False, and no family, when the
         /// file is missing or a family of that name is already loaded, as Revit does for an
@@ -164,8 +162,6 @@ namespace Autodesk.Revit.DB
             familyDocument.IsValidObject = true;
             return familyDocument;
         }
-
-        public bool Close() => Close(true);
 
         public bool Close(bool saveModified)
         {

@@ -1,12 +1,9 @@
 // Stand-in for Revit's Autodesk.Revit.DB.Edge: a straight boundary edge of a face, shared by the faces it joins in a solid.
-using System.Collections.Generic;
-
 namespace Autodesk.Revit.DB
 {
     public class Edge : GeometryObject
     {
         private readonly Curve _curve;
-        private readonly List<Face> _faces = new List<Face>();
 
         internal Edge(Curve curve)
         {
@@ -30,18 +27,7 @@ namespace Autodesk.Revit.DB
 
         public Curve AsCurve() => _curve.Clone();
 
-        public Face GetFace(int index)
-        {
-            if (index < 0 || index > 1) throw new Autodesk.Revit.Exceptions.ArgumentException("The index must be 0 or 1.", nameof(index));
-            return index < _faces.Count ? _faces[index] : null;
-        }
-
         public XYZ Evaluate(double param) => _curve.Evaluate(param, true);
-
-        internal void AddFace(Face face)
-        {
-            if (!_faces.Contains(face)) _faces.Add(face);
-        }
 
         internal bool HasEnds(XYZ a, XYZ b) =>
             (_curve.GetEndPoint(0).IsAlmostEqualTo(a) && _curve.GetEndPoint(1).IsAlmostEqualTo(b)) ||

@@ -222,8 +222,6 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public IList<Guid> GetEntitySchemaGuids() => _entities.Keys.ToList();
-
         public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
 
         public bool CanBeHidden(View view) => view != null && !(this is ElementType) && !(this is View);
@@ -244,8 +242,6 @@ namespace Autodesk.Revit.DB
         public static ChangeType GetChangeTypeAny() => new ChangeType("Any");
 
         public static ChangeType GetChangeTypeElementAddition() => new ChangeType("ElementAddition");
-
-        public static ChangeType GetChangeTypeGeometry() => new ChangeType("Geometry");
 
         internal void SetNameInternal(string name) { _name = name ?? string.Empty; }
 

@@ -13,8 +13,6 @@ namespace Autodesk.Revit.DB
 
         public bool PassesFilter(Element element) => element != null && Passes(element) != Inverted;
 
-        public bool PassesFilter(Document document, ElementId id) => PassesFilter(document?.GetElement(id));
-
         public void Dispose() { }
 
         internal abstract bool Passes(Element element);

@@ -8,7 +8,6 @@ namespace Autodesk.Revit.DB
         public static ElementId InvalidElementId => new ElementId(-1);
 
         public ElementId(int id) { IntegerValue = id; }
-        public ElementId(long id) { IntegerValue = checked((int)id); }
         public ElementId(BuiltInCategory id) { IntegerValue = (int)id; }
         public ElementId(BuiltInParameter id) { IntegerValue = (int)id; }
 

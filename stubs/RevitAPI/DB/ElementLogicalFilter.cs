@@ -13,18 +13,5 @@ namespace Autodesk.Revit.DB
             Filters = filters?.Where(f => f != null).ToList() ?? new List<ElementFilter>();
             if (Filters.Count == 0) throw new Autodesk.Revit.Exceptions.ArgumentException("The filter list is empty.", nameof(filters));
         }
-
-        public IList<ElementFilter> GetFilters() => Filters.ToList();
-
-        public void AddFilter(ElementFilter filter)
-        {
-            if (filter != null) Filters.Add(filter);
-        }
-
-        public void SetFilters(IList<ElementFilter> filters)
-        {
-            Filters.Clear();
-            Filters.AddRange(filters.Where(f => f != null));
-        }
     }
 }

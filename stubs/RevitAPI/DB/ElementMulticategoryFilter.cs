@@ -22,8 +22,6 @@ namespace Autodesk.Revit.DB
             _categoryIds = new HashSet<int>((categoryIds ?? new List<ElementId>()).Where(id => id != null).Select(id => id.IntegerValue));
         }
 
-        public ICollection<ElementId> GetCategoryIds() => _categoryIds.Select(id => new ElementId(id)).ToList();
-
         internal override bool Passes(Element element) => element.Category != null && _categoryIds.Contains(element.Category.Id.IntegerValue);
     }
 }

@@ -10,10 +10,6 @@ namespace Autodesk.Revit.DB
 
         public ElementParameterFilter(FilterRule rule) : this(new[] { rule }, false) { }
 
-        public ElementParameterFilter(FilterRule rule, bool inverted) : this(new[] { rule }, inverted) { }
-
-        public ElementParameterFilter(IList<FilterRule> rules) : this(rules, false) { }
-
         public ElementParameterFilter(IList<FilterRule> rules, bool inverted) : base(inverted)
         {
             _rules = rules.ToList();

@@ -19,8 +19,6 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public int Erase(Element item) => _elements.RemoveAll(e => SameElement(e, item));
-
         public bool Contains(Element item) => _elements.Exists(e => SameElement(e, item));
 
         public void Clear() { _elements.Clear(); }

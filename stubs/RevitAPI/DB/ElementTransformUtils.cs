@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.ElementTransformUtils: moves and copies elements by a vector, and copies elements between documents.
+// Stand-in for Revit's Autodesk.Revit.DB.ElementTransformUtils: moves and turns elements, and copies elements between documents.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,27 +52,6 @@ namespace Autodesk.Revit.DB
                 location.Rotation = old + angle * Math.Sign(k.Z);
                 document.RecordUndo(() => location.Rotation = old);
             }
-        }
-
-        public static void MoveElements(Document document, ICollection<ElementId> elementsToMove, XYZ translation)
-        {
-            foreach (ElementId id in elementsToMove) MoveElement(document, id, translation);
-        }
-
-        public static ICollection<ElementId> CopyElement(Document document, ElementId elementId, XYZ translation) =>
-            CopyElements(document, new List<ElementId> { elementId }, translation);
-
-        public static ICollection<ElementId> CopyElements(Document document, ICollection<ElementId> elementIds, XYZ translation)
-        {
-            document.CheckModifiable();
-            var copies = new List<ElementId>();
-            foreach (ElementId id in elementIds)
-            {
-                Element source = document.GetElement(id)
-                    ?? throw new Autodesk.Revit.Exceptions.ArgumentException("The element does not exist in the document.", nameof(elementIds));
-                copies.Add(Copy(source, document, translation, null).Id);
-            }
-            return copies;
         }
 
         /// <summary>

@@ -9,12 +9,6 @@ namespace Autodesk.Revit.DB
 
         public virtual string FamilyName { get; internal set; } = string.Empty;
 
-        public bool CanBeCopied => true;
-
-        public bool CanBeDeleted => true;
-
-        public bool CanBeRenamed => true;
-
         internal System.Drawing.Bitmap PreviewImage { get; set; }
 
         public System.Drawing.Bitmap GetPreviewImage(System.Drawing.Size size)

@@ -9,15 +9,11 @@ namespace Autodesk.Revit.DB
 
         public bool ClearAfterRollback { get; private set; }
 
-        public bool DelayedMiniWarnings { get; private set; }
-
         public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor)
         {
             Preprocessor = preprocessor;
             return this;
         }
-
-        public IFailuresPreprocessor GetFailuresPreprocessor() => Preprocessor;
 
         public FailureHandlingOptions SetClearAfterRollback(bool clear)
         {
@@ -25,13 +21,7 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
-        public FailureHandlingOptions SetDelayedMiniWarnings(bool delayed)
-        {
-            DelayedMiniWarnings = delayed;
-            return this;
-        }
-
         internal FailureHandlingOptions Clone() =>
-            new FailureHandlingOptions { Preprocessor = Preprocessor, ClearAfterRollback = ClearAfterRollback, DelayedMiniWarnings = DelayedMiniWarnings };
+            new FailureHandlingOptions { Preprocessor = Preprocessor, ClearAfterRollback = ClearAfterRollback };
     }
 }

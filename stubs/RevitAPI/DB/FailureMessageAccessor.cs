@@ -23,9 +23,5 @@ namespace Autodesk.Revit.DB
         public FailureDefinitionId GetFailureDefinitionId() => DefinitionId;
 
         public FailureSeverity GetSeverity() => Severity;
-
-        public string GetDescriptionText() => Description;
-
-        public ICollection<ElementId> GetFailingElementIds() => new List<ElementId>(FailingElementIds);
     }
 }

@@ -6,6 +6,5 @@ namespace Autodesk.Revit.DB
         Continue = 0,
         ProceedWithRollBack = 1,
         ProceedWithCommit = 2,
-        WaitForUserInput = 3,
     }
 }

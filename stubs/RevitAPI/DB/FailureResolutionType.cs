@@ -5,7 +5,6 @@ namespace Autodesk.Revit.DB
     {
         Invalid = -1,
         Default = 0,
-        MoveElements = 1,
         DeleteElements = 2,
     }
 }

@@ -6,6 +6,5 @@ namespace Autodesk.Revit.DB
         None = 0,
         Warning = 1,
         Error = 2,
-        DocumentCorruption = 3,
     }
 }

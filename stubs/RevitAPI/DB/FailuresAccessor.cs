@@ -18,8 +18,6 @@ namespace Autodesk.Revit.DB
 
         public IList<FailureMessageAccessor> GetFailureMessages() => _messages.ToList();
 
-        public IList<FailureMessageAccessor> GetFailureMessages(FailureSeverity severity) => _messages.Where(m => m.Severity == severity).ToList();
-
         public void DeleteWarning(FailureMessageAccessor failure)
         {
             if (failure.Severity == FailureSeverity.Warning) _messages.Remove(failure);
@@ -29,8 +27,6 @@ namespace Autodesk.Revit.DB
         /// Takes the failure's default resolution: the failure is gone from the transaction.
         /// </summary>
         public void ResolveFailure(FailureMessageAccessor failure) => _messages.Remove(failure);
-
-        public void DeleteAllWarnings() => _messages.RemoveAll(m => m.Severity == FailureSeverity.Warning);
 
         public FailureSeverity GetSeverity() => _messages.Count == 0 ? FailureSeverity.None : _messages.Max(m => m.Severity);
 

@@ -12,8 +12,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsEditable { get; internal set; } = true;
 
-        public bool IsInPlace { get; internal set; }
-
         public FamilyPlacementType FamilyPlacementType { get; internal set; } = FamilyPlacementType.OneLevelBased;
 
         internal Document FamilyDocument { get; set; }

@@ -10,10 +10,7 @@ namespace Autodesk.Revit.DB
         CenterFrontBack = 4,
         Back = 5,
         Bottom = 6,
-        CenterElevation = 7,
         Top = 8,
-        NotAReference = 9,
-        StrongReference = 10,
         WeakReference = 11
     }
 }

@@ -17,9 +17,6 @@ namespace Autodesk.Revit.DB
 
         public FamilyParameter get_Parameter(string name) => _parameters.FirstOrDefault(p => p.Definition.Name == name);
 
-        public FamilyParameter get_Parameter(BuiltInParameter parameterId) =>
-            _parameters.FirstOrDefault(p => p.Definition is InternalDefinition d && d.BuiltInParameter == parameterId);
-
         private readonly List<FamilyType> _types = new List<FamilyType>();
         private FamilyType _currentType;
 
@@ -68,8 +65,6 @@ namespace Autodesk.Revit.DB
         }
 
         public void Set(FamilyParameter familyParameter, double value) => SetValue(familyParameter, StorageType.Double, value);
-
-        public void Set(FamilyParameter familyParameter, int value) => SetValue(familyParameter, StorageType.Integer, value);
 
         public void Set(FamilyParameter familyParameter, string value) => SetValue(familyParameter, StorageType.String, value ?? string.Empty);
 

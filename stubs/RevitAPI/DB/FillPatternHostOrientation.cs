@@ -4,7 +4,5 @@ namespace Autodesk.Revit.DB
     public enum FillPatternHostOrientation
     {
         ToView = 0,
-        ToHost = 1,
-        AlignToHost = 2
     }
 }

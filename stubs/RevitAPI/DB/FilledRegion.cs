@@ -10,8 +10,6 @@ namespace Autodesk.Revit.DB
 
         internal FilledRegion() { SetCategoryInternal(BuiltInCategory.OST_DetailComponents); }
 
-        public IList<CurveLoop> GetBoundaries() => _boundaries.ToList();
-
         public static FilledRegion Create(Document document, ElementId typeId, ElementId viewId, IList<CurveLoop> boundaries)
         {
             if (!(document.GetElement(typeId) is FilledRegionType))

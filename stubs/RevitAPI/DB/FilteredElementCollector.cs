@@ -10,7 +10,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly Document _document;
         private readonly ElementId _viewId;
-        private readonly HashSet<ElementId> _scope;
         private readonly List<Func<Element, bool>> _filters = new List<Func<Element, bool>>();
 
         public FilteredElementCollector(Document document)
@@ -23,13 +22,6 @@ namespace Autodesk.Revit.DB
             if (!(document.GetElement(viewId) is View))
                 throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is not a view.", nameof(viewId));
             _viewId = viewId;
-        }
-
-        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds) : this(document)
-        {
-            if (elementIds == null) throw new ArgumentNullException(nameof(elementIds));
-            if (elementIds.Count == 0) throw new Autodesk.Revit.Exceptions.ArgumentException("The input element id set is empty.", nameof(elementIds));
-            _scope = new HashSet<ElementId>(elementIds);
         }
 
         public bool IsValidObject => true;
@@ -62,21 +54,6 @@ namespace Autodesk.Revit.DB
             return Add(filter.PassesFilter);
         }
 
-        public FilteredElementCollector UnionWith(FilteredElementCollector other)
-        {
-            List<Element> mine = Collect().ToList();
-            var others = new HashSet<ElementId>(other.ToElementIds());
-            var ids = new HashSet<ElementId>(mine.Select(e => e.Id));
-            _filters.Clear();
-            return Add(e => ids.Contains(e.Id) || others.Contains(e.Id));
-        }
-
-        public FilteredElementCollector IntersectWith(FilteredElementCollector other)
-        {
-            var others = new HashSet<ElementId>(other.ToElementIds());
-            return Add(e => others.Contains(e.Id));
-        }
-
         public IList<Element> ToElements() => Collect().ToList();
 
         public FilteredElementIterator GetElementIterator() => new FilteredElementIterator(Collect());
@@ -107,7 +84,6 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The collector does not have a filter applied. Extraction or iteration of elements is not permitted without a filter.");
             View view = _viewId != null ? _document.GetElement(_viewId) as View : null;
             return _document.AllElements
-                .Where(e => _scope == null || _scope.Contains(e.Id))
                 .Where(e => view == null || view.ShowsElement(e))
                 .Where(e => _filters.All(f => f(e)))
                 .OrderBy(e => e.Id.IntegerValue)

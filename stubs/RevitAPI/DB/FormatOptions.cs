@@ -12,10 +12,6 @@ namespace Autodesk.Revit.DB
 
         public double Accuracy { get; set; } = 1d;
 
-        public bool UseDefault { get; set; }
-
         public ForgeTypeId GetUnitTypeId() => _unitTypeId;
-
-        public void SetUnitTypeId(ForgeTypeId unitTypeId) { _unitTypeId = unitTypeId; }
     }
 }

@@ -5,10 +5,6 @@ namespace Autodesk.Revit.DB
     {
         internal GeometryObject() { }
 
-        public ElementId GraphicsStyleId { get; internal set; } = ElementId.InvalidElementId;
-
-        public bool IsElementGeometry { get; internal set; }
-
         public bool IsValidObject => true;
     }
 }

@@ -37,8 +37,6 @@ namespace Autodesk.Revit.DB
 
         public static Grid Create(Document document, Line line) => Add(document, line);
 
-        public static Grid Create(Document document, Arc arc) => Add(document, arc);
-
         private static Grid Add(Document document, Curve curve)
         {
             var grid = document.AddElement(new Grid(curve.Clone()));

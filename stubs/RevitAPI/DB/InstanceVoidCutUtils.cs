@@ -23,8 +23,5 @@ namespace Autodesk.Revit.DB
             cuts.Add(cuttingInstance.Id);
             document.RecordUndo(() => cuts.Remove(cuttingInstance.Id));
         }
-
-        public static System.Collections.Generic.ICollection<ElementId> GetCuttingVoidInstances(Element element) =>
-            Cuts.TryGetValue(element, out var cuts) ? new System.Collections.Generic.List<ElementId>(cuts) : new System.Collections.Generic.List<ElementId>();
     }
 }

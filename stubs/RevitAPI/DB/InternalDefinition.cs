@@ -18,10 +18,6 @@ namespace Autodesk.Revit.DB
 
         public ElementId Id { get; }
 
-        public bool VariesAcrossGroups { get; internal set; }
-
         public bool Visible { get; internal set; } = true;
-
-        public void SetGroupTypeId(ForgeTypeId groupTypeId) { SetGroupTypeIdInternal(groupTypeId); }
     }
 }

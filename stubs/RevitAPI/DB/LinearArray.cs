@@ -28,9 +28,5 @@ namespace Autodesk.Revit.DB
                     copies.Add(ElementTransformUtils.Copy(source, document, step * i, null).Id);
             return copies;
         }
-
-        public static ICollection<ElementId> ArrayElementWithoutAssociation(Document document, View view, ElementId elementId,
-            int count, XYZ translation, ArrayAnchorMember anchorMember) =>
-            ArrayElementsWithoutAssociation(document, view, new List<ElementId> { elementId }, count, translation, anchorMember);
     }
 }

@@ -8,8 +8,6 @@ namespace Autodesk.Revit.DB
     {
         public LogicalOrFilter(IList<ElementFilter> filters) : base(filters) { }
 
-        public LogicalOrFilter(ElementFilter filter1, ElementFilter filter2) : base(new[] { filter1, filter2 }) { }
-
         internal override bool Passes(Element element) => Filters.Any(f => f.PassesFilter(element));
     }
 }

@@ -10,6 +10,5 @@ namespace Autodesk.Revit.DB
         Finish1 = 4,
         Finish2 = 5,
         Membrane = 100,
-        StructuralDeck = 200,
     }
 }

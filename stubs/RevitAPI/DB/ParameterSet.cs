@@ -25,8 +25,6 @@ namespace Autodesk.Revit.DB
 
         public bool Contains(Parameter item) => _items.Contains(item);
 
-        public bool Erase(Parameter item) => _items.Remove(item);
-
         public void Clear() => _items.Clear();
 
         public ParameterSetIterator ForwardIterator() => new ParameterSetIterator(_items);

@@ -22,9 +22,5 @@ namespace Autodesk.Revit.DB
         public ElementId GetLevelId(PlanViewPlane planViewPlane) => _levels[planViewPlane];
 
         public double GetOffset(PlanViewPlane planViewPlane) => _offsets[planViewPlane];
-
-        public void SetLevelId(PlanViewPlane planViewPlane, ElementId levelId) => _levels[planViewPlane] = levelId;
-
-        public void SetOffset(PlanViewPlane planViewPlane, double offset) => _offsets[planViewPlane] = offset;
     }
 }

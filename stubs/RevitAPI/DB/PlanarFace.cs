@@ -30,7 +30,6 @@ namespace Autodesk.Revit.DB
             for (int i = 0; i < loop.Count; i++)
             {
                 var edge = new Edge(Line.CreateBound(loop[i], loop[(i + 1) % loop.Count]));
-                edge.AddFace(this);
                 outer.Append(edge);
             }
             EdgeLoops.Append(outer);

@@ -27,17 +27,10 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
 
-        public ElementId LinkedElementId => ElementId.InvalidElementId;
-
         /// <summary>
         /// The point the user clicked when the reference came from a pick; null otherwise.
         /// </summary>
         public XYZ GlobalPoint { get; internal set; }
-
-        public ElementReferenceType ElementReferenceType =>
-            GeometryObject is Face || PlaneNormal != null ? ElementReferenceType.REFERENCE_TYPE_SURFACE
-            : GeometryObject is Edge || GeometryObject is Curve ? ElementReferenceType.REFERENCE_TYPE_LINEAR
-            : ElementReferenceType.REFERENCE_TYPE_NONE;
 
         public string ConvertToStableRepresentation(Document document)
         {

@@ -20,7 +20,5 @@ namespace Autodesk.Revit.DB
         public XYZ Direction => (FreeEnd - BubbleEnd).Normalize();
 
         public Plane GetPlane() => Plane.CreateByNormalAndOrigin(Normal, BubbleEnd);
-
-        public Reference GetReference() => new Reference(this, BubbleEnd, Normal);
     }
 }

@@ -22,7 +22,6 @@ namespace Autodesk.Revit.DB
                     }
                     else
                     {
-                        shared.AddFace(face);
                         loop[i] = shared;
                     }
                 }
@@ -34,8 +33,6 @@ namespace Autodesk.Revit.DB
         public FaceArray Faces { get; } = new FaceArray();
 
         public EdgeArray Edges { get; } = new EdgeArray();
-
-        public double SurfaceArea => Faces.Cast<Face>().Sum(f => f.Area);
 
         public double Volume => Faces.Cast<PlanarFace>().Sum(f => f.Origin.DotProduct(f.FaceNormal) * f.Area) / 3.0;
 

@@ -5,6 +5,5 @@ namespace Autodesk.Revit.DB
     {
         Horizontal,
         Vertical,
-        AnyModelDirection
     }
 }

@@ -33,8 +33,6 @@ namespace Autodesk.Revit.DB
 
         public string GetName() => _name;
 
-        public void SetName(string name) { _name = name; }
-
         public TransactionStatus GetStatus() => _status;
 
         public bool HasStarted() => _status != TransactionStatus.Uninitialized;

@@ -20,11 +20,7 @@ namespace Autodesk.Revit.DB
 
         public bool IsValidObject => true;
 
-        public bool IsFailureHandlingForcedModal { get; set; }
-
         public string GetName() => _name;
-
-        public void SetName(string name) { _name = name; }
 
         public TransactionStatus GetStatus() => _status;
 

@@ -26,7 +26,5 @@ namespace Autodesk.Revit.DB
             }
             return options;
         }
-
-        public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions options) => _options[specTypeId?.TypeId ?? string.Empty] = options;
     }
 }

@@ -15,10 +15,6 @@ namespace Autodesk.Revit.DB
 
         internal Guid UpdaterGuid { get; }
 
-        public AddInId GetAddInId() => AddInId;
-
-        public Guid GetGUID() => UpdaterGuid;
-
         public override bool Equals(object obj) => obj is UpdaterId other && other.UpdaterGuid == UpdaterGuid && Equals(other.AddInId, AddInId);
 
         public override int GetHashCode() => UpdaterGuid.GetHashCode();

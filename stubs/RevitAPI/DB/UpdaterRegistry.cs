@@ -16,8 +16,6 @@ namespace Autodesk.Revit.DB
             _updaters[id] = updater;
         }
 
-        public static void RegisterUpdater(IUpdater updater, bool isOptional) => RegisterUpdater(updater);
-
         public static bool IsUpdaterRegistered(UpdaterId id) => id != null && _updaters.ContainsKey(id);
 
         public static void UnregisterUpdater(UpdaterId id)
@@ -32,8 +30,6 @@ namespace Autodesk.Revit.DB
             if (!IsUpdaterRegistered(id)) throw new Autodesk.Revit.Exceptions.ArgumentException("The updater is not registered.", nameof(id));
             _triggers.Add(new KeyValuePair<UpdaterId, KeyValuePair<ElementFilter, ChangeType>>(id, new KeyValuePair<ElementFilter, ChangeType>(filter, change)));
         }
-
-        public static void RemoveAllTriggers(UpdaterId id) => _triggers.RemoveAll(t => t.Key.Equals(id));
 
         internal static IEnumerable<IUpdater> UpdatersFor(Element element) =>
             _triggers.Where(t => t.Value.Key.PassesFilter(element)).Select(t => _updaters[t.Key]).Distinct().ToList();

@@ -11,8 +11,6 @@ namespace Autodesk.Revit.DB
             ViewDirection = new XYZ(-1, 1, -1).Normalize();
         }
 
-        public bool IsSectionBoxActive => _sectionBox.Enabled;
-
         /// <summary>
         /// An isometric view from the south east, named "{3D} 1", "{3D} 2"...
         /// </summary>

@@ -5,14 +5,10 @@ namespace Autodesk.Revit.DB
     {
         Invalid = 0,
         ThreeDimensional = 102,
-        Walkthrough = 103,
-        ImageView = 104,
         Schedule = 105,
         CostReport = 106,
         LoadsReport = 107,
-        PressureLossReport = 108,
         PanelSchedule = 109,
-        GraphicalColumnSchedule = 110,
         StructuralPlan = 111,
         Elevation = 112,
         Section = 113,
@@ -23,6 +19,5 @@ namespace Autodesk.Revit.DB
         Drafting = 118,
         Sheet = 119,
         Legend = 120,
-        SystemsAnalysisReport = 121
     }
 }

@@ -67,8 +67,6 @@ namespace Autodesk.Revit.DB
         public XYZ CrossProduct(XYZ source) =>
             new XYZ(Y * source.Z - Z * source.Y, Z * source.X - X * source.Z, X * source.Y - Y * source.X);
 
-        public double TripleProduct(XYZ middle, XYZ right) => DotProduct(middle.CrossProduct(right));
-
         public double AngleTo(XYZ source)
         {
             double lengths = GetLength() * source.GetLength();

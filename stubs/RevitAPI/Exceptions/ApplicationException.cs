@@ -5,6 +5,5 @@ namespace Autodesk.Revit.Exceptions
     {
         public ApplicationException() { }
         public ApplicationException(string message) : base(message) { }
-        public ApplicationException(string message, System.Exception innerException) : base(message, innerException) { }
     }
 }

@@ -4,7 +4,6 @@ namespace Autodesk.Revit.Exceptions
     public class ArgumentException : ApplicationException
     {
         public ArgumentException() { }
-        public ArgumentException(string message) : base(message) { }
         public ArgumentException(string message, string paramName) : base(message) { ParamName = paramName; }
 
         public string ParamName { get; }

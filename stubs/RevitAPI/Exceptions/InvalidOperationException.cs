@@ -5,6 +5,5 @@ namespace Autodesk.Revit.Exceptions
     {
         public InvalidOperationException() { }
         public InvalidOperationException(string message) : base(message) { }
-        public InvalidOperationException(string message, System.Exception innerException) : base(message, innerException) { }
     }
 }

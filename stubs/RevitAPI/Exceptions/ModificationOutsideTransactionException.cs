@@ -5,6 +5,5 @@ namespace Autodesk.Revit.Exceptions
     {
         public ModificationOutsideTransactionException()
             : base("Attempt to modify the model outside of transaction.") { }
-        public ModificationOutsideTransactionException(string message) : base(message) { }
     }
 }

@@ -5,8 +5,5 @@ namespace Autodesk.Revit.UI
     {
         None = 0,
         Url = 1,
-        ContextId = 2,
-        ChmFile = 3,
-        HelpFile = 4,
     }
 }

@@ -5,7 +5,5 @@ namespace Autodesk.Revit.UI
     {
         Accepted,
         Pending,
-        Denied,
-        TimedOut,
     }
 }

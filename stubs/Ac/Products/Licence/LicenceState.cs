@@ -4,6 +4,5 @@ namespace Ac.Products.Licence
     public enum LicenceState
     {
         Unlicensed = 0,
-        Licensed = 1,
     }
 }

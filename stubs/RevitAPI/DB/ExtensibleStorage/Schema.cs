@@ -32,8 +32,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public static Schema Lookup(Guid guid) => Registered.TryGetValue(guid, out Schema schema) ? schema : null;
 
-        public static IList<Schema> ListSchemas() => new List<Schema>(Registered.Values);
-
         internal static Schema Register(Schema schema)
         {
             Registered[schema.GUID] = schema;

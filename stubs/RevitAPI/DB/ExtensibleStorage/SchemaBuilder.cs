@@ -35,8 +35,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return this;
         }
 
-        public SchemaBuilder SetVendorId(string vendorId) => this;
-
         public SchemaBuilder SetDocumentation(string documentation) => this;
 
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType) => AddMapField(fieldName, null, fieldType);

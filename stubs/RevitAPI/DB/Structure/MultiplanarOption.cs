@@ -4,6 +4,5 @@ namespace Autodesk.Revit.DB.Structure
     public enum MultiplanarOption
     {
         IncludeOnlyPlanarCurves = 0,
-        IncludeAllMultiplanarCurves = 1
     }
 }

@@ -5,10 +5,7 @@ namespace Autodesk.Revit.UI.Selection
     {
         Nothing = 0,
         Element = 1,
-        PointOnElement = 2,
         Edge = 3,
         Face = 4,
-        LinkedElement = 5,
-        Subelement = 6,
     }
 }

@@ -48,8 +48,6 @@ namespace Autodesk.Revit.UI.Selection
 
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);
 
-        public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter) => PickObject(objectType, selectionFilter, null);
-
         public Reference PickObject(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
             while (true)
@@ -63,11 +61,7 @@ namespace Autodesk.Revit.UI.Selection
             }
         }
 
-        public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, null);
-
         public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) => PickObjects(objectType, null, statusPrompt);
-
-        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter) => PickObjects(objectType, selectionFilter, null);
 
         public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
         {
@@ -75,11 +69,7 @@ namespace Autodesk.Revit.UI.Selection
             return clicked.Select(id => Accept(id, objectType, selectionFilter, statusPrompt)).Where(r => r != null).ToList();
         }
 
-        public IList<Element> PickElementsByRectangle() => PickElementsByRectangle(null, null);
-
         public IList<Element> PickElementsByRectangle(string statusPrompt) => PickElementsByRectangle(null, statusPrompt);
-
-        public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter) => PickElementsByRectangle(selectionFilter, null);
 
         public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt)
         {
@@ -90,11 +80,7 @@ namespace Autodesk.Revit.UI.Selection
                 .ToList();
         }
 
-        public XYZ PickPoint() => PickPoint(ObjectSnapTypes.None, null);
-
         public XYZ PickPoint(string statusPrompt) => PickPoint(ObjectSnapTypes.None, statusPrompt);
-
-        public XYZ PickPoint(ObjectSnapTypes snapSettings) => PickPoint(snapSettings, null);
 
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string statusPrompt)
         {
