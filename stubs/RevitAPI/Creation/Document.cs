@@ -118,7 +118,9 @@ namespace Autodesk.Revit.Creation
         {
             if (face?.Reference == null) throw new Autodesk.Revit.Exceptions.ArgumentException("The face has no reference.", nameof(face));
             double rotation = referenceDirection == null || referenceDirection.IsZeroLength() ? 0d : System.Math.Atan2(referenceDirection.Y, referenceDirection.X);
-            return Place(symbol, new LocationPoint(location, rotation), _document.GetElement(face.Reference.ElementId), null);
+            FamilyInstance instance = Place(symbol, new LocationPoint(location, rotation), _document.GetElement(face.Reference.ElementId), null);
+            instance.HostFace = face.Reference;
+            return instance;
         }
 
         public FamilyInstance NewFamilyInstance(Line line, FamilySymbol symbol, Level level, StructuralType structuralType)

@@ -15,12 +15,25 @@ namespace Autodesk.Revit.DB
         /// </summary>
         public string AssemblyTypeName { get; set; } = string.Empty;
 
-        private Transform _transform = Transform.Identity;
-
         /// <summary>
-        /// The assembly's own coordinate system, which its assembly views are oriented by.
+        /// The assembly's own coordinate system, which its assembly views are oriented by: at the
+        /// centre of its members' bounding box, X along the location line of its first member of
+        /// the naming category (the project's X when it has none or it is vertical), Z up.
         /// </summary>
-        public Transform GetTransform() => new Transform(_transform);
+        public Transform GetTransform()
+        {
+            var transform = Transform.Identity;
+            BoundingBoxXYZ box = get_BoundingBox(null);
+            if (box != null) transform.Origin = (box.Min + box.Max) / 2;
+            Curve main = (Document?.AllElements.FirstOrDefault(e => e.AssemblyInstanceId == Id && e.Category?.Id == NamingCategoryId)?.Location as LocationCurve)?.Curve;
+            XYZ along = main == null ? null : new XYZ(main.GetEndPoint(1).X - main.GetEndPoint(0).X, main.GetEndPoint(1).Y - main.GetEndPoint(0).Y, 0);
+            if (along != null && !along.IsZeroLength())
+            {
+                transform.BasisX = along.Normalize();
+                transform.BasisY = XYZ.BasisZ.CrossProduct(transform.BasisX);
+            }
+            return transform;
+        }
 
         /// <summary>
         /// Whether the elements can form one assembly: each a placed model element in no assembly

@@ -43,8 +43,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsTagCategory => BuiltInCategory.ToString().EndsWith("Tags", StringComparison.Ordinal);
 
-        public bool IsValid => true;
-
         private Color _lineColor = new Color(0, 0, 0);
         private readonly System.Collections.Generic.Dictionary<GraphicsStyleType, int> _lineWeights = new System.Collections.Generic.Dictionary<GraphicsStyleType, int>();
         private readonly System.Collections.Generic.Dictionary<GraphicsStyleType, ElementId> _linePatterns = new System.Collections.Generic.Dictionary<GraphicsStyleType, ElementId>();

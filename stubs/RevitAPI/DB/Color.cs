@@ -16,8 +16,6 @@ namespace Autodesk.Revit.DB
 
         public byte Blue { get; set; }
 
-        public bool IsValid => true;
-
         public override bool Equals(object obj) => obj is Color c && c.Red == Red && c.Green == Green && c.Blue == Blue;
 
         public override int GetHashCode() => (Red << 16) | (Green << 8) | Blue;

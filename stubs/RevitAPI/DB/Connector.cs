@@ -26,7 +26,13 @@ namespace Autodesk.Revit.DB
 
         public bool IsConnected => _connected.Count > 0;
 
-        public ConnectorType ConnectorType => ConnectorType.End;
+        /// <summary>
+        /// A port fixed on a curve away from its ends (a tap) is a curve connector; the ends of
+        /// a curve and the ports of a fitting are end connectors.
+        /// </summary>
+        public ConnectorType ConnectorType =>
+            _origin != null && Owner.Location is LocationCurve location && !_origin.IsAlmostEqualTo(location.Curve.GetEndPoint(0))
+                && !_origin.IsAlmostEqualTo(location.Curve.GetEndPoint(1)) ? ConnectorType.Curve : ConnectorType.End;
 
         public ConnectorSet AllRefs => new ConnectorSet(_connected);
 

@@ -155,8 +155,6 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The family does not belong to this document.", nameof(loadedFamily));
             if (ActiveTransaction != null)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("EditFamily cannot be called while a transaction is open.");
-            if (!loadedFamily.IsEditable)
-                throw new Autodesk.Revit.Exceptions.ArgumentException("The family is not editable.", nameof(loadedFamily));
             Document familyDocument = loadedFamily.FamilyDocument
                 ?? (loadedFamily.FamilyDocument = new Document(loadedFamily.Name, string.Empty, true));
             familyDocument.IsValidObject = true;

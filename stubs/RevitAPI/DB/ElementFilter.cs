@@ -9,8 +9,6 @@ namespace Autodesk.Revit.DB
 
         public bool Inverted { get; }
 
-        public bool IsValidObject => true;
-
         public bool PassesFilter(Element element) => element != null && Passes(element) != Inverted;
 
         public void Dispose() { }

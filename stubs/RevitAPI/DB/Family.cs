@@ -10,8 +10,6 @@ namespace Autodesk.Revit.DB
 
         public Category FamilyCategory => Category;
 
-        public bool IsEditable { get; internal set; } = true;
-
         public FamilyPlacementType FamilyPlacementType { get; internal set; } = FamilyPlacementType.OneLevelBased;
 
         internal Document FamilyDocument { get; set; }

@@ -16,8 +16,6 @@ namespace Autodesk.Revit.DB
 
         public string Name { get; internal set; }
 
-        public bool IsValidObject => true;
-
         public bool HasValue(FamilyParameter familyParameter) =>
             familyParameter != null && (familyParameter.IsDeterminedByFormula || _values.ContainsKey(familyParameter));
 

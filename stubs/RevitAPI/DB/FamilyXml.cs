@@ -9,7 +9,8 @@ using System.Xml.Linq;
 namespace Autodesk.Revit.DB
 {
     /// <summary>
-    /// Format: a root &lt;Family name=".." category="OST_.." annotation="true|false"&gt; holding
+    /// Format: a root &lt;Family name=".." category="OST_.." annotation="true|false"
+    /// placement="CurveBased|.."&gt; (a FamilyPlacementType, OneLevelBased when left out) holding
     /// &lt;InstanceParameter name storage value/&gt; (the parameters every placed instance gets)
     /// and one &lt;Type name=".."&gt; per type with its &lt;Parameter name storage value/&gt;s.
     /// Storage is String, Integer, Double (feet) or ElementId, as in the model file.
@@ -30,6 +31,7 @@ namespace Autodesk.Revit.DB
             var family = new Family();
             family.SetNameInternal(name);
             family.SetCategoryInternal(category);
+            family.FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)root.Attribute("placement") ?? "OneLevelBased");
             foreach (XElement p in root.Elements("InstanceParameter"))
                 family.InstanceParameters.Add(ReadParameter(p));
             document.AddElement(family);

@@ -24,8 +24,6 @@ namespace Autodesk.Revit.DB
             _viewId = viewId;
         }
 
-        public bool IsValidObject => true;
-
         public FilteredElementCollector OfClass(Type type) => WherePasses(new ElementClassFilter(type));
 
         public FilteredElementCollector OfCategory(BuiltInCategory category) => WherePasses(new ElementCategoryFilter(category));

@@ -11,7 +11,6 @@ namespace Autodesk.Revit.DB
         public string TypeId { get; }
 
         public bool Empty() => TypeId.Length == 0;
-        public bool IsValidObject => true;
 
         public bool Equals(ForgeTypeId other) => !ReferenceEquals(other, null) && other.TypeId == TypeId;
         public override bool Equals(object obj) => Equals(obj as ForgeTypeId);

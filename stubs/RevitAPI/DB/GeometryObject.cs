@@ -4,7 +4,5 @@ namespace Autodesk.Revit.DB
     public abstract class GeometryObject
     {
         internal GeometryObject() { }
-
-        public bool IsValidObject => true;
     }
 }

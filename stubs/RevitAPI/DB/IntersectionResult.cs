@@ -17,7 +17,5 @@ namespace Autodesk.Revit.DB
         public double Parameter { get; internal set; }
 
         public double Distance { get; internal set; }
-
-        public bool IsValidObject => true;
     }
 }

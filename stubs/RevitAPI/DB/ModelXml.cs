@@ -9,11 +9,14 @@ using System.Xml.Linq;
 namespace Autodesk.Revit.DB
 {
     /// <summary>
-    /// Format: a root &lt;Model title=".." activeView="id"&gt; holding one &lt;Element&gt; per element:
+    /// Format: a root &lt;Model title=".." activeView="id" units="METRIC|IMPERIAL"&gt; holding one &lt;Element&gt; per element:
     /// id, class (a class of Autodesk.Revit.DB, e.g. Level, ViewPlan, WallType, Wall, FamilySymbol,
     /// or a full name), name, uniqueId, category (BuiltInCategory name or id), type, level, ownerView,
-    /// pinned; class data: Level elevation; View viewType, scale, template, origin, viewDirection,
-    /// upDirection, rightDirection; WallType kind; FamilySymbol family; a LocationCurve as start/end.
+    /// group, pinned; class data: Level elevation; View viewType, scale, template, origin, viewDirection,
+    /// upDirection, rightDirection; View3D perspective; ViewSheet placeholder; ViewSchedule
+    /// titleblockRevision; ViewPlan areaScheme; AreaScheme grossBuildingArea; WallType kind; Wall
+    /// structuralUsage; WallFoundation wall; Family placement; FamilySymbol family; FamilyInstance
+    /// mirrored; a LocationCurve as start/end.
     /// Child &lt;Parameter name=".." storage="String|Integer|Double|ElementId" value=".."/&gt; with
     /// builtIn (BuiltInParameter name), guid (shared) or neither (project parameter, optional id),
     /// and optional readOnly, dataType, group. Points are "x,y,z" in feet, invariant culture.
@@ -35,6 +38,7 @@ namespace Autodesk.Revit.DB
             string title = (string)root.Attribute("title") ?? Path.GetFileNameWithoutExtension(path);
             var document = new Document(title, Path.GetFullPath(path));
             if (application != null) document.Application = application;
+            document.DisplayUnitSystem = (DisplayUnit)Enum.Parse(typeof(DisplayUnit), (string)root.Attribute("units") ?? "METRIC");
             var definitions = new Dictionary<string, Definition>(StringComparer.Ordinal);
             foreach (XElement node in root.Elements("Element"))
             {
@@ -65,7 +69,7 @@ namespace Autodesk.Revit.DB
 
         internal static void Save(Document document, string path)
         {
-            var root = new XElement("Model", new XAttribute("title", document.Title));
+            var root = new XElement("Model", new XAttribute("title", document.Title), new XAttribute("units", document.DisplayUnitSystem));
             if (document.ActiveView != null) root.Add(new XAttribute("activeView", document.ActiveView.Id.IntegerValue));
             foreach (Element element in document.AllElements.OrderBy(e => e.Id.IntegerValue))
                 root.Add(WriteElement(element));
@@ -92,6 +96,7 @@ namespace Autodesk.Revit.DB
             element.SetTypeIdInternal(ReadId(node, "type"));
             element.LevelId = ReadId(node, "level");
             element.OwnerViewId = ReadId(node, "ownerView");
+            element.GroupId = ReadId(node, "group");
             if ((bool?)node.Attribute("pinned") == true) element.Pinned = true;
 
             if (element is Level level) level.SetElevationInternal(ReadDouble(node, "elevation") ?? 0d);
@@ -107,12 +112,26 @@ namespace Autodesk.Revit.DB
                 view.UpDirection = ReadXyz(node, "upDirection") ?? view.UpDirection;
                 view.RightDirection = ReadXyz(node, "rightDirection") ?? view.RightDirection;
             }
+            if (element is View3D view3D) view3D.IsPerspective = (bool?)node.Attribute("perspective") ?? false;
+            if (element is ViewSheet sheet) sheet.IsPlaceholder = (bool?)node.Attribute("placeholder") ?? false;
+            if (element is ViewSchedule schedule) schedule.IsTitleblockRevisionSchedule = (bool?)node.Attribute("titleblockRevision") ?? false;
+            if (element is ViewPlan plan) plan.AreaSchemeId = ReadId(node, "areaScheme");
+            if (element is AreaScheme scheme) scheme.IsGrossBuildingArea = (bool?)node.Attribute("grossBuildingArea") ?? false;
             if (element is WallType wallType)
             {
                 string kind = (string)node.Attribute("kind");
                 if (kind != null) wallType.Kind = (WallKind)Enum.Parse(typeof(WallKind), kind);
             }
+            if (element is Wall wall)
+            {
+                string usage = (string)node.Attribute("structuralUsage");
+                if (usage != null) wall.StructuralUsage = (Structure.StructuralWallUsage)Enum.Parse(typeof(Structure.StructuralWallUsage), usage);
+            }
+            if (element is WallFoundation foundation) foundation.WallId = ReadId(node, "wall");
+            if (element is Family family)
+                family.FamilyPlacementType = (FamilyPlacementType)Enum.Parse(typeof(FamilyPlacementType), (string)node.Attribute("placement") ?? "OneLevelBased");
             if (element is FamilySymbol symbol) symbol.FamilyId = ReadId(node, "family");
+            if (element is FamilyInstance instance) instance.Mirrored = (bool?)node.Attribute("mirrored") ?? false;
             XYZ start = ReadXyz(node, "start"), end = ReadXyz(node, "end");
             if (start != null && end != null) element.Location = new LocationCurve(Line.CreateBound(start, end));
 
@@ -161,6 +180,7 @@ namespace Autodesk.Revit.DB
             WriteId(node, "type", element.GetTypeId());
             WriteId(node, "level", element.LevelId);
             WriteId(node, "ownerView", element.OwnerViewId);
+            WriteId(node, "group", element.GroupId);
             if (element.Pinned) node.Add(new XAttribute("pinned", true));
 
             if (element is Level level) node.Add(new XAttribute("elevation", Format(level.Elevation)));
@@ -171,8 +191,17 @@ namespace Autodesk.Revit.DB
                 node.Add(new XAttribute("origin", Format(view.Origin)), new XAttribute("viewDirection", Format(view.ViewDirection)),
                     new XAttribute("upDirection", Format(view.UpDirection)), new XAttribute("rightDirection", Format(view.RightDirection)));
             }
+            if (element is View3D { IsPerspective: true }) node.Add(new XAttribute("perspective", true));
+            if (element is ViewSheet { IsPlaceholder: true }) node.Add(new XAttribute("placeholder", true));
+            if (element is ViewSchedule { IsTitleblockRevisionSchedule: true }) node.Add(new XAttribute("titleblockRevision", true));
+            if (element is ViewPlan plan) WriteId(node, "areaScheme", plan.AreaSchemeId);
+            if (element is AreaScheme { IsGrossBuildingArea: true }) node.Add(new XAttribute("grossBuildingArea", true));
             if (element is WallType wallType) node.Add(new XAttribute("kind", wallType.Kind));
+            if (element is Wall wall) node.Add(new XAttribute("structuralUsage", wall.StructuralUsage));
+            if (element is WallFoundation foundation) WriteId(node, "wall", foundation.WallId);
+            if (element is Family family) node.Add(new XAttribute("placement", family.FamilyPlacementType));
             if (element is FamilySymbol symbol) WriteId(node, "family", symbol.FamilyId);
+            if (element is FamilyInstance { Mirrored: true }) node.Add(new XAttribute("mirrored", true));
             if (element.Location is LocationCurve location && location.Curve is Line line)
                 node.Add(new XAttribute("start", Format(line.GetEndPoint(0))), new XAttribute("end", Format(line.GetEndPoint(1))));
 

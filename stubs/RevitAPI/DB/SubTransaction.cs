@@ -15,8 +15,6 @@ namespace Autodesk.Revit.DB
             _document = document ?? throw new ArgumentNullException(nameof(document));
         }
 
-        public bool IsValidObject => true;
-
         public TransactionStatus GetStatus() => _status;
 
         public bool HasStarted() => _status != TransactionStatus.Uninitialized;

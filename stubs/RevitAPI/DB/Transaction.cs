@@ -18,8 +18,6 @@ namespace Autodesk.Revit.DB
             _name = name;
         }
 
-        public bool IsValidObject => true;
-
         internal int OpenSubTransactions { get; set; }
 
         private FailureHandlingOptions _failureHandlingOptions = new FailureHandlingOptions();

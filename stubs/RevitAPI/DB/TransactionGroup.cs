@@ -18,8 +18,6 @@ namespace Autodesk.Revit.DB
             _name = name;
         }
 
-        public bool IsValidObject => true;
-
         public string GetName() => _name;
 
         public TransactionStatus GetStatus() => _status;

@@ -5,7 +5,9 @@ namespace Autodesk.Revit.DB
     {
         internal ViewPlan() { }
 
-        public AreaScheme AreaScheme { get; internal set; }
+        public AreaScheme AreaScheme => Document?.GetElement(AreaSchemeId) as AreaScheme;
+
+        internal ElementId AreaSchemeId { get; set; } = ElementId.InvalidElementId;
 
         public PlanViewRange GetViewRange() => new PlanViewRange(LevelId);
 

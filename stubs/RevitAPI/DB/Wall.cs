@@ -11,20 +11,11 @@ namespace Autodesk.Revit.DB
 
         public double Width => WallType?.Width ?? 0d;
 
-        public bool Flipped { get; internal set; }
-
         /// <summary>
         /// The exterior side: left of the location line's direction (walls drawn clockwise face
-        /// outwards), reversed when the wall is flipped.
+        /// outwards).
         /// </summary>
-        public XYZ Orientation
-        {
-            get
-            {
-                XYZ side = XYZ.BasisZ.CrossProduct(LocationLine.Direction).Normalize();
-                return Flipped ? side.Negate() : side;
-            }
-        }
+        public XYZ Orientation => XYZ.BasisZ.CrossProduct(LocationLine.Direction).Normalize();
 
         public Structure.StructuralWallUsage StructuralUsage { get; internal set; } = Structure.StructuralWallUsage.NonBearing;
 

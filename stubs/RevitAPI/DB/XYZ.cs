@@ -40,8 +40,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public bool IsValidObject => true;
-
         public XYZ Add(XYZ source) => new XYZ(X + source.X, Y + source.Y, Z + source.Z);
         public XYZ Subtract(XYZ source) => new XYZ(X - source.X, Y - source.Y, Z - source.Z);
         public XYZ Multiply(double value) => new XYZ(X * value, Y * value, Z * value);
