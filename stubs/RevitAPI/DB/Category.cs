@@ -43,10 +43,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsTagCategory => BuiltInCategory.ToString().EndsWith("Tags", StringComparison.Ordinal);
 
-        public bool CanAddSubcategory => Parent == null;
-
-        public bool IsValid => true;
-
         private Color _lineColor = new Color(0, 0, 0);
         private readonly System.Collections.Generic.Dictionary<GraphicsStyleType, int> _lineWeights = new System.Collections.Generic.Dictionary<GraphicsStyleType, int>();
         private readonly System.Collections.Generic.Dictionary<GraphicsStyleType, ElementId> _linePatterns = new System.Collections.Generic.Dictionary<GraphicsStyleType, ElementId>();
@@ -63,9 +59,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public int? GetLineWeight(GraphicsStyleType graphicsStyleType) =>
-            _lineWeights.TryGetValue(graphicsStyleType, out int weight) ? weight : (int?)1;
-
         public void SetLineWeight(int lineWeight, GraphicsStyleType graphicsStyleType)
         {
             _document?.CheckModifiable();
@@ -74,9 +67,6 @@ namespace Autodesk.Revit.DB
             _lineWeights[graphicsStyleType] = lineWeight;
             _document?.RecordUndo(() => { if (had) _lineWeights[graphicsStyleType] = old; else _lineWeights.Remove(graphicsStyleType); });
         }
-
-        public ElementId GetLinePatternId(GraphicsStyleType graphicsStyleType) =>
-            _linePatterns.TryGetValue(graphicsStyleType, out ElementId id) ? id : LinePatternElement.GetSolidPatternId();
 
         public void SetLinePatternId(ElementId linePatternId, GraphicsStyleType graphicsStyleType)
         {

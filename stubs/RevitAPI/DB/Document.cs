@@ -69,8 +69,6 @@ namespace Autodesk.Revit.DB
 
         public Units GetUnits() => new Units(DisplayUnitSystem == DisplayUnit.IMPERIAL ? UnitSystem.Imperial : UnitSystem.Metric);
 
-        public bool LoadFamily(string filename) => LoadFamily(filename, out Family _);
-
         /// <summary>
         /// Reads the family file (see FamilyXml) into the document. False, and no family, when the
         /// file is missing or a family of that name is already loaded, as Revit does for an
@@ -157,15 +155,11 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The family does not belong to this document.", nameof(loadedFamily));
             if (ActiveTransaction != null)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("EditFamily cannot be called while a transaction is open.");
-            if (!loadedFamily.IsEditable)
-                throw new Autodesk.Revit.Exceptions.ArgumentException("The family is not editable.", nameof(loadedFamily));
             Document familyDocument = loadedFamily.FamilyDocument
                 ?? (loadedFamily.FamilyDocument = new Document(loadedFamily.Name, string.Empty, true));
             familyDocument.IsValidObject = true;
             return familyDocument;
         }
-
-        public bool Close() => Close(true);
 
         public bool Close(bool saveModified)
         {

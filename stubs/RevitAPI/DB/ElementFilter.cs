@@ -9,11 +9,7 @@ namespace Autodesk.Revit.DB
 
         public bool Inverted { get; }
 
-        public bool IsValidObject => true;
-
         public bool PassesFilter(Element element) => element != null && Passes(element) != Inverted;
-
-        public bool PassesFilter(Document document, ElementId id) => PassesFilter(document?.GetElement(id));
 
         public void Dispose() { }
 

@@ -4,11 +4,5 @@ namespace Autodesk.Revit.DB
     public abstract class GeometryObject
     {
         internal GeometryObject() { }
-
-        public ElementId GraphicsStyleId { get; internal set; } = ElementId.InvalidElementId;
-
-        public bool IsElementGeometry { get; internal set; }
-
-        public bool IsValidObject => true;
     }
 }

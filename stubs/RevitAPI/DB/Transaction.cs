@@ -18,8 +18,6 @@ namespace Autodesk.Revit.DB
             _name = name;
         }
 
-        public bool IsValidObject => true;
-
         internal int OpenSubTransactions { get; set; }
 
         private FailureHandlingOptions _failureHandlingOptions = new FailureHandlingOptions();
@@ -32,8 +30,6 @@ namespace Autodesk.Revit.DB
         }
 
         public string GetName() => _name;
-
-        public void SetName(string name) { _name = name; }
 
         public TransactionStatus GetStatus() => _status;
 

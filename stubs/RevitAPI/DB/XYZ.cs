@@ -40,8 +40,6 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public bool IsValidObject => true;
-
         public XYZ Add(XYZ source) => new XYZ(X + source.X, Y + source.Y, Z + source.Z);
         public XYZ Subtract(XYZ source) => new XYZ(X - source.X, Y - source.Y, Z - source.Z);
         public XYZ Multiply(double value) => new XYZ(X * value, Y * value, Z * value);
@@ -66,8 +64,6 @@ namespace Autodesk.Revit.DB
 
         public XYZ CrossProduct(XYZ source) =>
             new XYZ(Y * source.Z - Z * source.Y, Z * source.X - X * source.Z, X * source.Y - Y * source.X);
-
-        public double TripleProduct(XYZ middle, XYZ right) => DotProduct(middle.CrossProduct(right));
 
         public double AngleTo(XYZ source)
         {
