@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.UI.RibbonPanel: a panel on a ribbon tab holding buttons and separators.
+// Stand-in for Revit's Autodesk.Revit.UI.RibbonPanel: a panel on a ribbon tab holding buttons, stacks and separators.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +9,7 @@ namespace Autodesk.Revit.UI
     {
         private readonly List<RibbonItem> _layout = new List<RibbonItem>();
         private readonly HashSet<string> _names = new HashSet<string>(StringComparer.Ordinal);
+        private int _stacks;
 
         internal RibbonPanel(string tabName, string name)
         {
@@ -32,6 +33,10 @@ namespace Autodesk.Revit.UI
             return item;
         }
 
+        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2) => AddStack(item1, item2);
+
+        public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2, RibbonItemData item3) => AddStack(item1, item2, item3);
+
         public void AddSeparator() { _layout.Add(null); }
 
         public IList<RibbonItem> GetItems() => _layout.Where(i => i != null).ToList();
@@ -44,6 +49,21 @@ namespace Autodesk.Revit.UI
         {
             if (!_names.Add(name))
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The name '" + name + "' is already used by another item of the panel '" + Name + "'.", nameof(name));
+        }
+
+        private IList<RibbonItem> AddStack(params RibbonItemData[] items)
+        {
+            if (items.Any(i => i == null)) throw new ArgumentNullException(nameof(items));
+            int stack = ++_stacks;
+            var created = new List<RibbonItem>();
+            foreach (RibbonItemData data in items)
+            {
+                RibbonItem item = Create(data);
+                item.StackGroup = stack;
+                created.Add(item);
+            }
+            _layout.AddRange(created);
+            return created;
         }
 
         private RibbonItem Create(RibbonItemData itemData)
