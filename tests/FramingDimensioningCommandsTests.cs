@@ -66,16 +66,7 @@ namespace BrinoNo.Tests
             if (Directory.Exists(_configurations)) Directory.Delete(_configurations, true);
         }
 
-        private T Change<T>(Func<T> change)
-        {
-            using (var t = new Transaction(_doc, "model"))
-            {
-                t.Start();
-                T result = change();
-                t.Commit();
-                return result;
-            }
-        }
+        private T Change<T>(Func<T> change) => TestUser.InTransaction(_doc, change);
 
         private FamilyInstance AddBeam(double y, double length) => Change(() =>
         {

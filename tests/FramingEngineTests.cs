@@ -88,16 +88,7 @@ namespace BrinoNo.Tests
             if (Directory.Exists(_settings)) Directory.Delete(_settings, true);
         }
 
-        private T Change<T>(Func<T> change)
-        {
-            using (var t = new Transaction(_doc, "model"))
-            {
-                t.Start();
-                T result = change();
-                t.Commit();
-                return result;
-            }
-        }
+        private T Change<T>(Func<T> change) => TestUser.InTransaction(_doc, change);
 
         private FamilySymbol AddFamilySymbol(string name, params string[] instanceParameters)
         {

@@ -76,16 +76,7 @@ namespace BrinoNo.Tests
         private static IEnumerable<Control> Controls(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
-        private T Model<T>(Func<T> create)
-        {
-            using (var t = new Transaction(_doc, "model"))
-            {
-                t.Start();
-                T result = create();
-                t.Commit();
-                return result;
-            }
-        }
+        private T Model<T>(Func<T> create) => TestUser.InTransaction(_doc, create);
 
         private Element Door(string level, bool handFlipped = false, bool facingFlipped = false)
         {

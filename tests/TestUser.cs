@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Autodesk.Revit.DB;
 
 namespace BrinoNo.Tests
 {
@@ -53,5 +54,19 @@ namespace BrinoNo.Tests
             form.DialogResult = DialogResult.OK;
             form.Close();
         };
+
+        /// <summary>
+        /// Makes a change to the model in a transaction of its own, as a user's edit would.
+        /// </summary>
+        public static T InTransaction<T>(Document document, Func<T> change)
+        {
+            using (var t = new Transaction(document, "model"))
+            {
+                t.Start();
+                T result = change();
+                t.Commit();
+                return result;
+            }
+        }
     }
 }
