@@ -6,22 +6,15 @@ namespace BrinoNo.Tests
 {
     public class HostTests
     {
-        private static string Root()
+        /// <summary>
+        /// Starts the host with the add-in on the sample model, presses the button and returns what
+        /// the host printed and its exit code.
+        /// </summary>
+        internal static string RunHost(string part, string assembly, string button, out int exitCode)
         {
-            string dir = Path.GetDirectoryName(typeof(HostTests).Assembly.Location);
-            while (!File.Exists(Path.Combine(dir, "BrinoNo.slnx")))
-                dir = Path.GetDirectoryName(dir);
-            return dir;
-        }
-
-        [Theory]
-        [InlineData("009_BrinoNoRevitDocumentation", "BrinoNo.Revit.Documentation", "Sheets")]
-        [InlineData("010_BrinoNoRevitDynamicLegend", "BrinoNo.Revit.DynamicLegend", "Load Example Tags")]
-        [InlineData("011_BrinoNoRevitExcel2R", "BrinoNo.Revit.Excel2R", "Create Tables from Excel")]
-        [InlineData("018_BrinoNoRevitSmartDimensions", "BrinoNo.Revit.SmartDimensions", "Insert Dimensions (Default Settings)")]
-        public void HostStartsTheAddInAndTheLicenceRefusesItsCommand(string part, string assembly, string button)
-        {
-            string root = Root();
+            string root = Path.GetDirectoryName(typeof(HostTests).Assembly.Location);
+            while (!File.Exists(Path.Combine(root, "BrinoNo.slnx")))
+                root = Path.GetDirectoryName(root);
             var start = new ProcessStartInfo("mono")
             {
                 Arguments = $"\"{Path.Combine(root, "stubs", "RevitHost", "bin", "Debug", "RevitHost.exe")}\" " +
@@ -34,13 +27,25 @@ namespace BrinoNo.Tests
             {
                 string output = host.StandardOutput.ReadToEnd();
                 host.WaitForExit();
-
-                Assert.Contains("Succeeded", output.Substring(0, output.IndexOf("Ribbon:")));
-                Assert.Contains($"PushButton \"{button}\"", output);
-                Assert.Contains("licence", output);
-                Assert.DoesNotContain("Result: Succeeded", output);
-                Assert.Equal(1, host.ExitCode);
+                exitCode = host.ExitCode;
+                return output;
             }
+        }
+
+        [Theory]
+        [InlineData("009_BrinoNoRevitDocumentation", "BrinoNo.Revit.Documentation", "Sheets")]
+        [InlineData("010_BrinoNoRevitDynamicLegend", "BrinoNo.Revit.DynamicLegend", "Load Example Tags")]
+        [InlineData("011_BrinoNoRevitExcel2R", "BrinoNo.Revit.Excel2R", "Create Tables from Excel")]
+        [InlineData("018_BrinoNoRevitSmartDimensions", "BrinoNo.Revit.SmartDimensions", "Insert Dimensions (Default Settings)")]
+        public void HostStartsTheAddInAndTheLicenceRefusesItsCommand(string part, string assembly, string button)
+        {
+            string output = RunHost(part, assembly, button, out int exitCode);
+
+            Assert.Contains("Succeeded", output.Substring(0, output.IndexOf("Ribbon:")));
+            Assert.Contains($"PushButton \"{button}\"", output);
+            Assert.Contains("licence", output);
+            Assert.DoesNotContain("Result: Succeeded", output);
+            Assert.Equal(1, exitCode);
         }
     }
 }

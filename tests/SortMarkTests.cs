@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -95,29 +94,14 @@ namespace BrinoNo.Tests
         [Fact]
         public void HostPrintsTheDockMenuWithHelpAndTheLicenceRefusesAPressedCommand()
         {
-            string root = Path.GetDirectoryName(typeof(SortMarkTests).Assembly.Location);
-            while (!File.Exists(Path.Combine(root, "BrinoNo.slnx")))
-                root = Path.GetDirectoryName(root);
-            var start = new ProcessStartInfo("mono")
-            {
-                Arguments = $"\"{Path.Combine(root, "stubs", "RevitHost", "bin", "Debug", "RevitHost.exe")}\" " +
-                    $"\"{Path.Combine(root, "022_BrinoNoRevitSortMarkBuisnessLogi", "bin", "Debug", "BrinoNo.Revit.SortMark.dll")}\" " +
-                    $"--model \"{Path.Combine(root, "stubs", "RevitHost", "Sample.xml")}\" --press \"Sort Grids\" --no-save",
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            };
-            using (Process host = Process.Start(start))
-            {
-                string output = host.StandardOutput.ReadToEnd();
-                host.WaitForExit();
+            string output = HostTests.RunHost("022_BrinoNoRevitSortMarkBuisnessLogi", "BrinoNo.Revit.SortMark", "Sort Grids", out int exitCode);
 
-                foreach (string group in new[] { "Configure Paths", "Renumber Elements", "Orientation/Swing", "Calculate", "Help" })
-                    Assert.Contains($"Group \"{group}\"", output);
-                Assert.Contains("class=BrinoNo.Revit.SortMark.Commands.cAbout", output);
-                Assert.Contains("licence", output);
-                Assert.DoesNotContain("Result: Succeeded", output);
-                Assert.Equal(1, host.ExitCode);
-            }
+            foreach (string group in new[] { "Configure Paths", "Renumber Elements", "Orientation/Swing", "Calculate", "Help" })
+                Assert.Contains($"Group \"{group}\"", output);
+            Assert.Contains("class=BrinoNo.Revit.SortMark.Commands.cAbout", output);
+            Assert.Contains("licence", output);
+            Assert.DoesNotContain("Result: Succeeded", output);
+            Assert.Equal(1, exitCode);
         }
 
         [Fact]
