@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Windows.Forms;
 using BrinoNo.Revit.Extentions.Utilities;
 
 namespace BrinoNo.Revit.DynamicLegend
@@ -13,25 +10,7 @@ namespace BrinoNo.Revit.DynamicLegend
     {
         public static bool Check()
         {
-            try
-            {
-                if (!File.Exists(CurrentPackage.DefinitionFile))
-                {
-                    MessageBoxUtilities.ShowMessage1("Dynamic Legend is not installed correctly: " + CurrentPackage.DefinitionFile + " is missing.", MessageBoxIcon.Hand);
-                    return false;
-                }
-                if (CurrentComponent.Component == null)
-                {
-                    MessageBoxUtilities.ShowMessage1("Dynamic Legend is not installed correctly: the package does not hold the component " + CurrentComponentId.Id + ".", MessageBoxIcon.Hand);
-                    return false;
-                }
-                return true;
-            }
-            catch (Exception ex)
-            {
-                MessageBoxUtilities.ShowMessage1("Dynamic Legend is not installed correctly: " + ex.Message, MessageBoxIcon.Hand);
-                return false;
-            }
+            return PackageCheckUtilities.Check("Dynamic Legend", () => CurrentPackage.DefinitionFile, () => CurrentComponent.Component != null, () => CurrentComponentId.Id);
         }
     }
 }
