@@ -51,8 +51,6 @@ namespace BrinoNo.Tests
         public SmartAssembliesCommandsTests()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _settings);
-            // The host has the pack scheme of WPF registered before any tool runs, as Revit has.
-            if (!UriParser.IsKnownScheme("pack")) UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
             var application = new Autodesk.Revit.ApplicationServices.Application();
             application.Activate(_doc);
             _uiApp = new UIApplication(application);
