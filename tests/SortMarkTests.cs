@@ -7,10 +7,13 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using Selection = Autodesk.Revit.UI.Selection.Selection;
+using BrinoNo.BimCore.Models.BimElement;
+using BrinoNo.BimCore.Models.Parameters;
 using BrinoNo.CommonControls;
 using BrinoNo.CommonControls.DTO;
 using BrinoNo.ElementExtentions;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
+using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.ElementData;
 using BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering;
 using BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering.Persistance;
@@ -18,6 +21,7 @@ using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Persistance.Schemas;
 using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Providers;
 using BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Services;
 using BrinoNo.Revit.SortMark.BuisnessLogic.QrBarcode;
+using BrinoNo.Revit.SortMark.BuisnessLogic.UI.ViewModels;
 using BrinoNo.Revit.SortMark.Dto;
 using BrinoNo.Utilities.AppDomainUtils;
 using Xunit;
@@ -328,6 +332,23 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void EachMarkingClickOfOneWindowCountsOnlyWhatItMarked()
+        {
+            Element[] doors = Model(() => new[] { Door("L1"), Door("L1"), Door("L1") });
+            SaveOneByOneConfig(doors[0].Category, doors.ToList());
+            var window = MarkingWindow(doors[0]);
+            var said = new List<string>();
+            foreach (Element picked in new[] { doors[1], doors[2], null })
+            {
+                if (picked != null) Selection.Picks.Enqueue(new[] { picked.Id });
+                CaptureConsole(() => AnswerDialogs(window.StartMarking, Note(said)));
+            }
+
+            Assert.Equal(new[] { "L1-1", "L1-2", "L1-3" }, doors.Select(d => Text(d, "Comments")).ToArray());
+            Assert.Equal(new[] { "2 elements", "1 elements", "0 elements" }, said.Select(s => s.Substring(0, s.IndexOf(" of"))).ToArray());
+        }
+
+        [Fact]
         public void QrCodesAreMadeOncePerDistinctTextAndSetOnTheElements()
         {
             Element[] doors = Model(() => new[] { "L1", "L2", "L1" }.Select(level =>
@@ -354,6 +375,26 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "D-L1.png", "D-L2.png", "D-L1.png" }, images.Select(i => i.Name).ToArray());
             Assert.Same(images[0], images[2]);
             Assert.Equal(2, new FilteredElementCollector(_doc).OfClass(typeof(ImageType)).GetElementCount());
+
+            // With the images already in the model, every element is written and listed as marked.
+            var marked = new List<IBimElement>();
+            var filtered = new List<IBimElement>();
+            var notMarked = new List<Tuple<IBimElement, RenumberSetParameterResult>>();
+            Assert.True(Model(() => manager.GenerateQrBarcodes(data.CachedCategoryAndElements[BuiltInCategory.OST_Doors].Elements, ref marked, ref filtered, ref notMarked, false)));
+            Assert.Equal(3, marked.Count);
+        }
+
+        [Fact]
+        public void SavedQrSetupKeepsItsParts()
+        {
+            var events = new Prism.Events.EventAggregator();
+            var repository = QrBarcodeConfiguration.ConstructRepositoryManager(DisplayUnit.METRIC, "OST_Doors", events, new EntryGuidAndName { Guid = "Instance:Code" });
+            var vm = new QrBarcodeMainViewModel(new DocumentContainer(_uiApp), repository, events, Category.GetCategory(_doc, BuiltInCategory.OST_Doors), null, null, null, null);
+            vm.ViewLoaded();
+            vm.Parts.Add(new NumberingPart<ParamInfo>(vm.Parameters[0], 0, 1, "D-", "", false, "", 0, 0, 0, false, false));
+            repository.SaveCommand.Execute(null);
+
+            Assert.Equal("D-", QrBarcodeConfiguration.GetAllConfigurations(DisplayUnit.METRIC, "OST_Doors").Result.Single().SortMarkParts.Single().Prefix);
         }
 
         [Fact]

@@ -105,7 +105,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
 
                 if (mappedToRun != null)
                 {
-                    res = DoBatchNumbering(mainVm.MappingVm);
+                    res = DoBatchNumbering(mappedToRun);
                 }
             }
             catch (Exception)

@@ -54,7 +54,7 @@ namespace BrinoNo.Revit.SortMark.Dto
         {
             return new RepositoryManagerFactory<QrBarcodeConfiguration>().ConstructRepositoryManager(eventAggregator,
                 Core.Core.GetActiveConfigurationsLocation(displayUnit), Path.Combine(builtInCategoryName, FolderName),
-                new DefaultFactory(builtInCategoryName, markParameter), false);
+                new DefaultFactory(builtInCategoryName, markParameter), true);
         }
 
         private class DefaultFactory : IFactory<QrBarcodeConfiguration>

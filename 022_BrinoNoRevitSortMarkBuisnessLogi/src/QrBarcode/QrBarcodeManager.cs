@@ -147,6 +147,7 @@ public bool GenerateQrBarcodes(IEnumerable<IBimElement> elements, ref List<IBimE
                         if (res1)
                         {
                             proceeded++;
+                            markedElements?.Add(item);
                         }
                         else
                         {

@@ -55,6 +55,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Services
         {
             try
             {
+                _sortedElements.Clear();
                 // The stored last numbers for this configuration seed the counters, so numbering
                 // resumes where the previous session stopped.
                 var SMOneByOneLastConfigNumber = BrinoNo.Revit.SortMark.BuisnessLogic.OneByOneMarking.Persistance.Schemas.SMOneByOneLastConfigNumberSchema.GetSMOneByOneLastConfigByConfig(_docH.Doc, smConfig, true);

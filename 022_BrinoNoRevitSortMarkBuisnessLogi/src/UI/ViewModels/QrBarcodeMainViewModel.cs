@@ -44,6 +44,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.UI.ViewModels
             _eventAggregator?.GetEvent<RepositoryChangedEvent<QrBarcodeConfiguration>>().Subscribe(Load);
             _eventAggregator?.GetEvent<RepositorySaveInvokedEvent>().Subscribe(() => _eventAggregator.GetEvent<RepositorySaveEvent<QrBarcodeConfiguration>>().Publish(Collect()));
             _eventAggregator?.GetEvent<RepositorySaveAsInvokedEvent>().Subscribe(() => _eventAggregator.GetEvent<RepositorySaveAsEvent<QrBarcodeConfiguration>>().Publish(Collect()));
+            _eventAggregator?.GetEvent<RepositoryRenameInvokedEvent>().Subscribe(() => _eventAggregator.GetEvent<RepositoryRenameEvent<QrBarcodeConfiguration>>().Publish(Collect()));
         }
 
         public RepositoryManager<QrBarcodeConfiguration> RepositoryVm { get; }
