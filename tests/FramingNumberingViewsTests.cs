@@ -265,10 +265,11 @@ namespace BrinoNo.Tests
 
             Assert.Equal(Result.Succeeded, result);
             Assert.False(stray.IsValidObject);
-            // The assembly's own view is placed on the sheet of its type, made with the title block.
+            // The assembly's own view and the detail views kept for it are placed on the sheet of its
+            // type, made with the title block.
             var sheet = new FilteredElementCollector(_doc).OfClass(typeof(ViewSheet)).Cast<ViewSheet>().Single();
             Assert.Equal("W1", sheet.Name);
-            Assert.Equal(new[] { owned.Id }, new FilteredElementCollector(_doc).OfClass(typeof(Viewport)).Cast<Viewport>().Where(x => x.SheetId == sheet.Id).Select(x => x.ViewId));
+            Assert.Equal(Views().Select(x => x.Id).OrderBy(x => x.IntegerValue), new FilteredElementCollector(_doc).OfClass(typeof(Viewport)).Cast<Viewport>().Where(x => x.SheetId == sheet.Id).Select(x => x.ViewId).OrderBy(x => x.IntegerValue));
             Assert.Equal(new[] { "W1 - Front", "W1 - Section" }, Names(Views().Where(x => x.Id != owned.Id)));
             Assert.All(Views().Where(x => x.Id != owned.Id), x => Assert.Equal(first.UniqueId, DetailViewMakeshiftAssemblyUtils.GetHostUniqueId(x)));
             Assert.False(Ac.ProgressBar.Progress.IsShown);

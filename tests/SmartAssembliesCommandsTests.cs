@@ -37,9 +37,11 @@ namespace BrinoNo.Tests
     public class SmartAssembliesCommandsTests : IDisposable
     {
         private const string RootKey = "ApplicationData_ConfigsRootPath";
+        private const string SubProductKey = "ApplicationData_SubProductDOC2";
         private readonly string _settings = Path.Combine(Path.GetTempPath(), "BrinoNoTests-" + Guid.NewGuid().ToString("N"));
         private readonly string _xdgConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly object _root = AppDomain.CurrentDomain.GetData(RootKey);
+        private readonly object _subProduct = AppDomain.CurrentDomain.GetData(SubProductKey);
         private readonly bool _isSmartAssemblies = GLOBAL_SETTINGS.IsSmartAssemblies;
         private readonly Document _doc = new Document("Assemblies", "");
         private readonly UIApplication _uiApp;
@@ -79,6 +81,7 @@ namespace BrinoNo.Tests
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _xdgConfigHome);
             AppDomain.CurrentDomain.SetData(RootKey, _root);
+            AppDomain.CurrentDomain.SetData(SubProductKey, _subProduct);
             GLOBAL_SETTINGS.IsSmartAssemblies = _isSmartAssemblies;
             GLOBAL_SETTINGS.DocumentStatic = null;
             SmartAssembliesCache.RefreshDimensioningConfigsCache();
@@ -196,6 +199,20 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "Beams - ElevationFront", "Beams - Section" }, Names(ViewsOf(assembly)));
             Assert.True(ViewsOf(assembly).Single(x => x.Name == "Beams - Section").UpDirection.IsAlmostEqualTo(XYZ.BasisZ.Negate()));
             Assert.Empty(said);
+        }
+
+        [Fact]
+        public void UpdateMakesTheViewsOfAnAssemblyThatHasNoneYet()
+        {
+            Configuration("Beams", RevitAssemblyViewType.ElevationFront, RevitAssemblyViewType.Section);
+            var beam = AddBeam(0, 10);
+            var said = new List<string>();
+            Run(new cCreateAssembly(), said, beam);
+            var assembly = Assemblies().Single();
+            Change(() => _doc.Delete(ViewsOf(assembly).Select(x => x.Id).ToList()));
+
+            Assert.Equal(Result.Succeeded, Run(new cUpdateAssembly(), said, beam));
+            Assert.Equal(new[] { "Beams - ElevationFront", "Beams - Section" }, Names(ViewsOf(assembly)));
         }
 
         [Fact]
@@ -336,7 +353,10 @@ namespace BrinoNo.Tests
             Run(new cUpdateAssembly(), said, beam);
 
             Assert.Equal(Result.Succeeded, Run(new cOpenAssemblySheetView(), said, beam));
-            Assert.Equal("Beams", Assert.IsType<ViewSheet>(_uiApp.ActiveUIDocument.ActiveView).Name);
+            var sheet = Assert.IsType<ViewSheet>(_uiApp.ActiveUIDocument.ActiveView);
+            Assert.Equal("Beams", sheet.Name);
+            Assert.Equal(new[] { "Beams - ElevationFront" }, new FilteredElementCollector(_doc).OfClass(typeof(Viewport)).Cast<Viewport>()
+                .Where(x => x.SheetId == sheet.Id).Select(x => _doc.GetElement(x.ViewId).Name));
         }
 
         [Fact]
@@ -439,6 +459,15 @@ namespace BrinoNo.Tests
                 "Images were set on 2 of 2 bars (parameter \"Image\").",
                 "Images were set on 2 of 3 bars (parameter \"Image\")."
             }, said);
+        }
+
+        [Fact]
+        public void TheRebarImageOptionsAreKeptOnANewSettingsRootOfTheDocumentationEdition()
+        {
+            AppDomain.CurrentDomain.SetData(SubProductKey, "DOCUMENTATION");
+            AppDomain.CurrentDomain.SetData(RootKey, _settings);
+            new RebarImageOptionsProvider().Persist(new BrinoNo.WorkshopDrawings.Image.ImageGeneratorOptions { ImageSize = 144 });
+            Assert.Equal(144, new RebarImageOptionsProvider().Get().ImageSize);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 
 namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
@@ -13,10 +14,10 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
         private const double ViewSpacing = 0.5;
 
         /// <summary>
-        /// Places the assembly's views that are on no sheet yet on the assembly's sheet, one beside
-        /// the other; the sheet, named after the assembly type, is made with the configuration's
-        /// title block when it does not exist and createSheet is set. Nothing without a title block
-        /// in the configuration. Needs an open transaction.
+        /// Places the views and the detail views kept for the assembly that are on no sheet yet on the
+        /// assembly's sheet, one beside the other; the sheet, named after the assembly type, is made
+        /// with the configuration's title block when it does not exist and createSheet is set.
+        /// Nothing without a title block in the configuration. Needs an open transaction.
         /// </summary>
         public static void ApplySheetTemplate(AssemblyInstance assembly, List<View> views, DefaultWorkShopmanager config, bool createSheet, bool replaceViews)
         {
@@ -39,7 +40,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.CreateUpdate
                 placed.RemoveAll(x => x.SheetId == sheet.Id);
             }
             var position = placed.Count(x => x.SheetId == sheet.Id);
-            foreach (var view in views.Where(x => placed.All(y => y.ViewId != x.Id) && Viewport.CanAddViewToSheet(doc, sheet.Id, x.Id)))
+            foreach (var view in views.Concat(DetailViewMakeshiftAssemblyUtils.GetHostViews(assembly)).Where(x => placed.All(y => y.ViewId != x.Id) && Viewport.CanAddViewToSheet(doc, sheet.Id, x.Id)))
             {
                 Viewport.Create(doc, sheet.Id, view.Id, new XYZ(ViewSpacing * (position++ + 1), ViewSpacing, 0));
             }

@@ -21,12 +21,12 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Assembly.Manager
 
         /// <summary>
         /// The instance that owns the most views, its own assembly views and the detail views made
-        /// for it; null when none owns any.
+        /// for it; the first one when none owns any.
         /// </summary>
         public static AssemblyInstance GetMainAssemblieByOwningViews(IEnumerable<AssemblyInstance> assemblies)
         {
             return assemblies.Select(x => new { Assembly = x, Views = CollectorUtils.GetAllAssemblyViews(x).Count + DetailViewMakeshiftAssemblyUtils.GetHostViews(x).Count })
-                .Where(x => x.Views > 0).OrderByDescending(x => x.Views).ThenBy(x => x.Assembly.Id.IntegerValue).FirstOrDefault()?.Assembly;
+                .OrderByDescending(x => x.Views).ThenBy(x => x.Assembly.Id.IntegerValue).FirstOrDefault()?.Assembly;
         }
     }
 }

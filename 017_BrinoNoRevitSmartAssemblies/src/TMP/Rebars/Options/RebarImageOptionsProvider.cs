@@ -43,6 +43,7 @@ namespace BrinoNo.Revit.SmartAssemblies.TMP.Rebars.Options
 
         public void Persist(ImageGeneratorOptions options)
         {
+            Directory.CreateDirectory(_path);
             ApplicationData.SerializeXmlWithPath(options, GetFullPath());
         }
         #endregion
