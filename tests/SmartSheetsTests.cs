@@ -158,14 +158,16 @@ namespace BrinoNo.Tests
         };
 
         [Fact]
-        public void LicenceRefusesTheSheetCommandsAndTellsTheUser()
+        public void LicenceRefusesTheSheetCommandsTellsTheUserAndReportsFailure()
         {
             var model = new SheetsModel();
             var said = new List<string>();
-            List<string> shown = AnswerDialogs(() => new BrinoNo.Revit.SmartSheets.Commands.cManageSheets().Start(model.UiApp), Note(said));
+            Result result = Result.Succeeded;
+            List<string> shown = AnswerDialogs(() => result = new BrinoNo.Revit.SmartSheets.Commands.cManageSheets().Start(model.UiApp), Note(said));
 
             Assert.Equal(new[] { "MessageBoxForm" }, shown);
             Assert.Contains("licence", said.Single());
+            Assert.Equal(Result.Failed, result);
         }
 
         [Fact]

@@ -198,17 +198,22 @@ namespace BrinoNo.Tests
             Assert.Equal(Sorted(views.Select(x => x.Id)), Sorted(new SmartViewElementDataPerisistance(false).RetrieveDataFromElement(beam)));
         }
 
+        /// <summary>
+        /// Stores the elements as stack "S1" of the default configuration, the first element its direction host.
+        /// </summary>
+        private void StoreStack(params Element[] elements) => Change(() =>
+        {
+            foreach (var element in elements)
+                new SmartViewElementDataPerisistance(true).AddViewIdsSchemaToElement(element, elements.Select(x => x.Id).ToList(), "Default", "S1", elements[0].Id);
+            return 0;
+        });
+
         [Fact]
         public void StackElementsGetOneSetOfViewsNamedAfterTheStackAroundAllOfThemStoredOnEach()
         {
             var first = AddBeam(0, 0, 10, "B1");
             var second = AddBeam(0, 3, 10, "B2");
-            Change(() =>
-            {
-                foreach (var beam in new[] { first, second })
-                    new SmartViewElementDataPerisistance(true).AddViewIdsSchemaToElement(beam, new List<ElementId> { first.Id, second.Id }, "Default", "S1", first.Id);
-                return 0;
-            });
+            StoreStack(first, second);
 
             Result result = Run(new SmartViewsUpdate(true), new List<string>(), first);
 
@@ -221,6 +226,29 @@ namespace BrinoNo.Tests
             var top = Named(views, "S1 - Top");
             Assert.Equal(6, top.CropBox.Max.Y - top.CropBox.Min.Y, 6);
             Assert.All(views, x => Assert.False(x.IsElementHidden(second.Id)));
+        }
+
+        [Fact]
+        public void StackViewsKeepTheDimensionsOfEveryElementOfTheStackAndUpdatingReplacesThem()
+        {
+            var first = AddBeam(0, 0, 10, "B1");
+            var second = AddBeam(0, 3, 10, "B2");
+            StoreStack(first, second);
+            Run(new Job(uiApp =>
+            {
+                var views = SmartViewsSetupRepository.GetDefaultSmartViewsWorkShopmanager(_doc);
+                views.SmartViewsConfig.DimensionIsolatedElement = true;
+                views.Persist();
+                return Result.Succeeded;
+            }), new List<string>());
+            Run(new SmartViewsUpdate(true), new List<string>(), first);
+
+            Run(new SmartViewsUpdate(true), new List<string>(), first);
+
+            var dimensions = new FilteredElementCollector(_doc).OfClass(typeof(Dimension)).Cast<Dimension>().ToList();
+            foreach (var view in new[] { "S1 - Front", "S1 - Top", "S1 - Section" })
+                Assert.Equal(new[] { first.Id, first.Id, second.Id, second.Id },
+                    dimensions.Where(x => x.OwnerViewId == Named(Views(), view).Id).Select(x => x.References.get_Item(0).ElementId));
         }
 
         [Fact]

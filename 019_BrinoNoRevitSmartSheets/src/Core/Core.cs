@@ -38,7 +38,7 @@ namespace BrinoNo.Revit.SmartSheets.Core
         public UIDocument uiDocumnet;
         public Document document;
         public ElementSet elements;
-        public Result Result;
+        public Result Result = Result.Failed;
         private HashSet<ElementInfoCS> _selectedElements;
         private List<ElementInfoCS> _allElements;
         public static Transaction _transaction;
