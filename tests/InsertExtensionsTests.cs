@@ -1,5 +1,6 @@
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
 using Location = BrinoNo.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop.Location;
 using BrinoNo.Revit.InsertExtensions.Model.Base;
 using BrinoNo.Revit.InsertExtensions.Model.Hosts;
@@ -93,6 +94,42 @@ namespace BrinoNo.Tests
             Assert.Equal(10, host.Height, 6);
             Assert.True(host.WidthCurve.Direction.IsAlmostEqualTo(XYZ.BasisZ));
             Assert.True(host.Center.IsAlmostEqualTo(new XYZ(10, 5, -0.5)));
+        }
+
+        [Fact]
+        public void BeamAlongYHostRunsAlongItsLineAndFacesAcrossIt()
+        {
+            var model = new Model();
+            var beam = TestUser.InTransaction(model.Doc, () =>
+            {
+                var instance = model.Doc.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 10), new XYZ(0, 10, 10))) });
+                instance.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
+                return instance;
+            });
+
+            ElementHost host = ElementHost.GetObjectHost(beam);
+
+            AssertLine(host.LengthCurve, new XYZ(0, 0, 13.5), new XYZ(0, 10, 13.5));
+            AssertLine(host.WidthCurve, new XYZ(0.5, 5, 13.5), new XYZ(-0.5, 5, 13.5));
+            AssertLine(host.HeightCurve, new XYZ(0, 5, 10), new XYZ(0, 5, 17));
+        }
+
+        [Fact]
+        public void PipeHostIsFramedByItsLengthAndDiameter()
+        {
+            var model = new Model();
+            var pipe = TestUser.InTransaction(model.Doc, () =>
+            {
+                var added = model.Doc.AddElement(new Pipe { Location = new LocationCurve(Line.CreateBound(new XYZ(0, 5, 9), new XYZ(20, 5, 9))) });
+                added.AddParameter(BuiltInParameter.INVALID, "Diameter", StorageType.Double, 0.5);
+                return added;
+            });
+
+            ElementHost host = ElementHost.GetObjectHost(pipe);
+
+            AssertLine(host.LengthCurve, new XYZ(0, 5, 9), new XYZ(20, 5, 9));
+            AssertLine(host.WidthCurve, new XYZ(10, 4.75, 9), new XYZ(10, 5.25, 9));
+            AssertLine(host.HeightCurve, new XYZ(10, 5, 8.75), new XYZ(10, 5, 9.25));
         }
 
         [Fact]

@@ -45,14 +45,16 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// A hosted instance faces its host wall's exterior side; others face +Y turned by the
-        /// location's rotation.
+        /// A hosted instance faces its host wall's exterior side; one along a line that is not
+        /// vertical faces across the line horizontally, its hand running along the line; others
+        /// face +Y turned by the location's rotation.
         /// </summary>
         public XYZ FacingOrientation
         {
             get
             {
                 XYZ facing = Host is Wall wall ? wall.Orientation
+                    : MemberLine != null ? XYZ.BasisZ.CrossProduct(MemberLine.Direction).Normalize()
                     : new XYZ(-System.Math.Sin(Rotation), System.Math.Cos(Rotation), 0);
                 return FacingFlipped ? facing.Negate() : facing;
             }
@@ -62,7 +64,7 @@ namespace Autodesk.Revit.DB
         {
             get
             {
-                XYZ hand = FacingOrientation.CrossProduct(XYZ.BasisZ).Normalize();
+                XYZ hand = !(Host is Wall) && MemberLine != null ? MemberLine.Direction : FacingOrientation.CrossProduct(XYZ.BasisZ).Normalize();
                 return HandFlipped ? hand.Negate() : hand;
             }
         }
@@ -89,6 +91,8 @@ namespace Autodesk.Revit.DB
         internal double Height => Symbol?.LookupParameter("Height")?.AsDouble() ?? 7d;
 
         private double Rotation => (Location as LocationPoint)?.Rotation ?? 0d;
+
+        private Line MemberLine => Location is LocationCurve curve && curve.Curve is Line line && !XYZ.BasisZ.CrossProduct(line.Direction).IsZeroLength() ? line : null;
 
         public IList<Reference> GetReferences(FamilyInstanceReferenceType referenceType)
         {
@@ -117,19 +121,11 @@ namespace Autodesk.Revit.DB
         /// </summary>
         internal override IList<GeometryObject> BuildGeometry(Options options)
         {
-            if (Location is LocationCurve upright && upright.Curve is Line column && column.Direction.CrossProduct(XYZ.BasisZ).IsZeroLength())
-            {
-                XYZ bottom = column.GetEndPoint(column.Direction.Z > 0 ? 0 : 1);
-                Solid box = Solid.CreatePrism(bottom - XYZ.BasisX * (Depth / 2) - XYZ.BasisY * (Height / 2), XYZ.BasisX, XYZ.BasisY, Depth, Height, column.Length);
-                box.SetReferences(this);
-                return new List<GeometryObject> { box };
-            }
             if (Location is LocationCurve curve && curve.Curve is Line line)
             {
-                XYZ across = XYZ.BasisZ.CrossProduct(line.Direction).Normalize();
-                Solid beam = Solid.CreatePrism(line.GetEndPoint(0) - across * (Depth / 2), line.Direction, across, line.Length, Depth, Height);
-                beam.SetReferences(this);
-                return new List<GeometryObject> { beam };
+                Solid member = Solid.CreateAlong(line, Depth, Height, 0);
+                member.SetReferences(this);
+                return new List<GeometryObject> { member };
             }
             if (!(Location is LocationPoint location)) return base.BuildGeometry(options);
             XYZ hand = HandOrientation;

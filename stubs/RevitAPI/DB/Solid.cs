@@ -75,6 +75,19 @@ namespace Autodesk.Revit.DB
             });
         }
 
+        /// <summary>
+        /// A box along a line, width across it and height up it with its bottom below the line by
+        /// the drop; along a vertical line, a width by height box centred on it, up from its lower end.
+        /// </summary>
+        internal static Solid CreateAlong(Line line, double width, double height, double drop)
+        {
+            XYZ across = XYZ.BasisZ.CrossProduct(line.Direction);
+            if (across.IsZeroLength())
+                return CreatePrism(line.GetEndPoint(line.Direction.Z > 0 ? 0 : 1) - XYZ.BasisX * (width / 2) - XYZ.BasisY * (height / 2), XYZ.BasisX, XYZ.BasisY, width, height, line.Length);
+            across = across.Normalize();
+            return CreatePrism(line.GetEndPoint(0) - across * (width / 2) - XYZ.BasisZ * drop, line.Direction, across, line.Length, width, height);
+        }
+
         internal void SetReferences(Element element)
         {
             foreach (Face face in Faces) face.Reference = new Reference(element, face);
