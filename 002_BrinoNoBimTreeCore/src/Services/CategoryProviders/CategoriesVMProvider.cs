@@ -25,7 +25,7 @@ namespace BrinoNo.BimTreeCore.Services.CategoryProviders
         public IEnumerable<CategoryVM> Provide()
         {
             // Natural order, so "Level 2" sorts before "Level 10" instead of after it.
-            return Collect().OrderBy(x => x.Name, new AlphanumComparatorFast<string>(true));
+            return Collect().OrderBy(x => x.Name, new AlphanumComparatorIvariantCultureInfo<string>());
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ public partial class ModelPropertiesView : UserControl
             {
                 // Natural order on the cached string value, so "Wall 2" comes before "Wall 10".
                 var sorted = modelPropertiesViewModel.Elements
-                    .OrderBy(x => this.GetSortValue(x, columnParam),new AlphanumComparatorFast<string>(true))
+                    .OrderBy(x => this.GetSortValue(x, columnParam),new AlphanumComparatorIvariantCultureInfo<string>())
                     .ToList();
                     modelPropertiesViewModel.Elements =
                         new  Revit.WPFStyles.ObservableCollections.ObservableCollectionWithItemChangeEvent<BimElementDisplayModel>(sorted);
@@ -73,7 +73,7 @@ public partial class ModelPropertiesView : UserControl
             else
             {
                 var sorted =modelPropertiesViewModel.Elements
-                    .OrderByDescending(x =>this.GetSortValue(x, columnParam), new AlphanumComparatorFast<string>(true))
+                    .OrderByDescending(x =>this.GetSortValue(x, columnParam), new AlphanumComparatorIvariantCultureInfo<string>())
                     .ToList();
                     modelPropertiesViewModel.Elements=
                         new Revit.WPFStyles.ObservableCollections.ObservableCollectionWithItemChangeEvent<BimElementDisplayModel>(sorted);
