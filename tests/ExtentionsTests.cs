@@ -79,6 +79,30 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void AnAddedGridIsRenumberedByTheSavedSettingsWhenAutomaticSortingIsOn()
+        {
+            var settings = new SortGridsXmlObject { previouslySelectedSettings = "V", automaticallySortGrids = true };
+            settings.Add("V", new SortGridsSettings("V", "1", false, false, true));
+            string folder = "BrinoNoTests-" + Guid.NewGuid().ToString("N");
+            BrinoNo.Utilities.AppDomainUtils.ConfigAppDomain.SetValue("ApplicationData_ProductDOC2", folder);
+            BrinoNo.Utilities.AppDomainUtils.ApplicationData.SerializeXml(settings, FormSortGrids.XmlFileName, folder,
+                BrinoNo.Utilities.AppDomainUtils.ConfigAppDomain.GetValue("ApplicationData_SubProductDOC2", "Extentions"));
+            var doc = new Document();
+            SortGrids.EnableDisableAutoSortGridsTrigger(doc.Application.ActiveAddInId);
+            try
+            {
+                Grid x20 = InTransaction(doc, () => Grid.Create(doc, Line.CreateBound(new XYZ(20, 0, 0), new XYZ(20, 50, 0))));
+                Grid x5 = InTransaction(doc, () => Grid.Create(doc, Line.CreateBound(new XYZ(5, 0, 0), new XYZ(5, 50, 0))));
+
+                Assert.Equal(new[] { "1", "2" }, new[] { x5.Name, x20.Name });
+            }
+            finally
+            {
+                GridUpdater.UnregisterUpdater(doc.Application.ActiveAddInId);
+            }
+        }
+
+        [Fact]
         public void GridLettersContinuePastTheAlphabet()
         {
             var latin = new AlphabetInfo();

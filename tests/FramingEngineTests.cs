@@ -322,6 +322,22 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void ACopiedFramedWallIsLeftWithoutTheOriginalsFramesWhichKeepsItsOwn()
+        {
+            Change(() => { new ToolSettings(true) { UseOldLayerJoiner = false }.SetSettingsToStaticFields(_doc); return 0; });
+            Wall wall = AddWall(XYZ.Zero, new XYZ(10, 0, 0));
+            TotalFrame frame = FrameWall(wall);
+            FamilyInstance stud = Member(frame.VerticalSegmentGroups[0].Segments[0].ProfileCurve);
+
+            List<Element> copies = Change(() => ElementTransformUtils.CopyElements(_doc, new[] { wall.Id, stud.Id }, _doc, Transform.CreateTranslation(new XYZ(0, 5, 0)), null))
+                .Select(_doc.GetElement).ToList();
+
+            Assert.Empty(FramePersistance.GetFrames(copies[0]));
+            Assert.Equal(wall.UniqueId, StudInfo.GetStudInfoFromElement(copies[1]).FrameHostUID);
+            Assert.Equal(frame.UID, FramePersistance.GetFrames(wall).Single().UID);
+        }
+
+        [Fact]
         public void OldEndAndTJoinLayoutsAreMigratedToCustomJoinsOfTheSameMembers()
         {
             var frame = new TotalFrame { DefaultFrameInfo = new FrameConfigurationInfo() };

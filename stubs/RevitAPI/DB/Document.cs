@@ -9,7 +9,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly Dictionary<int, Element> _elements = new Dictionary<int, Element>();
         private readonly Dictionary<string, Element> _byUniqueId = new Dictionary<string, Element>(StringComparer.Ordinal);
-        private readonly List<Action> _undoLog = new List<Action>();
+        private readonly List<(Action Undo, Element Changed, bool Added, UpdaterId By)> _undoLog = new List<(Action Undo, Element Changed, bool Added, UpdaterId By)>();
         private readonly Guid _episode = Guid.NewGuid();
         private int _nextId = 1;
         private Settings _settings;
@@ -180,21 +180,37 @@ namespace Autodesk.Revit.DB
 
         internal int UndoMark => _undoLog.Count;
 
+        internal UpdaterId RunningUpdater { get; set; }
+
         internal void CheckModifiable()
         {
             if (ActiveTransaction == null) throw new Autodesk.Revit.Exceptions.ModificationOutsideTransactionException();
             if (IsReadOnly) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is read-only.");
         }
 
-        internal void RecordUndo(Action undo)
+        /// <summary>
+        /// Keeps the step for undo with the element it added or changed and the updater running then.
+        /// </summary>
+        internal void RecordUndo(Action undo, Element changed = null, bool added = false)
         {
             IsModified = true;
-            if (ActiveTransaction != null || OpenGroups > 0) _undoLog.Add(undo);
+            if (ActiveTransaction != null || OpenGroups > 0) _undoLog.Add((undo, changed, added, RunningUpdater));
+        }
+
+        /// <summary>
+        /// The elements still in the document that steps since the mark added (added true) or
+        /// only changed (added false), leaving out the steps of the updater given.
+        /// </summary>
+        internal List<Element> ChangedSince(int mark, bool added, UpdaterId except)
+        {
+            var steps = _undoLog.Skip(mark).Where(s => s.Changed != null && !Equals(s.By, except) && ContainsElement(s.Changed)).ToList();
+            var addedElements = new HashSet<Element>(steps.Where(s => s.Added).Select(s => s.Changed));
+            return steps.Select(s => s.Changed).Distinct().Where(e => addedElements.Contains(e) == added).ToList();
         }
 
         internal void UndoTo(int mark)
         {
-            for (int i = _undoLog.Count - 1; i >= mark; i--) _undoLog[i]();
+            for (int i = _undoLog.Count - 1; i >= mark; i--) _undoLog[i].Undo();
             if (mark < _undoLog.Count) _undoLog.RemoveRange(mark, _undoLog.Count - mark);
         }
 
@@ -207,7 +223,7 @@ namespace Autodesk.Revit.DB
         {
             CheckModifiable();
             Register(element, null);
-            RecordUndo(() => Unregister(element));
+            RecordUndo(() => Unregister(element), element, true);
             return element;
         }
 

@@ -31,7 +31,7 @@ namespace Autodesk.Revit.DB
                 Document?.CheckModifiable();
                 string old = _name;
                 _name = value ?? string.Empty;
-                Document?.RecordUndo(() => _name = old);
+                Document?.RecordUndo(() => _name = old, this);
             }
         }
 
@@ -74,7 +74,7 @@ namespace Autodesk.Revit.DB
                 Document?.CheckModifiable();
                 bool old = _pinned;
                 _pinned = value;
-                Document?.RecordUndo(() => _pinned = old);
+                Document?.RecordUndo(() => _pinned = old, this);
             }
         }
 
@@ -210,7 +210,7 @@ namespace Autodesk.Revit.DB
             Guid guid = entity.Schema.GUID;
             bool had = _entities.TryGetValue(guid, out ExtensibleStorage.Entity old);
             _entities[guid] = new ExtensibleStorage.Entity(entity);
-            Document?.RecordUndo(() => { if (had) _entities[guid] = old; else _entities.Remove(guid); });
+            Document?.RecordUndo(() => { if (had) _entities[guid] = old; else _entities.Remove(guid); }, this);
         }
 
         public bool DeleteEntity(ExtensibleStorage.Schema schema)
@@ -218,8 +218,13 @@ namespace Autodesk.Revit.DB
             if (schema == null || !_entities.TryGetValue(schema.GUID, out ExtensibleStorage.Entity old)) return false;
             Document?.CheckModifiable();
             _entities.Remove(schema.GUID);
-            Document?.RecordUndo(() => _entities[schema.GUID] = old);
+            Document?.RecordUndo(() => _entities[schema.GUID] = old, this);
             return true;
+        }
+
+        internal void CopyEntitiesFrom(Element source)
+        {
+            foreach (KeyValuePair<Guid, ExtensibleStorage.Entity> entity in source._entities) _entities[entity.Key] = new ExtensibleStorage.Entity(entity.Value);
         }
 
         public bool IsHidden(View view) => view != null && view.IsElementHidden(Id);
@@ -233,7 +238,7 @@ namespace Autodesk.Revit.DB
             Document?.CheckModifiable();
             ElementId old = _typeId;
             _typeId = typeId ?? ElementId.InvalidElementId;
-            Document?.RecordUndo(() => _typeId = old);
+            Document?.RecordUndo(() => _typeId = old, this);
             return Id;
         }
 

@@ -82,8 +82,9 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// A new element of the same class, name, category, type, owner view and parameters,
-        /// placed by translation. ownerViewId moves a view-specific copy to another view.
+        /// A new element of the same class, name, category, type, owner view, parameters and
+        /// extensible-storage entities, placed by translation. ownerViewId moves a view-specific
+        /// copy to another view.
         /// </summary>
         internal static Element Copy(Element source, Document target, XYZ translation, ElementId ownerViewId)
         {
@@ -105,6 +106,7 @@ namespace Autodesk.Revit.DB
                 instance.HandFlipped = original.HandFlipped;
             }
             if (copy is View view && source is View sourceView) view.CopyViewFrom(sourceView);
+            copy.CopyEntitiesFrom(source);
             target.AddElement(copy);
             if (translation != null && !translation.IsZeroLength()) MoveElement(target, copy.Id, translation);
             return copy;

@@ -41,7 +41,7 @@ namespace Autodesk.Revit.DB
                 document?.CheckModifiable();
                 Curve old = _curve;
                 _curve = value;
-                document?.RecordUndo(() => _curve = old);
+                document?.RecordUndo(() => _curve = old, Owner);
             }
         }
     }

@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
                 document?.CheckModifiable();
                 XYZ old = _point;
                 _point = value;
-                document?.RecordUndo(() => _point = old);
+                document?.RecordUndo(() => _point = old, Owner);
             }
         }
 

@@ -123,7 +123,7 @@ namespace Autodesk.Revit.DB
             bool oldHasValue = _hasValue;
             _value = value;
             _hasValue = true;
-            document?.RecordUndo(() => { _value = oldValue; _hasValue = oldHasValue; });
+            document?.RecordUndo(() => { _value = oldValue; _hasValue = oldHasValue; }, Element);
             return true;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.Transaction: opens a document for changes; RollBack undoes them.
+// Stand-in for Revit's Autodesk.Revit.DB.Transaction: opens a document for changes; Commit runs the updaters they trigger, RollBack undoes them.
 using System;
 
 namespace Autodesk.Revit.DB
@@ -68,6 +68,7 @@ namespace Autodesk.Revit.DB
             CheckStarted();
             if (OpenSubTransactions > 0)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has an open sub-transaction.");
+            UpdaterRegistry.ExecuteTriggered(_document, _mark);
             _document.ActiveTransaction = null;
             _document.ForgetUndo();
             _status = TransactionStatus.Committed;

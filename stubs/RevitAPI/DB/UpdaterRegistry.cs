@@ -1,4 +1,4 @@
-// Stand-in for Revit's Autodesk.Revit.DB.UpdaterRegistry: the session's registered updaters and the triggers they react to.
+// Stand-in for Revit's Autodesk.Revit.DB.UpdaterRegistry: the session's registered updaters and the triggers they react to, run as a transaction commits.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -31,7 +31,32 @@ namespace Autodesk.Revit.DB
             _triggers.Add(new KeyValuePair<UpdaterId, KeyValuePair<ElementFilter, ChangeType>>(id, new KeyValuePair<ElementFilter, ChangeType>(filter, change)));
         }
 
-        internal static IEnumerable<IUpdater> UpdatersFor(Element element) =>
-            _triggers.Where(t => t.Value.Key.PassesFilter(element)).Select(t => _updaters[t.Key]).Distinct().ToList();
+        /// <summary>
+        /// Runs, in priority order, each updater whose triggers pass elements added or changed in
+        /// the transaction since the mark, with the added ids; again while updaters change elements
+        /// that trigger others. An updater's own changes do not run it again.
+        /// </summary>
+        internal static void ExecuteTriggered(Document document, int mark)
+        {
+            var seen = new Dictionary<UpdaterId, int>();
+            for (bool ran = true; ran;)
+            {
+                ran = false;
+                foreach (KeyValuePair<UpdaterId, IUpdater> updater in _updaters.OrderBy(u => u.Value.GetChangePriority()).ToList())
+                {
+                    int from = seen.TryGetValue(updater.Key, out int last) ? last : mark;
+                    seen[updater.Key] = document.UndoMark;
+                    List<Element> added = Triggered(updater.Key, document.ChangedSince(from, true, updater.Key), "ElementAddition");
+                    if (added.Count == 0 && Triggered(updater.Key, document.ChangedSince(from, false, updater.Key), "Any").Count == 0) continue;
+                    document.RunningUpdater = updater.Key;
+                    try { updater.Value.Execute(new UpdaterData(document, added.Select(e => e.Id))); }
+                    finally { document.RunningUpdater = null; }
+                    ran = true;
+                }
+            }
+        }
+
+        private static List<Element> Triggered(UpdaterId id, List<Element> elements, string kind) =>
+            elements.Where(e => _triggers.Any(t => t.Key.Equals(id) && t.Value.Value.Kind == kind && t.Value.Key.PassesFilter(e))).ToList();
     }
 }

@@ -25,6 +25,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                 return;
             UpdaterRegistry.RegisterUpdater(updater);
             UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), new ElementClassFilter(typeof(Grid)), Element.GetChangeTypeAny());
+            UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), new ElementClassFilter(typeof(Grid)), Element.GetChangeTypeElementAddition());
         }
 
         public static void UnregisterUpdater(AddInId addInId)
