@@ -38,7 +38,7 @@ namespace BrinoNo.Revit.SmartAssemblies.Commands
             foreach (var type in assemblies.GroupBy(x => x.AssemblyTypeName))
             {
                 var all = FramingAssemblyManagerUtils.GetAllAssemblyInstancesOfSameType(type.First());
-                var main = FramingAssemblyManagerUtils.GetMainAssemblieByOwningViews(all) ?? all.First();
+                var main = FramingAssemblyManagerUtils.GetMainAssemblieByOwningViews(all);
                 var instanceConfiguration = AssemblyInfo.GetInstanceConfiguration(main);
                 var configuration = instanceConfiguration?.Configuration ?? new DetailViewBatchUpdater(doc).GetAssemblyConfigurationFromRepository(main);
                 if (configuration == null)

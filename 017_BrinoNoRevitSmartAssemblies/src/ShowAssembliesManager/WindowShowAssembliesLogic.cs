@@ -18,7 +18,7 @@ namespace BrinoNo.Revit.SmartAssemblies.ShowAssembliesManager
     {
         public static void ShowMainAssembly_Task(UIDocument uidoc)
         {
-            SelectionUtils.SelectElements(uidoc, GetTypes(uidoc).Select(GetMain).Select(x => x.Id).ToList(), true);
+            SelectionUtils.SelectElements(uidoc, GetTypes(uidoc).Select(FramingAssemblyManagerUtils.GetMainAssemblieByOwningViews).Select(x => x.Id).ToList(), true);
         }
 
         public static void ShowMainAndSecondaryAssembly_Task(UIDocument uidoc)
@@ -72,11 +72,6 @@ namespace BrinoNo.Revit.SmartAssemblies.ShowAssembliesManager
                 assemblies = new FilteredElementCollector(uidoc.Document).OfClass(typeof(AssemblyInstance)).Cast<AssemblyInstance>().ToList();
             }
             return assemblies.GroupBy(x => x.AssemblyTypeName).Select(x => FramingAssemblyManagerUtils.GetAllAssemblyInstancesOfSameType(x.First())).ToList();
-        }
-
-        private static AssemblyInstance GetMain(List<AssemblyInstance> sameType)
-        {
-            return FramingAssemblyManagerUtils.GetMainAssemblieByOwningViews(sameType) ?? sameType.First();
         }
     }
 }
