@@ -61,16 +61,7 @@ namespace BrinoNo.Tests
             Selection.Picks.Clear();
             _level = Change(() => Level.Create(_doc, 0));
             _plan = Change(() => _doc.AddElement(new ViewPlan { LevelId = _level.Id }));
-            _beamType = Change(() =>
-            {
-                var beams = _doc.AddElement(new Family());
-                beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                var type = _doc.AddElement(new FamilySymbol { FamilyId = beams.Id });
-                type.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                type.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
-                type.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
-                return type;
-            });
+            _beamType = Change(() => TestUser.BeamType(_doc));
             _doc.ActiveView = _plan;
         }
 
@@ -83,13 +74,7 @@ namespace BrinoNo.Tests
 
         private T Change<T>(Func<T> change) => TestUser.InTransaction(_doc, change);
 
-        private FamilyInstance AddBeam(double y, double length) => Change(() =>
-        {
-            var beam = _doc.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(0, y, 0), new XYZ(length, y, 0))), LevelId = _level.Id });
-            beam.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-            beam.SetTypeIdInternal(_beamType.Id);
-            return beam;
-        });
+        private FamilyInstance AddBeam(double y, double length) => Change(() => TestUser.Beam(_doc, _level, _beamType, 0, y, length));
 
         private sealed class Job : ICommandStart
         {

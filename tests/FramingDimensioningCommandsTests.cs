@@ -50,12 +50,7 @@ namespace BrinoNo.Tests
                 _level = Level.Create(_doc, 0);
                 _plan = _doc.AddElement(new ViewPlan { LevelId = _level.Id });
                 _plan.SetNameInternal("Level 1");
-                var beams = _doc.AddElement(new Family());
-                beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType = _doc.AddElement(new FamilySymbol { FamilyId = beams.Id });
-                _beamType.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
-                _beamType.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
+                _beamType = TestUser.BeamType(_doc);
                 return 0;
             });
             _doc.ActiveView = _plan;
@@ -68,13 +63,7 @@ namespace BrinoNo.Tests
 
         private T Change<T>(Func<T> change) => TestUser.InTransaction(_doc, change);
 
-        private FamilyInstance AddBeam(double y, double length) => Change(() =>
-        {
-            var beam = _doc.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(0, y, 0), new XYZ(length, y, 0))), LevelId = _level.Id });
-            beam.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-            beam.SetTypeIdInternal(_beamType.Id);
-            return beam;
-        });
+        private FamilyInstance AddBeam(double y, double length) => Change(() => TestUser.Beam(_doc, _level, _beamType, 0, y, length));
 
         private Wall AddWall(double y, double length) => Change(() =>
         {

@@ -73,13 +73,7 @@ namespace BrinoNo.Tests
                 _level = Level.Create(_doc, 0);
                 _wallType = WallTypeOf(1, (MaterialFunctionAssignment.Finish1, 0.1), (MaterialFunctionAssignment.Structure, 0.5), (MaterialFunctionAssignment.Finish2, 0.1));
                 _doc.AddElement(new ViewFamilyType { ViewFamily = ViewFamily.Section }).SetNameInternal("Section");
-                var beams = _doc.AddElement(new Family());
-                beams.SetNameInternal("Beam");
-                beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType = _doc.AddElement(new FamilySymbol { FamilyId = beams.Id });
-                _beamType.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
-                _beamType.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
+                _beamType = TestUser.BeamType(_doc);
                 return 0;
             });
         }
@@ -167,9 +161,7 @@ namespace BrinoNo.Tests
 
         private FamilyInstance AddBeam(double x, double y, double length, Element host = null) => Change(() =>
         {
-            var beam = _doc.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(x, y, 0), new XYZ(x + length, y, 0))), LevelId = _level.Id });
-            beam.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-            beam.SetTypeIdInternal(_beamType.Id);
+            var beam = TestUser.Beam(_doc, _level, _beamType, x, y, length);
             beam.HostId = host?.Id ?? ElementId.InvalidElementId;
             return beam;
         });

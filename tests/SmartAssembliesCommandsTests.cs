@@ -65,13 +65,7 @@ namespace BrinoNo.Tests
                 _doc.AddElement(new ViewFamilyType { ViewFamily = ViewFamily.Section }).SetNameInternal("Section");
                 _wallType = _doc.AddElement(new WallType());
                 _wallType.AddParameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM, "Width", StorageType.Double, 1.0);
-                var beams = _doc.AddElement(new Family());
-                beams.SetNameInternal("Beam");
-                beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType = _doc.AddElement(new FamilySymbol { FamilyId = beams.Id });
-                _beamType.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
-                _beamType.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
+                _beamType = TestUser.BeamType(_doc);
                 return 0;
             });
             _doc.ActiveView = _plan;
@@ -92,9 +86,7 @@ namespace BrinoNo.Tests
 
         private FamilyInstance AddBeam(double y, double length, Element host = null) => Change(() =>
         {
-            var beam = _doc.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(0, y, 0), new XYZ(length, y, 0))), LevelId = _level.Id });
-            beam.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-            beam.SetTypeIdInternal(_beamType.Id);
+            var beam = TestUser.Beam(_doc, _level, _beamType, 0, y, length);
             beam.HostId = host?.Id ?? ElementId.InvalidElementId;
             return beam;
         });

@@ -70,13 +70,7 @@ namespace BrinoNo.Tests
                 _plan.SetNameInternal("Level 1");
                 foreach (var family in new[] { ViewFamily.Section, ViewFamily.FloorPlan, ViewFamily.ThreeDimensional })
                     _doc.AddElement(new ViewFamilyType { ViewFamily = family }).SetNameInternal(family.ToString());
-                var beams = _doc.AddElement(new Family());
-                beams.SetNameInternal("Beam");
-                beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType = _doc.AddElement(new FamilySymbol { FamilyId = beams.Id });
-                _beamType.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-                _beamType.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
-                _beamType.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
+                _beamType = TestUser.BeamType(_doc);
                 return 0;
             });
             _doc.ActiveView = _plan;
@@ -94,9 +88,7 @@ namespace BrinoNo.Tests
 
         private FamilyInstance AddBeam(double x, double y, double length, string mark) => Change(() =>
         {
-            var beam = _doc.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(x, y, 0), new XYZ(x + length, y, 0))), LevelId = _level.Id });
-            beam.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
-            beam.SetTypeIdInternal(_beamType.Id);
+            var beam = TestUser.Beam(_doc, _level, _beamType, x, y, length);
             beam.AddParameter(BuiltInParameter.ALL_MODEL_MARK, "Mark", StorageType.String, mark);
             return beam;
         });

@@ -68,5 +68,31 @@ namespace BrinoNo.Tests
                 return result;
             }
         }
+
+        /// <summary>
+        /// A structural framing type named "Beam", 1 deep and 2 high; needs an open transaction.
+        /// </summary>
+        public static FamilySymbol BeamType(Document document)
+        {
+            var beams = document.AddElement(new Family());
+            beams.SetNameInternal("Beam");
+            beams.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
+            var type = document.AddElement(new FamilySymbol { FamilyId = beams.Id });
+            type.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
+            type.AddParameter(new ExternalDefinition("Depth", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 1.0);
+            type.AddParameter(new ExternalDefinition("Height", Guid.NewGuid(), SpecTypeId.Length, null), StorageType.Double, 2.0);
+            return type;
+        }
+
+        /// <summary>
+        /// A beam of the type on the level, along X from (x, y, 0); needs an open transaction.
+        /// </summary>
+        public static FamilyInstance Beam(Document document, Level level, FamilySymbol type, double x, double y, double length)
+        {
+            var beam = document.AddElement(new FamilyInstance { Location = new LocationCurve(Line.CreateBound(new XYZ(x, y, 0), new XYZ(x + length, y, 0))), LevelId = level.Id });
+            beam.SetCategoryInternal(BuiltInCategory.OST_StructuralFraming);
+            beam.SetTypeIdInternal(type.Id);
+            return beam;
+        }
     }
 }
