@@ -101,9 +101,10 @@ public class CategoryVM : BindableBase, IEquatable<CategoryVM>
         catch (Exception)
         {
             // ignored
+            return;
         }
 
-        // Raised even after a failure, which leaves CountIsValid false.
+        // Raised only after a successful count; a failure leaves CountIsValid false.
         OnPropertyChanged(nameof(ElementsCount));
     }
 
