@@ -85,7 +85,7 @@ public partial class ModelPropertiesView : UserControl
             // Clears the arrows on every other column, matched by parameter Guid.
             foreach (var col in dataGrid.Columns)
             {
-                if ((col.Header as ParamInfo).Guid != columnParam.Guid)
+                if ((col.Header as ParamInfo)?.Guid != columnParam.Guid)
                 { 
                     col.SortDirection = null;
                 }
@@ -155,7 +155,7 @@ public partial class ModelPropertiesView : UserControl
             {
                 // get the selected cells, group to see if there are any columns selected
                 
-                var cols = dataGrid.SelectedCells.GroupBy(cell => (cell.Column.Header as ParamInfo).Guid).Select(grp => grp.First().Column.Header as ParamInfo).ToList();
+                var cols = dataGrid.SelectedCells.Where(cell => cell.Column.Header is ParamInfo).GroupBy(cell => (cell.Column.Header as ParamInfo).Guid).Select(grp => grp.First().Column.Header as ParamInfo).ToList();
                 
                 
                 // get rows, group to see if any rows are selected
