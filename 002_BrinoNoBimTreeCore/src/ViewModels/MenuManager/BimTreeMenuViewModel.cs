@@ -436,6 +436,11 @@ namespace BrinoNo.BimTreeCore.ViewModels.MenuManager
                 if (selectedCellsArgs.Elements.IsNullOrEmptyIList())
                     return;
 
+                foreach (KeyValuePair<string, Control> item in _menuItems)
+                {
+                    item.Value.IsEnabled = item.Key != GlobalConstants.menuItemPaste;
+                }
+
                 // These names are looked up in the dictionary. A name with no matching side menu
                 // entry is ignored without error.
                 EnableCommand(GlobalConstants.menuItemRemoveFilter, true);
@@ -483,7 +488,7 @@ namespace BrinoNo.BimTreeCore.ViewModels.MenuManager
                 SetVisibleCommand(GlobalConstants.menuItemReplaceDoor, cats.Contains(BuiltInCategory.OST_Doors));
                 SetVisibleCommand(GlobalConstants.menuItemReplaceWindow, cats.Contains(BuiltInCategory.OST_Windows));
                 // Mullions appear in two rules: this one and the curtain-wall replacement above.
-                SetVisibleCommand(GlobalConstants.menuItemSetFramingLocationMark, cats.Contains(BuiltInCategory.OST_StructuralFramingOther) || cats.Contains(BuiltInCategory.OST_CurtainWallMullions));
+                SetVisibleCommand(GlobalConstants.menuItemSetFramingLocationMark, cats.Contains(BuiltInCategory.OST_StructuralFraming) || cats.Contains(BuiltInCategory.OST_StructuralFramingOther) || cats.Contains(BuiltInCategory.OST_CurtainWallMullions));
                 SetVisibleCommand(GlobalConstants.menuItemCalculateAreas, (cats.Contains(BuiltInCategory.OST_Doors) || cats.Contains(BuiltInCategory.OST_MechanicalEquipment)) || cats.Contains(BuiltInCategory.OST_Windows));
                 SetVisibleCommand(GlobalConstants.menuItemSetSwingDirection, cats.Contains(BuiltInCategory.OST_Windows) || cats.Contains(BuiltInCategory.OST_Doors));
                 SetVisibleCommand(GlobalConstants.menuItemCalculateOrientation, (cats.Contains(BuiltInCategory.OST_Doors) || cats.Contains(BuiltInCategory.OST_MechanicalEquipment)) || cats.Contains(BuiltInCategory.OST_Windows));
