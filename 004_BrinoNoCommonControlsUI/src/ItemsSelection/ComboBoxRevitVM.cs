@@ -79,6 +79,7 @@ namespace BrinoNo.CommonControls.UI.ItemsSelection
         public ComboBoxRevitVM(List<ComboBoxRevitItemModel> items, string selectedTypeUID)
         {
             Items = items;
+            ComboBoxLoadedCommand = new CmbBoxLoadedCommand(this);
             if (!string.IsNullOrEmpty(selectedTypeUID))
                 SetSelectedItem(selectedTypeUID);
             // When no UID was given, or none matched, this falls back to the first item with a
@@ -115,7 +116,7 @@ namespace BrinoNo.CommonControls.UI.ItemsSelection
                 foreach (var itemText in textItems)
                 {
                     //each child isn't family name and has searchText in name OR family name is contain searchText
-                    searchResult &= !(item.IsEnabled && !item.Name.ToLower().Contains(itemText)) || item.FamilyName.ToLower().Contains(itemText);
+                    searchResult &= !(item.IsEnabled && !item.Name.ToLower().Contains(itemText)) || (item.FamilyName?.ToLower().Contains(itemText) ?? false);
                 }
                 // The current selection is always kept in the filtered list, even when it fails
                 // the search, so the combo box does not lose its selected item when ItemsSource is
