@@ -252,10 +252,12 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
                 }
                 else
                 {
-                    if (!availableNotFilteredConfigs.IsNullOrEmptyIList())
+                    var takenNames = (availableNotFilteredConfigs?.Select(x => x.Item.ConfigurationName) ?? Enumerable.Empty<string>())
+                        .Concat(_reservedNames ?? new List<string>()).ToList();
+                    if (takenNames.Any())
                     {
                         var name = StringUtils.GetNameWithNumber(Localization.GetString("globalCaptionDefaultConfiguration", "Default Configuration"),
-                       availableNotFilteredConfigs.Select(x => x.Item.ConfigurationName).ToList());
+                       takenNames);
 
                         // A numbered name means the base name is taken, so the default also gets a
                         // fresh GUID and does not share an identity with an existing set.
@@ -294,7 +296,7 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
         #region SaveCommand
         private bool CanExecuteSaveCommand(object obj)
         {
-            return !_uiErrors.Any() && _currentConfig?.Item?.GUID != NonSavableConfigurationGuid;
+            return !_uiErrors.Any() && _currentConfig?.Item?.GUID?.ToLower() != NonSavableConfigurationGuid;
         }
         /// <summary>
         /// Save command
@@ -352,9 +354,13 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 
         public void SaveAsItem(T item)
         {
+            var previousConfig = _currentConfig;
             _currentConfig.Item = item;
             SaveAsItem();
-            SetCurrentRep();
+            if (_currentConfig != previousConfig)
+            {
+                SetCurrentRep();
+            }
         }
 
         private void SaveAsItem()
@@ -523,7 +529,7 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 
         private bool CanExecuteDeleteCommand(object obj)
         {
-            return _currentConfig?.Item?.GUID != NonSavableConfigurationGuid;
+            return _currentConfig?.Item?.GUID?.ToLower() != NonSavableConfigurationGuid;
         }
 
         /// <summary>
@@ -557,8 +563,8 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
                 _currentConfig.FileRep.Delete();
                 AvailableConfigurations.Remove(_currentConfig);
                 
-                // Passing null skips numbering, so a default recreated after the last delete takes
-                // the plain base name.
+                // Passing null leaves numbering to the reserved names, so a default recreated after
+                // the last delete does not take a hidden set's name.
                 AddDefaultIfEmpty(null);
                 AvailableConfigurations = _availableConfigurations;
                 //2. Set the current configuration as the first of available
@@ -596,8 +602,9 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
             }
             catch
             {
+                return false;
             }
-            // This always reports success; any failure inside SetCurrentRep is swallowed.
+            // Any failure inside SetCurrentRep is reported as false.
             return true;
         }
 
