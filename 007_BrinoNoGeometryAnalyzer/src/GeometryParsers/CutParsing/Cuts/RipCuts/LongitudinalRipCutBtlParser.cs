@@ -73,6 +73,8 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
                             // can be read without the rip cut; both regenerations are needed so
                             // the solids reflect the document state before and after.
                             _docH.StartSubTransaction(null);
+                            try
+                            {
 
                             DocumentUtils.DeleteElement(cut.CuttingElement);                            
                             _docH.RegenerateDocument();
@@ -94,7 +96,11 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
                                 }
                             }
 
-                            _docH.CommitSubTransaction(true, false);
+                            }
+                            finally
+                            {
+                                _docH.CommitSubTransaction(true, false);
+                            }
                             _docH.RegenerateDocument();
 
 
@@ -135,10 +141,9 @@ namespace BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts
                                                 ripCut.Angle = Math.PI / 2.0;
 
                                                 // Only the branch with no cut faces or one face
-                                                // reaches here. With no faces, indexing CutFaces[0]
-                                                // throws and the outer catch returns the still empty
-                                                // list.
-                                                if (cut.CutFaces.IsNullOrEmptyIList() || cut.CutFaces.Count == 1)
+                                                // reaches here. With no faces, the default angle is
+                                                // kept.
+                                                if (!cut.CutFaces.IsNullOrEmptyIList() && cut.CutFaces.Count == 1)
                                                 {
                                                     double angle = cutPlane.Normal.GetAngleOnPlane(cut.CutFaces[0].N, beamM.BP.Right, false, false, true);
 
