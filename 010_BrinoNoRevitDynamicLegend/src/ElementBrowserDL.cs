@@ -219,7 +219,7 @@ namespace BrinoNo.Revit.DynamicLegend
                     existingErrorFile4Groups = true;
                     continue;
                 }
-                break;
+                return;
             }
             // dtGroups is non-null here, because every path that leaves the loop with null returns
             // first.
