@@ -567,12 +567,13 @@ namespace BrinoNo.Revit.DynamicLegend
                         string parameterValueString = ParameterUtilsAc.GetParameterValueString(ot as Element, BuiltInParameter.SYMBOL_NAME_PARAM);
                         if (!string.IsNullOrEmpty(parameterValueString))
                         {
-                            // Types are keyed by their type name across all documents, so a
-                            // same-named type in a linked document is dropped and only the first
-                            // found is offered.
-                            if (!types.ContainsKey(parameterValueString))
+                            // Types are keyed by their family and type name across all documents,
+                            // so a same-named type in a linked document is dropped and only the
+                            // first found is offered.
+                            string typeKey = parameterValueString + ": " + ot.FamilyName;
+                            if (!types.ContainsKey(typeKey))
                             {
-                                types.Add(parameterValueString, ot);
+                                types.Add(typeKey, ot);
                             }
                         }
                     }
@@ -591,7 +592,7 @@ namespace BrinoNo.Revit.DynamicLegend
 
             foreach (KeyValuePair<string, ElementType> pair in types)
             {
-                dt.Rows.Add(new object[] { pair.Value, pair.Key, pair.Value.Document });
+                dt.Rows.Add(new object[] { pair.Value, pair.Value.Name, pair.Value.Document });
             }
 
             System.GC.Collect();
