@@ -53,9 +53,9 @@ namespace BrinoNo.Revit.DynamicLegend
 
                     var frameBoundingBox = elements[0].get_BoundingBox(view);
                     defaultElevation = elements[0].GetParameterValue("Sill Height");
-                    // This line rewrites boundingBox.Min, but that value is not read again on this
-                    // path.
-                    boundingBox.Min = new XYZ(frameBoundingBox.Min.X,
+                    // The component's box is raised by its own sill height, so both bases are
+                    // compared at the raised level.
+                    frameBoundingBox.Min = new XYZ(frameBoundingBox.Min.X,
                         frameBoundingBox.Min.Y + (defaultElevation == null ? 0 : (double)defaultElevation),
                         frameBoundingBox.Min.Z);
                     var frameMidPoint = (frameBoundingBox.Min + frameBoundingBox.Max) / 2.0;
