@@ -274,7 +274,7 @@ namespace BrinoNo.Revit.DynamicLegend
                             {
                                 // should place text note with column values
                                 var colName = columns[cellIndex].Name;
-                                var cellValue = rows[valuesRowIndex].Cells[colName].Value.ToString();
+                                var cellValue = Convert.ToString(rows[valuesRowIndex].Cells[colName].Value);
                                 ParameterUtilsAc.SetParameterValue(avsbNew, GlobalConstantsDL.DynamicLegend_ParameterName, cellValue);
                                 avsbNew.Document.Regenerate();
                                 try // When the legend is empty, there are no cell values.
@@ -418,18 +418,17 @@ namespace BrinoNo.Revit.DynamicLegend
             }
 
             // When exactly one of Height or Width is present, its partner is added for every
-            // element; GetDetailItemsDestinationParameter may add null when the element lacks it,
-            // and duplicates are not filtered here.
+            // element; elements lacking it are skipped, and duplicates are not filtered here.
             if (result.Where(p => p.Name == "Height" || p.Name == "Width").Count() == 1)
             {
+                var hasHeight = result.Exists(p => p.Name == "Height");
                 foreach (var element in detailItemsSB)
                 {
-                    if (result.Exists(p => p.Name == "Height"))
+                    var partner = GetDetailItemsDestinationParameter(element, hasHeight ? "Width" : "Height");
+                    if (partner != null)
                     {
-                        result.Add(GetDetailItemsDestinationParameter(element, "Width"));
+                        result.Add(partner);
                     }
-                    else if (result.Exists(p => p.Name == "Width"))
-                        result.Add(GetDetailItemsDestinationParameter(element, "Height"));
                 }
             }
             return result;
