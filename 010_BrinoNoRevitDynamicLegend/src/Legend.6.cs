@@ -654,10 +654,12 @@ namespace BrinoNo.Revit.DynamicLegend
 							if (_autoUpdate)
 							{
 								detailLine = CollectorUtils.GetElement(DbDocument, DynamicLegend.Rows.SelectedUID) as DetailLine;
-								// Auto-update assumes the stored rows line still exists; a missing
-								// line makes this dereference throw.
-								length = detailLine.GeometryCurve.Length;
-								arrayDirection = GetArrayDirection(_view, detailLine);
+								// A missing stored rows line is handled by the null check below.
+								if (detailLine != null)
+								{
+									length = detailLine.GeometryCurve.Length;
+									arrayDirection = GetArrayDirection(_view, detailLine);
+								}
 							}
 							else
 							{
