@@ -270,6 +270,10 @@ namespace BrinoNo.Revit.DynamicLegend
                                                 {
                                                     if (_transaction != null && _transaction.GetStatus() == TransactionStatus.Started)
                                                     {
+                                                        if (subTransaction.GetStatus() == TransactionStatus.Started)
+                                                        {
+                                                            subTransaction.Commit();
+                                                        }
                                                         _transaction.Commit();
                                                     }
                                                     try
@@ -287,6 +291,8 @@ namespace BrinoNo.Revit.DynamicLegend
                                                     // started transaction.
                                                     _transaction = new Transaction(uiApp.ActiveUIDocument.Document);
                                                     _transaction.Start(Localization.GetString("commandLegendUpdate"));
+                                                    subTransaction = new SubTransaction(DbDocument);
+                                                    subTransaction.Start();
                                                     DocumentRefreshUtils.RegenerateWithRefreshActiveView(uiApp.ActiveUIDocument.Document); // اینجا رفرش لازم است
                                                     break;
                                                 }
@@ -428,7 +434,7 @@ namespace BrinoNo.Revit.DynamicLegend
                 foreach (string uid in section.UIDs)
                 {
                     Element element = CollectorUtils.GetElement(DbDocument, uid);
-                    if (element.Category != null && element.Category.Id.IntegerValue == catId && element is FamilyInstance)
+                    if (element != null && element.Category != null && element.Category.Id.IntegerValue == catId && element is FamilyInstance)
                     {
                         Parameter p1 = ParameterUtilsAc.GetParameter(element, BuiltInParameter.ELEM_TYPE_PARAM);
                         if (p1 != null)
