@@ -290,10 +290,11 @@ namespace BrinoNo.Revit.DynamicLegend
         /// </summary>
         private void SetSelectedLegendElements()
         {
+            SubTransaction st = null;
             try
             {
                 // Set category and type
-                SubTransaction st = new SubTransaction(_legend.DbDocument);
+                st = new SubTransaction(_legend.DbDocument);
                 // SubTransaction.Start needs an open Transaction on the document. The returned
                 // status is not checked.
                 var status = st.Start();
@@ -336,7 +337,24 @@ namespace BrinoNo.Revit.DynamicLegend
 
                 _legend.RegenerateView(st);
             }
-            catch { }
+            catch
+            {
+                try
+                {
+                    if (st != null && st.HasStarted() && !st.HasEnded())
+                    {
+                        st.RollBack();
+                    }
+                }
+                catch { }
+            }
+            finally
+            {
+                if (st != null)
+                {
+                    st.Dispose();
+                }
+            }
         }
 
         private void buttonSelectCategory_Click(object sender, EventArgs e)
