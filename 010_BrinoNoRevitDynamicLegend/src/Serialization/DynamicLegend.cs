@@ -263,8 +263,8 @@ namespace BrinoNo.Revit.DynamicLegend.Serialization
 
         /// <summary>
         /// Returns detail component family instances whose type name passes CompareByLeft against
-        /// _legendDetailItemName. Any exception, including a uid that resolves to null (el.Category
-        /// then throws), makes the method return null rather than a partial list.
+        /// _legendDetailItemName. Uids that do not resolve are skipped. Any exception makes the
+        /// method return null rather than a partial list.
         /// </summary>
         public List<Element> GetDetailItems(DynamicLegendSection section, string _legendDetailItemName)
         {
@@ -277,7 +277,7 @@ namespace BrinoNo.Revit.DynamicLegend.Serialization
                 foreach (string uid in section.UIDs)
                 {
                     Element el = CollectorUtils.GetElement(_dbDocument, uid);
-                    if (el.Category != null)
+                    if (el != null && el.Category != null)
                     {
                         if (el.Category.Id.IntegerValue == catId)
                         {
