@@ -75,6 +75,7 @@ namespace BrinoNo.Revit.Excel2R.Menu
             helpGroup.Definition.Text = Localization.GetString("labelHelp", "Help");
             helpGroup.MenuItems.Add(helpMenuItem);
             helpGroup.MenuItems.Add(aboutMenuItem);
+            docableMenu.MenuGroups.Add(helpGroup);
 
 
             return docableMenu;
