@@ -38,6 +38,7 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.LinesBuilder
 
         public List<Element> Provide(TableDrawSettings tableDrawSettings)
         {
+            var elements = new List<Element>();
             try
             {
                 var sheetInfo = tableDrawSettings.SheetInfo;
@@ -48,8 +49,6 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.LinesBuilder
                 {
                     var styleMapping = tableDrawSettings.StylesMapping;
                     var revitView = tableDrawSettings.V.V;
-
-                    var elements = new List<Element>();
 
                     Dictionary<ExcelBorderStyle, List<Curve>> lineList = new Dictionary<ExcelBorderStyle, List<Curve>>();
 
@@ -121,7 +120,12 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.LinesBuilder
                     return elements;
                 }
             }
-            catch { }
+            catch
+            {
+                BrinoNo.Revit.Extentions.Utilities.ProgressUtilities.SetStatus("");
+                BrinoNo.Revit.Extentions.Utilities.ProgressUtilities.SetComment("", false);
+                return elements;
+            }
             BrinoNo.Revit.Extentions.Utilities.ProgressUtilities.SetStatus("");
             BrinoNo.Revit.Extentions.Utilities.ProgressUtilities.SetComment("", false);
             return null;
