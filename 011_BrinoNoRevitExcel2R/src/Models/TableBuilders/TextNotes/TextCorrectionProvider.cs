@@ -123,7 +123,11 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.TextNotes
                     else
                   if (j == words.Count - 1 && acell.Length != 1 && stringSize > maxCellSize)
                     {
-                        str = str + word;
+                        if (!string.IsNullOrWhiteSpace(str))
+                        {
+                            result.Add(str.Trim());
+                        }
+                        str = word;
                     }
                     else if (stringSize > maxCellSize)
                     {
