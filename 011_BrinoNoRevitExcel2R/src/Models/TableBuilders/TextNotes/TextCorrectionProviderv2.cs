@@ -88,7 +88,11 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.TextNotes
                         }
                         else if (j == splits.Length - 1 && lines.Length != 1 && textSize > length)
                         {
-                            sum += word;
+                            if (!string.IsNullOrWhiteSpace(sum))
+                            {
+                                str.Add(sum.TrimEnd());
+                            }
+                            sum = word;
                         }
                         else if (textSize > length)
                         {
