@@ -167,7 +167,7 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.TextNotes
                     var tnoteBbx = tnote.get_BoundingBox(pair.Item4);
 
                     // Distance along the bottom edge, i.e. the box width in X, ignoring height.
-                    result = tnoteBbx.Min.DistanceTo(new XYZ(tnoteBbx.Max.X, tnoteBbx.Min.Y, 0));
+                    result = tnoteBbx.Min.DistanceTo(new XYZ(tnoteBbx.Max.X, tnoteBbx.Min.Y, tnoteBbx.Min.Z));
                 }
                 finally
                 {
