@@ -116,8 +116,8 @@ namespace BrinoNo.Revit.Excel2R.Providers.Conversions
 
 
         /// <summary>
-        /// Returns the absolute height difference between "A" rendered in Arial and in the given
-        /// font at the same size, so the result is never negative; any WPF failure yields 0.
+        /// Returns the height of "A" rendered in the given font minus its height in Arial at the
+        /// same size, negative when the font is shorter; any WPF failure yields 0.
         /// </summary>
         private double CalculateDifferenceInHeightByArial(FontStyleExcel font)
         {
@@ -143,7 +143,7 @@ namespace BrinoNo.Revit.Excel2R.Providers.Conversions
                     return formattedText2.Height - formattedText1.Height;
                 }
 
-                return formattedText1.Height - formattedText2.Height;
+                return formattedText2.Height - formattedText1.Height;
             }
             catch
             {
