@@ -202,15 +202,15 @@ namespace BrinoNo.Revit.Excel2R.UI.ViewModel.Create
         #region errorsHandle
         /// <summary>
         /// Validation spans the whole parent list, not just this row, so a change in one row can
-        /// add or clear errors on its siblings. It runs only when the list has more than one row,
-        /// so a single row is never checked.
+        /// add or clear errors on its siblings. It runs whenever the list has at least one row,
+        /// so a single row is checked as well.
         /// </summary>
         private void CollectErrors(string propertyName)
         {
             
             try
             {
-                if(_parentList?.Count>1)
+                if(_parentList?.Count>0)
                 {
                     // Clears all three view errors on every row and raises their change with the
                     // guard off, so the rechecks below start from a clean state.
