@@ -359,9 +359,22 @@ public class Excel2RUpdateViewModel : ViewModelBaseWithUIValidation
                 switch (view.ViewState)
                 {
                     case ViewState.FileNotFound:
-                        ViewCleanupProvider.DeleteViewGroupIfAny(view.ViewAndSettings);
-                        DocH.Doc.DeleteElement(view.ViewAndSettings.V);
-                        updated.Add(view);
+                        if (view.ViewAndSettings.Name !=
+                            DocH.Doc.ActiveView.GetViewName())
+                        {
+                            ViewCleanupProvider.DeleteViewGroupIfAny(view.ViewAndSettings);
+                            DocH.Doc.DeleteElement(view.ViewAndSettings.V);
+                            updated.Add(view);
+                        }
+                        else
+                        {
+                            MessageBox.Show(
+                                string.Format(Localization.GetString("messageViewCantBeDeleted"),
+                                    view.ViewAndSettings.Name
+                                ),
+                                CurrentComponent.Component.DisplayName,
+                                MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        }
                         break;
 
                     case ViewState.Ok:
