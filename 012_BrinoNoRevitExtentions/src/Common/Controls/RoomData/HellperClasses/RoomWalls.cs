@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -320,15 +321,15 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                 // text into the filter expression.
                 string filterString = string.Format("WallId is not null AND ({0} - {1}) > (-0.001) " +
                                                        " AND ({0} - {1}) < (0.001) ",
-                                                       "LineEndX", dr["LineStartX"].ToString());
+                                                       "LineEndX", Convert.ToString(dr["LineStartX"], CultureInfo.InvariantCulture));
 
                 filterString +=
                       string.Format(" AND ({0} - {1}) > (-0.001) AND ({0} - {1}) < (0.001) ",
-                             "LineEndY", dr["LineStartY"].ToString());
+                             "LineEndY", Convert.ToString(dr["LineStartY"], CultureInfo.InvariantCulture));
 
                 filterString +=
                      string.Format(" AND ({0} - {1}) > (-0.001) AND ({0} - {1}) < (0.001) ",
-                             "LineEndZ", dr["LineStartZ"].ToString());
+                             "LineEndZ", Convert.ToString(dr["LineStartZ"], CultureInfo.InvariantCulture));
 
 
                 while (true)
@@ -337,12 +338,12 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                     DataView dv = new DataView(dtRoomsWalls, filterString, "", DataViewRowState.CurrentRows);
                     // Zero or several matches are both treated as no match, so a point shared by
                     // more than one wall never picks one of them.
-                    if (dv.Count != 1)
+                    if (dv.Count != 1 && convert)
                     {
                         break;
                     }
 
-                    if (dv[0]["WallElement"] is Wall)
+                    if (dv.Count == 1 && dv[0]["WallElement"] is Wall)
                     {
                         if (Check4Gap(dtRoomsWalls, int.Parse(dr["zaltezaId"].ToString())))
                         {
@@ -374,13 +375,13 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.RoomData.HellperClasses
                     {
                         //نقوم بتغيير ترتيب نقطة البداية والنهاية
                         filterString = string.Format("WallId is not null AND ({0} - {1}) > (-0.001)  AND ({0} - {1}) < (0.001) ",
-                                                      "LineStartX", dr["LineEndX"].ToString());
+                                                      "LineStartX", Convert.ToString(dr["LineEndX"], CultureInfo.InvariantCulture));
 
                         filterString += string.Format(" AND ({0} - {1}) > (-0.001)  AND ({0} - {1}) < (0.001) ",
-                                                "LineStartY", dr["LineEndY"].ToString());
+                                                "LineStartY", Convert.ToString(dr["LineEndY"], CultureInfo.InvariantCulture));
 
                         filterString += string.Format(" AND ({0} - {1}) > (-0.001)  AND ({0} - {1}) < (0.001) ",
-                                                "LineStartZ", dr["LineEndZ"].ToString());
+                                                "LineStartZ", Convert.ToString(dr["LineEndZ"], CultureInfo.InvariantCulture));
                         convert = true;
 
                     }
