@@ -422,6 +422,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
         {
             // Copy table settings to doc. -> set grids values  NewName
             dtGridData.AcceptChanges();
+            int gridCount = new FilteredElementCollector(doc).OfClass(typeof(Grid)).GetElementCount();
 
             //1st cycle - rename grids to NewName+'. This character is used to prevent situations, when document already contains grid with names from NewName
             foreach (DataRow dtRow in dtGridData.Rows)
@@ -434,6 +435,7 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
 
                     bool reName = true;
                     string postFix = "'";
+                    int attemptsLeft = gridCount + 1;
                     // If the suffixed name is taken or rejected, one more apostrophe is added and
                     // the rename is tried again. For example "B'" becomes "B''". A grid already
                     // carrying its target name is left alone.
@@ -450,6 +452,8 @@ namespace BrinoNo.Revit.Extentions.Common.Controls.SortGrids
                         catch (Exception)
                         {
                             postFix = postFix + "'";
+                            attemptsLeft--;
+                            reName = attemptsLeft > 0;
                         }
 
                     }
