@@ -84,9 +84,9 @@ namespace BrinoNo.Revit.Extentions.VB
                     var allModelLevels = MyBid.GetElements(doc.Application, typeof(Autodesk.Revit.DB.Level)).Select(el => (Autodesk.Revit.DB.Level)el.Element);
                     IEnumerable<Autodesk.Revit.DB.Level> levels = levelsInModel.OrderBy(level => level.ProjectElevation);
                     // When the chosen elements give no levels, all levels in the model are used
-                    // instead, unsorted.
+                    // instead, sorted by elevation.
                     if (levels.Count() == 0)
-                        levels = allModelLevels;
+                        levels = allModelLevels.OrderBy(level => level.ProjectElevation);
                     double bottom = levels.ElementAtOrDefault(0).ProjectElevation;
                     double top = levels.ElementAtOrDefault(levels.Count() - 1).ProjectElevation;
                     // The box reaches up to the nearest level above the highest chosen level, not
