@@ -225,16 +225,15 @@ namespace BrinoNo.Revit.Extentions.VB
 			return result;
 		}
 
-		private static string NullToEmptyDataString(string input) => input == null ? emptyDataString : input;
+		private static string NullToEmptyDataString(string input) => string.IsNullOrEmpty(input) ? emptyDataString : input;
 
 		/// <summary>
-		/// A null or empty filter value places no restriction. A null element value is compared as
-		/// "&lt;Empty&gt;", but an empty-string element value is not converted, so it never equals
-		/// a filter value of "&lt;Empty&gt;".
+		/// A null or empty filter value places no restriction. A null or empty-string element value
+		/// is compared as "&lt;Empty&gt;", so it equals a filter value of "&lt;Empty&gt;".
 		/// </summary>
 		private static bool CompareValueWithFilter(string value, string filter)
 		{
-			// A filter value of "<Empty>" matches only elements whose value is null.
+			// A filter value of "<Empty>" matches only elements whose value is null or empty.
 			if (!string.IsNullOrEmpty(filter))
 				if (NullToEmptyDataString(value) != NullToEmptyDataString(filter))
 					return false;
@@ -283,7 +282,7 @@ namespace BrinoNo.Revit.Extentions.VB
 							object value;
 							
 							// If current filter has set the value for this property - take it from the current filter
-							if (allCurrentFilterLevels.Contains(prop))
+							if (GetFilterLevels(currentFilter, ref properties).Contains(prop))
 							{
 								value = curProp.GetValue(currentFilter, null);
 								// The comparison is Visual Basic's loose object compare with
