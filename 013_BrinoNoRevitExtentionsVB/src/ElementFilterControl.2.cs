@@ -125,7 +125,7 @@ namespace BrinoNo.Revit.Extentions.VB
                         // With three fixed names, the first goes to Count-3, the second to Count-2
                         // and the last to Count-1.
                         int reverseIndex = fixedCategories.Count - 1 - fixedCategories.IndexOf(item.Name);
-                        int newIndex = filterLevelList.Items.Count - 1 - reverseIndex;
+                        int newIndex = filterLevelList.Items.Count - 1;
                         filterLevelList.Items.Remove(item);
                         // After Remove, a target equal to Count is one past the end, so Add is
                         // used in place of Insert.
@@ -137,9 +137,14 @@ namespace BrinoNo.Revit.Extentions.VB
                         {
                             filterLevelList.Items.Insert(newIndex, item);
                         }
-
-                        _fixedIndices.Add(newIndex);
                     }
+                }
+
+                foreach (string categoryName in fixedCategories)
+                {
+                    var item = filterLevelList.Items[categoryName];
+                    if (item is object && !_fixedIndices.Contains(item.Index))
+                        _fixedIndices.Add(item.Index);
                 }
             }
         }
@@ -242,7 +247,7 @@ namespace BrinoNo.Revit.Extentions.VB
             for (i = loopTo; i >= 0; i -= 1)
             {
                 var item = filterLevelList.SelectedItems[i];
-                if (item.Index < filterLevelList.Items.Count - 1)
+                if (item.Index < filterLevelList.Items.Count - 1 && !(_fixedIndices is object && _fixedIndices.Contains(item.Index + 1)))
                 {
                     int index = item.Index;
                     var temp = item;
