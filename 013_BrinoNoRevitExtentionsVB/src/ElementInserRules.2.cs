@@ -55,8 +55,6 @@ namespace BrinoNo.Revit.Extentions.VB
             double dRequest = 0d;
             int iRequest = 0;
             bool bReqIn = false;
-            if (_SEExtension > 0.0001)
-                return;
             // FixedDistance sets a distance, and MaximumSpacing sets a count with bReqIn. Any
             // other rule leaves 0 and false.
             switch (rule_String)
@@ -239,6 +237,8 @@ namespace BrinoNo.Revit.Extentions.VB
                             // stays true and the split is committed without a fitting.
                             if (unionAccepted)
                                 subT1.Commit();
+                            else
+                                subT1.RollBack();
                         }
                         catch (Exception ex1)
                         {
