@@ -134,10 +134,10 @@ namespace BrinoNo.Revit.Extentions.VB
                             line = LineUtils.NewLineBound(origin + direction * dist * -1, origin + direction * dist);
                         }
                         fec.OfCategory(category0);
-                        // Reference planes are collected by class from the active document,
+                        // Reference planes are collected by class from the searched document,
                         // without the outline filter, and replace the category collector.
                         if (category0 == BuiltInCategory.OST_CLines)
-                            fec = FilteredElementCollectorUtils.GetFilteredElementCollectorByClass(doc, typeof(ReferencePlane));
+                            fec = FilteredElementCollectorUtils.GetFilteredElementCollectorByClass(docInfo.Doc, typeof(ReferencePlane));
                         foreach (var element in fec)
                         {
                             // The support's own nested elements can lie on the search line; any
