@@ -535,7 +535,7 @@ namespace BrinoNo.Revit.Extentions.VB
             if (oRulesConfigurationItem != null && oRulesConfigurationItem.InsertFamilyType ==
                 Extentions.InsertElements.ByCategory.RulesConfiguration.HostType.PlumbingFixture)
                 oFamilyInstance = uiApp.ActiveUIDocument.Document.Create.NewFamilyInstance(face, intersectPoint,
-                    new XYZ(0, 0, 0),
+                    face.ComputeDerivatives(intersectionResult.UVPoint).BasisX.Normalize(),
                     oFamilySymbol);
             else
                 oFamilyInstance = uiApp.ActiveUIDocument.Document.Create.NewFamilyInstance(intersectPoint,

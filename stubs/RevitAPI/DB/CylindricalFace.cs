@@ -63,7 +63,23 @@ namespace Autodesk.Revit.DB
             XYZ outward = Radial(point - Origin);
             if (outward.IsZeroLength()) return null;
             XYZ onFace = Origin + Axis * (point - Origin).DotProduct(Axis) + outward.Normalize() * _radius;
-            return Contains(onFace) ? new IntersectionResult(onFace, 0, onFace.DistanceTo(point)) : null;
+            return Contains(onFace)
+                ? new IntersectionResult(onFace, 0, onFace.DistanceTo(point)) { UVPoint = new UV(_startDirection.AngleOnPlaneTo(outward, Axis), (point - Origin).DotProduct(Axis)) }
+                : null;
+        }
+
+        /// <summary>
+        /// At the point an angle around and a height up the axis: its tangent around, the axis, and the outward normal.
+        /// </summary>
+        public override Transform ComputeDerivatives(UV point)
+        {
+            XYZ outward = Transform.CreateRotation(Axis, point.U).OfVector(_startDirection);
+            Transform derivatives = Transform.Identity;
+            derivatives.Origin = Origin + Axis * point.V + outward * _radius;
+            derivatives.BasisX = Axis.CrossProduct(outward) * _radius;
+            derivatives.BasisY = Axis;
+            derivatives.BasisZ = outward;
+            return derivatives;
         }
 
         private XYZ Radial(XYZ vector) => vector - Axis * vector.DotProduct(Axis);

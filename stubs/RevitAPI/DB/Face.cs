@@ -16,5 +16,7 @@ namespace Autodesk.Revit.DB
         public abstract SetComparisonResult Intersect(Curve curve, out IntersectionResultArray results);
 
         public abstract IntersectionResult Project(XYZ point);
+
+        public abstract Transform ComputeDerivatives(UV point);
     }
 }

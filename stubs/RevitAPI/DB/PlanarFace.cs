@@ -66,7 +66,19 @@ namespace Autodesk.Revit.DB
         {
             double gap = (point - Origin).DotProduct(FaceNormal);
             XYZ onPlane = point - FaceNormal * gap;
-            return Contains(onPlane) ? new IntersectionResult(onPlane, 0, System.Math.Abs(gap)) : null;
+            return Contains(onPlane)
+                ? new IntersectionResult(onPlane, 0, System.Math.Abs(gap)) { UVPoint = new UV((onPlane - Origin).DotProduct(XVector), (onPlane - Origin).DotProduct(YVector)) }
+                : null;
+        }
+
+        public override Transform ComputeDerivatives(UV point)
+        {
+            Transform derivatives = Transform.Identity;
+            derivatives.Origin = Origin + XVector * point.U + YVector * point.V;
+            derivatives.BasisX = XVector;
+            derivatives.BasisY = YVector;
+            derivatives.BasisZ = FaceNormal;
+            return derivatives;
         }
 
         internal bool Contains(XYZ pointOnPlane)
