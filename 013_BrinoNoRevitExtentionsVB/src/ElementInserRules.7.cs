@@ -104,7 +104,7 @@ namespace BrinoNo.Revit.Extentions.VB
 			XYZ pointProjected3 = ProjectionUtils.GetPointProjected(lineBoundery, endPoint);
 			// Only the insertion point decides which room side is used. The start and end points
 			// just follow the same offset to form the placement line.
-			if (!(pointProjected is null))
+			if (!(pointProjected is null | pointProjected2 is null | pointProjected3 is null))
 			{
 				Autodesk.Revit.DB.SpatialElement spatialElement = null;
 				XYZ normalize = wall.Orientation.Normalize();
