@@ -451,7 +451,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         public bool ReactIfFrameHostBottomIsAttachedInteriorWall { get; set; }
         public System.Nullable<bool> DissallowJoins { get { return dissallowJoins; } set { dissallowJoins = value; } }
 
-        private System.Nullable<bool> dissallowJoins = true;
+        private System.Nullable<bool> dissallowJoins = null;
         public bool CopyParametersFromHost { get; set; }
         public bool FrameLayersByBottomFace { get; set; }
 
