@@ -40,10 +40,10 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Features.Numbering
                     bool TakeStudssEvenIfNoBeamsPresentMeaningThatTheyAreDeleted = frame.CommonWallFrameInfo.ToolsSettings.AutoAllignCripplesWithStuds.Value;
 
                     //LEFT
-                    NumberVerticals(GetVerticalLinesBeamsForStudsLeft(frame, doc, TakeStudssEvenIfNoBeamsPresentMeaningThatTheyAreDeleted), frame.CommonWallFrameInfo.FrameV.LeftToRight, dontSetInsertLeftRight);
+                    NumberVerticals(GetVerticalLinesBeamsForStudsLeft(frame, doc, TakeStudssEvenIfNoBeamsPresentMeaningThatTheyAreDeleted).OrderBy(x => CurveUtils.GetEndPoint(x.SegmentLine, 0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight)).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight, dontSetInsertLeftRight);
 
                     //RIGHT
-                    NumberVerticals(GetVerticalLinesBeamsForStudsRight(frame, doc, TakeStudssEvenIfNoBeamsPresentMeaningThatTheyAreDeleted), frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate(), dontSetInsertLeftRight);
+                    NumberVerticals(GetVerticalLinesBeamsForStudsRight(frame, doc, TakeStudssEvenIfNoBeamsPresentMeaningThatTheyAreDeleted).OrderBy(x => CurveUtils.GetEndPoint(x.SegmentLine, 0), new XYZ_ByDirectionComparer(frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate())).ToList(), frame.CommonWallFrameInfo.FrameV.LeftToRight.Negate(), dontSetInsertLeftRight);
 
                     //OTHER NUMBERING
                     fetchVerticalLinesAndBeamsSettings.Studs = false;
