@@ -89,7 +89,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
                     // settings and stud layout.
                     if(openingConfig.TopCrippleBlock == null)
                     {
-                        openingConfig.TopCrippleBlock = new TopCrippleBlock()
+                        var topBlock = new TopCrippleBlock()
                         {
                             Settings = new Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations.TopCrippleSettings()
                             {
@@ -109,25 +109,26 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
                         // touch the frame's stud block or the king type.
                         if(studBlock != null)
                         {
-                            openingConfig.TopCrippleBlock.CustomConnection = ObjectCopier.CloneXML(studBlock);
+                            topBlock.CustomConnection = ObjectCopier.CloneXML(studBlock);
                         }
                         else
                         {
                             // With no stud block, the layout comes from the left custom king type.
                             // If CustomKingType is null, this throws, the catch below takes it,
                             // and both blocks are skipped.
-                            openingConfig.TopCrippleBlock.CustomConnection = ObjectCopier.CloneXML(openingConfig.CustomKingType.CustomKingTypeLeft);
+                            topBlock.CustomConnection = ObjectCopier.CloneXML(openingConfig.CustomKingType.CustomKingTypeLeft);
                         }
 
-                        if (openingConfig.TopCrippleBlock.Settings.UseTrimmerFamilyForTopCripples)
+                        if (topBlock.Settings.UseTrimmerFamilyForTopCripples)
                         {
-                            var b = openingConfig.TopCrippleBlock.CustomConnection;
+                            var b = topBlock.CustomConnection;
 
                             // Only the first item of the left top trimmer definition is used. Any
                             // null link in the chain gives null, and null is passed on as is.
                             var s = openingConfig?.CustomTopTrimmerType?.Left?.Definition?.Items?.FirstOrDefault()?.TypeDefinition;
                             SetTrimmerTypesForStudBlock(b, s);
                         }
+                        openingConfig.TopCrippleBlock = topBlock;
                     }
                     
 
