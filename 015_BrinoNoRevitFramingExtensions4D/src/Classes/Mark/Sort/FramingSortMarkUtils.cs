@@ -82,7 +82,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Mark.Sort
                     if (SortMarkFramingElements(doc, strConnections, allFrameElementsInProject, allFramesElementsByHost, xmlPaths) == Result.Cancelled)
                         return Result.Cancelled;
                 }
-                catch { }
+                catch { return Result.Failed; }
 
 
                 try
