@@ -91,8 +91,8 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Split
             note.LengthenStart = -LengthenEnd;
             note.LengthenEnd = -LengthenStart;
 
-            // Start and End are swapped. Both and any other value keep the default of a new
-            // instance, not the source value.
+            // Start and End are swapped and Both is kept. Any other value keeps the default of a
+            // new instance, not the source value.
             if (LengthenEnds == LengthenEndType.Start)
             {
                 note.LengthenEnds = LengthenEndType.End;
@@ -100,6 +100,10 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Split
             else if (LengthenEnds == LengthenEndType.End)
             {
                 note.LengthenEnds = LengthenEndType.Start;
+            }
+            else if (LengthenEnds == LengthenEndType.Both)
+            {
+                note.LengthenEnds = LengthenEndType.Both;
             }
 
             return note;
