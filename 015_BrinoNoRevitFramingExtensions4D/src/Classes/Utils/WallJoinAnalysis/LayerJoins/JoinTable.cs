@@ -168,8 +168,8 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
         }
 
         /// <summary>
-        /// Every path through the loop body returns, so only row 0 is walked. It uses the same stop
-        /// rules as GetConnectedLayer.
+        /// Walks every row and marks the cell each row stops at. It uses the same stop rules as
+        /// GetConnectedLayer.
         /// </summary>
         private void FillInTableByRow()
         {
@@ -189,29 +189,27 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                     }
                     else if (cell.RowConnection == LayerConnectionState.Connects)
                     {
-                        cell.ColumnConnection = LayerConnectionState.Connects;
-                        return;
+                        prevCol = cell;
+                        break;
                     }
                     else if (cell.RowConnection == LayerConnectionState.AlreadyOccupied)
                     {
                         if (!AllColumnCellsPassesPredicate(col,
                             c => c.ColumnConnection != LayerConnectionState.Connects))
                         {
-                            prevCol.ColumnConnection = LayerConnectionState.Connects;
-                            return;
+                            break;
                         }
 
                         prevCol = cell;
                     }
                     else
                     {
-                        prevCol.ColumnConnection = LayerConnectionState.Connects;
-                        return;
+                        break;
                     }
                 }
                 {
                     prevCol.ColumnConnection = LayerConnectionState.Connects;
-                    return;
+                    continue;
                 }
             }
         }
@@ -707,7 +705,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                     {
 
 
-                        if (IsEqualPriority(columnLayer, columnLayer))
+                        if (IsEqualPriority(cell.RowLayer, columnLayer))
                         {
                             if (IsConnectedColumnAllowedToGoFurther(rowNumb, column, columnLayer))
                             {
@@ -897,7 +895,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
         /// </summary>
         private bool RowCanConnectToThisCell(int row, int colNumb)
         {
-            var rowLayer = _table[row, 0].ColumnLayer;
+            var rowLayer = _table[row, 0].RowLayer;
             for (int currentCol = 0; currentCol <= colNumb; currentCol++)
             {
                 var cell = _table[row, currentCol];
@@ -917,7 +915,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
 
                 if (!CanRowPassColumn(rowLayer, colLayer, row, currentCol))
                 {
-                    if (!IsEqualPriority(rowLayer, rowLayer))
+                    if (!IsEqualPriority(rowLayer, colLayer))
                     {
                         return false;
                     }
