@@ -66,12 +66,13 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Utils.WallJoinAnalysis.Layer
                     }
                 }
 
-                // The matrix is indexed by position in the reversed runs, yet it is read with the
-                // table's own row and column. A matrix smaller than that index throws, and the
-                // catch turns that into false.
+                // The matrix is indexed by position in the reversed runs, so the table's row and
+                // column are mapped to those positions; a layer outside a run yields false.
                 var connectionMatrix = Connect(sameFunctionLayersToInnerCornerSide, sameFunctionLayersToInnerCornerSideOnColumn);
                 FinnishConnectionMatrix(connectionMatrix);
-                return column + 1 < connectionMatrix.GetLength(1) && connectionMatrix[row, column + 1];
+                var rowPosition = sameFunctionLayersToInnerCornerSide.IndexOf(row);
+                var columnPosition = sameFunctionLayersToInnerCornerSideOnColumn.IndexOf(column + 1);
+                return rowPosition >= 0 && columnPosition >= 0 && connectionMatrix[rowPosition, columnPosition];
             }
             catch
             {
