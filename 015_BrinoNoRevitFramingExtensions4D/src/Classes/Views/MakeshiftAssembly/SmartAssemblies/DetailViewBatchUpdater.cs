@@ -211,7 +211,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Smar
                     }
                 }
             }
-            catch { }
+            catch { result = Result.Failed; }
             finally
             {
                 Ac.ProgressBar.Progress.Hide(true);
