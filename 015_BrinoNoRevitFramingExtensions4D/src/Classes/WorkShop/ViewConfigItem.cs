@@ -51,10 +51,19 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                if (addErrorsToLog)
+                {
+                    AssemblyErrorLoger.Log(ReportItemType.SettingAssemblyViewNameFailed, view,
+                        string.Format(Resources.ML.SmartAssembliesML.GetString(Resources.ML.SmartAssemblies.warnSettingAssemblyViewNameFailed),
+                                                viewNamePrefix + name));
+                }
+                return false;
+            }
 
-            // Reached when the view is null, the combined name is blank, or an exception was
-            // swallowed above. All of these return true.
+            // Reached when the view is null or the combined name is blank. Both of these
+            // return true.
             return true;
         }
     }
