@@ -62,13 +62,13 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
         /// </summary>
         private void ChangeConfigurationSettings(MeasureConfigurationWrapper configuration)
         {
-            // Subscribing before unsubscribing means that if the same settings object is published
-            // again, the handler is removed and OK stops refreshing.
-            configuration.Settings.ErrorsChanged += this.UpdateCanExecute;
+            // Unsubscribing before subscribing means that if the same settings object is published
+            // again, the handler stays attached and OK keeps refreshing.
             if (this.ConfigurationSettingsViewModel.ConfigurationSettings != null)
             {
                 this.ConfigurationSettingsViewModel.ConfigurationSettings.ErrorsChanged -= this.UpdateCanExecute;
             }
+            configuration.Settings.ErrorsChanged += this.UpdateCanExecute;
 
             // The child view model is switched only after the handlers are swapped, so its
             // ConfigurationSettings still points at the old settings during the unsubscribe.
@@ -85,11 +85,16 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
         }
 
         /// <summary>
-        /// Handler for Close: true accepts the pending edits, false rolls them back. Settings must
-        /// have been published first, or this dereferences null.
+        /// Handler for Close: true accepts the pending edits, false rolls them back. If no settings
+        /// have been published yet, there is nothing to settle.
         /// </summary>
         private void CancelChanges(bool save)
         {
+            if (this.ConfigurationSettingsViewModel.ConfigurationSettings == null)
+            {
+                return;
+            }
+
             if (save)
             {
                 this.ConfigurationSettingsViewModel.ConfigurationSettings.AcceptChanges();
