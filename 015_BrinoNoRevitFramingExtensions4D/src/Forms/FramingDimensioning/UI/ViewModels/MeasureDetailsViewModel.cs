@@ -45,8 +45,8 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             OnMeasureSettingChanged;
 
         /// <summary>
-        /// Plain auto-property with no change notification: the Visible/Collapsed switch in
-        /// ChangeMeasureDetails reaches the view only if something else makes it re-read the value.
+        /// Plain auto-property; ChangeMeasureDetails switches it between Visible and Collapsed and
+        /// raises the change itself.
         /// </summary>
         public Visibility
             TagVisibility
@@ -154,6 +154,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             {
                 TagVisibility = Visibility.Collapsed;
             }
+            OnPropertyChanged(nameof(TagVisibility));
 
             MeasureDetails = measureDetails;
 
