@@ -136,6 +136,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             TextNoteParameters = _textNoteParametersRepository
                 .GetForCatagory(DefaultMeasureConfigurationFactory
                 .GetCategoryForParametersWhenCategoryInvalid(measureRule.Model));
+            OnPropertyChanged(nameof(TextNoteParameters));
             // Re-resolves the stored selection against the loaded list, so the bound combo box can
             // match it.
             MeasurementDetails.DimensionType = LoadDimensionDisplayModels(_dimensionTypesRepository,
