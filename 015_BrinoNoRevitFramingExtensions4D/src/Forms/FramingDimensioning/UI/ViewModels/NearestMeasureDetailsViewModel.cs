@@ -98,6 +98,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             this.TagVisibility = measureRule.Model is RebarMeasureRule
                     ? Visibility.Visible
                     : Visibility.Collapsed;
+            this.OnPropertyChanged("TagVisibility");
 
             this.MeasureDetails = measureDetails;
             // TagType is replaced by the result of matching it against the loaded tag types.
