@@ -117,6 +117,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             this.MeasurementDetails = measurementDetails;
             this.TextNoteParameters = this._textNoteParametersRepository.GetForCatagory(
                 DefaultMeasureConfigurationFactory.GetCategoryForParametersWhenCategoryInvalid(measureRule.Model));
+            this.OnPropertyChanged("TextNoteParameters");
             // Stored selections are replaced by the matching entries from the freshly loaded
             // lists.
             this.MeasurementDetails.DimensionType = this.LoadDimensionDisplayModels(this._dimensionTypesRepository, this.DimensionTypes, this.MeasurementDetails.DimensionType);
