@@ -766,7 +766,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                             if (m != null)
                             {
 
-                                if (m.GetType() == typeof(PartConfigurationVM) || m.GetType() == typeof(SheathingConfigurationVM))
+                                if (this.SAS is PartConfigurationVM || this.SAS is SheathingConfigurationVM)
                                 {
                                     // The whole configuration object is passed, not the tab's own
                                     // Data. A matching method must therefore accept a single
