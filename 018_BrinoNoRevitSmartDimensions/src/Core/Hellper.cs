@@ -494,7 +494,7 @@ namespace BrinoNo.Revit.SmartDimensions.Core
         }
 
         /// <summary>
-        /// Groups walls by the absolute direction of their location line, so parallel walls, drawn
+        /// Groups walls by the direction of their location line, so parallel walls, drawn
         /// either way, share one list keyed by that direction.
         /// </summary>
         public Dictionary<XYZ, List<Wall>> SortPreselectedWallsIntoSeparatedLists(List<Wall> preselectedWallList)
@@ -511,10 +511,10 @@ namespace BrinoNo.Revit.SmartDimensions.Core
                 XYZ start = CurveUtils.GetEndPoint(newUnboundLine, 1) - CurveUtils.GetEndPoint(newUnboundLine, 0);
                 start = start.Normalize();
 
-                // Taking absolute components folds a direction and its reverse into one key. A
-                // wall drawn left to right and one drawn right to left fall into the same group.
-                // Example: (-1, 0, 0) becomes (1, 0, 0).
-                start = new XYZ(Math.Abs(start.X), Math.Abs(start.Y), Math.Abs(start.Z));
+                // A direction whose reverse is already a key is reversed, folding both into one
+                // key. A wall drawn left to right and one drawn right to left fall into the same
+                // group. Example: (-1, 0, 0) becomes (1, 0, 0) when (1, 0, 0) is already a key.
+                start = dic.Keys.Any(k => k.point.IsAlmostEqualTo(start.Negate())) ? start.Negate() : start;
 
                 var s = new MyXYZ(start);
 
@@ -988,6 +988,8 @@ namespace BrinoNo.Revit.SmartDimensions.Core
 
                 Wall masterWallToCompare = wallList[0];
                 Line masterWallLine = LocationUtils.GetLocationCurveCurve(masterWallToCompare) as Line;
+                if (masterWallLine == null)
+                    return;
 
                 // The direction is normalized so that the unbounded line's parameter and the
                 // projected distances are in model length units.
