@@ -104,15 +104,14 @@ namespace BrinoNo.Revit.SmartDimensions.ElementOpenings
 
                     IList<Reference> refs = ReferencePlaneUtils.GetReferencesFromInstanceByType(openingFamilyInstance, refType);
 
-                    // The result can be null if any instance has no reference of this type, so
-                    // callers have to handle null.
+                    // An instance with no reference of this type adds nothing to the result.
                     if (refs.Count() != 0)
                     {
                         facingOpeningRefs.AddRange(refs);
                     }
                     else
                     {
-                        facingOpeningRefs = null;
+                        continue;
                     }
                 }
             }
