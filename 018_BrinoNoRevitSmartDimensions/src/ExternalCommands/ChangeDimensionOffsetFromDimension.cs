@@ -175,9 +175,9 @@ namespace BrinoNo.Revit.SmartDimensions.ExternalCommands
             {
                 DimensionType dimType = dimensionToShiftTo.DimensionType;
                 Parameter snapDistanceParameter = ParameterUtilsAc.GetParameter(dimType, Autodesk.Revit.DB.BuiltInParameter.DIM_STYLE_DIM_LINE_SNAP_DIST);
-                // The snap distance is scaled by 100 before use as the required gap; e.g. 0.01
-                // gives 1.0.
-                return snapDistanceParameter.AsDouble() * 100;
+                // The snap distance is scaled by the view scale before use as the required gap; e.g. 0.01
+                // gives 1.0 at 1:100.
+                return snapDistanceParameter.AsDouble() * dimensionToShiftTo.View.Scale;
             }
             return 0;
         }
