@@ -565,13 +565,13 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             dt.AcceptChanges();
             DataSetSerializationInfo info = DataSetSerializationInfo.GetPersited();
             if (info != null) {
-                // New preset: the one-dimension-line flag is written by index at the table's
-                // position, so oneDimensionLine must already have an entry at that index.
+                // New preset: the one-dimension-line flag is appended to match the table's new
+                // last position.
                 if (!info.Ds.Tables.Contains(dt.TableName)) {
                     DataTable added = dt.Copy();
                     info.Ds.Tables.Add(added);
                     int lastindex = info.Ds.Tables.IndexOf(added);
-                    info.oneDimensionLine[lastindex] = checkBoxOneDimensionLine.Checked;
+                    info.oneDimensionLine.Add(checkBoxOneDimensionLine.Checked);
                     info.filteringCategories.Add(GetCategoriesFilter());
                     info.Kilnoti = checkBoxKilnoti.Checked;
                     info.Persist();
