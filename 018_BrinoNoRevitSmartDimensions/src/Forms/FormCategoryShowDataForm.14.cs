@@ -46,9 +46,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             }
             var dlsList = GetDimensionLineSettingsListFromDefaultTableXML(); //z xml
 
-            // Unsaved settings replace the saved ones only when they hold at least one table, but
-            // the line-settings list is always taken from the unsaved table.
-            if (unsavedSettings != null)
+            // Unsaved settings replace the saved ones, and the line-settings list is taken from the
+            // unsaved table, only when they hold at least one table.
+            if (unsavedSettings != null && unsavedSettings.Ds.Tables.Count != 0)
             {
                 if (unsavedSettings.Ds.Tables.Count != 0)
                 {
