@@ -268,9 +268,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                 bool plus = true;
                                 if (side == 0)
                                     plus = false;
-                                // In sections the negative side subtracts the absolute
-                                // orientation, so its offset never depends on the orientation's
-                                // sign.
+                                // In sections the negative side subtracts the orientation, so
+                                // its offset mirrors the positive side.
                                 if (viewType == ViewType.Section)
                                 {
                                     if (plus)
@@ -280,8 +279,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                     }
                                     else
                                     {
-                                        startPoint = start1 - XyzAbs(orientation * 1);
-                                        endPoint = end1 - XyzAbs(orientation * 1);
+                                        startPoint = start1 - orientation * 1;
+                                        endPoint = end1 - orientation * 1;
                                     }
                                 }
                                 else
