@@ -219,8 +219,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     Line temp_2 = null;
 
                     // For each of the first two intersection points, this keeps the symbol line
-                    // closest to it. At least two intersection points are expected here; with
-                    // fewer, the index lookups throw.
+                    // closest to it. At least two intersection points are needed here; with
+                    // fewer, this instance is skipped.
+                    if (intersections.Count < 2)
+                        continue;
                     foreach (var ggeom in moc_Gemoetry)
                     {
                         if (ggeom is Line)
