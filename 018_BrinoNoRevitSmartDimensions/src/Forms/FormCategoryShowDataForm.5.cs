@@ -461,9 +461,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             return referance;
                         }
                     }
-                    // Reached only when no line is equidistant; this index throws when fewer than
-                    // three candidates were collected.
-                    referance = possibleCenterLines[2].Reference;
+                    // Reached only when no line is equidistant; with fewer than three candidates
+                    // the last one is used.
+                    referance = possibleCenterLines[Math.Min(2, possibleCenterLines.Count - 1)].Reference;
                     return referance;
                 }
             }
