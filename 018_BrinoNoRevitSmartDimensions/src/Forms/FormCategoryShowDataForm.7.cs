@@ -615,10 +615,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                     {
                                         Line line1 = obj as Line;
 
-                                        // Each geometry line is drawn in the document before the
-                                        // intersection test.
-                                        DrawUtils.DrawLine(doc, line1);
-
                                         if (line1.Reference != null)
                                         {
                                             XYZ xYZ = FindLineIntersectionWithLine(lineReal, line1);
@@ -903,19 +899,23 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                                     if (dmn == DimensionCreationMode.CenterLine && canBeUsedForCenterLine)
                                     {
-                                        // pf is not checked for null here, unlike the other
-                                        // centre-line branches.
-                                        dimensionElement.AddPointAndReference(pf.Point, pf.ReferenceAPI);
+                                        // The centre-line reference is added only when pf holds
+                                        // both a point and a reference.
+                                        if (pf != null && pf.Point != null && pf.ReferenceAPI != null)
+                                        {
+                                            dimensionElement.AddPointAndReference(pf.Point, pf.ReferenceAPI);
+                                        }
                                     }
                                     else
                                     {
-                                        // Face references are added to the list by the helper; the
-                                        // empty dimensionElement is added after them in either
-                                        // case.
+                                        // Face references are added to the list by the helper.
                                         CheckAndAddDimensionedElementsToList(points, floorFaces, listOfDimensionedRefAPI, wall, lineReal, 2);
                                     }
 
-                                    listOfDimensionedRefAPI.Add(dimensionElement);
+                                    if (dimensionElement.PointAndReference != null && dimensionElement.PointAndReference.Count != 0)
+                                    {
+                                        listOfDimensionedRefAPI.Add(dimensionElement);
+                                    }
                                 }
                             }
                             else if (GetElementFromReference(floorFaces[0].Reference, _uiApp) is FamilySymbol)
@@ -955,8 +955,11 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                     {
                                         // Two points and two faces are needed: the two faces of
                                         // the element crossed by the line.
-                                        dimensionElement.AddPointAndReference(points[0], floorFaces[0].Reference);
-                                        dimensionElement.AddPointAndReference(points[1], floorFaces[1].Reference);
+                                        if (points.Count >= 2 && floorFaces.Count >= 2)
+                                        {
+                                            dimensionElement.AddPointAndReference(points[0], floorFaces[0].Reference);
+                                            dimensionElement.AddPointAndReference(points[1], floorFaces[1].Reference);
+                                        }
                                     }
                                     else
                                     {
@@ -972,7 +975,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                         }
                                     }
 
-                                    listOfDimensionedRefAPI.Add(dimensionElement);
+                                    if (dimensionElement.PointAndReference != null && dimensionElement.PointAndReference.Count != 0)
+                                    {
+                                        listOfDimensionedRefAPI.Add(dimensionElement);
+                                    }
                                 }
                             }
                             else
@@ -996,14 +1002,17 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                                 if(dmn != DimensionCreationMode.CenterLine)
                                 {
-                                    // Face mode adds two references; in centre-line mode the
-                                    // element is added only when a centre line was allowed, even
-                                    // if no reference was found.
-                                    dimensionElement.AddPointAndReference(points[0], floorFaces[0].Reference);
-                                    dimensionElement.AddPointAndReference(points[1], floorFaces[1].Reference);
-                                    listOfDimensionedRefAPI.Add(dimensionElement);
+                                    // Face mode adds two references when two faces are crossed;
+                                    // in centre-line mode the element is added only when a centre
+                                    // line was allowed and a reference was found.
+                                    if (points.Count >= 2 && floorFaces.Count >= 2)
+                                    {
+                                        dimensionElement.AddPointAndReference(points[0], floorFaces[0].Reference);
+                                        dimensionElement.AddPointAndReference(points[1], floorFaces[1].Reference);
+                                        listOfDimensionedRefAPI.Add(dimensionElement);
+                                    }
                                 }
-                                else if(canBeUsedForCenterLine)
+                                else if(canBeUsedForCenterLine && dimensionElement.PointAndReference != null && dimensionElement.PointAndReference.Count != 0)
                                 {
                                     listOfDimensionedRefAPI.Add(dimensionElement);
                                 }
