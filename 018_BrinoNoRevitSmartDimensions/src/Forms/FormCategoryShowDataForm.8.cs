@@ -109,6 +109,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     {
                         EdgeArray faceLoop = face.EdgeLoops[0];
                         EdgeArray fLoop = f.EdgeLoops[0];
+                        if (fLoop.Size < faceLoop.Size)
+                        {
+                            return false;
+                        }
                         for (int i = 0; i < faceLoop.Size; i++)
                         {
                             if (!IsCurvesEqual(faceLoop[i].AsCurve(), fLoop[i].AsCurve()))
@@ -649,7 +653,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             {
                 if (_startPoint.Z < level.ProjectElevation)
                 {
-                    if (viewLevel.ProjectElevation < _endPoint.Z)
+                    if (viewLevel != null && viewLevel.ProjectElevation < _endPoint.Z)
                     {
                         return true;
                     }
