@@ -102,7 +102,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             Line lineAxis = LineUtils.NewLineBound(point1, point2);
             XYZ vvd = point1.Subtract(point2).Normalize();
             XYZ veww = _uiApp.ActiveUIDocument.Document.ActiveView.ViewDirection;
-            XYZ per = _uiApp.ActiveUIDocument.Document.ActiveView.SketchPlane.GetPlane().Normal;
+            XYZ per = _uiApp.ActiveUIDocument.Document.ActiveView.SketchPlane?.GetPlane().Normal;
             double cosAngle = (vvd).DotProduct(veww);
 
             // The line only places the dimension; the measured value comes from the two
@@ -203,6 +203,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
 
       Autodesk.Revit.DB.LocationCurve locationCurve = el.Location as Autodesk.Revit.DB.LocationCurve;
+      if (locationCurve == null)
+      {
+        return;
+      }
       Autodesk.Revit.DB.Line curveL = locationCurve.Curve as Autodesk.Revit.DB.Line;
       double h = curveL.ApproximateLength;
 
@@ -401,8 +405,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             {
               if (Math.Abs(line.ApproximateLength - h) <= 0.0001)
               {
-                XYZ local_intersectPoint = GetIntersection(line, myLine);
-                intersectPoint = local_intersectPoint;
+                XYZ local_intersectPoint = GetIntersection(line, myLine.CreateTransformed(t.Inverse) as Line);
+                intersectPoint = local_intersectPoint != null ? t.OfPoint(local_intersectPoint) : null;
                 reference = line.Reference;
               }
             }
@@ -420,7 +424,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                 XYZ myLineEnd1Transformed = t.OfPoint(myLineEnd1);
                 XYZ myLineEnd2Transformed = t.OfPoint(myLineEnd2);
-                Line transformedLine = LineUtils.NewLineBound(myLineEnd1, myLineEnd2);
+                Line transformedLine = LineUtils.NewLineBound(myLineEnd1Transformed, myLineEnd2Transformed);
                 // Only lines upright to the drawn line are collected for the centre-line choice.
                 if (IsUpright(myLine, transformedLine))
                 {
