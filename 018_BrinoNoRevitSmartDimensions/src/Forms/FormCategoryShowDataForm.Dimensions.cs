@@ -114,7 +114,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                     if (joinGridDimensions == true)
                     {
-                        if (gridRefArray.Size != 0)
+                        if (gridRefArray.Size != 0 && selectedDimension != null)
                         {
                             Autodesk.Revit.DB.Dimension dim = null;
                             // If the picked dimension references only grids, a wall dimension at
@@ -291,7 +291,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
         {
             Dimension resultDimension = null;
 
-            FilteredElementCollector collector = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document);
+            FilteredElementCollector collector = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document, _uiApp.ActiveUIDocument.Document.ActiveView.Id);
             IList<Element> elementList = collector.OfCategory(BuiltInCategory.OST_Dimensions).ToElements();
 
           
@@ -334,7 +334,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
         {
             Dimension resultDimension = null;
 
-            FilteredElementCollector collector = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document);
+            FilteredElementCollector collector = new FilteredElementCollector(_uiApp.ActiveUIDocument.Document, _uiApp.ActiveUIDocument.Document.ActiveView.Id);
             IList<Element> elementList = collector.OfCategory(BuiltInCategory.OST_Dimensions).ToElements();
 
 
