@@ -83,9 +83,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     if (possibleCenterLines.Count == 3)
                     {
                         reference = possibleCenterLines[1].Item2.Reference;
-                        // In this branch the dimension line's start is projected onto line1, so
-                        // the point lies on the candidate, not on myLine as in the other branches.
-                        IntersectionResult result = line1.Project(myLine.GetEndPoint(0));
+                        // The start of the middle candidate is projected onto the dimension line,
+                        // as in the other branches.
+                        Line middleLine = possibleCenterLines[1].Item2.CreateTransformed(possibleCenterLines[1].Item1) as Line;
+                        IntersectionResult result = myLine.Project(middleLine.GetEndPoint(0));
                         if (result != null)
                             intersectPoint = result.XYZPoint;
 
@@ -126,8 +127,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             }
             else
             {
-                // Any location other than a point is assumed to be a curve whose Curve is a Line.
-                // lineLoc is dereferenced below without a null check.
+                // Any location other than a point is assumed to be a curve. lineLoc is null when
+                // that curve is not a Line.
                 hLoc = el.Location as LocationCurve;
                  lineLoc = hLoc.Curve as Line;
             }
@@ -137,7 +138,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             double lineLength = 0;
             if (!isLocationPoint)
             {
-                lineLength = lineLoc.ApproximateLength;
+                lineLength = hLoc.Curve.ApproximateLength;
             }
 
             GeometryElement geometryElement = el.get_Geometry(options);
@@ -170,10 +171,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                             {
                                 LocationPoint hPointLoc = el.Location as LocationPoint;
 
-                                // Point-based elements: myLine's start is projected onto the
-                                // symbol-space line, and the result is moved into the model with
-                                // t.
-                                IntersectionResult result = line1.Project(myLine.GetEndPoint(0));
+                                // Point-based elements: myLine's start is brought into symbol
+                                // space with the inverse of t, projected onto the symbol-space
+                                // line, and the result is moved into the model with t.
+                                IntersectionResult result = line1.Project(t.Inverse.OfPoint(myLine.GetEndPoint(0)));
                                 if (result != null)
                                 {
                                     intersectPoint = t.OfPoint( result.XYZPoint);
@@ -184,7 +185,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                     XYZ myP1 = myLine.GetEndPoint(1);
                                     XYZ lineP00 = t.OfPoint(lineP0);
                                     XYZ lineP01 = t.OfPoint(lineP12);
-                                         Line foundLine = LineUtils.NewLineBound(lineP0, lineP12);
+                                         Line foundLine = LineUtils.NewLineBound(lineP00, lineP01);
                                     // Only candidates upright to the dimension line are collected
                                     // for the selection below.
                                     if (IsUpright(myLine, foundLine))
@@ -197,9 +198,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                             }
 
-                            // Every Line seen sets reference, so without a later selection the
-                            // last line visited wins.
-                            reference = line1.Reference;
+                            // For point-based elements every Line seen sets reference, so without
+                            // a later selection the last line visited wins.
+                            if (isLocationPoint)
+                                reference = line1.Reference;
                         }
                     }
                 }
@@ -494,7 +496,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             {
                 LocationCurve lc = oneOfMultipleWall.Location as LocationCurve;
                 Line line = lc.Curve as Line;
-                loc = line.GetEndPoint(0);
+                loc = lc.Curve.GetEndPoint(0);
             }
             else if (oneOfMultipleWall.Location is LocationPoint)
             {
@@ -614,8 +616,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             bool flag3 = false;
             bool flag4 = false;
             ResetXorYorZ(ref flag2, ref flag3, ref flag4);
-            // With nextLevelHeight 0, the checkbox branch below makes a box with zero height at
-            // the level elevation.
+            // With nextLevelHeight 0, the checkbox branch below uses the 15-unit band above the
+            // level elevation.
             if (nextLevelHeight == 0)
             {
                 if (vt == ViewType.Section)
@@ -632,7 +634,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         if (checkBoxKilnoti.Checked)
                         {
                             p1 = new XYZ(minX, minY, level.ProjectElevation);
-                            p2 = new XYZ(maxX, maxY, level.ProjectElevation + nextLevelHeight);
+                            p2 = new XYZ(maxX, maxY, level.ProjectElevation + 15);
                         }
                     }
                     else
