@@ -92,11 +92,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             }
             else if (resetX)
             {
-                // Neither coordinate here comes from locLinePoint1; both ends take the start
-                // point's Z.
+                // X comes from locLinePoint1; each end keeps its own Y and Z.
                 return LineUtils.NewLineBound(
-                    new XYZ(_modifiedStartPoint.X, _modifiedStartPoint.Y, _modifiedStartPoint.Z),
-                    new XYZ(_modifiedEndPoint.X, _modifiedEndPoint.Y, _modifiedStartPoint.Z)
+                    new XYZ(locLinePoint1.X, _modifiedStartPoint.Y, _modifiedStartPoint.Z),
+                    new XYZ(locLinePoint1.X, _modifiedEndPoint.Y, _modifiedEndPoint.Z)
                 );
             }
             else if (!resetX && !resetY && !resetZ)
@@ -320,6 +319,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         var r1 = sortedDimensionElement.PointAndReference[1].ReferenceAPI;
                         var r2 = sortedDimensionElement.PointAndReference[2].ReferenceAPI;
 
+                        var e1 = sortedDimensionElement.PointAndReference[1];
+                        var e2 = sortedDimensionElement.PointAndReference[2];
+
                         // Elements of the category with this integer id are kept even when their
                         // points lie off the drawn line.
                         if (sortedDimensionElement.CategoryId.IntegerValue != -2009000)
@@ -332,20 +334,20 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                 var myrLine = LineUtils.NewLineBound(_modifiedStartPoint, _modifiedEndPoint);
                                 if (!IsPointOnLine(p0, myrLine))
                                 {
-                                    // Removing by value shifts later items down. The index used
-                                    // below therefore points at the list after this removal, not
-                                    // at the original slot.
+                                    // Removing by value shifts later items down. The removals
+                                    // below use the entries read before any removal, so they
+                                    // still target the original slots.
                                     sortedDimensionElement.PointAndReference.Remove(sortedDimensionElement.PointAndReference[0]);
                                 }
 
                                 if (!IsPointOnLine(p1, myrLine))
                                 {
-                                    sortedDimensionElement.PointAndReference.Remove(sortedDimensionElement.PointAndReference[1]);
+                                    sortedDimensionElement.PointAndReference.Remove(e1);
                                 }
 
                                 if (!IsPointOnLine(p2, myrLine))
                                 {
-                                    sortedDimensionElement.PointAndReference.Remove(sortedDimensionElement.PointAndReference[2]);
+                                    sortedDimensionElement.PointAndReference.Remove(e2);
                                 }
                             }
                         }
