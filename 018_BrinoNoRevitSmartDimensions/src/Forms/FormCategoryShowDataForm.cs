@@ -657,11 +657,11 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     {
 
 
-                        // Only lines that start at the chosen curve line's start and end at the
-                        // distribution path's end advance the counter. All other lines of matching
-                        // direction and length are skipped.
-                        if (rebarCurveLineOrder.GetEndPoint(0).IsAlmostEqualTo(rebarCurveLine.GetEndPoint(0)) &&
-                                                    rebarCurveLineOrder.GetEndPoint(1).IsAlmostEqualTo(rebarDistributionPath.GetEndPoint(1)))
+                        // Only lines whose start lies on the line through the chosen curve line's
+                        // start along the distribution path advance the counter. All other lines of
+                        // matching direction and length are skipped.
+                        XYZ offsetAlongSet = rebarCurveLineOrder.GetEndPoint(0) - rebarCurveLine.GetEndPoint(0);
+                        if (offsetAlongSet.CrossProduct(rebarDistributionPath.Direction).GetLength() < 0.0001)
                         {
                             lineCountIteration++;
 
