@@ -377,10 +377,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 foreach (Element item in elementArray)
                     foreach (Element item2 in elementArray2)
                     {
-                        if (item2.Id == wall0.Id)
+                        if (item.Id == wall0.Id)
                             continue;
 
-                        if (item.Id == wall0.Id) return true;
+                        if (item2.Id == wall0.Id) return true;
                     }
             }
 
