@@ -101,7 +101,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
       {
         pickedDimensionPoint = (start + end) / 2;
         line = GetLinePerpedicularToWallCenterLine(pickedDimensionPoint, lastMasterWall);
-        pickedSideOrientation = new XYZ();
+        pickedSideOrientation = lastMasterWall.Orientation;
       }
 
       double factor = 0;
@@ -287,7 +287,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
         {
           pickedDimensionPoint = (start + end) / 2;
           line = GetLinePerpedicularToWallCenterLine(pickedDimensionPoint, lastMasterWall);
-          pickedSideOrientation = new XYZ();
+          pickedSideOrientation = lastMasterWall.Orientation;
         }
 
         double factor = 0;
