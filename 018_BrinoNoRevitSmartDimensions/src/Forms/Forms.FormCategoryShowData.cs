@@ -855,10 +855,10 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         DataTable dtTemp = dtCurrent.Copy();
                         dsTemp.Tables.Add(dtTemp);
                         int index = dsTemp.Tables.IndexOf(dtTemp);
-                        // Uses the new table's position as the index into oneDimensionLine. Any
-                        // exception in this block is swallowed, and the dialog still closes with
-                        // OK.
-                        dssi.oneDimensionLine[index] = checkBoxOneDimensionLine.Checked;
+                        // Appends to oneDimensionLine, matching the table just added at the end of
+                        // the collection. Any exception in this block is swallowed, and the dialog
+                        // still closes with OK.
+                        dssi.oneDimensionLine.Add(checkBoxOneDimensionLine.Checked);
                         dssi.filteringCategories.Add(GetCategoriesFilter());
                         dssi.Kilnoti = checkBoxKilnoti.Checked;
                         dssi.DefaultTableName = dtCurrent.TableName;
