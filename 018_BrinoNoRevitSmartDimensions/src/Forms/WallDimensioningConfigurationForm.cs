@@ -289,6 +289,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
         /// <param name="dataSSI">Data serialization information containing all configuration data.</param>
         private void UpdateOtherPartOfConfiguration(string pressetName, DataSetSerializationInfo dataSSI)
         {
+            dataSSI.filteringCategories.Clear();
             dataSSI.filteringCategories.Add(this.GetSelectingFilters());
 
             // A preset's entry in a name-keyed list is only replaced, never created. A preset that
@@ -954,7 +955,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             // Only row 0 turns a chain on or off. Turning it off sets rows 1 to 5 of that column
             // to false and locks them. Those writes raise this event again for rows other than 0,
             // and such calls only reach the selection-mode toggle at the end.
-            if(e.RowIndex == 0)
+            if(e.RowIndex == 0 && e.ColumnIndex != 0)
             {
                 DataGridViewCellStyle dataGridViewCellStyleA = new DataGridViewCellStyle();
                 dataGridViewCellStyleA.BackColor = Color.LightGray;
@@ -1253,7 +1254,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             // This must run right after the table is added, so the positional lists gain their
             // entry at the same index as the new table.
             dataSSI.filteringCategories.Add(this.GetSelectingFilters());
-            dataSSI.filteringCategoriesAndName.Add(this.GetSelectingFiltersAndName());
+            dataSSI.filteringCategoriesAndName.Add(new FilteringCategoriesAndName(checkBoxFilterByOrentation.Checked, checkBoxFilterByFunction.Checked, checkBoxFilterByType.Checked, pressetName));
             dataSSI.selectingWidth.Add(new SelectWidthAndName(this.GetSelectingWidthAsString(), pressetName));
             dataSSI.dimensionOffsets.Add(new SelectWidthAndName(this.GetDimensionOffsetAsString(), pressetName));
             dataSSI.unitTypes.Add(this.GetCurrentUnitType());
@@ -1549,7 +1550,21 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         {
                             if (dt.TableName == dtt.TableName)
                             {
-                                // Removing and re-adding moves the preset to the end of Ds.Tables.
+                                // Removing and re-adding moves the preset to the end of Ds.Tables,
+                                // so its positional entries are moved to the end as well.
+                                int index = dataSSI.Ds.Tables.IndexOf(dt.TableName);
+                                if (index < dataSSI.filteringCategories.Count)
+                                {
+                                    var filters = dataSSI.filteringCategories[index];
+                                    dataSSI.filteringCategories.RemoveAt(index);
+                                    dataSSI.filteringCategories.Add(filters);
+                                }
+                                if (index < dataSSI.unitTypes.Count)
+                                {
+                                    var unitType = dataSSI.unitTypes[index];
+                                    dataSSI.unitTypes.RemoveAt(index);
+                                    dataSSI.unitTypes.Add(unitType);
+                                }
                                 dataSSI.Ds.Tables.Remove(dt.TableName);
                                 break;
 
