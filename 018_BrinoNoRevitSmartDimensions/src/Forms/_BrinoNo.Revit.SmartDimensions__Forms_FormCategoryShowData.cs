@@ -165,6 +165,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
 
                 pref0 = pref;
             }
+            if (pref0 == null)
+                return elements;
             //check for additional walls on the distance to first point and last point
 
             Autodesk.Revit.DB.LocationCurve? locCurve = biggestWall.Location as Autodesk.Revit.DB.LocationCurve;
