@@ -400,6 +400,10 @@ namespace BrinoNo.Revit.SmartSheets.Classes
             IEnumerable<ViewInfo> _templateViews = null;
             SheetInfo sheet = config.Template;
             List<Autodesk.Revit.DB.View> viewsOnSheet = GetViewsOnSheet(GetSheet(sheet));
+            if (viewsOnSheet != null && viewsOnSheet.Count > 1)
+            {
+                ReorderViewByMainView(ref viewsOnSheet);
+            }
             // Deferred query: every Count(), ElementAt() or enumeration below calls
             // ViewManager.GetInfo again for each view on the sheet.
             _templateViews = from v in viewsOnSheet
@@ -665,6 +669,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
                     {
                         ReorderViewByMainView(ref views);
                     }
+                    views = views.Where(v => ViewManager.GetInfo(v) != null).ToList();
                     UV viewcenter = null;
                     ElementType viewportType = null;
                     Autodesk.Revit.DB.View templView = null;
