@@ -82,6 +82,10 @@ namespace BrinoNo.Revit.SmartSheets.Classes
 				Type = this.Type,
 				ViewType = this.ViewType,
 				Action = this.Action,
+				View = this.View,
+				ObjectTypeName = this.ObjectTypeName,
+				AssemblyInstance = this.AssemblyInstance,
+				isMainView = this.isMainView,
 			};
 		}
 
@@ -100,7 +104,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
 
 		public override int GetHashCode()
 		{
-			return this.DisplayName.GetHashCode();
+			return unchecked(this.Id.GetHashCode() * 397 ^ this.Action.GetHashCode());
 		}
 
 		public override bool Equals(object obj)
