@@ -445,13 +445,13 @@ namespace BrinoNo.Revit.SmartSheets.Forms
         }
 
         /// <summary>
-        /// Row 0 is skipped. Each other row may hold at most one 3D view that has an assembly
-        /// instance. On a second one the message is shown and the dialog stays open. Only cells
-        /// holding a ViewInfo object are checked.
+        /// In one-row mode row 0, the template row, is skipped. Each sheet row may hold at most one
+        /// 3D view that has an assembly instance. On a second one the message is shown and the
+        /// dialog stays open. Only cells holding a ViewInfo object are checked.
         /// </summary>
         private bool CheckViews()
         {
-            for (int j = 1; j < _data.Rows.Count; j++)
+            for (int j = (this._oneRowMapping ? 1 : 0); j < _data.Rows.Count; j++)
             {
                 DataRow row = _data.Rows[j];
                 bool isAssembly = false;
@@ -813,7 +813,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                 foreach (var group in groups)
                 {
                     // Only ViewType groups that match some template are kept. groupIndex counts
-                    // them and becomes the divisor for the row count.
+                    // them.
                     if (group != null && group.Count() > 0 && _templatesViews.Any(x => x.ViewType == group.Key))
                     {
                         views.AddRange(group.ToList());
@@ -823,9 +823,9 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                 if (views != null && views.Count > 0)
                 {
                     List<int> assignedViews = new List<int>();
-                    // Example: 5 plans and 2 sections in matching groups give ceil(7 / 2) = 4
-                    // rows.
-                    int rowsCount = (int)Math.Ceiling(views.Count / (double)groupIndex);
+                    // Each type needs ceil(views of type / templates of type) rows; the largest
+                    // wins. Example: 5 plans and 2 sections, one template each, give 5 rows.
+                    int rowsCount = views.GroupBy(v => v.ViewType).Max(g => (int)Math.Ceiling(g.Count() / (double)_templatesViews.Count(t => t.ViewType == g.Key)));
                     for (int i = 0; i < rowsCount; i++)
                     {
                         DataRow newRow = _data.Rows.Add();
