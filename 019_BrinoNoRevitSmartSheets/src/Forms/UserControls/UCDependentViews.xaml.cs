@@ -242,6 +242,10 @@ namespace BrinoNo.Revit.SmartSheets.Forms.UserControls
 
         private void buttonSelectAllDependent_Click(object sender, RoutedEventArgs e)
         {
+            if (dataGridSelectDependent.ItemsSource == null || dataGridSelectViews.ItemsSource == null)
+            {
+                return;
+            }
             DataTable dT = ((DataView)dataGridSelectDependent.ItemsSource).Table;
             DataTable dB = ((DataView)dataGridSelectViews.ItemsSource).Table;
             // The button's text doubles as the toggle state. It is compared with the localized
@@ -286,6 +290,10 @@ namespace BrinoNo.Revit.SmartSheets.Forms.UserControls
 
         private void buttonSelectAllPrimary_Click(object sender, RoutedEventArgs e)
         {
+            if (dataGridSelectDependent.ItemsSource == null || dataGridSelectViews.ItemsSource == null)
+            {
+                return;
+            }
             DataTable dT = ((DataView)dataGridSelectDependent.ItemsSource).Table;
             DataTable dB = ((DataView)dataGridSelectViews.ItemsSource).Table;
             if (buttonSelectAllPrimary.Content.ToString() == Ac.Mui.Localization.GetString("btn_DeselectAll"))
@@ -542,6 +550,10 @@ namespace BrinoNo.Revit.SmartSheets.Forms.UserControls
             // The Crop, DetailLevel, Scale, VisualStyle and ViewTemplate flags used below are read
             // from data as filled in here.
             result = UtilitiesSS.GetRuleParameters(ref data, out rulePs, rulePsViewTemplates); 
+            if (result == System.Windows.Forms.DialogResult.Cancel)
+            {
+                return;
+            }
             ViewManager viewManager = new ViewManager();
 
             for (int j = 0; j < dB.Rows.Count; j++)
