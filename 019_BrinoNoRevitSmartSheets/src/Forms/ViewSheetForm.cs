@@ -211,6 +211,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                             , Ac.Mui.Localization.GetString("lbDuplicate")
                             , MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             // Only this view is skipped. The remaining pairs are still processed.
+                            transaction.RollBack();
                             continue;
                         }
                     }
@@ -237,6 +238,7 @@ namespace BrinoNo.Revit.SmartSheets.Forms
                 // With no point, the view is not placed.
                 if (PlaceCenterPoint == null)
                 {
+                    transaction.RollBack();
                     continue;
                 }
                 ViewUtils.AddView(pair.Value, view, PlaceCenterPoint);
