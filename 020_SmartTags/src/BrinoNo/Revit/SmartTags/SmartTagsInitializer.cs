@@ -84,7 +84,7 @@ namespace BrinoNo.Revit.SmartTags
 
     /// <summary>
     /// Config paths are refreshed on every call, but filters are rebuilt only when the document
-    /// path changes or a full reload is forced.
+    /// path changes or is empty, or a full reload is forced.
     /// </summary>
     public static void PrepareSmartTags(
       UIApplication uiApp,
@@ -93,9 +93,9 @@ namespace BrinoNo.Revit.SmartTags
     {
       SmartTagsInitializer.SetSmartTagsConfigPath();
       TaggingRepository.SetTaggingConfigPath(uiApp.ActiveUIDocument.Document);
-      // The cache is keyed by PathName, so two unsaved documents that share an empty path reuse
-      // each other's filters unless a reload is forced.
-      if (SmartTagsInitializer._docPathName != null && SmartTagsInitializer._docPathName == uiApp.ActiveUIDocument.Document.PathName && !forceFullReload)
+      // The cache is keyed by PathName; an unsaved document has an empty path, so its filters are
+      // always rebuilt.
+      if (!string.IsNullOrEmpty(SmartTagsInitializer._docPathName) && SmartTagsInitializer._docPathName == uiApp.ActiveUIDocument.Document.PathName && !forceFullReload)
         return;
       SmartTagsInitializer.SetupSmartTagsFilters(uiApp, availableFiltersProvider);
       // The path is stored only after the filters are built, so if building throws, the next call
