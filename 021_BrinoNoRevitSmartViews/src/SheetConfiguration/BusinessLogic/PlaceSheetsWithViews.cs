@@ -176,6 +176,7 @@ namespace BrinoNo.Revit.SmartViews.SheetConfiguration.BusinessLogic
                 // A schedule instance is placed by its point, which the offsets here treat as its
                 // upper left corner. Right-to-left filling shifts it left by its width, and
                 // bottom-to-top filling shifts it up by its height, so it covers the slot.
+                schedule.Point = viewInSheetTempPst;
                 if (placeDirectionX.X == -1)
                 {
                     schedule.Point = new XYZ(schedule.Point.X - viewportUV.U, schedule.Point.Y, schedule.Point.Z);
