@@ -30,8 +30,7 @@ namespace BrinoNo.Revit.SmartViews.SheetConfiguration.DataModels
         public bool IsPedefinedConfig { get; set; }
 
         /// <summary>
-        /// Always returns true, even when saving throws, so the result cannot signal a failed
-        /// write.
+        /// Returns true when the configuration was saved, and false when saving throws.
         /// </summary>
         public bool Persist(string name = "")
         {
@@ -57,6 +56,7 @@ namespace BrinoNo.Revit.SmartViews.SheetConfiguration.DataModels
             }
             catch (Exception)
             {
+                return false;
             }
             return true;
         }
