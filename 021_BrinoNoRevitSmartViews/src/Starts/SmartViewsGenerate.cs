@@ -270,8 +270,8 @@ namespace BrinoNo.Revit.SmartViews.Starts
                 else
                 {
 
-                    var status = trGroup.Commit();
-                    status = tr.Commit();
+                    var status = tr.Commit();
+                    status = trGroup.Commit();
 
                 }
                 if (Ac.ProgressBar.Progress.IsShown)
@@ -375,9 +375,9 @@ namespace BrinoNo.Revit.SmartViews.Starts
                     if (rebart != null)
                     {
                         var normal = RebarUtils.GetRebarNormal(rebart);
-                        // A rebar whose normal points straight up would make Z x normal zero. Y is
+                        // A rebar whose normal points straight up or down would make Z x normal zero. Y is
                         // used instead so the frame stays valid.
-                        if (normal.IsAlmostEqualTo(XYZ.BasisZ))
+                        if (normal.IsAlmostEqualTo(XYZ.BasisZ) || normal.IsAlmostEqualTo(XYZ.BasisZ.Negate()))
                         {
                             normal = XYZ.BasisY;
                         }
