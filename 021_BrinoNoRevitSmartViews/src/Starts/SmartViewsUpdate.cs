@@ -182,6 +182,7 @@ namespace BrinoNo.Revit.SmartViews.Starts
             var fs = new MessageDialogService();
             var pathDimensionsFile = SmartViewsGenerate.GetSmartDimensionsAppSettingsPath(true);
             ImageSource msgImageSource = null;
+            bool failed = false;
             try
             {
                 GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Undefined;
@@ -445,17 +446,24 @@ namespace BrinoNo.Revit.SmartViews.Starts
                         createdSmartViewsText += string.Concat(views.Select(x => x.Name + Environment.NewLine));
                 }
             }
+            catch
+            {
+                failed = true;
+                throw;
+            }
             finally
             {
                 GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.Undefined;
 
-                // After a user cancel, both the open transaction and the whole group are rolled
-                // back, and the report is cleared so no dialog is shown. Otherwise everything is
-                // committed as a single undo step.
-                if (Progress.WasTerminatedByUser)
+                // After a user cancel or an exception, both the open transaction and the whole
+                // group are rolled back, and the report is cleared so no dialog is shown.
+                // Otherwise everything is committed as a single undo step.
+                if (failed || Progress.WasTerminatedByUser)
                 {
-                    transaction.RollBack();
-                    tg.RollBack();
+                    if (transaction.GetStatus() == TransactionStatus.Started)
+                        transaction.RollBack();
+                    if (tg.GetStatus() == TransactionStatus.Started)
+                        tg.RollBack();
                     createdSmartViewsText = null;
                 }
                 else
