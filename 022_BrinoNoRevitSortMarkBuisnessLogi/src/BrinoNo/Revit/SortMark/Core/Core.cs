@@ -163,8 +163,8 @@ namespace BrinoNo.Revit.SortMark.Core
                 // without one cannot be processed.
                 List<ParamInfo> imageParameters = categoryData.Parameters.FindAll(x => x.Type == SpecTypeId.Reference.Image);
                 if (!imageParameters.Any()) return Result.Cancelled;
-                var categoryConfigs = await QrBarcodeConfiguration.GetAllConfigurations(docH.DisplayUnitSystem,
-                categoryData.Bic.ToString());
+                var categoryConfigs = QrBarcodeConfiguration.GetAllConfigurations(docH.DisplayUnitSystem,
+                categoryData.Bic.ToString()).GetAwaiter().GetResult();
                 List<DisplayModel<ParamInfo>> qrBarcodeParameterVms = dataProvider.CollectWriteToParameters(imageParameters,
                 categoryConfigs != null && categoryConfigs.Any(config => config.MarkParameter != null && imageParameters.Any(p => p.Guid == config.MarkParameter.Guid)));
                 ISimpleListSelectionProvider<ParamInfo> sortMarkParameterProvider = new WriteToParameterProvider(docH, categoryData.Cat, categoryData.Elements, qrBarcodeParameterVms, SpecTypeId.Reference.Image);
@@ -339,7 +339,7 @@ namespace BrinoNo.Revit.SortMark.Core
         /// the transaction and assimilates the group, which merges the group into one undo step.
         /// Any other value rolls back everything the command did.
         /// </summary>
-        public async void StartProtected()
+        public void StartProtected()
         {
             // Failed is the default. An Action that matches no case leaves it Failed, so the
             // transaction and group started below are rolled back.
@@ -454,10 +454,10 @@ namespace BrinoNo.Revit.SortMark.Core
                 case "cCalculateCoordinates":
                     Result = CalculateCoordinates();
                     break;
-                // This is the only awaited command. The transaction and group stay open across the
-                // await, and commit or rollback below runs only after the task completes.
+                // This command completes synchronously here. The transaction and group stay open
+                // while it runs, and commit or rollback below runs only after the task completes.
                 case "cQrBarcodeGenerator":
-                    Result = await GenerateQrBarcodeForElements();
+                    Result = GenerateQrBarcodeForElements().GetAwaiter().GetResult();
                     break;
 
 
@@ -1214,6 +1214,7 @@ namespace BrinoNo.Revit.SortMark.Core
                     if (!f)
                     {
                         category = null;
+                        elements = null;
                     }
                 }
                 if (category == null)
