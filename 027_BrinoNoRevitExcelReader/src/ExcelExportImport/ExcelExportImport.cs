@@ -102,7 +102,7 @@ namespace BrinoNo.Revit.ExcelReader.ExcelExportImport
                     ws.Cells[rowCounter, i].Value = source.Columns[i - 1].ColumnName;
                     ws.Cells[rowCounter, i].Style.Locked = true;
                     ws.Cells[rowCounter, i].AutoFitColumns(20,200);
-                    colCounter++;
+                    colCounter = i;
 
                     if (source.Columns[i - 1].ExtendedProperties.Contains("Visible") &&
                         !(bool)source.Columns[i - 1].ExtendedProperties["Visible"])
