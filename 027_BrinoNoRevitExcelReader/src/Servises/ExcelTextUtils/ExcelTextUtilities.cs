@@ -75,6 +75,7 @@ namespace BrinoNo.Revit.ExcelReader.Servises.ExcelTextUtils
                         else
                         {
                             actualLine = words[0] + " ";
+                            overflow = string.IsNullOrWhiteSpace(overflow) ? "" : overflow;
                             break;
                         }
                         actualLineLenthL = TextSizeUtils.GetTextWidthByFormattedText(fontFamily, emSize, actualLine);
