@@ -417,7 +417,7 @@ namespace BrinoNo.CommonControls.UI.RepositoriesUI.RepositoryManager.ViewModels
 
         private bool CanExecuteRenameCommand(object obj)
         {
-            return !_uiErrors.Any() && _currentConfig?.Item?.GUID != NonSavableConfigurationGuid;
+            return !_uiErrors.Any() && _currentConfig?.Item?.GUID?.ToLower() != NonSavableConfigurationGuid;
         }
 
         /// <summary>
