@@ -360,5 +360,66 @@ namespace BrinoNo.Tests
             Assert.Equal((south.Id.IntegerValue, "Plaster"), result[0]);
             Assert.Equal((north.Id.IntegerValue, "Brick"), result[4]);
         }
+        [Fact]
+        public void RoomWallPieceMatchedOnlyByItsEndTakesTheNextWallUnderACommaDecimalCulture()
+        {
+            var doc = new Document();
+            Room room;
+            Wall south;
+            using (var t = new Transaction(doc, "model"))
+            {
+                t.Start();
+                Level level = Level.Create(doc, 0);
+                Wall NewWall(double x0, double y0, double x1, double y1)
+                {
+                    Wall wall = doc.AddElement(new Wall());
+                    wall.LevelId = level.Id;
+                    wall.Location = new LocationCurve(Line.CreateBound(new XYZ(x0, y0, 0), new XYZ(x1, y1, 0)));
+                    return wall;
+                }
+                south = NewWall(20.5, -0.5, -0.5, -0.5);
+                Wall east = NewWall(20.5, 10.5, 20.5, -0.5), north = NewWall(20.5, 10.5, -0.5, 10.5);
+                room = doc.AddElement(new Room());
+                room.LevelId = level.Id;
+                XYZ P(double x, double y) => new XYZ(x, y, 0);
+                KeyValuePair<Curve, ElementId> S(XYZ a, XYZ b, Element by) => new KeyValuePair<Curve, ElementId>(Line.CreateBound(a, b), by?.Id);
+                // The west side has no wall: a long piece, then a 0.1 ft one that only the south wall's start meets.
+                room.AddBoundaryLoopInternal(new[]
+                {
+                    S(P(0, 0), P(20, 0), south), S(P(20, 0), P(20, 10), east), S(P(20, 10), P(0, 10), north),
+                    S(P(0, 10), P(0, 0.1), null), S(P(0, 0.1), P(0, 0), null),
+                });
+                t.Commit();
+            }
+            var segments = new DataTable();
+            segments.Columns.Add("zaltezaId", typeof(int));
+            foreach (string column in new[] { "WallId", "RoomId", "MaterialId" }) segments.Columns.Add(column, typeof(int));
+            foreach (string column in new[] { "WallElement", "RoomElement" }) segments.Columns.Add(column, typeof(object));
+            foreach (string column in new[] { "WallHeight", "LineStartX", "LineStartY", "LineStartZ", "LineEndX", "LineEndY", "LineEndZ" }) segments.Columns.Add(column, typeof(double));
+            segments.Columns.Add("Material", typeof(string));
+            var display = new DataTable();
+            display.Columns.Add("zaltezaId", typeof(int));
+            display.Columns.Add("WallId", typeof(int));
+            int id = 0;
+            foreach (BoundarySegment segment in RoomWalls.GetBoundarySegments(room))
+            {
+                Curve curve = segment.GetCurve();
+                Wall wall = doc.GetElement(segment.ElementId) as Wall;
+                segments.Rows.Add(id, wall?.Id.IntegerValue, wall == null ? (object)null : room.Id.IntegerValue, null, wall, wall == null ? null : room, wall == null ? (object)null : 10.0,
+                    curve.GetEndPoint(0).X, curve.GetEndPoint(0).Y, curve.GetEndPoint(0).Z, curve.GetEndPoint(1).X, curve.GetEndPoint(1).Y, curve.GetEndPoint(1).Z);
+                display.Rows.Add(id, wall?.Id.IntegerValue);
+                id++;
+            }
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { RoomWalls.SetWallData(null, segments, display); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+
+            var result = segments.Rows.Cast<DataRow>().ToDictionary(r => (int)r["zaltezaId"], r => (int)r["WallId"]);
+            Assert.Equal(new[] { 0, 1, 2, 4 }, result.Keys.OrderBy(k => k).ToArray());
+            Assert.Equal(south.Id.IntegerValue, result[4]);
+            Assert.Equal(4, display.Rows.Count);
+        }
     }
 }
