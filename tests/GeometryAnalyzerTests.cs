@@ -7,6 +7,10 @@ using BrinoNo.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.CutTypes;
 using BrinoNo.GeometryAnalyzer.GeometryParsers.CutParsing.Cuts.RipCuts;
 using BrinoNo.GeometryAnalyzer.ValueObjects;
+using Autodesk.Revit.UI;
+using BrinoNo.ElementExtentions;
+using BrinoNo.GeometryAnalyzer.GeometryParsers.Cuts;
+using Application = Autodesk.Revit.ApplicationServices.Application;
 using Xunit;
 
 namespace BrinoNo.Tests
@@ -58,6 +62,37 @@ namespace BrinoNo.Tests
         public void HundegerRipCut_CuttingElementAcrossTheBeam_GivesNoCut()
         {
             Assert.Empty(new LongitudinalRipCutHundegerParser(null, null).Calculate(Beam(), TopBackRip(new XYZ(0, 1, 0))));
+        }
+
+        [Fact]
+        public void BtlRipCut_NoCutFaces_ComparesTheBeamWithoutTheCuttingElementAndKeepsASquareAngle()
+        {
+            var doc = new Document();
+            var application = new Application();
+            application.Activate(doc);
+            ParsedBeam beam = Beam();
+            // As cut, the beam is 0.75 deep; without the cutting element it is the full 1.
+            beam.BPInitial = new BoundingPlanesParser().Parse(beam.PV,
+                new SimpleFaceInfoCollectorFromSolids().Provide(new List<Solid> { Solid.CreateBox(XYZ.Zero, new XYZ(10, 0.75, 2)) }), Transform.Identity);
+            List<ICut> cuts;
+            using (var t = new Transaction(doc, "parse"))
+            {
+                t.Start();
+                beam.E = doc.AddElement(new Element());
+                beam.E.GeometryObjects.Add(Solid.CreateBox(XYZ.Zero, new XYZ(10, 1, 2)));
+                var cut = new CutInfo
+                {
+                    Type = CutType.LongitudinalRipCut,
+                    CuttingElement = doc.AddElement(new Element { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) }),
+                    CutFaces = new List<FaceInfo>()
+                };
+                cuts = new LongitudinalRipCutBtlParser(new DocumentContainer(new UIApplication(application))).Calculate(beam, cut);
+                t.Commit();
+            }
+
+            var rip = Assert.IsType<RipCut>(Assert.Single(cuts));
+            Assert.Equal(Math.PI / 2.0, rip.Angle, 9);
+            Assert.Equal(0.25, rip.DistanceFromReferenceSide, 9);
         }
     }
 }
