@@ -111,5 +111,42 @@ namespace BrinoNo.Tests
             var leafFilter = (ElementFilterInfo)walls.Nodes["Level 3"].Tag;
             Assert.Equal(new[] { model.Walls[3] }, model.Walls.Where(w => ElementFilter.MatchElement(new ElementInfo(w), leafFilter)).ToArray());
         }
+
+        [Fact]
+        public void ATreeNodeOfAnEmptyFieldSelectsTheElementsItWasBuiltFrom()
+        {
+            var model = new Model();
+            var root = new TreeNode("root");
+            ElementFilter.FormFilterTree(root, ElementFilter.FormFilterList(new[] { "Category", "Family" }),
+                model.Walls.Select(w => new ElementInfo(w)), null);
+
+            // The walls have no type, so their family name is empty.
+            var emptyFamily = (ElementFilterInfo)root.Nodes["Walls"].Nodes[ElementFilter.emptyDataString].Tag;
+            Assert.Equal(new[] { model.Walls[2], model.Walls[3] }, model.Walls.Where(w => ElementFilter.MatchElement(new ElementInfo(w), emptyFamily)).ToArray());
+        }
+
+        [Fact]
+        public void SectionBoxForElementsWithoutChosenLevelsSpansFromTheLowestLevelOfTheModel()
+        {
+            var model = new Model();
+            using (var t = new Transaction(model.Doc, "basement"))
+            {
+                t.Start();
+                Level.Create(model.Doc, -10);
+                t.Commit();
+            }
+
+            DynamicSectionBox.BoxLevelsWithSelectedElements(model.UiDoc, new ElementFilterInfo { Category = "Doors" }, model.Walls.Select(w => new ElementInfo(w)));
+
+            BoundingBoxXYZ box = model.View.GetSectionBox();
+            Assert.Equal(-12, box.Min.Z, 6);
+            Assert.Equal(98, box.Max.Z, 6);
+            using (var t = new Transaction(model.Doc, "reset"))
+            {
+                t.Start();
+                DynamicSectionBox.ResetSectionBox(model.UiDoc);
+                t.Commit();
+            }
+        }
     }
 }
