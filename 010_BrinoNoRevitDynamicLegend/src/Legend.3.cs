@@ -390,7 +390,7 @@ namespace BrinoNo.Revit.DynamicLegend
                     catch
                     {
                     }
-                    bool res = annotationSymbols[ln].SetParameterValue(GlobalConstantsDL.DynamicLegend_ParameterName, dr.Cells[dc.Name].Value.ToString());
+                    bool res = annotationSymbols[ln].SetParameterValue(GlobalConstantsDL.DynamicLegend_ParameterName, Convert.ToString(dr.Cells[dc.Name].Value));
                     ln++;
                 }
             }
