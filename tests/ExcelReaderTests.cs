@@ -131,5 +131,24 @@ namespace BrinoNo.Tests
                 .Provide(new FileAndSheetName { FilePath = path, SheetName = "Marks" });
             Assert.Equal(ExcelBorderStyle.Thin, sheet.Cells["B3"].GetAppliedBorderStyle(eStyleClass.Right));
         }
+
+        [Fact]
+        public void ColourExportBordersTheColumnsAfterAHelperColumn()
+        {
+            string path = Path.Combine(_folder, "colours.xlsx");
+            var source = new DataTable("Marks");
+            source.Columns.Add("Mark");
+            source.Columns.Add("dgvc_Mark", typeof(object));
+            source.Columns.Add("Count");
+            source.ExtendedProperties[Export.BidColorsIncluded] = true;
+            source.Rows.Add("W1", null, "3");
+
+            Export.ExportToExcel(source, path);
+
+            var sheet = new EReaderSheetProvider(new EReaderSheetsProvider(new EReaderPackExcelReader(), new EReaderPackSheetsCollector()))
+                .Provide(new FileAndSheetName { FilePath = path, SheetName = "Marks" });
+            Assert.Equal("3", sheet.Cells["C2"].Value);
+            Assert.Equal(ExcelBorderStyle.Thin, sheet.Cells["C2"].GetAppliedBorderStyle(eStyleClass.Right));
+        }
     }
 }
