@@ -260,5 +260,54 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "0915 x 2134mm", "1830 x 2134mm" }, model.ComponentTypes());
             Assert.Equal(new[] { "Doors", "Single-Flush", "0915 x 2134mm", "1", "Doors", "Single-Flush", "1830 x 2134mm", "2" }, model.TagTexts().Where(t => t != "").ToArray());
         }
+
+        [Fact]
+        public void PreselectionOffersSameNamedTypesOfEveryFamily()
+        {
+            var model = new LegendModel();
+            using (var t = new Transaction(model.Document, "Door types"))
+            {
+                t.Start();
+                FamilySymbol single = new FilteredElementCollector(model.Document).OfClass(typeof(FamilySymbol)).OfCategory(BuiltInCategory.OST_Doors).Cast<FamilySymbol>().Single();
+                var doubleFamily = model.Document.AddElement(new Family());
+                doubleFamily.SetNameInternal("Double-Flush");
+                doubleFamily.SetCategoryInternal(BuiltInCategory.OST_Doors);
+                var doubleType = model.Document.AddElement(new FamilySymbol { FamilyId = doubleFamily.Id });
+                doubleType.SetNameInternal("0915 x 2134mm");
+                doubleType.SetCategoryInternal(BuiltInCategory.OST_Doors);
+                model.AddDoor(doubleType);
+                model.Component.get_Parameter(BuiltInParameter.LEGEND_COMPONENT).Set(single.Id);
+                t.Commit();
+            }
+            var run = new BrinoNo.Revit.DynamicLegend.Core.Core { uiApp = model.UiApp, action = "LegendNewPreselect" };
+            new UIDocument(model.Document).Selection.SetElementIds(new[] { model.Component.Id, model.Tag.Id });
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new[] { model.ColumnsLine.Id });
+            Selection.Picks.Enqueue(new[] { model.Tag.Id });
+
+            var offered = new List<string>();
+            CaptureConsole(() => AnswerDialogs(run.StartWithProtection,
+                f =>
+                {
+                    foreach (DataGridViewRow row in ((FormShowData)f).dataGrid.Rows)
+                    {
+                        offered.Add(row.Cells["FamilyType"].Value.ToString());
+                        row.Selected = true;
+                    }
+                    Ok(f);
+                },
+                f => Press(f, "ButtonPickColumns_Click"),
+                f =>
+                {
+                    Selection.Picks.Enqueue(new[] { model.RowsLine.Id });
+                    Selection.Picks.Enqueue(model.Block());
+                    Press(f, "ButtonPickRows_Click");
+                },
+                Ok));
+
+            Assert.Equal(Result.Succeeded, run.Result);
+            Assert.Equal(new[] { "0915 x 2134mm", "0915 x 2134mm" }, offered);
+            Assert.Equal(new[] { "Doors", "Double-Flush", "0915 x 2134mm", "1", "Doors", "Single-Flush", "0915 x 2134mm", "1" }, model.TagTexts().Where(t => t != "").ToArray());
+        }
     }
 }
