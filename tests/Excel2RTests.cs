@@ -179,6 +179,32 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void SingleSheetWithoutAViewNameIsNotDrawn()
+        {
+            UIApplication uiApp = OpenProject(out Document document);
+            string path = Path.Combine(Path.GetTempPath(), "Excel2R-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            try
+            {
+                WriteWorkbook(path, 12);
+                var container = new DocumentContainer(uiApp);
+                container.StartTransactionGroup("Create");
+                var vm = new Excel2RevitViewModel(container);
+                vm.LoadExcelFile(path);
+                ESheetInfoVm sheet = vm.Sheets.Single();
+                sheet.DraftingViewName = "";
+
+                Assert.NotEmpty(sheet["DraftingViewName"]);
+                Assert.False(vm.DrawTables());
+                container.CommitTransactionGroup(true);
+                Assert.Empty(new FilteredElementCollector(document).OfClass(typeof(ViewDrafting)).ToElements());
+            }
+            finally
+            {
+                if (File.Exists(path)) File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void TooltipIsShownAndHidden()
         {
             UIApplication uiApp = OpenProject(out Document document);
