@@ -205,6 +205,17 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void DockMenuOffersHelpAndAbout()
+        {
+            UIApplication uiApp = OpenProject(out Document document);
+            var menu = new BrinoNo.Revit.Excel2R.Menu.DocableAppLauncher().CreateDocableAplicationMenus(uiApp);
+
+            var ids = menu.MenuGroups.SelectMany(g => g.MenuItems).Select(i => i.Id).ToList();
+            Assert.Contains(typeof(CommandEHelp).FullName, ids);
+            Assert.Contains(typeof(CommandAbout).FullName, ids);
+        }
+
+        [Fact]
         public void TooltipIsShownAndHidden()
         {
             UIApplication uiApp = OpenProject(out Document document);
