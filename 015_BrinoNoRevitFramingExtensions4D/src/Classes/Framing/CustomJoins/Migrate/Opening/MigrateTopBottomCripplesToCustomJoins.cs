@@ -135,7 +135,7 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
                     // Same rule as the top block: a block is built only when it is null.
                     if (openingConfig.BottomCrippleBlock == null)
                     {
-                        openingConfig.BottomCrippleBlock = new BottomCrippleBlock()
+                        var bottomBlock = new BottomCrippleBlock()
                         {
                             CustomConnection = ObjectCopier.CloneXML(studBlock),
                             Settings = new BottomCrippleSettings()
@@ -155,22 +155,23 @@ namespace BrinoNo.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.
                         // fallback applies when studBlock is null.
                         if(studBlock != null)
                         {
-                            openingConfig.BottomCrippleBlock.CustomConnection = ObjectCopier.CloneXML(studBlock);
+                            bottomBlock.CustomConnection = ObjectCopier.CloneXML(studBlock);
                         }
                         else
                         {
-                            openingConfig.BottomCrippleBlock.CustomConnection = ObjectCopier.CloneXML(openingConfig.CustomKingType.CustomKingTypeLeft);
+                            bottomBlock.CustomConnection = ObjectCopier.CloneXML(openingConfig.CustomKingType.CustomKingTypeLeft);
                         }
 
-                        if (openingConfig.BottomCrippleBlock.Settings.UseTrimmerFamilyForTopCripples)
+                        if (bottomBlock.Settings.UseTrimmerFamilyForTopCripples)
                         {
-                            var b = openingConfig.BottomCrippleBlock.CustomConnection;
+                            var b = bottomBlock.CustomConnection;
 
                             var bc = openingConfig?.CustomTopTrimmerType?.Left?.Definition?.Items?.FirstOrDefault()?.TypeDefinition;
 
 
                             SetTrimmerTypesForStudBlock(b, bc);
                         }
+                        openingConfig.BottomCrippleBlock = bottomBlock;
                     }
 
                     
