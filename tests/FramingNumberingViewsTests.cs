@@ -159,6 +159,17 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "Finish2/2", "Structure/1", "Finish1/0", "Finish1/0" }, JoinedLayers(insulated, _wallType, false));
         }
 
+        [Fact]
+        public void TheJoinTableStopsALayerAtItsOwnFunctionAtAnLAndTheLayerBetweenTwoCoresBetweenTheOtherWallsAtAButt()
+        {
+            var aroundInsulation = Change(() => WallTypeOf(0, (MaterialFunctionAssignment.Structure, 0.2), (MaterialFunctionAssignment.Insulation, 0.2), (MaterialFunctionAssignment.Structure, 0.2)));
+            var aroundSubstrate = Change(() => WallTypeOf(0, (MaterialFunctionAssignment.Structure, 0.2), (MaterialFunctionAssignment.Substrate, 0.1), (MaterialFunctionAssignment.Structure, 0.2)));
+            var onSubstrates = Change(() => WallTypeOf(0, (MaterialFunctionAssignment.Insulation, 0.1), (MaterialFunctionAssignment.Substrate, 0.1), (MaterialFunctionAssignment.Substrate, 0.1), (MaterialFunctionAssignment.Structure, 0.4)));
+
+            Assert.Equal("Insulation/1", JoinedLayers(onSubstrates, aroundInsulation, true).Last());
+            Assert.Equal(new[] { "Structure/2", "Substrate/1", "Structure/0" }, JoinedLayers(aroundInsulation, aroundSubstrate, false));
+        }
+
         private FamilyInstance AddBeam(double x, double y, double length, Element host = null) => Change(() =>
         {
             var beam = TestUser.Beam(_doc, _level, _beamType, x, y, length);
