@@ -467,6 +467,20 @@ namespace BrinoNo.Tests
             Assert.Equal(ElementId.InvalidElementId, vm.AllTitleBlocks[0].Id);
         }
 
+        [Fact]
+        public void AViewThatCannotTakeItsNameAndMayNotTryAnotherKeepsItsNameAndIsReported()
+        {
+            var assembly = Assembly("N2", AddBeam(0, 0, 10));
+            var views = MakeViews(assembly, RevitAssemblyViewType.ElevationFront, RevitAssemblyViewType.ElevationTop);
+            AssemblyErrorLoger.Items.Clear();
+
+            var renamed = Change(() => new ViewConfigItem().SetViewName(views[1], "ElevationFront", "N2 - "));
+
+            Assert.False(renamed);
+            Assert.Equal("N2 - ElevationTop", views[1].Name);
+            Assert.Equal("The view could not be named \"N2 - ElevationFront\": another view has that name.", AssemblyErrorLoger.Items.Single().Message);
+        }
+
         /// <summary>
         /// Adds a text parameter (of the model properties group when modelProperty is set).
         /// </summary>
