@@ -472,6 +472,24 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void WithSpecialNumberingAndStudsSpacedFromBothEndsEachSideIsNumberedFromItsOwnEnd()
+        {
+            Wall wall = AddWall(XYZ.Zero, new XYZ(10, 0, 0));
+            TotalFrame frame = FrameWall(wall);
+            var left = frame.VerticalSegmentGroups[0];
+            frame.VerticalSegmentGroups.Add(new VerticalFrameSegmentGroup { Side = FrameSide.Right, Segments = left.Segments.Skip(2).ToList() });
+            left.Segments.RemoveRange(2, 2);
+            frame.CommonWallFrameInfo.ToolsSettings.SpecialStudNumbering = true;
+            frame.CommonWallFrameInfo.StudSpacingType = Config.SpacingType.Both;
+
+            Change(() => { new VerticalElementNumbering().SortVerticalElements(frame, _doc); return 0; });
+
+            var studs = frame.VerticalSegmentGroups.SelectMany(x => x.Segments).Select(x => Member(x.ProfileCurve)).ToList();
+            Assert.Equal(new[] { 2.0, 3.0, 3.0, 2.0 }, studs.Select(x => Parameter(x, GLOBAL_PARAMETERS.SIDING_NUMBER)));
+            Assert.All(frame.EndSegments, x => Assert.Equal(1.0, Parameter(Member(x.ProfileCurve), GLOBAL_PARAMETERS.SIDING_NUMBER)));
+        }
+
+        [Fact]
         public void FrameRulesGiveMembersTheLayersMaterialAndDeleteTheCripplesARidgeRunsThrough()
         {
             Wall wall = AddWall(XYZ.Zero, new XYZ(10, 0, 0));
