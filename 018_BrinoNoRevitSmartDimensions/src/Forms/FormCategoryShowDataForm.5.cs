@@ -132,7 +132,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             {
                 var face = connectedFaces.Last();
                 var list = face.GetEdges().Select(edge => new EdgeAndTransfom(edge, Transform.Identity)).Where(x => VectorUtils.IsVectorsEqualAnySide(VectorUtils.GetVectorOfCurve(x.GetCurveInModelCoordinates()), XYZ.BasisZ)).ToList();
-                list.ForEach(x => DrawUtils.DrawLine(theOneWall.Document, x.GetCurveInModelCoordinates()));
                 // Vertical edges of the last face hit are sorted along the wall orientation, and
                 // the last one is used as the reference edge.
                 list.Sort(new EdgeAndTransfomByTripleDirectionComparer(theOneWall.Orientation,XYZ.BasisZ, XYZ.BasisZ));
