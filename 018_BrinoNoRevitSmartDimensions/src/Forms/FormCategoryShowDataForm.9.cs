@@ -413,7 +413,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             else
             {
               LocationPoint locP = el.Location as LocationPoint;
-              var intersectionP = line.Project(CurveUtils.GetEndPoint(myLine, 0));
+              var intersectionP = line.Project(t.Inverse.OfPoint(CurveUtils.GetEndPoint(myLine, 0)));
               if (intersectionP != null)
               {
                 intersectPoint = t.OfPoint(intersectionP.XYZPoint);
@@ -440,7 +440,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
           if (lines.Count == 1)
           {
             reference = lines[0].Reference;
-            var intersectionP = lines[0].Project(CurveUtils.GetEndPoint(myLine, 0));
+            var intersectionP = lines[0].Project(t.Inverse.OfPoint(CurveUtils.GetEndPoint(myLine, 0)));
             if (intersectionP != null)
             {
               intersectPoint = t.OfPoint(intersectionP.XYZPoint);
@@ -470,7 +470,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             if (lines.Count == 3) //center line identified
             {
               reference = lines[1].Reference;
-              var intersectionP = lines[1].Project(CurveUtils.GetEndPoint(myLine, 0));
+              var intersectionP = lines[1].Project(t.Inverse.OfPoint(CurveUtils.GetEndPoint(myLine, 0)));
               if (intersectionP != null)
               {
                 intersectPoint = t.OfPoint(intersectionP.XYZPoint);

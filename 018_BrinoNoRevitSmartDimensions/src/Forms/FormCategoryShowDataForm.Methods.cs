@@ -161,8 +161,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                 // match overwrites an earlier one.
                                 if (Math.Abs(line1.ApproximateLength - lineLength) <= 0.0001)
                                 {
-                                    XYZ intersection = GetIntersection(line1, myLine);
-                                    intersectPoint = intersection;
+                                    XYZ intersection = GetIntersection(line1, myLine.CreateTransformed(t.Inverse) as Line);
+                                    intersectPoint = intersection != null ? t.OfPoint(intersection) : null;
 
                                     reference = line1.Reference;
                                 }
@@ -214,7 +214,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                         reference = possibleCenterLines[0].Reference;
 
-                        IntersectionResult result = possibleCenterLines[0].Project(myLine.GetEndPoint(0));
+                        IntersectionResult result = possibleCenterLines[0].Project(t.Inverse.OfPoint(myLine.GetEndPoint(0)));
                     if (result != null)
                     {
                         intersectPoint = t.OfPoint(result.XYZPoint);
@@ -246,7 +246,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     if (possibleCenterLines.Count == 3)
                     {
                         reference = possibleCenterLines[1].Reference;
-                        IntersectionResult result = possibleCenterLines[1].Project(myLine.GetEndPoint(0));
+                        IntersectionResult result = possibleCenterLines[1].Project(t.Inverse.OfPoint(myLine.GetEndPoint(0)));
                         if (result != null)
                             intersectPoint = t.OfPoint(result.XYZPoint);
                     }
