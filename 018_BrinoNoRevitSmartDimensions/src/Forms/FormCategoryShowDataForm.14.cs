@@ -595,9 +595,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     trans.RollBack();
                 }
             }
-            // The text size is scaled by 100 to give the gap between the two lines. For example, a
-            // text size of 0.0082 ft gives an offset of 0.82 ft.
-            measurementLenhth *= 100;
+            // The text size is scaled by the view scale to give the gap between the two lines. For
+            // example, a text size of 0.0082 ft gives an offset of 0.82 ft at 1:100.
+            measurementLenhth *= activeView.Scale;
 
 
             if (pickedDimensionPoint != null)

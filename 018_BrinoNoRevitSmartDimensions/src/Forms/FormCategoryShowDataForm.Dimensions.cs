@@ -96,9 +96,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     }
 
                 }
-                // The type value is scaled by 100, e.g. 0.03 becomes 3 model units of offset
-                // between the two dimension lines.
-                dimensionLineDistance *= 100;
+                // The type value is scaled by the view scale, e.g. 0.03 becomes 3 model units of
+                // offset between the two dimension lines at 1:100.
+                dimensionLineDistance *= curView.Scale;
                 if (selectDimension == true)
                 {
                     if (selectedDimension != null)
@@ -633,7 +633,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     pickedSideOrientation = new XYZ(0, 0, -1);
                 }
-                dimensionLineDistance *= 100;
+                dimensionLineDistance *= curView.Scale;
                 GetDimensionPlacemenetLine(out XYZ startPt, out XYZ endPt);
                 // Line number 0 leaves the placement line unshifted.
                 startPt += pickedSideOrientation * dimLineNr * dimensionLineDistance;

@@ -133,9 +133,9 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
           t1.RollBack();
         }
       }
-      // Text size is in internal feet. For example, a text size of 0.0082 ft (about 2.5 mm)
-      // becomes a spacing of 0.82 ft between strings.
-      factor = factor * 100;
+      // Text size is in internal feet and is scaled by the view scale. For example, a text size
+      // of 0.0082 ft (about 2.5 mm) becomes a spacing of 0.82 ft between strings at 1:100.
+      factor = factor * view.Scale;
 
       //redrawing dim line
       if (pickedDimensionPoint != null)
@@ -313,7 +313,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             t1.RollBack();
           }
         }
-        factor = factor * 100;
+        factor = factor * view.Scale;
 
         //redrawing dim line
         if (pickedDimensionPoint != null)
