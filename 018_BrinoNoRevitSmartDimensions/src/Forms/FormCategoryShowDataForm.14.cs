@@ -560,14 +560,15 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             if (pickedDimensionPoint != null)
             {
                 // The perpendicular line passes through the picked point; with no pick it goes
-                // through the midpoint of the master wall, and a zero orientation adds no offset.
+                // through the midpoint of the master wall, and the lines are offset along the
+                // wall's orientation.
                 linePerpendicularToMasterWallCenterLIne = GetLinePerpedicularToWallCenterLine(pickedDimensionPoint, lastMasterWall);
             }
             else
             {
                 pickedDimensionPoint = (startMaster + endMaster) / 2;
                 linePerpendicularToMasterWallCenterLIne = GetLinePerpedicularToWallCenterLine(pickedDimensionPoint, lastMasterWall);
-                pickedSideOrientation = new XYZ(0, 0, 0);
+                pickedSideOrientation = lastMasterWall.Orientation;
             }
 
 

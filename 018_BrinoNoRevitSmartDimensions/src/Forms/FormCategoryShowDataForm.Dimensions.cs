@@ -65,11 +65,11 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 else
                 {
                     // With no picked point, the midpoint of the wall location line is used, e.g.
-                    // (0,0,0) to (10,0,0) gives (5,0,0). The side orientation is zeroed so every
-                    // later offset is zero.
+                    // (0,0,0) to (10,0,0) gives (5,0,0). The side orientation is the wall's
+                    // orientation.
                     pickedDimensionPoint = (startPoint + endPoint) / 2;
                     dimLine = GetLinePerpedicularToWallCenterLine(pickedDimensionPoint, masterWall);
-                    pickedSideOrientation = new XYZ(0, 0, 0);
+                    pickedSideOrientation = masterWall.Orientation;
 
                 }
                 double dimensionLineDistance = 0;
@@ -238,8 +238,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 }
                 GetDimensionPlacemenetLine(out XYZ startPt, out XYZ endPt);
                 // The grid line is shifted from the wall line by orientation times distance. For
-                // example, orientation (0,1,0) and distance 3 move (0,0,0) to (0,3,0). With zero
-                // orientation both lines coincide.
+                // example, orientation (0,1,0) and distance 3 move (0,0,0) to (0,3,0).
                 var startPt2 = startPt + pickedSideOrientation*dimensionLineDistance;
                 var endPt2 = endPt + pickedSideOrientation*dimensionLineDistance;
                 Line wallRefDimLine = LineUtils.NewLineBound(startPt, endPt);
@@ -605,7 +604,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 {
                     pickedDimensionPoint = (startPoint + endPoint) / 2;
                     dimLine = GetLinePerpedicularToWallCenterLine(pickedDimensionPoint, masterWall);
-                    pickedSideOrientation = new XYZ(0, 0, 0);
+                    pickedSideOrientation = masterWall.Orientation;
 
                 }
                 double dimensionLineDistance = 0;
