@@ -323,6 +323,36 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void WallsConfigurationSaveAsStoresTheFiltersUnderTheNewName()
+        {
+            var model = new Model();
+            model.Select(model.Wall1);
+
+            List<string> shown = AnswerDialogs(() => model.Run("PreselectedWallsDimensioningConfiguration", new XYZ(12, -5, 0)),
+                f =>
+                {
+                    Control<System.Windows.Forms.ComboBox>(f, "dimensionPresetComboBox").SelectedItem = "External Walls (Outside Dimensioning)";
+                    Control<System.Windows.Forms.CheckBox>(f, "checkBoxFilterByOrentation").Checked = false;
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        Press(f, "buttonSaveAs");
+                        Press(f, "buttonClose");
+                    }));
+                },
+                f =>
+                {
+                    Control<System.Windows.Forms.TextBox>(f, "textBoxValue").Text = "Facade";
+                    Press(f, "buttonOK");
+                });
+
+            Assert.Equal(new[] { "WallDimensioningConfigurationForm", "FormGetValue" }, shown);
+            var saved = (DataSetSerializationInfo)ApplicationData.DeserializeXml(typeof(DataSetSerializationInfo), PreselectedWallDimensioningXML.xmlFileName, true);
+            Assert.True(saved.Ds.Tables.Contains("Facade"));
+            FilteringCategoriesAndName filters = Assert.Single(saved.filteringCategoriesAndName, x => x.name == "Facade");
+            Assert.False(filters.architectural);
+        }
+
+        [Fact]
         public void WallDimensioningDialogDimensionsTheGridsAlongThePickedWall()
         {
             var model = new Model();
