@@ -353,6 +353,27 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void WallsConfigurationTakesATextEditInTheFirstRowLabel()
+        {
+            var model = new Model();
+            model.Select(model.Wall1);
+            Result result = Result.Failed;
+            Exception edit = null;
+
+            AnswerDialogs(() => result = model.Run("PreselectedWallsDimensioningConfiguration", new XYZ(12, -5, 0)),
+                f =>
+                {
+                    Control<System.Windows.Forms.ComboBox>(f, "dimensionPresetComboBox").SelectedItem = "External Walls (Outside Dimensioning)";
+                    edit = Record.Exception(() => Control<System.Windows.Forms.DataGridView>(f, "dgData")[0, 0].Value = "Walls");
+                    Press(f, "buttonInsertDimension");
+                });
+
+            Assert.Null(edit);
+            Assert.Equal(Result.Succeeded, result);
+            Assert.NotEmpty(model.Dimensions);
+        }
+
+        [Fact]
         public void WallDimensioningDialogDimensionsTheGridsAlongThePickedWall()
         {
             var model = new Model();
