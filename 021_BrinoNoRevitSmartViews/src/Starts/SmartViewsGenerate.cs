@@ -193,6 +193,7 @@ namespace BrinoNo.Revit.SmartViews.Starts
 
             string message = "";
             ImageSource doneImg = null;
+            bool failed = false;
             try
             {
                 string progressBarContent = Localization.GetString("MessageProgressBarContent");
@@ -256,14 +257,22 @@ namespace BrinoNo.Revit.SmartViews.Starts
                 repoDefault.Persist();
 
             }
+            catch
+            {
+                failed = true;
+                throw;
+            }
             finally
             {
 
-                // A cancel through the progress bar discards everything and suppresses the report.
-                if (Ac.ProgressBar.Progress.WasTerminatedByUser)
+                // A cancel through the progress bar or an exception discards everything and
+                // suppresses the report.
+                if (failed || Ac.ProgressBar.Progress.WasTerminatedByUser)
                 {
-                    tr.RollBack();
-                    trGroup.RollBack();
+                    if (tr.GetStatus() == TransactionStatus.Started)
+                        tr.RollBack();
+                    if (trGroup.GetStatus() == TransactionStatus.Started)
+                        trGroup.RollBack();
 
                     message = null;
                 }
