@@ -376,6 +376,10 @@ namespace BrinoNo.Revit.SmartViews.Starts
                     if (rebartInSystem != null)
                     {
                         var normal = rebartInSystem.Normal;
+                        if (normal.IsAlmostEqualTo(XYZ.BasisZ) || normal.IsAlmostEqualTo(XYZ.BasisZ.Negate()))
+                        {
+                            normal = XYZ.BasisY;
+                        }
                         framingHost.Fv = new FrameVectors(BrinoNo.GeometryAnalyzer.ValueObjects.FrameVectorBase.Create(normal, XYZ.BasisZ.CrossProduct(normal), XYZ.BasisZ));
                         return;
                     }
