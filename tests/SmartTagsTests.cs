@@ -290,6 +290,25 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void PreparingAnotherUnsavedDocumentBuildsItsOwnFilters()
+        {
+            new Model();
+            UIApplication Unsaved()
+            {
+                var app = new Application();
+                app.Activate(new Document("Unsaved", ""));
+                return new UIApplication(app);
+            }
+
+            SmartTagsInitializer.PrepareSmartTags(Unsaved());
+            var first = SmartTagsInitializer.TaggingAvailableFilterParametersProviderByCategory((int)BuiltInCategory.OST_Walls);
+            SmartTagsInitializer.PrepareSmartTags(Unsaved());
+            var second = SmartTagsInitializer.TaggingAvailableFilterParametersProviderByCategory((int)BuiltInCategory.OST_Walls);
+
+            Assert.NotSame(first[1], second[1]);
+        }
+
+        [Fact]
         public void ConfigurationWindowSavesTheEditedConfigurationOnOkOnly()
         {
             var model = new Model();
