@@ -210,6 +210,24 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void OrientationIsWrittenToTheCategoryPickedInPlaceOfASelectionOfAnotherCategory()
+        {
+            var walls = Model(() => new[] { new XYZ(10, 0, 0), new XYZ(0, 10, 0) }.Select(end =>
+            {
+                Wall wall = _doc.AddElement(new Wall());
+                wall.Location = new LocationCurve(Line.CreateBound(XYZ.Zero, end));
+                wall.AddParameter(new InternalDefinition("Comments", BuiltInParameter.INVALID, SpecTypeId.String.Text, null), StorageType.String, "");
+                return wall;
+            }).ToArray());
+            var rooms = Model(() => Enumerable.Range(0, 2).Select(i => _doc.AddElement(new Autodesk.Revit.DB.Architecture.Room())).ToArray());
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(rooms.Select(r => r.Id).ToList());
+
+            Assert.Equal(Result.Succeeded, Run("cWriteOrientation", Choose("Walls"), Choose("Comments"), Ok));
+            Assert.Equal(walls.Select(w => Revit.Extentions.Common.Controls.Modify2MenuCommands.OrientationServices.GetDirection(w.Orientation)).ToArray(),
+                walls.Select(w => Text(w, "Comments")).ToArray());
+        }
+
+        [Fact]
         public void StoredSortDataIsClearedFromTheSelection()
         {
             Schema schema = BrinoNo.ElementUtils.ExtensibleStorageUtils.SchemaUtils.GetOrCreateSchema("SortData", new Guid(SMElementData.Schema_GUID), "Data", "");
