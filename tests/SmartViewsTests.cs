@@ -8,6 +8,7 @@ using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Providers;
 using BrinoNo.Revit.FramingDimensioning.Plugin.Starts;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop;
+using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using BrinoNo.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using BrinoNo.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
@@ -331,6 +332,35 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "B1 - 3D", "B1 - Front", "B1 - Section" }, Viewports(sheets[0]).Select(x => _doc.GetElement(x.ViewId).Name).OrderBy(x => x));
             Assert.All(Viewports(sheets[0]), x => Assert.True(Inside(x.GetBoxOutline(), TitleBlockBox(sheets[0]))));
             Assert.Equal(new[] { top.Id }, Viewports(sheets[1]).Select(x => x.ViewId));
+        }
+
+        [Fact]
+        public void AScheduleThatStartsANewRowIsPlacedThereInsideTheTitleBlock()
+        {
+            var sections = new[] { "A 1", "A 2" }.Select(name => Change(() =>
+            {
+                var view = _doc.AddElement(new ViewSection { CropBox = new BoundingBoxXYZ { Min = new XYZ(-20, -20, -20), Max = new XYZ(20, 20, 20) } });
+                view.SetNameInternal(name);
+                new SmartViewInfo<SmartViewConfigItem>(new SmartViewConfigItem()).PersistOn(view);
+                return view;
+            })).ToList();
+            var schedule = Change(() =>
+            {
+                var view = _doc.AddElement(new ViewSchedule());
+                view.SetNameInternal("B schedule");
+                new SmartViewInfo<SmartViewConfigItem>(new SmartViewConfigItem()).PersistOn(view);
+                return view;
+            });
+            AddSheetTypes(1, 1.5);
+
+            Run(new PlaceSheet(), new List<string>());
+
+            var sheet = Sheets().Single();
+            Assert.Equal(Sorted(sections.Select(x => x.Id)), Sorted(Viewports(sheet).Select(x => x.ViewId)));
+            var placed = new FilteredElementCollector(_doc).OfClass(typeof(ScheduleSheetInstance)).Cast<ScheduleSheetInstance>().Single(x => x.ScheduleId == schedule.Id);
+            BoundingBoxXYZ box = placed.get_BoundingBox(sheet);
+            Assert.True(Inside(new Outline(box.Min, box.Max), TitleBlockBox(sheet)));
+            Assert.False(Viewports(sheet).Any(x => Overlap(x.GetBoxOutline(), new Outline(box.Min, box.Max))));
         }
 
         [Fact]
