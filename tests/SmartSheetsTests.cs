@@ -195,6 +195,45 @@ namespace BrinoNo.Tests
             Assert.Single(new FilteredElementCollector(model.Doc, created.Id).OfCategory(BuiltInCategory.OST_TitleBlocks));
         }
 
+        [Fact]
+        public void GroupedByTypeEveryChosenViewGetsASheetWhenOneTypeHasMoreViewsThanTheOther()
+        {
+            var model = new SheetsModel();
+            ViewSheet mixed = null;
+            model.Change(() =>
+            {
+                View Add(View view, string name)
+                {
+                    view = model.Doc.AddElement(view);
+                    view.SetNameInternal(name);
+                    view.CropBox = new BoundingBoxXYZ { Min = new XYZ(-30, -20, 0), Max = new XYZ(30, 20, 0) };
+                    return view;
+                }
+                foreach (string name in new[] { "Level 5", "Level 6" })
+                    Add(new ViewPlan { LevelId = model.Plans[0].LevelId }, name);
+                Add(new ViewSection(), "Section 1");
+                mixed = model.NewSheet("A102", "Mixed");
+                Viewport.Create(model.Doc, mixed.Id, model.Plans[3].Id, new XYZ(0.5, 0.5, 0));
+                Viewport.Create(model.Doc, mixed.Id, Add(new ViewSection(), "Section 0").Id, new XYZ(1.5, 0.5, 0));
+            });
+            model.Run("cManageSheets", out Result result,
+                SheetsTool("buttonCreateNewSheets", mixed),
+                PickViews("Level 3", "Level 5", "Level 6", "Section 1"),
+                Ok,
+                f =>
+                {
+                    Control<CheckBox>(f, "checkBoxGroupViewsByType").Checked = true;
+                    Press(f, "buttonOK");
+                },
+                Ok,
+                Ok,
+                Ok);
+
+            Assert.Equal(Result.Succeeded, result);
+            var placed = new[] { "A103", "A104", "A105" }.Select(model.Sheet).Where(x => x != null).SelectMany(x => model.Placed(x).Keys);
+            Assert.Equal(new[] { "Level 3", "Level 5", "Level 6", "Section 1" }, placed.OrderBy(n => n));
+        }
+
         private static Action<Form> Rules(params (string Name, object Value)[] values) => f =>
         {
             foreach (DataGridViewRow row in ((FormRuleParameters)f).dgData.Rows)
