@@ -1,444 +1,318 @@
+using BrinoNo.Revit.Extentions.VB;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+
 namespace BrinoNo.Revit.Extentions.VB
 {
-    [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
-    partial class ElementFilterControl : global::System.Windows.Forms.UserControl
+    partial class ElementFilterControl
     {
-        
-        // UserControl overrides dispose to clean up the component list.
-        [global::System.Diagnostics.DebuggerNonUserCode()]
-        protected override void Dispose(bool disposing)
-        {
-            try
-            {
-                if (disposing && components is object)
-                    components.Dispose();
-            }
-            finally
-            {
-                base.Dispose(disposing);
-            }
-        }
-
-        // Required by the Windows Form Designer
-        private global::System.ComponentModel.IContainer components;
-
-        // NOTE: The following procedure is required by the Windows Form Designer
-        // It can be modified using the Windows Form Designer.  
-        // Do not modify it using the code editor.
-        [global::System.Diagnostics.DebuggerStepThrough()]
-        private void InitializeComponent()
-        {
-            var listViewItem1 = new global::System.Windows.Forms.ListViewItem("Document");
-            var listViewItem2 = new global::System.Windows.Forms.ListViewItem("Level");
-            var listViewItem3 = new global::System.Windows.Forms.ListViewItem("Department");
-            var listViewItem4 = new global::System.Windows.Forms.ListViewItem("RoomName");
-            var listViewItem5 = new global::System.Windows.Forms.ListViewItem("RoomNumber");
-            var listViewItem6 = new global::System.Windows.Forms.ListViewItem("Category");
-            var listViewItem7 = new global::System.Windows.Forms.ListViewItem("Family");
-            var listViewItem8 = new global::System.Windows.Forms.ListViewItem("Type");
-            var listViewItem9 = new global::System.Windows.Forms.ListViewItem("Phase");
-            var listViewItem10 = new global::System.Windows.Forms.ListViewItem("Mark");
-            var listViewItem11 = new global::System.Windows.Forms.ListViewItem("Id");
-            var listViewItem12 = new global::System.Windows.Forms.ListViewItem("Functionality");
-            var listViewItem13 = new global::System.Windows.Forms.ListViewItem("HostFamily");
-            var listViewItem14 = new global::System.Windows.Forms.ListViewItem("HostType");
-            var listViewItem15 = new global::System.Windows.Forms.ListViewItem("HostMark");
-            var listViewItem16 = new global::System.Windows.Forms.ListViewItem("HostID");
-            var listViewItem17 = new global::System.Windows.Forms.ListViewItem("SpaceName");
-            var listViewItem18 = new global::System.Windows.Forms.ListViewItem("SpaceNumber");
-            var listViewItem19 = new global::System.Windows.Forms.ListViewItem("ZoneName");
-            var listViewItem20 = new global::System.Windows.Forms.ListViewItem("SystemType");
-            var listViewItem21 = new global::System.Windows.Forms.ListViewItem("SystemName");
-            bottomnPanel = new global::System.Windows.Forms.Panel();
-            tableLayoutPanel4 = new global::System.Windows.Forms.TableLayoutPanel();
-            buttonCancel = new global::System.Windows.Forms.Button();
-            buttonOK = new global::System.Windows.Forms.Button();
-            btCancel = new global::System.Windows.Forms.Button();
-            saveFilterButton = new global::System.Windows.Forms.Button();
-            btMoveDown = new global::System.Windows.Forms.Button();
-            btMoveUp = new global::System.Windows.Forms.Button();
-            filterLevelList = new global::System.Windows.Forms.ListView();
-            bottomnPanel.SuspendLayout();
-            tableLayoutPanel4.SuspendLayout();
-            SuspendLayout();
-            // 
-            // bottomnPanel
-            // 
-            bottomnPanel.Controls.Add(tableLayoutPanel4);
-            bottomnPanel.Controls.Add(btCancel);
-            bottomnPanel.Controls.Add(saveFilterButton);
-            bottomnPanel.Controls.Add(btMoveDown);
-            bottomnPanel.Controls.Add(btMoveUp);
-            bottomnPanel.Dock = global::System.Windows.Forms.DockStyle.Bottom;
-            bottomnPanel.Location = new global::System.Drawing.Point(0, 235);
-            bottomnPanel.Name = "bottomnPanel";
-            bottomnPanel.Size = new global::System.Drawing.Size(174, 64);
-            bottomnPanel.TabIndex = 2;
-            // 
-            // tableLayoutPanel4
-            // 
-            tableLayoutPanel4.AutoSize = true;
-            tableLayoutPanel4.AutoSizeMode = global::System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            tableLayoutPanel4.ColumnCount = 3;
-            tableLayoutPanel4.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
-            tableLayoutPanel4.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
-            tableLayoutPanel4.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
-            tableLayoutPanel4.Controls.Add(buttonCancel, 2, 0);
-            tableLayoutPanel4.Controls.Add(buttonOK, 1, 0);
-            tableLayoutPanel4.Location = new global::System.Drawing.Point(0, 31);
-            tableLayoutPanel4.Name = "tableLayoutPanel4";
-            tableLayoutPanel4.RowCount = 1;
-            tableLayoutPanel4.RowStyles.Add(new global::System.Windows.Forms.RowStyle(global::System.Windows.Forms.SizeType.Percent, 100f));
-            tableLayoutPanel4.Size = new global::System.Drawing.Size(172, 29);
-            tableLayoutPanel4.TabIndex = 7;
-            // 
-            // buttonCancel
-            // 
-            buttonCancel.AutoSize = true;
-            buttonCancel.AutoSizeMode = global::System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            buttonCancel.Location = new global::System.Drawing.Point(89, 3);
-            buttonCancel.MinimumSize = new global::System.Drawing.Size(80, 0);
-            buttonCancel.Name = "buttonCancel";
-            buttonCancel.Size = new global::System.Drawing.Size(80, 23);
-            buttonCancel.TabIndex = 0;
-            buttonCancel.Text = "Cancel";
-            buttonCancel.UseVisualStyleBackColor = true;
-            // 
-            // buttonOK
-            // 
-            buttonOK.AutoSize = true;
-            buttonOK.AutoSizeMode = global::System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            buttonOK.Location = new global::System.Drawing.Point(3, 3);
-            buttonOK.MinimumSize = new global::System.Drawing.Size(80, 0);
-            buttonOK.Name = "buttonOK";
-            buttonOK.Size = new global::System.Drawing.Size(80, 23);
-            buttonOK.TabIndex = 0;
-            buttonOK.Text = "OK";
-            buttonOK.UseVisualStyleBackColor = true;
-            // 
-            // btCancel
-            // 
-            btCancel.Location = new global::System.Drawing.Point(22, 33);
-            btCancel.Name = "btCancel";
-            btCancel.Size = new global::System.Drawing.Size(28, 23);
-            btCancel.TabIndex = 3;
-            btCancel.Text = "&Cancel";
-            btCancel.UseVisualStyleBackColor = true;
-            btCancel.Visible = false;
-            // 
-            // saveFilterButton
-            // 
-            saveFilterButton.Location = new global::System.Drawing.Point(9, 33);
-            saveFilterButton.Name = "saveFilterButton";
-            saveFilterButton.Size = new global::System.Drawing.Size(21, 23);
-            saveFilterButton.TabIndex = 2;
-            saveFilterButton.Text = "&OK";
-            saveFilterButton.UseVisualStyleBackColor = true;
-            saveFilterButton.Visible = false;
-            // 
-            // btMoveDown
-            // 
-            btMoveDown.Enabled = false;
-            btMoveDown.Location = new global::System.Drawing.Point(89, 4);
-            btMoveDown.Name = "btMoveDown";
-            btMoveDown.Size = new global::System.Drawing.Size(80, 23);
-            btMoveDown.TabIndex = 1;
-            btMoveDown.Text = "Move &Down";
-            btMoveDown.UseVisualStyleBackColor = true;
-            // 
-            // btMoveUp
-            // 
-            btMoveUp.Enabled = false;
-            btMoveUp.Location = new global::System.Drawing.Point(3, 4);
-            btMoveUp.Name = "btMoveUp";
-            btMoveUp.Size = new global::System.Drawing.Size(80, 23);
-            btMoveUp.TabIndex = 0;
-            btMoveUp.Text = "Move &Up";
-            btMoveUp.UseVisualStyleBackColor = true;
-            // 
-            // filterLevelList
-            // 
-            filterLevelList.CheckBoxes = true;
-            filterLevelList.Dock = global::System.Windows.Forms.DockStyle.Fill;
-            filterLevelList.FullRowSelect = true;
-            filterLevelList.HideSelection = false;
-            listViewItem1.StateImageIndex = 0;
-            listViewItem2.Checked = true;
-            listViewItem2.StateImageIndex = 1;
-            listViewItem3.StateImageIndex = 0;
-            listViewItem4.StateImageIndex = 0;
-            listViewItem5.StateImageIndex = 0;
-            listViewItem6.Checked = true;
-            listViewItem6.StateImageIndex = 1;
-            listViewItem7.StateImageIndex = 0;
-            listViewItem8.StateImageIndex = 0;
-            listViewItem9.StateImageIndex = 0;
-            listViewItem10.StateImageIndex = 0;
-            listViewItem11.StateImageIndex = 0;
-            listViewItem12.StateImageIndex = 0;
-            listViewItem13.StateImageIndex = 0;
-            listViewItem14.StateImageIndex = 0;
-            listViewItem15.StateImageIndex = 0;
-            listViewItem16.StateImageIndex = 0;
-            listViewItem17.StateImageIndex = 0;
-            listViewItem18.StateImageIndex = 0;
-            listViewItem19.StateImageIndex = 0;
-            listViewItem20.StateImageIndex = 0;
-            listViewItem21.StateImageIndex = 0;
-            filterLevelList.Items.AddRange(new global::System.Windows.Forms.ListViewItem[] { listViewItem1, listViewItem2, listViewItem3, listViewItem4, listViewItem5, listViewItem6, listViewItem7, listViewItem8, listViewItem9, listViewItem10, listViewItem11, listViewItem12, listViewItem13, listViewItem14, listViewItem15, listViewItem16, listViewItem17, listViewItem18, listViewItem19, listViewItem20, listViewItem21 });
-            filterLevelList.Location = new global::System.Drawing.Point(0, 0);
-            filterLevelList.Name = "filterLevelList";
-            filterLevelList.Size = new global::System.Drawing.Size(174, 235);
-            filterLevelList.TabIndex = 3;
-            filterLevelList.UseCompatibleStateImageBehavior = false;
-            filterLevelList.View = global::System.Windows.Forms.View.List;
-            // 
-            // ElementFilterControl
-            // 
-            base.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
-            base.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
-            AutoSizeMode = global::System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            Controls.Add(filterLevelList);
-            Controls.Add(bottomnPanel);
-            Name = "ElementFilterControl";
-            Size = new global::System.Drawing.Size(174, 299);
-            bottomnPanel.ResumeLayout(false);
-            bottomnPanel.PerformLayout();
-            tableLayoutPanel4.ResumeLayout(false);
-            tableLayoutPanel4.PerformLayout();
-            ResumeLayout(false);
-        }
-
-        internal virtual global::System.Windows.Forms.Panel bottomnPanel
-        {
-            get
-            {
-                return _bottomnPanel;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                _bottomnPanel = value;
-            }
-        }
-
-        private global::System.Windows.Forms.Panel _bottomnPanel;
-        internal virtual global::System.Windows.Forms.ListView filterLevelList
-        {
-            get
-            {
-                return _filterLevelList;
-            }
-
-            // The setter detaches handlers from the old list before attaching them to the new one,
-            // so reassigning the control never leaves a second subscription firing.
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                // Delegates built from the same instance method compare equal, so the removals
-                // further down detach the handlers added by an earlier assignment.
-                var SelectedIndexChangedEventHandler = new global::System.EventHandler(filterLevelList_SelectedIndexChanged);
-                var ItemCheckedEventHandler = new global::System.Windows.Forms.ItemCheckedEventHandler(filterLevelList_ItemChecked);
-                var ItemCheckEventHandler = new global::System.Windows.Forms.ItemCheckEventHandler(filterLevelList_ItemCheck);
-                // Null on the first assignment from InitializeComponent, when there is nothing to
-                // detach yet.
-                if (_filterLevelList != null)
-                {
-                    _filterLevelList.SelectedIndexChanged -= SelectedIndexChangedEventHandler;
-                    _filterLevelList.ItemChecked -= ItemCheckedEventHandler;
-                    _filterLevelList.ItemCheck -= ItemCheckEventHandler;
-                }
-
-                // Handlers are attached only once a non-null list is stored; assigning null leaves
-                // the control with no list events wired.
-                _filterLevelList = value;
-                if (_filterLevelList != null)
-                {
-                    _filterLevelList.SelectedIndexChanged += SelectedIndexChangedEventHandler;
-                    _filterLevelList.ItemChecked += ItemCheckedEventHandler;
-                    _filterLevelList.ItemCheck += ItemCheckEventHandler;
-                }
-            }
-        }
-
-        private global::System.Windows.Forms.ListView _filterLevelList;
-        internal virtual global::System.Windows.Forms.Button btCancel
-        {
-            get
-            {
-                return _btCancel;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                // The hidden btCancel raises the same CancelClicked event as buttonCancel, through
-                // cancelButton_Click.
-                var ClickEventHandler = new global::System.EventHandler(cancelButton_Click);
-                if (_btCancel != null)
-                {
-                    _btCancel.Click -= ClickEventHandler;
-                }
-
-                _btCancel = value;
-                if (_btCancel != null)
-                {
-                    _btCancel.Click += ClickEventHandler;
-                }
-            }
-        }
-
-        private global::System.Windows.Forms.Button _btCancel;
-        internal virtual global::System.Windows.Forms.Button saveFilterButton
-        {
-            get
-            {
-                return _saveFilterButton;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                // The hidden saveFilterButton is wired to saveFilterButton_Click, which raises
-                // OkClicked like buttonOK does.
-                var ClickEventHandler = new global::System.EventHandler(saveFilterButton_Click);
-                if (_saveFilterButton != null)
-                {
-                    _saveFilterButton.Click -= ClickEventHandler;
-                }
-
-                _saveFilterButton = value;
-                if (_saveFilterButton != null)
-                {
-                    _saveFilterButton.Click += ClickEventHandler;
-                }
-            }
-        }
-
-        private global::System.Windows.Forms.Button _saveFilterButton;
-        internal virtual global::System.Windows.Forms.Button btMoveDown
-        {
-            get
-            {
-                return _btMoveDown;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                // Move buttons start disabled in InitializeComponent and are enabled only by the
-                // selection handler.
-                var ClickEventHandler = new global::System.EventHandler(moveDownButton_Click);
-                if (_btMoveDown != null)
-                {
-                    _btMoveDown.Click -= ClickEventHandler;
-                }
-
-                _btMoveDown = value;
-                if (_btMoveDown != null)
-                {
-                    _btMoveDown.Click += ClickEventHandler;
-                }
-            }
-        }
-
-        private global::System.Windows.Forms.Button _btMoveDown;
-        internal virtual global::System.Windows.Forms.Button btMoveUp
-        {
-            get
-            {
-                return _btMoveUp;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                var ClickEventHandler = new global::System.EventHandler(moveUpButton_Click);
-                if (_btMoveUp != null)
-                {
-                    _btMoveUp.Click -= ClickEventHandler;
-                }
-
-                _btMoveUp = value;
-                if (_btMoveUp != null)
-                {
-                    _btMoveUp.Click += ClickEventHandler;
-                }
-            }
-        }
-
-        private global::System.Windows.Forms.Button _btMoveUp;
-        private global::System.Windows.Forms.TableLayoutPanel tableLayoutPanel4
-        {
-            get
-            {
-                return _tableLayoutPanel4;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                _tableLayoutPanel4 = value;
-            }
-        }
-
-        private global::System.Windows.Forms.TableLayoutPanel _tableLayoutPanel4;
         /// <summary>
-        /// Public, unlike the other buttons, so a host dialog can reach the OK and Cancel buttons
-        /// directly.
+        /// Raised by both OK buttons, the visible buttonOK and the hidden saveFilterButton.
         /// </summary>
-        public virtual global::System.Windows.Forms.Button buttonCancel
+        public event EventHandler OkClicked;
+        public event EventHandler CancelClicked;
+        /// <summary>
+        /// Raised after every check change, including those made in code by SetDefaultValues,
+        /// FixCategories and SetSelectedLevels.
+        /// </summary>
+        public event EventHandler SelectionChanged;
+        public ElementFilterControl()
+        {
+            InitializeComponent();
+            foreach (ListViewItem item in filterLevelList.Items)
+            {
+                // Name keeps the untranslated key, which the Items[...] lookups and SelectedFilter
+                // rely on; only Text gets translated.
+                item.Name = item.Text;
+                var _with1 = item.Text;
+                var _with2 = item;
+                _with2.Text = PelreLiaSerialization.zaltezaChoosedCategories.Translate(ref _with1);
+            }
+
+            // Runs after the loop, which gives the items the names SetDefaultValues finds them by.
+            SetDefaultValues();
+        }
+
+        // Please note that the Size property of the UserControl may automatically be increased if
+        // more controls are added. Use the MinimumSize property to set the minimum size that
+        // is allowed. Also use the AutoSizeMode property to AutoSizeMode.GrowAndShrink; otherwise the
+        // MinimumSize property will be ignored.
+        private Size MinimumSize
         {
             get
             {
-                return _buttonCancel;
+                return Size;
             }
 
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                // Same detach-then-attach pattern as the list setter, so replacing the button
-                // moves the Click handler rather than duplicating it.
-                var ClickEventHandler = new global::System.EventHandler(buttonCancel_Click);
-                if (_buttonCancel != null)
+                // Only grows the control: the size is replaced only when the new value is at least
+                // as tall and no narrower.
+                if (this.Size.Height <= value.Height && !(this.Size.Width > value.Width))
+                    Size = value;
+            }
+        }
+
+        public string OkButtonText
+        {
+            get
+            {
+                // These properties act on the hidden saveFilterButton and btCancel, not on the
+                // visible buttonOK and buttonCancel.
+                return saveFilterButton.Text;
+            }
+
+            set
+            {
+                saveFilterButton.Text = value;
+            }
+        }
+
+        public string CancelButtonText
+        {
+            get
+            {
+                return btCancel.Text;
+            }
+
+            set
+            {
+                btCancel.Text = value;
+            }
+        }
+
+        public bool CancelButtonVisible
+        {
+            get
+            {
+                return btCancel.Visible;
+            }
+
+            set
+            {
+                btCancel.Visible = value;
+            }
+        }
+
+        /// <summary>
+        /// SetDefaultValues checks the item of each name here as filterLevelSelected says.
+        /// </summary>
+        private static readonly string[] filterLevelNames = new[] { "Document", "Functionality", "HostFamily", "HostType", "Category", "Level", "Family", "Type", "RoomName", "RoomNumber", "Department", "ZoneName", "SpaceName", "SpaceNumber", "Phase", "Id" };
+        private static readonly bool[] filterLevelSelected = new[] { false, false, false, false, true, true, false, false, false, false, false, false, false, false, false, false };
+        private List<int> _fixedIndices;
+        /// <summary>
+        /// Moves each fixed category to the end of the list, keeping the order of fixedCategories,
+        /// checks it, greys it out and records its index.
+        /// </summary>
+        public void FixCategories(IList<string> fixedCategories)
+        {
+            if (fixedCategories is object)
+            {
+                // A null argument leaves any earlier fixed set in place.
+                _fixedIndices = new List<int>();
+                foreach (string categoryName in fixedCategories)
                 {
-                    _buttonCancel.Click -= ClickEventHandler;
+                    var item = filterLevelList.Items[categoryName];
+                    if (item is object)
+                    {
+                        item.ForeColor = SystemColors.InactiveCaptionText;
+                        item.Checked = true;
+                        // With three fixed names, the first goes to Count-3, the second to Count-2
+                        // and the last to Count-1.
+                        int reverseIndex = fixedCategories.Count - 1 - fixedCategories.IndexOf(item.Name);
+                        int newIndex = filterLevelList.Items.Count - 1;
+                        filterLevelList.Items.Remove(item);
+                        // After Remove, a target equal to Count is one past the end, so Add is
+                        // used in place of Insert.
+                        if (newIndex == filterLevelList.Items.Count)
+                        {
+                            filterLevelList.Items.Add(item);
+                        }
+                        else
+                        {
+                            filterLevelList.Items.Insert(newIndex, item);
+                        }
+                    }
                 }
 
-                _buttonCancel = value;
-                if (_buttonCancel != null)
+                foreach (string categoryName in fixedCategories)
                 {
-                    _buttonCancel.Click += ClickEventHandler;
+                    var item = filterLevelList.Items[categoryName];
+                    if (item is object && !_fixedIndices.Contains(item.Index))
+                        _fixedIndices.Add(item.Index);
                 }
             }
         }
 
-        private global::System.Windows.Forms.Button _buttonCancel;
-        public virtual global::System.Windows.Forms.Button buttonOK
+        public void SetSelectedLevels(IEnumerable<string> filter)
         {
-            get
+            // Unchecks everything, then moves each name in filter to the top in the same order,
+            // checked. The loop runs backwards because every item is inserted at index 0.
+            if (filter != null)
             {
-                return _buttonOK;
-            }
-
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-                var ClickEventHandler = new global::System.EventHandler(buttonOK_Click);
-                if (_buttonOK != null)
+                foreach (ListViewItem item in filterLevelList.Items)
+                    item.Checked = false;
+                int i;
+                var loopTo = filter.Count() - 1;
+                for (i = loopTo; i >= 0; i -= 1)
                 {
-                    _buttonOK.Click -= ClickEventHandler;
-                }
-
-                _buttonOK = value;
-                if (_buttonOK != null)
-                {
-                    _buttonOK.Click += ClickEventHandler;
+                    // The item with that key is removed before the re-insert so the list never
+                    // holds it twice.
+                    filterLevelList.Items.Remove(filterLevelList.Items[filter.ElementAtOrDefault(i)]);
+                    var translatedCategory0 = filter.ElementAtOrDefault(i);
+                    var translatedCategory = PelreLiaSerialization.zaltezaChoosedCategories.Translate(ref translatedCategory0);
+                    // The new item takes the key as its Name and the translated text as its label.
+                    filterLevelList.Items.Insert(0, filter.ElementAtOrDefault(i), translatedCategory, string.Empty).Checked = true;
                 }
             }
         }
 
-        private global::System.Windows.Forms.Button _buttonOK;
+        public void SetSelectedLevels(List<string> fieldList, List<string> filter)
+        {
+            if (filter != null)
+            {
+                foreach (ListViewItem item in filterLevelList.Items)
+                    item.Checked = false;
+                int i;
+                var loopTo = filter.Count - 1;
+                for (i = loopTo; i >= 0; i += -1)
+                {
+                    filterLevelList.Items.Remove(filterLevelList.Items[filter[i]]);
+                    // This overload does not translate, so the label is the raw key; fieldList is
+                    // not read.
+                    filterLevelList.Items.Insert(0, filter[i], filter[i], string.Empty).Checked = true;
+                }
+            }
+        }
+
+        public void HideLevels(IEnumerable<string> hiddenCategories)
+        {
+            if (hiddenCategories != null)
+            {
+                foreach (string categoryName in hiddenCategories)
+                    filterLevelList.Items.Remove(filterLevelList.Items[categoryName]);
+            }
+        }
+
+        /// <summary>
+        /// Returns item Names (untranslated keys) in current list order, which keeps the user's
+        /// ordering.
+        /// </summary>
+        public List<string> SelectedFilter
+        {
+            get
+            {
+                var result = new List<string>();
+                foreach (int index in filterLevelList.CheckedIndices)
+                    result.Add(filterLevelList.Items[index].Name);
+                return result;
+            }
+        }
+
+        private void SetDefaultValues()
+        {
+            int i;
+            var loopTo = filterLevelSelected.Count() - 1;
+            for (i = 0; i <= loopTo; i += 1)
+                filterLevelList.Items[filterLevelNames[i]].Checked = filterLevelSelected[i];
+        }
+
+        private void moveUpButton_Click(object sender, EventArgs e)
+        {
+            // Moving an item while enumerating SelectedItems changes the collection; each moved
+            // item is reselected after its insert.
+            foreach (ListViewItem item in filterLevelList.SelectedItems)
+            {
+                if (item.Index > 0)
+                {
+                    int index = item.Index;
+                    var temp = item;
+                    filterLevelList.Items.RemoveAt(index);
+                    filterLevelList.Items.Insert(index - 1, temp).Selected = true;
+                }
+            }
+        }
+
+        private void moveDownButton_Click(object sender, EventArgs e)
+        {
+            int i;
+            var loopTo = filterLevelList.SelectedItems.Count - 1;
+            // Walks the selection backwards so the lower items move first and do not collide with
+            // the ones above.
+            for (i = loopTo; i >= 0; i -= 1)
+            {
+                var item = filterLevelList.SelectedItems[i];
+                if (item.Index < filterLevelList.Items.Count - 1 && !(_fixedIndices is object && _fixedIndices.Contains(item.Index + 1)))
+                {
+                    int index = item.Index;
+                    var temp = item;
+                    filterLevelList.Items.RemoveAt(index);
+                    filterLevelList.Items.Insert(index + 1, temp).Selected = true;
+                }
+            }
+        }
+
+        private void cancelButton_Click(object sender, EventArgs e)
+        {
+            if (CancelClicked != null)
+                CancelClicked(this, new EventArgs());
+        }
+
+        private void saveFilterButton_Click(object sender, EventArgs e)
+        {
+            if (OkClicked != null)
+                OkClicked(this, new EventArgs());
+        }
+
+        private void filterLevelList_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (_fixedIndices is object)
+            {
+                // Stops fixed rows from staying selected, so the move buttons cannot shift them.
+                foreach (int fixedIndex in _fixedIndices)
+                {
+                    if (filterLevelList.SelectedIndices.Contains(fixedIndex))
+                        filterLevelList.SelectedIndices.Remove(fixedIndex);
+                }
+            }
+
+            btMoveDown.Enabled = filterLevelList.SelectedIndices.Count > 0;
+            btMoveUp.Enabled = filterLevelList.SelectedIndices.Count > 0;
+        }
+
+        private void filterLevelList_ItemChecked(object sender, ItemCheckedEventArgs e)
+        {
+            // Disables the hidden OK button when nothing is checked.
+            saveFilterButton.Enabled = SelectedFilter.Count > 0;
+            if (SelectionChanged != null)
+                SelectionChanged(this, new EventArgs());
+        }
+
+        private void filterLevelList_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            if (_fixedIndices is object)
+            {
+                // Overrides any uncheck on a fixed index, so fixed levels always stay checked.
+                if (_fixedIndices.Contains(e.Index))
+                    e.NewValue = CheckState.Checked;
+            }
+        }
+
+        private void buttonOK_Click(object sender, EventArgs e)
+        {
+            if (OkClicked != null)
+                OkClicked(this, new EventArgs());
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            if (CancelClicked != null)
+                CancelClicked(this, new EventArgs());
+        }
     }
 }
