@@ -64,7 +64,7 @@ namespace BrinoNo.Revit.Excel2R.Providers.Conversions
             double offsetByArial = CalculateDifferenceInHeightByArial(item);
             // Points to feet: 0.75 converts pixels to points, /72 to inches, *25.4 to millimetres,
             // /304.8 to feet. For example 16 px with no offset gives 12 pt, about 0.01389 ft.
-            double originalSize = (item.FontSize - offsetByArial) * 0.75 / 72 * 25.4 / 304.8;
+            double originalSize = (item.FontSize - offsetByArial) * 0.75 / CoefficientsConstants.koefDPI * 25.4 / 304.8;
             using (var t = new SubTransaction(_docH.Doc))
             {
                 t.Start();

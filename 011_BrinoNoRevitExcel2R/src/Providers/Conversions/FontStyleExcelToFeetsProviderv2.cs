@@ -61,7 +61,7 @@ namespace BrinoNo.Revit.Excel2R.Providers.Conversions
         {
             // Nominal size: points × 0.75, then inches to feet. For 10 pt: 10 × 0.75 / 72 × 25.4 /
             // 304.8 ≈ 0.0104 ft.
-            double revitSize = item.FontSize * 0.75 / 72 * 25.4 / 304.8; 
+            double revitSize = item.FontSize * 0.75 / ExcelSizeConverter.CoefficientsConstants.koefDPI * 25.4 / 304.8; 
            
 
             // The trial types and notes are all rolled back; only the numbers are kept.

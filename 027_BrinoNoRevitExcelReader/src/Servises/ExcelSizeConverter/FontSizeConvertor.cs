@@ -59,7 +59,7 @@ namespace BrinoNo.Revit.ExcelReader.Servises.ExcelSizeConverter
         public static double FeetsToPt(double ft)
         {
             // 12 inches per foot, 72 per inch, divided by 0.75; 1/96 ft gives 12.0.
-            return Math.Round((ft * 12) * 72 / 0.75, 1);
+            return Math.Round((ft * 12) * CoefficientsConstants.koefDPI / 0.75, 1);
         }
 
         private static double PointsToFeetsWithCoeficients(double fsize, string fontName, bool isBold)
