@@ -48,7 +48,7 @@ namespace BrinoNo.Revit.Excel2R.Models.SheetAnalyzer {
       get {
         // An empty or whitespace override falls back to the text read from the sheet.
         if(string.IsNullOrWhiteSpace(_text)) {
-          return ((EReaderRangeB)Cell).Text;
+          return Cell.Text;
         }
 
         return _text;

@@ -76,7 +76,7 @@ namespace BrinoNo.Revit.Excel2R.Models.TableBuilders.FillRegionsBuilder {
 
             // Only the first cell of a merge range draws, so a merged block gets one region and
             // not one per cell.
-            if((eCell.Cell as EReaderRangeB).Merge && !eCell.Cell.IsFirstInMergeRange()) {
+            if(eCell.Cell.Merge && !eCell.Cell.IsFirstInMergeRange()) {
               continue;
             }
 
