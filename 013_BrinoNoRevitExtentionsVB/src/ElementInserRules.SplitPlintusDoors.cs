@@ -161,9 +161,9 @@ namespace BrinoNo.Revit.Extentions.VB
                         continue;
                     }
                     List<XYZ> sortedPoints = pointsOnLine
-                        .Select((XYZ p1) => new j<XYZ, double>(p1, GeometryUtils.Lenght(startPoint, p1)))
-                        .OrderBy((j<XYZ, double> c) => c.d)
-                        .Select((j<XYZ, double> c) => c.item)
+                        .Select((XYZ p1) => new ItemAndSortKey<XYZ, double>(p1, GeometryUtils.Lenght(startPoint, p1)))
+                        .OrderBy((ItemAndSortKey<XYZ, double> c) => c.sortKey)
+                        .Select((ItemAndSortKey<XYZ, double> c) => c.item)
                         .ToList();
 
 

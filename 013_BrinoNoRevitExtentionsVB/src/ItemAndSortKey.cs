@@ -3,15 +3,15 @@ namespace BrinoNo.Revit.Extentions.VB
     /// <summary>
     /// An item with a value it is sorted by.
     /// </summary>
-    public class j<T, K>
+    public class ItemAndSortKey<T, K>
     {
         public T item;
-        public K d;
+        public K sortKey;
 
-        public j(T item, K d)
+        public ItemAndSortKey(T item, K sortKey)
         {
             this.item = item;
-            this.d = d;
+            this.sortKey = sortKey;
         }
     }
 }
