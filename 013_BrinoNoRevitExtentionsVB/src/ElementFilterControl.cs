@@ -122,9 +122,8 @@ namespace BrinoNo.Revit.Extentions.VB
                     {
                         item.ForeColor = SystemColors.InactiveCaptionText;
                         item.Checked = true;
-                        // With three fixed names, the first goes to Count-3, the second to Count-2
-                        // and the last to Count-1.
-                        int reverseIndex = fixedCategories.Count - 1 - fixedCategories.IndexOf(item.Name);
+                        // Each fixed name moves to the end in turn, so with three fixed names the first
+                        // ends at Count-3, the second at Count-2 and the last at Count-1.
                         int newIndex = filterLevelList.Items.Count - 1;
                         filterLevelList.Items.Remove(item);
                         // After Remove, a target equal to Count is one past the end, so Add is

@@ -809,15 +809,12 @@ namespace BrinoNo.Revit.SmartSheets.Forms
             if (groups != null && groups.Count() > 0)
             {
                 var views = new List<ViewInfo>();
-                int groupIndex = 0;
                 foreach (var group in groups)
                 {
-                    // Only ViewType groups that match some template are kept. groupIndex counts
-                    // them.
+                    // Only ViewType groups that match some template are kept.
                     if (group != null && group.Count() > 0 && _templatesViews.Any(x => x.ViewType == group.Key))
                     {
                         views.AddRange(group.ToList());
-                        groupIndex++;
                     }
                 }
                 if (views != null && views.Count > 0)
