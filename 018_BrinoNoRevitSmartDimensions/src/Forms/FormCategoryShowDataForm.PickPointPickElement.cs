@@ -912,7 +912,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                         CheckAndAddDimensionedElementsToList(points, floorFaces, listOfDimensionedRefAPI, wall, lineReal, 2);
                                     }
 
-                                    if (dimensionElement.PointAndReference != null && dimensionElement.PointAndReference.Count != 0)
+                                    if (!dimensionElement.PointAndReference.IsNullOrEmptyIList())
                                     {
                                         listOfDimensionedRefAPI.Add(dimensionElement);
                                     }
@@ -975,7 +975,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                         }
                                     }
 
-                                    if (dimensionElement.PointAndReference != null && dimensionElement.PointAndReference.Count != 0)
+                                    if (!dimensionElement.PointAndReference.IsNullOrEmptyIList())
                                     {
                                         listOfDimensionedRefAPI.Add(dimensionElement);
                                     }
@@ -1012,7 +1012,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                                         listOfDimensionedRefAPI.Add(dimensionElement);
                                     }
                                 }
-                                else if(canBeUsedForCenterLine && dimensionElement.PointAndReference != null && dimensionElement.PointAndReference.Count != 0)
+                                else if(canBeUsedForCenterLine && !dimensionElement.PointAndReference.IsNullOrEmptyIList())
                                 {
                                     listOfDimensionedRefAPI.Add(dimensionElement);
                                 }
