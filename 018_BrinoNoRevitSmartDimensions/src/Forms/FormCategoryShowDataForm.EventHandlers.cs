@@ -854,7 +854,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                         DataSet dsTemp = dssi.Ds;
                         DataTable dtTemp = dtCurrent.Copy();
                         dsTemp.Tables.Add(dtTemp);
-                        int index = dsTemp.Tables.IndexOf(dtTemp);
                         // Appends to oneDimensionLine, matching the table just added at the end of
                         // the collection. Any exception in this block is swallowed, and the dialog
                         // still closes with OK.

@@ -570,7 +570,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                 if (!info.Ds.Tables.Contains(dt.TableName)) {
                     DataTable added = dt.Copy();
                     info.Ds.Tables.Add(added);
-                    int lastindex = info.Ds.Tables.IndexOf(added);
                     info.oneDimensionLine.Add(checkBoxOneDimensionLine.Checked);
                     info.filteringCategories.Add(GetCategoriesFilter());
                     info.Kilnoti = checkBoxKilnoti.Checked;

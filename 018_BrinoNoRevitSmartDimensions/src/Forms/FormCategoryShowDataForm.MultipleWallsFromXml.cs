@@ -50,10 +50,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             // unsaved table, only when they hold at least one table.
             if (unsavedSettings != null && unsavedSettings.Ds.Tables.Count != 0)
             {
-                if (unsavedSettings.Ds.Tables.Count != 0)
-                {
-                    dssi = unsavedSettings;
-                }
+                dssi = unsavedSettings;
 
                 dlsList = GetDimensionLineSettingsListFromUnsavedTable(unsavedSettings);
 

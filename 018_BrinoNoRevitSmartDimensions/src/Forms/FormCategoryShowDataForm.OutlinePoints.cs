@@ -495,7 +495,6 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
             if (oneOfMultipleWall.Location is LocationCurve)
             {
                 LocationCurve lc = oneOfMultipleWall.Location as LocationCurve;
-                Line line = lc.Curve as Line;
                 loc = lc.Curve.GetEndPoint(0);
             }
             else if (oneOfMultipleWall.Location is LocationPoint)
