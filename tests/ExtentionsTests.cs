@@ -323,32 +323,7 @@ namespace BrinoNo.Tests
             Assert.Null(RoomWalls.GetBoundaryLineFull(room, west));
             Assert.Null(RoomWalls.GetBoundaryCurveAtPointNearest(unplaced, XYZ.Zero));
 
-            var segments = new DataTable();
-            segments.Columns.Add("zaltezaId", typeof(int));
-            foreach (string column in new[] { "WallId", "RoomId", "MaterialId" }) segments.Columns.Add(column, typeof(int));
-            foreach (string column in new[] { "WallElement", "RoomElement" }) segments.Columns.Add(column, typeof(object));
-            foreach (string column in new[] { "WallHeight", "LineStartX", "LineStartY", "LineStartZ", "LineEndX", "LineEndY", "LineEndZ" }) segments.Columns.Add(column, typeof(double));
-            segments.Columns.Add("Material", typeof(string));
-            var display = new DataTable();
-            display.Columns.Add("zaltezaId", typeof(int));
-            display.Columns.Add("WallId", typeof(int));
-            int id = 0;
-            foreach (BoundarySegment segment in RoomWalls.GetBoundarySegments(room))
-            {
-                DataRow row = segments.NewRow();
-                row["zaltezaId"] = id;
-                Curve curve = segment.GetCurve();
-                row["LineStartX"] = curve.GetEndPoint(0).X; row["LineStartY"] = curve.GetEndPoint(0).Y; row["LineStartZ"] = curve.GetEndPoint(0).Z;
-                row["LineEndX"] = curve.GetEndPoint(1).X; row["LineEndY"] = curve.GetEndPoint(1).Y; row["LineEndZ"] = curve.GetEndPoint(1).Z;
-                if (doc.GetElement(segment.ElementId) is Wall wall)
-                {
-                    row["WallId"] = wall.Id.IntegerValue; row["WallElement"] = wall; row["WallHeight"] = 10.0;
-                    row["RoomId"] = room.Id.IntegerValue; row["RoomElement"] = room;
-                }
-                segments.Rows.Add(row);
-                display.Rows.Add(id, row["WallId"]);
-                id++;
-            }
+            var (segments, display) = RoomWallTables(doc, room);
 
             RoomWalls.SetWallData(null, segments, display);
 
@@ -391,6 +366,21 @@ namespace BrinoNo.Tests
                 });
                 t.Commit();
             }
+            var (segments, display) = RoomWallTables(doc, room);
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { RoomWalls.SetWallData(null, segments, display); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+
+            var result = segments.Rows.Cast<DataRow>().ToDictionary(r => (int)r["zaltezaId"], r => (int)r["WallId"]);
+            Assert.Equal(new[] { 0, 1, 2, 4 }, result.Keys.OrderBy(k => k).ToArray());
+            Assert.Equal(south.Id.IntegerValue, result[4]);
+            Assert.Equal(4, display.Rows.Count);
+        }
+
+        private static (DataTable segments, DataTable display) RoomWallTables(Document doc, Room room)
+        {
             var segments = new DataTable();
             segments.Columns.Add("zaltezaId", typeof(int));
             foreach (string column in new[] { "WallId", "RoomId", "MaterialId" }) segments.Columns.Add(column, typeof(int));
@@ -403,23 +393,21 @@ namespace BrinoNo.Tests
             int id = 0;
             foreach (BoundarySegment segment in RoomWalls.GetBoundarySegments(room))
             {
+                DataRow row = segments.NewRow();
+                row["zaltezaId"] = id;
                 Curve curve = segment.GetCurve();
-                Wall wall = doc.GetElement(segment.ElementId) as Wall;
-                segments.Rows.Add(id, wall?.Id.IntegerValue, wall == null ? (object)null : room.Id.IntegerValue, null, wall, wall == null ? null : room, wall == null ? (object)null : 10.0,
-                    curve.GetEndPoint(0).X, curve.GetEndPoint(0).Y, curve.GetEndPoint(0).Z, curve.GetEndPoint(1).X, curve.GetEndPoint(1).Y, curve.GetEndPoint(1).Z);
-                display.Rows.Add(id, wall?.Id.IntegerValue);
+                row["LineStartX"] = curve.GetEndPoint(0).X; row["LineStartY"] = curve.GetEndPoint(0).Y; row["LineStartZ"] = curve.GetEndPoint(0).Z;
+                row["LineEndX"] = curve.GetEndPoint(1).X; row["LineEndY"] = curve.GetEndPoint(1).Y; row["LineEndZ"] = curve.GetEndPoint(1).Z;
+                if (doc.GetElement(segment.ElementId) is Wall wall)
+                {
+                    row["WallId"] = wall.Id.IntegerValue; row["WallElement"] = wall; row["WallHeight"] = 10.0;
+                    row["RoomId"] = room.Id.IntegerValue; row["RoomElement"] = room;
+                }
+                segments.Rows.Add(row);
+                display.Rows.Add(id, row["WallId"]);
                 id++;
             }
-
-            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try { RoomWalls.SetWallData(null, segments, display); }
-            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
-
-            var result = segments.Rows.Cast<DataRow>().ToDictionary(r => (int)r["zaltezaId"], r => (int)r["WallId"]);
-            Assert.Equal(new[] { 0, 1, 2, 4 }, result.Keys.OrderBy(k => k).ToArray());
-            Assert.Equal(south.Id.IntegerValue, result[4]);
-            Assert.Equal(4, display.Rows.Count);
+            return (segments, display);
         }
     }
 }
