@@ -535,8 +535,15 @@ namespace BrinoNo.Revit.SmartViews.Mark
 
         private static void InitNewItemBeforeAdd(SmartViewsWorkShopmanager curManager, SmartViewConfigItem newItem)
         {
-            // At least one item must already exist, since First() throws on an empty list. The
-            // caller's catch then drops the new item without adding it.
+            // With no item to copy from, the new item takes its templates from the document, as
+            // the setup window gives them to every item.
+            if (curManager.SmartViewsConfig.AssemblyViewConfigItems.Count == 0)
+            {
+                var single = new SmartViewConfig();
+                single.AssemblyViewConfigItems.Add(newItem);
+                SmartViewsSetupView.AssignDimensioningAndViewTemplateValues(single);
+                return;
+            }
             newItem.SetDoc(curManager.SmartViewsConfig.AssemblyViewConfigItems.First()._doc);
             newItem.ViewTemplate.SetAllViewTemplates(curManager.SmartViewsConfig.AssemblyViewConfigItems.First()._doc,
                 curManager.SmartViewsConfig.AssemblyViewConfigItems.First().ViewTemplate.AllViewTemplates, newItem.AssemblieViewType);
