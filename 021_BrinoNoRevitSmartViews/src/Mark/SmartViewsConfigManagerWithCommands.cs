@@ -191,7 +191,7 @@ namespace BrinoNo.Revit.SmartViews.Mark
                 {
                 }
 
-                AddNewItem(curManager, newItem);
+                AddNewItem(curManager, newItem, insertPos);
                 OnNewItemAdded(curManager, newItem);
             }
             catch (Exception e)
