@@ -297,6 +297,35 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void TwoCentreLinesGiveTheFirstOneSortedWithItsOwnPoint()
+        {
+            var model = new Model();
+            Grid first;
+            using (var t = new Transaction(model.Doc, "grid"))
+            {
+                t.Start();
+                first = Grid.Create(model.Doc, Line.CreateBound(new XYZ(1, -5, 0), new XYZ(1, 15, 0)));
+                t.Commit();
+            }
+            var options = new Options { ComputeReferences = true };
+            var lines = new List<Tuple<Transform, Line>>
+            {
+                Tuple.Create(Transform.Identity, (Line)first.get_Geometry(options).Single()),
+                Tuple.Create(Transform.Identity, (Line)model.Grid.get_Geometry(options).Single())
+            };
+            Reference reference = null;
+            XYZ point = null;
+            FormCategoryShowDataForm._startPoint = new XYZ(0, 0, 0);
+            FormCategoryShowDataForm._endPoint = new XYZ(10, 0, 0);
+
+            AnswerDialogs(() => model.Run("OpenSmartDimensionsSettings"),
+                f => ((FormCategoryShowDataForm)f).FindCenterLineFromPossibleCenterLines(lines, Line.CreateBound(new XYZ(0, 0, 0), new XYZ(10, 0, 0)), ref reference, ref point));
+
+            Assert.Equal(first.Id, reference.ElementId);
+            Assert.True(point.IsAlmostEqualTo(new XYZ(1, 0, 0)), point.ToString());
+        }
+
+        [Fact]
         public void WallsConfigurationDialogDimensionsWithThePresetChosenInIt()
         {
             var model = new Model();

@@ -38,8 +38,8 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     possibleCenterLines = perp;
                 }
 
-                // The index 0 line is transformed before sorting. After the reorders below it may
-                // no longer be the first entry, but line1 is still read from the unsorted list.
+                // The index 0 line is transformed before sorting. With more than one candidate it
+                // and line1 only choose the sort order below, and the point is read after sorting.
                 Line line0 = possibleCenterLines[0].Item2.CreateTransformed(possibleCenterLines[0].Item1) as Line;
                 if (possibleCenterLines.Count == 1)
                 {
@@ -94,7 +94,7 @@ namespace BrinoNo.Revit.SmartDimensions.Forms
                     else
                     {
                         reference = possibleCenterLines[0].Item2.Reference;
-                        IntersectionResult result = myLine.Project(line1.GetEndPoint(0));
+                        IntersectionResult result = myLine.Project(((Line)possibleCenterLines[0].Item2.CreateTransformed(possibleCenterLines[0].Item1)).GetEndPoint(0));
                         if (result != null)
                             intersectPoint = result.XYZPoint;
 
