@@ -133,6 +133,22 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void ImportReadsRowsPastTheThousandth()
+        {
+            string path = Path.Combine(_folder, "long.xlsx");
+            var source = new DataTable("Marks");
+            source.Columns.Add("Mark");
+            for (int i = 1; i <= 1001; i++) source.Rows.Add("W" + i);
+
+            Export.ExportToExcel(source, path);
+            var target = source.Clone();
+            Import.ImportFromExcel(path, ref target);
+
+            Assert.Equal(1001, target.Rows.Count);
+            Assert.Equal("W1001", target.Rows[1000]["Mark"]);
+        }
+
+        [Fact]
         public void ColourExportBordersTheColumnsAfterAHelperColumn()
         {
             string path = Path.Combine(_folder, "colours.xlsx");

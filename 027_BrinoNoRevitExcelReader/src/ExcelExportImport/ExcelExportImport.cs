@@ -306,9 +306,9 @@ namespace BrinoNo.Revit.ExcelReader.ExcelExportImport
         private static void FillData(ExcelWorksheet sheet, Dictionary<int, string> columnNames,
                                      int rowColumnHeadersID, int columnID, ref DataTable dt)
         {
-            // Reads at most 1000 data rows under the header and stops at the first row with all
-            // cells empty.
-            for (int j = 1; j <= 1000; j++)
+            // Reads the data rows under the header and stops at the first row with all cells
+            // empty.
+            for (int j = 1; ; j++)
             {
                 bool isEmptyRecord = true;
                 DataRow newRow = dt.NewRow();
