@@ -140,7 +140,7 @@ namespace BrinoNo.Tests
 
             BoundingBoxXYZ box = model.View.GetSectionBox();
             Assert.Equal(-12, box.Min.Z, 6);
-            Assert.Equal(98, box.Max.Z, 6);
+            Assert.Equal(128, box.Max.Z, 6);
             using (var t = new Transaction(model.Doc, "reset"))
             {
                 t.Start();

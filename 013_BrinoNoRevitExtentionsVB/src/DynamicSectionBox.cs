@@ -100,9 +100,9 @@ namespace BrinoNo.Revit.Extentions.VB
                     }
                     else
                     {
-                        // Without any higher level, the upper bound is a fixed elevation of 100
-                        // feet.
-                        latest = 100.0d;
+                        // Without any higher level, the upper bound is 100 feet above the top
+                        // chosen level.
+                        latest = top + 100.0d;
                     }
                     // Both bounds drop 2 feet. For example, levels at 10 and 20 with the next one
                     // at 30 give Z from 8 to 28.
