@@ -51,7 +51,7 @@ namespace BrinoNo.Revit.SmartTags
 
         public void AddSmartTagsFromViewConfig(List<View> allViewsOfHost, IViewConfig viewConfig, Transaction tr, UIApplication uiApp = null, List<Element> elsToTag = null, List<Element> elsForParts = null)
         {
-            new SmartTagsCreator().InitializeCreation(allViewsOfHost, viewConfig, tr, uiApp.ActiveUIDocument, null, elsToTag, elsForParts);
+            new SmartTagsCreator().InitializeCreation(allViewsOfHost, viewConfig, tr, uiApp?.ActiveUIDocument, null, elsToTag, elsForParts);
         }
 
         /// <summary>
