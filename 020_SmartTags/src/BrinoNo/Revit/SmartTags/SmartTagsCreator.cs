@@ -65,7 +65,7 @@ namespace BrinoNo.Revit.SmartTags
         public void InitializeCreation(List<View> allViewsOfHost, IViewConfig viewConfig, Transaction tr, 
             UIDocument uiDoc, Action doBeforeTagsCreation = null, List<Element> elsToTag = null, List<Element> elsForParts = null)
         {
-            var doc = uiDoc.Document;
+            var doc = uiDoc?.Document ?? allViewsOfHost.FirstOrDefault()?.Document;
 
             TaggingRepository.SetTaggingConfigPath(doc);
 
