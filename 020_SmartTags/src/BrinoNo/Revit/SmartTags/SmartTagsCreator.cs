@@ -124,6 +124,8 @@ namespace BrinoNo.Revit.SmartTags
                     else
                         return;
                 }
+                else if (taggingConfig == null)
+                    continue;
 
                 doBeforeTagsCreation?.Invoke();
 
