@@ -268,6 +268,32 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void AViewIsSkippedWithoutAConfigurationOrACategoryToTagAndTaggedByItsViewSettingsWithoutAUiApplication()
+        {
+            var model = new Model();
+            Wall wall = model.AddWall(0, 0, 20, 0);
+            SmartTagsInitializer.PrepareSmartTags(model.UiApp);
+
+            model.Tag(model.Plan);
+            Assert.Empty(model.Tags(model.Plan));
+
+            model.SaveConfiguration(Rule(BuiltInCategory.OST_Walls, model.WallTag, TagginRulePositionHorizontal.Left, TagginRulePositionVertical.Center, "-1"));
+            model.Tag(model.Plan);
+            Assert.Empty(model.Tags(model.Plan));
+
+            TaggingConfiguration walls = model.SaveConfiguration(Rule(BuiltInCategory.OST_Walls, model.WallTag, TagginRulePositionHorizontal.Left, TagginRulePositionVertical.Center));
+            var viewConfig = new ViewConfig { AssemblieViewType = RevitAssemblyViewType.Plan };
+            viewConfig.TaggingTemplate.TaggingGUID = new GuidAndName(walls.ID.ToString(), walls.Name);
+            using (var t = new Transaction(model.Doc, "tags"))
+            {
+                t.Start();
+                new SmartTagsCreator().AddSmartTagsFromViewConfig(new List<View> { model.Plan }, viewConfig, t);
+                t.Commit();
+            }
+            Assert.Equal(new[] { wall.Id }, model.Tags(model.Plan).Select(Tagged));
+        }
+
+        [Fact]
         public void PreparingReadsTheConfigurationsFromTheChosenFolderAndBuildsTheFiltersOncePerDocument()
         {
             var model = new Model();

@@ -12,6 +12,7 @@ namespace Autodesk.Revit.DB
 
         public ElementMulticategoryFilter(ICollection<BuiltInCategory> categories, bool inverted) : base(inverted)
         {
+            if (categories?.Count == 0) throw new Autodesk.Revit.Exceptions.ArgumentException("The category collection is empty.", nameof(categories));
             _categoryIds = new HashSet<int>((categories ?? new List<BuiltInCategory>()).Select(c => (int)c));
         }
 
@@ -19,6 +20,7 @@ namespace Autodesk.Revit.DB
 
         public ElementMulticategoryFilter(ICollection<ElementId> categoryIds, bool inverted) : base(inverted)
         {
+            if (categoryIds?.Count == 0) throw new Autodesk.Revit.Exceptions.ArgumentException("The category collection is empty.", nameof(categoryIds));
             _categoryIds = new HashSet<int>((categoryIds ?? new List<ElementId>()).Where(id => id != null).Select(id => id.IntegerValue));
         }
 

@@ -135,6 +135,9 @@ namespace BrinoNo.Revit.SmartTags
                 // Desirable categories in parameters
                 var configCategories = CollectTagConfigElementCategories(taggingConfig);
 
+                if (configCategories.Count == 0)
+                    continue;
+
                 // Initialize filters
                 var elemFilter = new ElementMulticategoryFilter(configCategories);
 
