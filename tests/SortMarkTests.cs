@@ -9,9 +9,12 @@ using Autodesk.Revit.UI;
 using Selection = Autodesk.Revit.UI.Selection.Selection;
 using BrinoNo.BimCore.Models.BimElement;
 using BrinoNo.BimCore.Models.Parameters;
+using BrinoNo.Common.Model;
 using BrinoNo.CommonControls;
 using BrinoNo.CommonControls.DTO;
+using BrinoNo.CommonControls.UI.ItemsMapping;
 using BrinoNo.ElementExtentions;
+using BrinoNo.Repository.Configuration.Interfaces;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Config;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.Controllers;
 using BrinoNo.Revit.Extentions.Common.Controls.SortMarkClasses.ElementData;
@@ -266,6 +269,25 @@ namespace BrinoNo.Tests
 
             Assert.Equal("elements-guid", BatchNumberingDataContextForCLT.GetCltElementsGUID());
             Assert.Equal("types-guid", BatchNumberingDataContextForCLT.GetCltTypesGUID());
+        }
+
+        [Fact]
+        public void SavingTheBatchSetupLeavesOutARowWithNothingPickedAndKeepsTheRowsAfterIt()
+        {
+            Category doors = Category.GetCategory(_doc, BuiltInCategory.OST_Doors), walls = Category.GetCategory(_doc, BuiltInCategory.OST_Walls);
+            var categories = new List<DisplayModel<Category>> { new DisplayModel<Category>("doors", doors.Name, doors), new DisplayModel<Category>("walls", walls.Name, walls) };
+            var rows = new List<MapToItemViewModel<Category, IConfiguration>>
+            {
+                new MapToItemViewModel<Category, IConfiguration>(null, categories, categories[0], new DisplayModel<IConfiguration>("door-guid", "Doors", new SMConfig { GUID = "door-guid" })),
+                new MapToItemViewModel<Category, IConfiguration>(null, categories, null, null),
+                new MapToItemViewModel<Category, IConfiguration>(null, categories, categories[1], new DisplayModel<IConfiguration>("wall-guid", "Walls", new SMConfig { GUID = "wall-guid" })),
+            };
+
+            ElementsBatchNumeringConfiguration saved = new ElementBatchNumberingConfig(new DocumentContainer(_uiApp))
+                .CollectConfiguration(new MapToItemsViewModel<Category, IConfiguration>(rows, null, "", "", ""));
+
+            Assert.Equal(new[] { doors.Id.IntegerValue, walls.Id.IntegerValue }, saved.BatchNumberingConfigItems.Select(x => x.CategoryId));
+            Assert.Equal(new[] { "door-guid", "wall-guid" }, saved.BatchNumberingConfigItems.Select(x => x.ConfigurationGuid));
         }
 
         private Element[] PlacedDoors()

@@ -544,10 +544,15 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
             ElementsBatchNumeringConfiguration toCollect = new ElementsBatchNumeringConfiguration();
             try
             {
-                // A row that throws (for example one with no category or configuration picked)
-                // ends the loop. Rows added before it are kept.
+                // A row with no category or configuration picked (for example a freshly added one)
+                // is left out. The rows after it are kept.
                 foreach (var item in mappingVm.AvailableItems)
                 {
+                    if (item.SourceItem?.Value == null || item.MappedToItem?.Value == null)
+                    {
+                        continue;
+                    }
+
                     var spItem = new CategoryBatchNumeringConfiguration()
                     {
                         Perform = item.Perform,
