@@ -116,15 +116,16 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
         }
 
         /// <summary>
-        /// Numbers every row marked Perform, one category at a time, and then shows a report or a
-        /// success message. Returns false when no row is marked or when the user cancels. A cancel
-        /// returns at once and shows no report for the categories already numbered.
+        /// Numbers every row marked Perform that has a category and a configuration picked, one
+        /// category at a time, and then shows a report or a success message. Returns false when no
+        /// such row is marked or when the user cancels. A cancel returns at once and shows no report
+        /// for the categories already numbered.
         /// </summary>
         private bool DoBatchNumbering(MapToItemsViewModel<Category, IConfiguration> mappedItems)
         {
             var isRun = false;
 
-            if (mappedItems.AvailableItems.Any(x => x.Perform))
+            if (mappedItems.AvailableItems.Any(x => x.Perform && x.SourceItem?.Value != null && x.MappedToItem?.Value != null))
             {
                 ProgressUtilities.ShowProgress(Localization.GetString("cElementsBatchNumbering"), true, true);
 
@@ -135,7 +136,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
                 var totalmappedItemsToRenumering = 0;
                 foreach (var mapItem in mappedItems.AvailableItems)
                 {
-                    if (mapItem.Perform)
+                    if (mapItem.Perform && mapItem.SourceItem?.Value != null && mapItem.MappedToItem?.Value != null)
                     {
                         // Cancellation is checked before each category, after the numbering setup,
                         // and after each category, so a cancel takes effect between steps.
