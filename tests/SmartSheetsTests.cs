@@ -468,5 +468,19 @@ namespace BrinoNo.Tests
             Assert.Single(new FilteredElementCollector(model.Doc).OfClass(typeof(ViewSheet)));
             Assert.False(BrinoNo.Revit.SmartSheets.Classes.SheetManager.Logging);
         }
+
+        [Fact]
+        public void TheShortSettingsOpenWithTheirDefaultsWhenNoneAreSavedYet()
+        {
+            BrinoNo.Utilities.AppDomainUtils.ApplicationData.DeleteFile("RuleParameters_SmartSheetsMini.xml");
+            var config = new SheetGeneratorInfo();
+            DialogResult answer = DialogResult.None;
+            List<string> shown = AnswerDialogs(() => answer = UtilitiesSS.GetRuleParametersMini(ref config, out _), Rules(("Scale", true)));
+
+            Assert.Equal(new[] { "FormRuleParameters" }, shown);
+            Assert.Equal(DialogResult.OK, answer);
+            Assert.True(config.Scale);
+            Assert.False(config.ViewTemplate);
+        }
     }
 }

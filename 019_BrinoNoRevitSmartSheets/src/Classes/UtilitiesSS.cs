@@ -747,9 +747,9 @@ namespace BrinoNo.Revit.SmartSheets.Classes
             //загрузим существующие параметры
             RuleParameterSet set = RuleParameterSet.Init(GlobalConstantsSS.RuleParameterSetName_Mini);
 
-            // In this variant, a loaded set whose RuleParameters is null counts as no saved
-            // settings. The set itself is dereferenced here.
-            if (set.RuleParameters == null)
+            // With nothing saved, or a loaded set whose RuleParameters is null, defaults are built
+            // with every option false.
+            if (set == null || set.RuleParameters == null)
             {
                 set = new RuleParameterSet();
                 set.CaptionWidth = 150;
