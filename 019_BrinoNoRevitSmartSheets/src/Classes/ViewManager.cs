@@ -570,7 +570,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
                 }
                 shrinkTransaction.Commit();
             }
-            catch { }
+            catch { viewDup = null; }
             finally
             {
                 // Status is still Started only after an exception or an early return, so this
