@@ -229,9 +229,9 @@ namespace BrinoNo.Revit.SmartSheets.Classes
             {
 
                 if (!p.IsReadOnly && p.Definition.Name != from.GetParameter(BuiltInParameter.VIEW_NAME).Definition.Name
-                    && p.Definition.Name != from.GetParameter(BuiltInParameter.VIEWER_DETAIL_NUMBER).Definition.Name
+                    && p.Definition.Name != from.GetParameter(BuiltInParameter.VIEWER_DETAIL_NUMBER)?.Definition.Name
 
-                    && p.Definition.Name != from.GetParameter(BuiltInParameter.VIEWER_SHEET_NUMBER).Definition.Name
+                    && p.Definition.Name != from.GetParameter(BuiltInParameter.VIEWER_SHEET_NUMBER)?.Definition.Name
                     )
                 {
 
