@@ -429,6 +429,27 @@ namespace BrinoNo.Tests
         }
 
         [Fact]
+        public void AScheduleIsDuplicatedAndListedThoughItHasNoTitleOnSheet()
+        {
+            var model = new SheetsModel();
+            BrinoNo.Revit.SmartSheets.Classes.CommonUiApplication.Application = model.UiApp;
+            using (var t = new Transaction(model.Doc, "Schedule"))
+            {
+                t.Start();
+                var schedule = model.Doc.AddElement(new ViewSchedule());
+                schedule.SetNameInternal("Door Schedule");
+                schedule.AddParameter(new InternalDefinition("Checked By", BuiltInParameter.INVALID, null, null), StorageType.String, "J. Smith");
+                View copy = new ViewManager().DuplicateView(schedule);
+                t.Commit();
+
+                Assert.Same(copy, model.Doc.GetElement(copy.Id));
+                Assert.Equal("Door Schedule(1)", copy.Name);
+                Assert.Equal("J. Smith", copy.LookupParameter("Checked By").AsString());
+                Assert.Equal("", ViewManager.GetInfo(copy).TitleOnSheet);
+            }
+        }
+
+        [Fact]
         public void ANewSheetTakesTheNextFreeNumberAndAPlacedViewIsDuplicatedForIt()
         {
             var model = new SheetsModel();

@@ -113,7 +113,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
 
             if (param != null) { associatedSheetName = param.AsString(); }
 
-            titleOnSheet = view.GetParameter(BuiltInParameter.VIEW_DESCRIPTION).AsString();
+            titleOnSheet = view.GetParameter(BuiltInParameter.VIEW_DESCRIPTION)?.AsString() ?? "";
             param = view.GetParameter(BuiltInParameter.VIEW_ASSOCIATED_LEVEL_NAME);
             if (param != null)
             {
