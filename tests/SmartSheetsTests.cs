@@ -295,6 +295,12 @@ namespace BrinoNo.Tests
         public void DuplicatedSheetGetsCopiesOfTheTemplateViewsInTheirPlaces()
         {
             var model = new SheetsModel();
+            model.Change(() =>
+            {
+                var schedule = model.Doc.AddElement(new ViewSchedule());
+                schedule.SetNameInternal("Door Schedule");
+                ScheduleSheetInstance.Create(model.Doc, model.Template.Id, schedule.Id, new XYZ(2, 1, 0));
+            });
             List<string> shown = model.Run("cManageSheets", out Result result,
                 SheetsTool("buttonDuplicateSheet", model.Template),
                 Rules(("DuplicateViews", true), ("ViewCount", "1")),
@@ -308,6 +314,9 @@ namespace BrinoNo.Tests
             Assert.Equal(new[] { "Level 1(1)", "Level 2(1)" }, placed.Keys.OrderBy(n => n));
             Assert.True(template["Level 1"].IsAlmostEqualTo(placed["Level 1(1)"]));
             Assert.True(template["Level 2"].IsAlmostEqualTo(placed["Level 2(1)"]));
+            ScheduleSheetInstance schedulePlaced = new FilteredElementCollector(model.Doc, model.Sheet("A102").Id).OfClass(typeof(ScheduleSheetInstance)).Cast<ScheduleSheetInstance>().Single();
+            Assert.Equal("Door Schedule", model.Doc.GetElement(schedulePlaced.ScheduleId).Name);
+            Assert.True(new XYZ(2, 1, 0).IsAlmostEqualTo(schedulePlaced.Point));
         }
 
         [Fact]

@@ -1460,7 +1460,7 @@ namespace BrinoNo.Revit.SmartSheets.Classes
                         rotation = viewport.GetParameter(BuiltInParameter.VIEWPORT_ATTR_ORIENTATION_ON_SHEET).AsInteger();
                     }
 
-                    var titleOnSheet = ParameterUtilsAc.GetParameter(view, BuiltInParameter.VIEW_DESCRIPTION).AsString();
+                    var titleOnSheet = ParameterUtilsAc.GetParameter(view, BuiltInParameter.VIEW_DESCRIPTION)?.AsString();
                     ViewInfo viewInfo = ViewManager.GetInfo(view);
                     if (viewInfo != null)
                     {
