@@ -595,14 +595,17 @@ namespace BrinoNo.Revit.SmartSheets.Classes
         private static View DuplicateView1(View view, string newName)
         {
             ViewDuplicateOption duplicateType;
+            View source = view;
             try
             {
 
-                // A view with a primary view is itself dependent, so its copy is made dependent on
-                // the same primary. Other views are copied with their detailing.
+                // A view with a primary view is itself dependent and takes no dependents, so its
+                // copy is made from the same primary as another dependent, with this view's crop.
+                // Other views are copied with their detailing.
                 if (view.GetPrimaryViewId().IntegerValue > 0)
                 {
                     duplicateType = ViewDuplicateOption.AsDependent;
+                    source = CollectorUtils.GetElement(view.Document, view.GetPrimaryViewId()) as View;
                 }
                 else
                 {
@@ -616,13 +619,14 @@ namespace BrinoNo.Revit.SmartSheets.Classes
                     duplicateType = ViewDuplicateOption.Duplicate;
                 }
 
-                if (view.CanViewBeDuplicated(duplicateType))
+                if (source.CanViewBeDuplicated(duplicateType))
                 {
-                    ElementId eid = view.Duplicate(duplicateType);
+                    ElementId eid = source.Duplicate(duplicateType);
                     // Regenerates before looking up and renaming the new element, and again after
                     // the rename.
                     DocumentRefreshUtils.RegenerateDocument(view.Document);
                     View duplicate = CollectorUtils.GetElement(view.Document, eid) as View;
+                    if (source != view) { duplicate.CropBox = view.CropBox; }
 
                     if (newName != null)
                     {

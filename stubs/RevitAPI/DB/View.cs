@@ -176,11 +176,12 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// Plans, sections, elevations and details take dependents; a dependent's dependent copy
-        /// is one more dependent of its primary view. Sheets are not duplicated.
+        /// Plans, sections, elevations and details take dependents, as in Revit a dependent view
+        /// does not. Sheets are not duplicated.
         /// </summary>
         public bool CanViewBeDuplicated(ViewDuplicateOption option) =>
-            !IsTemplate && !(this is ViewSheet) && (option != ViewDuplicateOption.AsDependent || DependentTypes.Contains(ViewType));
+            !IsTemplate && !(this is ViewSheet)
+            && (option != ViewDuplicateOption.AsDependent || DependentTypes.Contains(ViewType) && PrimaryViewId == ElementId.InvalidElementId);
 
         private static readonly ViewType[] DependentTypes =
             { ViewType.FloorPlan, ViewType.CeilingPlan, ViewType.AreaPlan, ViewType.EngineeringPlan, ViewType.Section, ViewType.Elevation, ViewType.Detail };
