@@ -115,6 +115,11 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
             return res;
         }
 
+        private static bool IsPicked(MapToItemViewModel<Category, IConfiguration> row)
+        {
+            return row.SourceItem?.Value != null && row.MappedToItem?.Value != null;
+        }
+
         /// <summary>
         /// Numbers every row marked Perform that has a category and a configuration picked, one
         /// category at a time, and then shows a report or a success message. Returns false when no
@@ -125,7 +130,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
         {
             var isRun = false;
 
-            if (mappedItems.AvailableItems.Any(x => x.Perform && x.SourceItem?.Value != null && x.MappedToItem?.Value != null))
+            if (mappedItems.AvailableItems.Any(x => x.Perform && IsPicked(x)))
             {
                 ProgressUtilities.ShowProgress(Localization.GetString("cElementsBatchNumbering"), true, true);
 
@@ -136,7 +141,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
                 var totalmappedItemsToRenumering = 0;
                 foreach (var mapItem in mappedItems.AvailableItems)
                 {
-                    if (mapItem.Perform && mapItem.SourceItem?.Value != null && mapItem.MappedToItem?.Value != null)
+                    if (mapItem.Perform && IsPicked(mapItem))
                     {
                         // Cancellation is checked before each category, after the numbering setup,
                         // and after each category, so a cancel takes effect between steps.
@@ -549,7 +554,7 @@ namespace BrinoNo.Revit.SortMark.BuisnessLogic.BatchNumbering
                 // is left out. The rows after it are kept.
                 foreach (var item in mappingVm.AvailableItems)
                 {
-                    if (item.SourceItem?.Value == null || item.MappedToItem?.Value == null)
+                    if (!IsPicked(item))
                     {
                         continue;
                     }
