@@ -200,7 +200,7 @@ namespace Autodesk.Revit.DB
             while (System.Linq.Enumerable.Any(Document.AllElements, e => e is View v && v.Name == Name + " Copy " + n)) n++;
             copy.SetNameInternal(Name + " Copy " + n);
             if (duplicateOption == ViewDuplicateOption.AsDependent)
-                copy.PrimaryViewId = PrimaryViewId != ElementId.InvalidElementId ? PrimaryViewId : Id;
+                copy.PrimaryViewId = Id;
             if (duplicateOption == ViewDuplicateOption.WithDetailing)
                 foreach (Element owned in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(Document.AllElements, e => e.OwnerViewId == Id)))
                     ElementTransformUtils.Copy(owned, Document, null, copy.Id);
